@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace PinyinEggs {
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class PathDefine
+    {
+    }
+}

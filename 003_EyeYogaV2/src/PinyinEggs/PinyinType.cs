@@ -1,0 +1,76 @@
+namespace PinyinEggs
+{
+    /// <summary>
+    /// Initials are numbered from 1, finals from 100, and whole syllables from 200. This keeps the
+    /// groups apart, so a value's range gives its group.
+    /// </summary>
+    public enum pinyinType
+    {
+        None = 0,
+        b = 1,
+        p = 2,
+        m = 3,
+        f = 4,
+        d = 5,
+        t = 6,
+        n = 7,
+        l = 8,
+        g = 9,
+        k = 10,
+        h = 11,
+        j = 12,
+        q = 13,
+        x = 14,
+        zh = 15,
+        ch = 16,
+        sh = 17,
+        r = 18,
+        z = 19,
+        c = 20,
+        s = 21,
+        y = 22,
+        w = 23,
+        a = 100,
+        o = 101,
+        e = 102,
+        i = 103,
+        u = 104,
+        ü = 105,
+        ai = 106,
+        ei = 107,
+        ui = 108,
+        ao = 109,
+        ou = 110,
+        iu = 111,
+        ie = 112,
+        üe = 113,
+        er = 114,
+        an = 115,
+        en = 116,
+        /// <summary>
+        /// The trailing underscore is needed because "in" is a reserved word in C#.
+        /// </summary>
+        in_ = 117,
+        ün = 118,
+        ang = 119,
+        eng = 120,
+        ing = 121,
+        ong = 122,
+        zhi = 200,
+        chi = 201,
+        shi = 202,
+        ri = 203,
+        zi = 204,
+        ci = 205,
+        si = 206,
+        wu = 207,
+        yi = 208,
+        yu = 209,
+        ye = 210,
+        yue = 211,
+        yuan = 212,
+        yin = 213,
+        yun = 214,
+        ying = 215
+    }
+}
