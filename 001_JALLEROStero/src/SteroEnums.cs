@@ -13,14 +13,17 @@ namespace JALLERO.Stero
     {
         Default,
         Near,
-        Far
+        Far,
+        Middle,
+        Mid = Middle
     }
 
     public enum SteroObjectType
     {
         Normal,
         Background,
-        UnderLay
+        UnderLay,
+        Character = Normal
     }
 
     public enum SteroProtoType

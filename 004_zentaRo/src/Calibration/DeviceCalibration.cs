@@ -1,4 +1,4 @@
-using AutoStereo;
+using static zentaRo.AutoStereo;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Networking;

@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using UnityEngine.Networking;
+using Pmts = Calibration.DeviceCalibration;
 
 namespace zentaRo
 {
