@@ -112,6 +112,6 @@ public class CameraPreviewUI : MonoBehaviour
     }
     private void OnDestroy()
     {
-        webCamTexture.Stop();
+        if (webCamTexture != null) webCamTexture.Stop();
     }
 }

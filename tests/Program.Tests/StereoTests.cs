@@ -1,6 +1,7 @@
 using JALLERO.Stero;
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Program.Tests
@@ -46,5 +47,61 @@ namespace Program.Tests
             Assert.False(camera2D.activeSelf);
             Assert.Same(controller.cameraNormal.GetComponent<Camera>(), SteroController.CurrentCamera);
         }
-    }
+    
+        [Fact]
+        public void Band_mode_cycles_the_band_materials_on_the_band_camera()
+        {
+            SteroController controller = BuildZero();
+            SteroController.gameType = 1;
+            SteroController.steroType = 4;
+            SteroController.bandWidth = 37f;
+            SteroController.bandTime = 1;
+            SteroController.ApplyChange();
+            Camera band = SteroController.CurrentCamera;
+            Assert.NotNull(band.GetComponent("CameraBand"));
+            Assert.False(controller.transform.Find("camera2D").gameObject.activeSelf);
+            Assert.False(controller.cameraNormal.activeSelf);
+
+            Host.Run(2.5f);
+            // Each bandTime the next material of the cycle gets the band values.
+            Assert.Equal(37f, SteroController.materialsCamera[2].GetFloat("_E"));
+            Assert.NotEqual(37f, SteroController.materialsCamera[3].GetFloat("_E"));
+        }
+
+        [Fact]
+        public void Monitor_sliders_set_prism_view_distance_and_the_texts()
+        {
+            BuildZero();
+            GameObject go = new GameObject("monitor");
+            Stero3DMonitor monitor = go.AddComponent<Stero3DMonitor>();
+            Slider Make(string n) { Slider s = new GameObject(n, typeof(Slider)).GetComponent<Slider>(); s.maxValue = 1000; return s; }
+            Text Label(string n) { return new GameObject(n, typeof(Text)).GetComponent<Text>(); }
+            monitor.SliderDegree = Make("degree");
+            monitor.SliderPupillary = Make("pupillary");
+            monitor.SliderObjRotate = Make("rotate");
+            monitor.SliderViewZ = Make("viewZ");
+            monitor.SliderAnimal = Make("animal");
+            monitor.TextDegree = Label("tDegree");
+            monitor.TextPupillary = Label("tPupillary");
+            monitor.TextObjRotate = Label("tRotate");
+            monitor.TextViewZ = Label("tViewZ");
+            monitor.TextAnimal = Label("tAnimal");
+            monitor.viewZ = new GameObject("viewZ");
+            // The scene wires each slider to its handler.
+            monitor.SliderDegree.onValueChanged.AddListener(v => monitor.OnDegreeChange());
+            monitor.SliderViewZ.onValueChanged.AddListener(v => monitor.OnViewZChange());
+            monitor.SliderPupillary.onValueChanged.AddListener(v => monitor.OnPupillaryChange());
+
+            monitor.SliderPupillary.value = 64;
+            monitor.SliderViewZ.value = 400;
+            monitor.SliderDegree.value = 1.74538f;
+            Host.Step(0.02f);
+
+            Assert.Equal(400f, SteroController.focus_z_mm);
+            Assert.Equal(1f, SteroController.degree_fusion, 4);
+            Assert.Equal("1.00度 | 1.75△ | 6.98毫米", monitor.TextDegree.text);
+            Assert.Equal("瞳距(相机距离): 64毫米", monitor.TextPupillary.text);
+            Assert.Equal("视野距离: 400毫米", monitor.TextViewZ.text);
+        }
+}
 }
