@@ -11,9 +11,13 @@ namespace JALLERO.Stero
     {
         //主干数据
         public static int gameType = 0; //游戏客户端类型
+        public static class Type { public const int Fish = 1; } //游戏客户端类型的取值
+        public static class GameType { public const int SINGLE = 0; } //游戏客户端类型的取值（另一版本的名字）
         public static int steroType = 0; //立体模式
         public static int modelType = 0; //模式类型 （0，Color 1，4B）
         public static int deviceType = 0; //0-非三方device 1-三方device
+        public static class DeviceType { public const int Auto = 0; } //deviceType 的取值：非三方device
+        public static class ModelType { public const int RedLeft = 0, BlueLeft = 1, RedLeftController = 2, BlueLeftController = 3; } //modelType 的取值：右蓝左红，右红左蓝，右绿左红，右红左绿
         public static string deviceName; //三方device名称
         public static float dpmm; //手机毫米与像素转换比例
         public static float mpw; //移动厘米与移动世界距离的转换比例
@@ -831,6 +835,18 @@ namespace JALLERO.Stero
             UnUseUnderlayBG();
 
             CleanContainer();
+        }
+
+        //覆盖层刺激条的画布
+        public static GameObject CanvasOverLay;
+
+        //显示或隐藏覆盖层刺激条
+        public static void ShowCanvasOverLay(bool show)
+        {
+            if (CanvasOverLay != null)
+            {
+                CanvasOverLay.SetActive(show);
+            }
         }
 
         //重置

@@ -15,7 +15,23 @@ namespace JALLERO.Stero
         Near,
         Far,
         Middle,
-        Mid = Middle
+        Mid = Middle,
+        FRONT = Near,
+        LeadDornlabelsEyeMask = 4,
+        Front = Near,
+        Forward = Near,
+        Foreground = Near,
+        Back = Far,
+        Background = Far,
+        BACKGND = Far,
+        Image = Default,
+        main = Default,
+        side1 = Default,
+        side2 = Default,
+        ICON = Default,
+        STEROSPRITE = Default,
+        Left = Default,
+        Layer1 = Default
     }
 
     public enum SteroObjectType
@@ -23,7 +39,17 @@ namespace JALLERO.Stero
         Normal,
         Background,
         UnderLay,
-        Character = Normal
+        Character = Normal,
+        UI = Normal,
+        Object = Normal,
+        image = Normal,
+        PIC = Normal,
+        NGUIButton = Normal,
+        Layer = Normal,
+        Simulation = Normal,
+        BG = Background,
+        Logo = Normal,
+        UIAlways = 3
     }
 
     public enum SteroProtoType
@@ -32,7 +58,8 @@ namespace JALLERO.Stero
         RawImage,
         Image,
         Text,
-        Unknown
+        Unknown,
+        PrefabText = Text
     }
 
     /// <summary>
@@ -44,6 +71,22 @@ namespace JALLERO.Stero
         Left = 1,
         Right = 2,
         None = 3,
-        Auto = 4
+        Auto = 4,
+        L = Left,
+        R = Right,
+        left = Left,
+        right = Right,
+        both = Both,
+        LeftSide = Left,
+        RightSide = Right,
+        LEFT = Left,
+        RightEye = Right,
+        STEROCHROME = Both,
+        glass2 = Both,
+        Converge = Both,
+        LeftAndRight = Left,
+        LEFTTORIGHT = Right,
+        LeftXRightY = Right,
+        Random = Auto
     }
 }

@@ -362,7 +362,7 @@ public class BLL
         Hashtable hash = JSON.jsonDecode(HTTPAPI.RESULT) as Hashtable;
         if (hash["code"].ToString() == "10000")
         {
-            Loading.name_version = hash["data"].ToString();
+            Loading.name_version = hash["data"]?.ToString();
             if (hash["data"] == null || Loading.name_version == "")
             {
                 SetDeviceNormal();

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using WxLib;
 
 /// <summary>
 /// Owns the eye-tracker panels and the shared tracking state that BvInputModule reads each frame.

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Euitk.AutoComponent.PropertyBinding;
 using Newtonsoft.Json;
 using JALLERO.Stero;
 using System;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine.Networking;
 using System.IO;
 
-using Horse;
 
 using UnityEngine.SceneManagement;
 

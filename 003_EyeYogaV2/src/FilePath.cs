@@ -1,5 +1,4 @@
 using DG.Tweening;
-using e3;
 using EyeYogaV2.Engine;
 using System;
 using System.Collections;

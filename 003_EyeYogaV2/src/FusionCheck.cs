@@ -77,15 +77,15 @@ public class FusionCheck : MonoBehaviour
     void Awake()
     {
         joystickMapActions[0] = JoystickMapAction.Init(
-           left: null,
-           right: null,
-           action: this.OnBackClick,
-           targetObj: this.btnBack);
+           OnSelect: null,
+           OnLost: null,
+           OnADown: this.OnBackClick,
+           obj: this.btnBack);
         joystickMapActions[1] = JoystickMapAction.Init(
-            left: null,
-            right: null,
-            action: this.OnBackNowClick,
-            targetObj: this.btnReturn
+            OnSelect: null,
+            OnLost: null,
+            OnADown: this.OnBackNowClick,
+            obj: this.btnReturn
             );
 
         audioBG.volume = Edata.VolBGM();

@@ -34,16 +34,16 @@ public class GameUnit : MonoBehaviour
     {
         switch (Loading.softWareType)
         {
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.训练:
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.安卓:
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.训练预约:
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.移动训练:
+            case (int)Loading.SoftWareType.训练:
+            case (int)Loading.SoftWareType.安卓:
+            case (int)Loading.SoftWareType.训练预约:
+            case (int)Loading.SoftWareType.移动训练:
                 btnEnterGameClick_1();
                 break;
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.练习:
+            case (int)Loading.SoftWareType.练习:
                 btnEnterGameClick_2();
                 break;
-            case (int)EyeYogaV2.Engine.Loading.SoftWareType.筛查:
+            case (int)Loading.SoftWareType.筛查:
                 btnEnterGameClick_3();
                 break;
         }

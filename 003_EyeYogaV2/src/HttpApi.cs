@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EyeYogaV2.Data;
-using EyeYogaV2.DataBase;
-using EyeYogaV2.Detection;
 using EyeYogaV2.Engine;
-using EyeYogaV2.Test;
 using EyeYogaV2.Tool.Extensions;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -227,7 +224,7 @@ public class HttpApi : HttpRequest
     {
         var hashtable = new Hashtable();
         hashtable.Add("count", 10);
-        hashtable.Add("model", ApplicationManager.get_model());
+        hashtable.Add("model", ApplicationManager.model);
         return HttpGet(hashtable, "versionInfoLog", "GET", "获取版本信息").ToHashtble();
     }
 
@@ -333,7 +330,7 @@ public class HttpApi : HttpRequest
         var hashtable = new Hashtable();
         hashtable.Add("page", 1);
         hashtable.Add("count", 1);
-        hashtable.Add("model", ApplicationManager.get_model());
+        hashtable.Add("model", ApplicationManager.model);
         var result = HttpRequest.HttpGet(hashtable, "versionInfoLog", "GET");
         var hash = JSON.jsonDecode(result) as Hashtable;
         return hash;

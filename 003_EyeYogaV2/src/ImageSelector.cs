@@ -1,4 +1,3 @@
-using JALLERO.Good.UI;
 using JALLERO.Stero;
 using DG.Tweening;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
-using Horse;
 using UnityEngine;
 using UnityEngine.UI;
-using Bvtek;
 
 
 /// <summary>

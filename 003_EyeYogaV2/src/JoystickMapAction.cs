@@ -82,6 +82,14 @@ public class JoystickMapAction
         return joystickMapAction;
     }
 
+    /// <summary>
+    /// onEnter is the A-key action and onDown runs when the focus moves onto the item.
+    /// </summary>
+    public static JoystickMapAction Init(UnityAction onEnter = null, GameObject obj = null, UnityAction onDown = null)
+    {
+        return Init(onDown, null, onEnter, obj);
+    }
+
     private void OnJoySticksSelect()
     {
         // Outside controller mode no highlight is shown, so mouse use leaves items plain.

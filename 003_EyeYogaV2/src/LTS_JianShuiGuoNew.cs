@@ -1,6 +1,5 @@
 using EyeYogaV2.Bahaviour;
 using EyeYogaV2.Engine;
-using EyeYogaV2.Modular;
 using JALLERO;
 using JALLERO.Stero;
 using UnityEngine;

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using NativeGalleryNamespace;
 using JALLERO.Stero;
-using Bvtek._3rd;
 using System.Linq;
 /// <summary>
 /// Lobby screen: builds one icon list per training stage plus a check list, shows only the current
@@ -495,7 +494,7 @@ public class Lobby2 : MonoBehaviour
                     }
 
                     // Fisher-Yates shuffle algorithm
-                    for (int i = 1; i < list.Count; i++)
+                    for (int i = 0; i < list.Count; i++)
                     {
                         int j = UnityEngine.Random.Range(i, list.Count);
                         (list[i], list[j]) = (list[j], list[i]);
@@ -522,7 +521,7 @@ public class Lobby2 : MonoBehaviour
             else if (GameParam.presentation_mode == 2)
             {
                 // 试用版打乱List
-                for (int i = 1; i < sceneList.Count; i++)
+                for (int i = 0; i < sceneList.Count; i++)
                 {
                     int j = UnityEngine.Random.Range(i, sceneList.Count);
                     (sceneList[i], sceneList[j]) = (sceneList[j], sceneList[i]);

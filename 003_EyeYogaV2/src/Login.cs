@@ -4,9 +4,7 @@ using UnityEngine.Networking;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Xml.Serialization;
-using Bvtek;
 using EyeYogaV2.Engine;
-using Gameboard.Treatment;
 using DG.Tweening;
 
 /// <summary>

@@ -23,6 +23,22 @@ public class MainScene : MonoBehaviour
     public static int middleTipState = 0;
     #endregion
 
+    /// <summary>
+    /// fromState/toState 的值: 0 无, 1 登录, 2 大厅1, 3 大厅2, 4 游戏中
+    /// </summary>
+    public static class State
+    {
+        public const int State0 = 0, State1 = 1, State2 = 2, State3 = 3, State4 = 4;
+    }
+
+    /// <summary>
+    /// topState 的值
+    /// </summary>
+    public static class TopState
+    {
+        public const int State0 = 0, State1 = 1, State2 = 2, State3 = 3, State4 = 4;
+    }
+
     public static MainScene _Instance;
     public Canvas canvas;
 
@@ -1031,7 +1047,7 @@ public class MainScene : MonoBehaviour
         Hashtable keyValuesPost = new Hashtable();
         keyValuesPost.Add("email", email);
         keyValuesPost.Add("password", MD5Encrypt32(password));
-        keyValuesPost.Add("model", ApplicationManager.get_model());
+        keyValuesPost.Add("model", ApplicationManager.model);
         keyValuesPost.Add("sysInfo", InitGetJson(email));
         yield return HTTPAPI.POST($"login_20240220", JSON.jsonEncode(keyValuesPost));
 

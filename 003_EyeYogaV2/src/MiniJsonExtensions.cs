@@ -8,7 +8,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using UnityEngine.UI;
 
-using Json;
 
 
 //跟JSON有关的工具 

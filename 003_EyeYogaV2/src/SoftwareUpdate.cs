@@ -75,9 +75,9 @@ public class SoftwareUpdate : MonoBehaviour
         {
             if (Loading.IsIOS)
             {
-                MessageBox.Show(new MessageBoxParam()
+                MessageBox.Show(new MessageBoxParam0()
                 {
-                    boxUnit = MessageBox.MessageBoxUnit.Version,
+                    boxUnit = 4, // 版本更新框: BoxUnits 0 消息 1 筛查 2 激活 3 协议
                     onCloseClick = null,
                     style = MessageBox.Style.OK,
                     lavel = MessageBox.MessageLavel.None,
@@ -232,9 +232,9 @@ public class SoftwareUpdate : MonoBehaviour
         {
             showStyle = MessageBox.Style.OK;
         }
-        MessageBox.Show(new MessageBoxParam()
+        MessageBox.Show(new MessageBoxParam0()
         {
-            boxUnit = MessageBox.MessageBoxUnit.Version,
+            boxUnit = 4, // 版本更新框: BoxUnits 0 消息 1 筛查 2 激活 3 协议
             onCloseClick = null,
             style = showStyle,
             lavel = MessageBox.MessageLavel.None,

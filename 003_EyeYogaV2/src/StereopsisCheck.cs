@@ -1,4 +1,3 @@
-using DTT.Check.Common;
 using EyeYogaV2.Engine;
 using JALLERO.Stero;
 using System.Collections;

@@ -1,4 +1,3 @@
-using EyeYogaV2.Tool.CMSGameSDK;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,4 @@
-using BS;
-using Bvtek;
 using EyeYogaV2.Engine;
-using JetBrains.Annotations;
 using System;
 using System.Collections.Generic;
 using TMPro;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Garmevia.Frame;
 
 /// <summary>
 /// Relays per-scene settings and text updates to the shared BVController.UI frame. It holds no UI

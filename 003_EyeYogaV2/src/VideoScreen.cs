@@ -4,10 +4,8 @@ using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
 using Newtonsoft.Json;
-using WxLib;
 using System;
 using AOT;
-using PridaLia.Logic.Model;
 
 /// <summary>
 /// Static bridge to the native training module: registers callbacks, starts and exits it, and
@@ -68,6 +66,43 @@ public class VideoScreen : MonoBehaviour
     public const int C02_Cb2_Release = 7;
     public const int C02_Cb3_Release = 8;
     public const int C02_CbA_Release = 9;
+
+    /// <summary>
+    /// 训练模式，也是SetModel的参数号：2为左右眼颜色(C02_LR)，4为刺激条纹(C02_BAND)
+    /// </summary>
+    public enum ModelEnum
+    {
+        Simultaneous = 1,
+        Fusion = C02_LR,
+        Stereopsis = 3,
+        Stimulation = C02_BAND,
+    }
+
+    /// <summary>
+    /// SetParam/SetModel的参数号，旧版的C02_常量为同一组参数
+    /// </summary>
+    public enum ParamEnum
+    {
+        TrainModel = C02_MODEL,
+        Simultaneous_LineAlpha = C02_BR01_ALPHA,
+        Fusion_Offset = C02_BR02_OFFSET,
+        Fusion_BgOffset = C02_BR02_OFFSET_BG,
+        LineE = C02_BAND_E,
+        Stimulation_BandColor = C02_BAND_COL_NUM,
+        Lang = C02_LANG,
+        Simultaneous_BgAlpha,
+        Fusion_BgAlpha,
+        Stereopsis_BgAlpha,
+        Stereopsis_Space,
+        Stereopsis_Offset,
+        Stimulation_BandSide,
+    }
+
+    public enum LangEum
+    {
+        cn = 0,
+        en = 1,
+    }
 
 
     [DllImport("user32.dll", EntryPoint = "ShowWindow")]

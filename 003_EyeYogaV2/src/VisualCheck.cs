@@ -1,7 +1,5 @@
-using DTT.Check.Common;
 using EyeYogaV2.Bahaviour;
 using EyeYogaV2.Engine;
-using MXC.Ansel;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -155,7 +155,7 @@ public class CYXDGameManager : MonoBehaviour
         iAction.OpenLevelCompletePanel(() =>
         {
             StartGame();
-        }, gameOverBtnText.text, tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒",isShowCam:true);
+        }, gameOverBtnText.text, tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒");
     }
 
 }

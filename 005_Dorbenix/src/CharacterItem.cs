@@ -1,4 +1,3 @@
-using BVController;
 using DG.Tweening;
 using JALLERO.Stero;
 using System;

@@ -132,7 +132,6 @@ public class ConnectionCharacterGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
 
         GetComponent<Canvas>().worldCamera = BVController.CurrentCamera;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Games._131DragonAndSnake.Scripts;
-using Stero;
 using UnityEngine;
 using UnityEngine.UI;
 using EyeYogaV2.Data;
@@ -94,7 +93,7 @@ public class DragonAndSnakeGame : MonoBehaviour
         }
 
         string nickName;
-        if (Loading.softWareType == (int)SoftWareType.DorraLor)
+        if (Loading.softWareType == (int)Loading.SoftWareType.DorraLor)
         {
             nickName = "Player";
         }

@@ -1,4 +1,3 @@
-using Stero;
 using UnityEngine;
 using UnityEngine.UI;
 

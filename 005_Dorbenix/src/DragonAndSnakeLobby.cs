@@ -38,7 +38,7 @@ public class DragonAndSnakeLobby : MonoBehaviour
         tool0Parent = transform.Find("ToolShow");
         tool1Parent = transform.Find("ToolShow1");
 
-        transform.Find("Portrait/NickName").GetComponent<Text>().text = Data.AccountInfo.Account;
+        transform.Find("Portrait/NickName").GetComponent<Text>().text = EyeYogaV2.Data.AccountInfo.Account;
 
         StartCoroutine(nameof(Start));
 
@@ -48,7 +48,7 @@ public class DragonAndSnakeLobby : MonoBehaviour
 
         transform.Find("Close").GetComponent<Button>().onClick.AddListener(() =>
         {
-            Engine.SceneManager.load_main();
+            EyeYogaV2.Engine.SceneManager.load_main();
         });
         transform.Find("Help").GetComponent<Button>().onClick.AddListener(() =>
         {

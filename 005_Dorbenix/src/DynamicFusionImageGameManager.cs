@@ -142,7 +142,6 @@ public class DynamicFusionImageGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
 
         resultBtn.onClick.AddListener(() =>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using Bvtek.Data;
 using EyeYogaV2.Engine;
 
 /// <summary>

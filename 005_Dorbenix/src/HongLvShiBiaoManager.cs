@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BeiShiYou.SoundAndLanguageToolsPro;
-using ThirdLib.AssetsManagement;
 using UnityEngine;
 using UnityEngine.UI;
 

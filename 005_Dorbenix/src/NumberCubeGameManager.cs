@@ -123,7 +123,6 @@ public class NumberCubeGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

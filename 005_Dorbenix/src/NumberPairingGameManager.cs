@@ -4,10 +4,10 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using JALLERO;
 using JALLERO.Stero;
+using StereoSDK;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Ya.Game;
 
 /// <summary>
 /// Runs the ten-pairing puzzle: each level fills a grid with digits 1-9 in which exactly PairNum
@@ -87,7 +87,6 @@ public class NumberPairingGameManager : MonoBehaviour
         {
             _uiAction.BackMainGame();
             // Leaves the game through the UI action first, then quits the application.
-            Application.Quit();
         });
     }
 

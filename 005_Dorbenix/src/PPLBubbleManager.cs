@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 using System;
-using BeiShiYou;
 
 /// <summary>
 /// The CSharp main entry of the game.
@@ -221,7 +220,7 @@ public class PPLBubbleManager : MonoBehaviour
         _compressorLevel = 0;
 
         PPLSingleton<PPLLevels>.Instance.Load();
-        int index = UnityEngine.Random.Range(0, PPLSingleton<PPLLevels>.Instance.Count-1);
+        int index = UnityEngine.Random.Range(0, PPLSingleton<PPLLevels>.Instance.Count);
         PPLLevelData level =
             PPLSingleton<PPLLevels>.Instance.GetLevel(index);
         _grid.Reset();

@@ -1,4 +1,3 @@
-using BVController;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -61,19 +60,19 @@ public class PingPangGameManager : MonoBehaviour
         // StartGame.
         isGameOver = true;
         JALLERO.Stero.SteroController.gameType = 2;
-        BVController.BVController.StartTime();
-        BVController.BVController.ChangeTreatToCurrent();
-        var camera = BVController.BVController.CurrentCamera;
+        BVController.StartTime();
+        BVController.ChangeTreatToCurrent();
+        var camera = BVController.CurrentCamera;
         camera.orthographic = false;
         camera.fieldOfView = 45;
         camera.transform.position = new Vector3(0, 0, 0);
-        BVController.BVController.ZERO.position = new Vector3(0, 1.24f, -17);
-        BVController.BVController.ZERO.Rotate(new Vector3(36, 0, 0));
+        BVController.ZERO.position = new Vector3(0, 1.24f, -17);
+        BVController.ZERO.Rotate(new Vector3(36, 0, 0));
         if (EyeYogaV2.Engine.TreatManager.currentStage == 4)
         {
             tiyuchang.SetActive(false);
         }
-        JALLERO.Stero.SteroController._instance.CanvasUnderlay.worldCamera = BVController.BVController.CurrentCamera;
+        JALLERO.Stero.SteroController._instance.CanvasUnderlay.worldCamera = BVController.CurrentCamera;
         StartGame();
 
     }
@@ -186,6 +185,6 @@ public class PingPangGameManager : MonoBehaviour
             gameOverContext.text = $"游戏失败 \n 比分：{curScore}:{curAiScore} \n 积分：{curScore * 10000 / curTime}";
         }
         gameOverBtnText.text = "再玩一次";
-        BVController.BVController.UI.OpenGameoverPanel("游戏结束");
+        BVController.UI.OpenGameoverPanel("游戏结束");
     }
 }

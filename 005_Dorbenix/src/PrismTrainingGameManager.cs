@@ -97,7 +97,6 @@ public class PrismTrainingGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(delegate
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
         resultBtn.onClick.AddListener(delegate
         {

@@ -133,7 +133,6 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

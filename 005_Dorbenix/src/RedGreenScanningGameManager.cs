@@ -121,7 +121,6 @@ public class RedGreenScanningGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(delegate 
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
         resultBtn.onClick.AddListener(delegate
         {

@@ -224,7 +224,6 @@ public class RegulatoryTrainingManager : MonoBehaviour
         {
             _uiAction.BackMainGame();
 
-            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

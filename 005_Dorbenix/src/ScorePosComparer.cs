@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
-using PaokuEngine;
 
 /// <summary>
 /// Sorts highest score first: returning 1 when x is lower puts 50 before 20. Equal scores compare

@@ -178,7 +178,6 @@ public class StaticFusionImageGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
-            Application.Quit();
         });
 
         resultBtn.onClick.AddListener(() =>

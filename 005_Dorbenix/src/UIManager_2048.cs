@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using JALLERO.Stero;
-using uGUIExpand;
-using BeiShiYou;
 
 /// <summary>
 /// Screen controller for the 2048 game. Instance is only set in Awake, so other scripts should read
@@ -99,9 +97,8 @@ public class UIManager_2048 : MonoBehaviour
     public void BackEvt()
     {
         sound.PlayOneShot(click);
-        // The click is played before leaving, and Application.Quit does nothing in the editor.
+        // The click is played before leaving.
         uiAction.BackMainGame();
-        Application.Quit();
     }
 
     public UIAction GetUiAction()

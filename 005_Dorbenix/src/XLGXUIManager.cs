@@ -1,15 +1,9 @@
 using DG.Tweening.Core.Easing;
 using DG.Tweening;
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Networking;
-using CustomUI.ScreenAdapter;
-using Bvtek;
-using Balance.Analytics;
-using Balance.UIElement;
-using Balance.Ad;
 
 /// <summary>
 /// Level flow, sounds and result panel for the tile game. Other classes reach it through Ins, which
@@ -68,9 +62,9 @@ public class XLGXUIManager : UIAction
         StartGameSelect();
 
         JALLERO.Stero.SteroController.gameType = 0;
-        Bvtek.BVController.StartTime();
+        BVController.StartTime();
         BVController.GameCanvas = canvas;
-        Bvtek.BVController.ChangeTreatToCurrent();
+        BVController.ChangeTreatToCurrent();
     }
 
 

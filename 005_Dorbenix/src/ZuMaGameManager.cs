@@ -214,9 +214,9 @@ public class ZuMaGameManager : UIAction
     /// </summary>
     void FirstSegmentMove()
     {
-        // count is the total the start hole emits for this scene, and ballPool.counter is how many
+        // count is the total the start hole emits for this level, and ballPool.counter is how many
         // are out.
-        int count = ZuMaGameStrategy.SpawnBallCount(SceneManager.GetActiveScene().buildIndex); ;
+        int count = ZuMaGameStrategy.SpawnBallCount(ZuMaGameData.LevelIndex); ;
         // With no segment left and quota remaining, one ball is seeded and the frame ends.
         while (ballPool.counter < count && ballSegmentList.Count == 0)
         {

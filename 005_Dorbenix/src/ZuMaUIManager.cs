@@ -1,4 +1,3 @@
-using Bvtek;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;

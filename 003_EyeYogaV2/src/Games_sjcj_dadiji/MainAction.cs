@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EyeYogaV2.Engine;
-using BLL;
 
 namespace Games_sjcj_dadiji
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using BLL;
 using EyeYogaV2.Engine;
 
 namespace Games_sjjx_011

@@ -280,7 +280,7 @@ namespace GoldMiner
         public void BtnReset()
         {
             Gross_Score = 0;
-            SceneManager.LoadScene(0);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         }
     }
 }

@@ -162,7 +162,7 @@ namespace Maze
                 targetGridPosition = newPos;
                 targetWorldPosition = mazeVisualizer.GetWorldPosition(targetGridPosition.x, targetGridPosition.y);
                 // 更新玩家位置
-                transform.position = targetWorldPosition*moveUnit;
+                transform.position = targetWorldPosition;
                 
                 currentGridPosition = targetGridPosition;
                 // The goal is only checked after a successful step.

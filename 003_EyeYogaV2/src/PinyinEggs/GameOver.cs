@@ -22,7 +22,7 @@ namespace PinyinEggs
             // The record is uploaded first. Then the score is cleared before the scene at build
             // index 0 loads, so the next game starts from 0.
             TreatManager.LastGameScore = 0;
-            SceneManager.LoadScene(0);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace PinyinEggs
     public enum pinyinType
     {
         None = 0,
+        EmptyPinyin = None,
         b = 1,
         p = 2,
         m = 3,

@@ -14,10 +14,10 @@ namespace Scripts
     {
       switch (toolType)
       {
-        case ToolType_lts_001.TIME_PLUS:
+        case ToolType_lts_001.TimePlus:
           break;
         
-        case ToolType_lts_001.TIME_DECREASE:
+        case ToolType_lts_001.TimeDecrease:
           break;
         default:
           break;

@@ -14,6 +14,13 @@ namespace XLuaTest
     [CSharpCallLua]
     public delegate MyStruct CustomValueTypeParam(MyStruct p);
 
+    /// <summary>
+    /// A value type passed to and from Lua through CustomValueTypeParam.
+    /// </summary>
+    public struct MyStruct
+    {
+    }
+
     [CSharpCallLua]
     public delegate decimal DecimalParam(decimal p);
 

@@ -1,10 +1,8 @@
-using BVTEK;
 using DG.Tweening;
 using EyeYogaV2;
 using EyeYogaV2.Data;
 using EyeYogaV2.Engine;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;

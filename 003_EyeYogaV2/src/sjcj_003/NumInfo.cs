@@ -31,9 +31,9 @@ namespace sjcj_003
                 // and turning the text black.
                 transform.localScale = new Vector3(1, 1, 1);
                 Text t = transform.GetChild(0).GetComponent<Text>();
-                if (t.GetComponent<Shadow>() != null)
+                if (t.GetComponent<UnityEngine.UI.Shadow>() != null)
                 {
-                    t.GetComponent<Shadow>().enabled = false;
+                    t.GetComponent<UnityEngine.UI.Shadow>().enabled = false;
                 }
                 if (t.GetComponent<Outline>() != null)
                 {

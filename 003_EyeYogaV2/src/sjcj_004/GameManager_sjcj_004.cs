@@ -1,5 +1,4 @@
 using UnityEngine;
-using EyeYogaV2.Visual;
 using EyeYogaV2.Engine;
 using System;
 using static UnityEngine.GraphicsBuffer;

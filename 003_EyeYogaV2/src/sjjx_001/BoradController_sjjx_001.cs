@@ -1,4 +1,3 @@
-using JALLERO.Data;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -23,7 +23,7 @@ namespace sjjx_009
         }
 
         public void BtnReset() {
-            SceneManager.LoadScene(0);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         }
 
         void BornFish() {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using GameRoot_015 = sjjx_017.GameRoot_017;
 
 namespace sjjx_015
 {

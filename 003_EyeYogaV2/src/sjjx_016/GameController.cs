@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using BLL;
 using EyeYogaV2.Engine;
 namespace sjjx_016
 {

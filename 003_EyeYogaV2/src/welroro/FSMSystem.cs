@@ -115,7 +115,7 @@ namespace welroro
         {
             // The transition must be defined on the current state; otherwise an error is logged
             // and the state is unchanged.
-            if (trans == Transition.NullTrans)
+            if (trans == Transition.NullTransition)
             {
                 //预计状态转换为空,
                 Debug.LogError("FSM ERROR: NullTransition is not allowed for a real transition");

@@ -1,4 +1,3 @@
-using BVSDK;
 using UnityEngine;
 using UnityEngine.UI;
 

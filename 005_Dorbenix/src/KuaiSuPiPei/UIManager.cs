@@ -1,4 +1,3 @@
-using BVSDK;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Bvtek;
-using BVSDK;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;

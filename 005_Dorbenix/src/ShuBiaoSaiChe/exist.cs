@@ -1,9 +1,7 @@
-using BeiShiYou;
 using DG.Tweening;
 using EyeYogaV2.Engine;
 using JALLERO.Stero;
 using UnityEngine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace ShuBiaoSaiChe
 {

@@ -1,4 +1,3 @@
-using BVController;
 using System.Collections.Generic;
 using UnityEngine;
 

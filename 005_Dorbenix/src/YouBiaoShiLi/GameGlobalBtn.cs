@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace YouBiaoShiLi
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using EyeYogaV2.Engine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using JALLERO.Stero;
@@ -165,7 +164,7 @@ namespace YouBiaoShiLi
 
         public void restart()
         {
-            SceneManager.LoadScene(0);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         }
 
         public void resetLevel()

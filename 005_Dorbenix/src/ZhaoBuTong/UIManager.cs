@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Garmevia.api;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application, Debug, Screen and PlayerPrefs (the Unity engine). The host
+// Stand-in for UnityEngine.Application, Debug, Screen, PlayerPrefs and GUIUtility (the Unity engine). The host
 // sets the folders and the platform; PlayerPrefs are kept in a file under the persistent folder.
 using System;
 using System.Collections.Generic;
@@ -357,5 +357,11 @@ namespace UnityEngine
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
         }
+    }
+
+    /// <summary>The system clipboard, kept in memory.</summary>
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer = "";
     }
 }

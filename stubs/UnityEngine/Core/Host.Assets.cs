@@ -177,7 +177,7 @@ namespace UnityEngine.StandIn
             return o;
         }
 
-        /// <summary>Fills every unset serialized field of the object's behaviours (and its children's) with a blank placeholder named after the field.</summary>
+        /// <summary>Fills every unset serialized field shown in the inspector of the object's behaviours (and its children's) with a blank placeholder named after the field.</summary>
         public static void FillPlaceholders(GameObject root)
         {
             FillPlaceholders(root, 0);
@@ -197,7 +197,8 @@ namespace UnityEngine.StandIn
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.IsSerialized(f)) continue;
+                    // A field hidden from the inspector was never set in a prefab: it stays as the code leaves it.
+                    if (!Cloner.IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
                     object value = f.GetValue(target);
                     if (value is Object ? (Object)value != null : value != null) continue;
                     object made = MakePlaceholder(f.FieldType, f.Name, owner, depth);

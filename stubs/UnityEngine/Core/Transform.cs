@@ -361,6 +361,13 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
+        // The old overload: turns about a world axis through the object's own position, the angle
+        // in radians.
+        public void RotateAround(Vector3 axis, float angle)
+        {
+            RotateAround(position, axis, angle * Mathf.Rad2Deg);
+        }
+
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -103,9 +103,17 @@ namespace UnityEngine
         private float timeValue;
         private float delayLeft;
         private bool delayed;
+        private float volumeValue = 1f;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
+
+        /// <summary>The volume, kept between 0 and 1 as in the engine.</summary>
+        public float volume
+        {
+            get { return volumeValue; }
+            set { volumeValue = float.IsNaN(value) ? 0f : Math.Max(0f, Math.Min(1f, value)); }
+        }
+
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
@@ -137,9 +145,17 @@ namespace UnityEngine
             set { timeValue = clip == null || clip.frequency == 0 ? 0f : (float)value / clip.frequency; }
         }
 
+        /// <summary>As in the engine, a source that is disabled or on an inactive object does not play.</summary>
+        private bool CanPlay()
+        {
+            if (isActiveAndEnabled) return true;
+            Debug.LogWarning("Can not play a disabled audio source");
+            return false;
+        }
+
         public void Play()
         {
-            if (ReferenceEquals(clip, null) || clip == null) return;
+            if (clip == null || !CanPlay()) return;
             delayed = false;
             paused = false;
             playing = true;
@@ -156,7 +172,7 @@ namespace UnityEngine
         /// <summary>Plays after that many seconds of the frame loop.</summary>
         public void PlayDelayed(float delay)
         {
-            if (clip == null) return;
+            if (clip == null || !CanPlay()) return;
             if (delay <= 0f)
             {
                 Play();
@@ -182,7 +198,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null) return;
+            if (clip == null || !CanPlay()) return;
             Host.RecordSound(clip);
         }
 
@@ -231,7 +247,12 @@ namespace UnityEngine
         bool IMediaTicking.MediaTick()
         {
             if (this == null) return false;
-            if (!isActiveAndEnabled) return playing || delayed;
+            if (!isActiveAndEnabled)
+            {
+                // As in the engine, disabling a source (or its object) stops it.
+                Stop();
+                return false;
+            }
             float dt = Time.unscaledDeltaTime;
             if (delayed)
             {

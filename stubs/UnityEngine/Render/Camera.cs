@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Camera and CameraClearFlags (the Unity engine): a camera keeps its
 // settings; Camera.main, allCameras and the screen/viewport/world conversions are real math for
 // orthographic and perspective cameras over Screen.width/height (or the target texture's size).
-// Drawing is inert: Render() draws nothing.
+// Drawing is inert: Render() draws no objects, it only clears a target texture to a solid colour.
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -132,9 +132,14 @@ namespace UnityEngine
             get { return (int)pixelRect.height; }
         }
 
-        /// <summary>Draws nothing: rendering is inert in the stand-in.</summary>
+        /// <summary>Draws no objects (rendering is inert); a solid-colour camera clears its target texture to its background colour.</summary>
         public void Render()
         {
+            RenderTexture target = targetTexture;
+            if (target == null || clearFlags != CameraClearFlags.SolidColor) return;
+            Color[] pixels = target.Pixels(true);
+            Color c = backgroundColor;
+            for (int i = 0; i < pixels.Length; i++) pixels[i] = c;
         }
 
         // ---------------- conversions ----------------

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WebCamTexture, WebCamDevice, WebCamKind, SystemInfo, DeviceType, Handheld, Cursor,
+// Stand-in for UnityEngine.WebCamTexture, WebCamDevice, WebCamKind, SystemInfo, DeviceType, Cursor,
 // CursorMode and CursorLockMode (the Unity engine): there is no camera hardware (the host may add
 // fake devices; a playing webcam texture gives blank frames), the system facts are this machine's
 // (the device id is stable per machine), and the cursor keeps what is set on it.
@@ -264,13 +264,6 @@ namespace UnityEngine
         public static bool supportsComputeShaders
         {
             get { return true; }
-        }
-    }
-
-    public static class Handheld
-    {
-        public static void Vibrate()
-        {
         }
     }
 

@@ -27,15 +27,6 @@ namespace UnityEngine
         {
             Texture.CopyPixels(source, dest);
         }
-
-        public static void Blit(Texture source, Material mat)
-        {
-        }
-
-        public static void CopyTexture(Texture src, Texture dst)
-        {
-            Texture.CopyPixels(src, dst);
-        }
     }
 
     public class ComputeShader : Object
@@ -249,13 +240,6 @@ namespace UnityEngine
             {
                 Debug.LogError("Failed to store screen shot (" + filename + "): " + e.Message);
             }
-        }
-
-        public static Texture2D CaptureScreenshotAsTexture()
-        {
-            Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGBA32, false);
-            t.blankColor = new Color(0f, 0f, 0f, 1f);
-            return t;
         }
     }
 

@@ -1,18 +1,26 @@
-// Stand-in for UnityEngine.Renderer, MeshRenderer, MeshFilter, Mesh, SkinnedMeshRenderer,
-// SpriteRenderer, SpriteDrawMode, LineRenderer, TrailRenderer, TextMesh, Font, Light and LightType
+// Stand-in for UnityEngine.Renderer, MeshRenderer, MeshFilter, Mesh, SpriteRenderer,
+// SpriteDrawMode, LineRenderer, TrailRenderer, TextMesh, Font, Light and LightType
 // (the Unity engine): renderers keep their settings and materials (reading `material` makes the
 // renderer's own copy of the shared material on first use, as Unity does); bounds come from the
 // transform; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
     public class Renderer : Component
     {
+        // Which renderer made (or was given) a material as its own. Kept outside the renderers so that
+        // an Instantiate copy, which shares the materials, makes its own instance on first use.
+        private static readonly ConditionalWeakTable<Material, Renderer> owners = new ConditionalWeakTable<Material, Renderer>();
         private Material[] shared = new Material[0];
-        private bool[] instanced = new bool[0];
+
+        static Renderer()
+        {
+            RenderStatics.OnReset(() => owners.Clear());
+        }
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
@@ -20,7 +28,7 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public bool receiveShadows { get; set; } = true;
 
-        /// <summary>The shared material a renderer of this kind starts with (none).</summary>
+        /// <summary>The name of the shared material a renderer of this kind starts with (none).</summary>
         internal virtual string DefaultMaterialName
         {
             get { return null; }
@@ -32,7 +40,12 @@ namespace UnityEngine
             Material m = new Material(Shader.Find("Sprites/Default"));
             m.name = DefaultMaterialName;
             shared = new[] { m };
-            instanced = new[] { false };
+        }
+
+        private bool Owns(Material m)
+        {
+            Renderer owner;
+            return owners.TryGetValue(m, out owner) && ReferenceEquals(owner, this);
         }
 
         public Material sharedMaterial
@@ -45,11 +58,8 @@ namespace UnityEngine
             set
             {
                 Material[] s = shared.Length > 0 ? (Material[])shared.Clone() : new Material[1];
-                bool[] i = instanced.Length > 0 ? (bool[])instanced.Clone() : new bool[1];
                 s[0] = value;
-                i[0] = false;
                 shared = s;
-                instanced = i;
             }
         }
 
@@ -60,14 +70,10 @@ namespace UnityEngine
                 EnsureDefault();
                 return (Material[])shared.Clone();
             }
-            set
-            {
-                shared = value == null ? new Material[0] : (Material[])value.Clone();
-                instanced = new bool[shared.Length];
-            }
+            set { shared = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
 
-        /// <summary>This renderer's own material: the shared one is copied on first use ("name (Instance)").</summary>
+        /// <summary>This renderer's own material: the shared one is copied on first use ("name (Instance)"); one set here is its own.</summary>
         public Material material
         {
             get
@@ -82,12 +88,7 @@ namespace UnityEngine
             set
             {
                 sharedMaterial = value;
-                if (instanced.Length > 0)
-                {
-                    bool[] i = (bool[])instanced.Clone();
-                    i[0] = true;
-                    instanced = i;
-                }
+                if (value != null) owners.AddOrUpdate(value, this);
             }
         }
 
@@ -103,24 +104,23 @@ namespace UnityEngine
             set
             {
                 sharedMaterials = value;
-                bool[] i = new bool[shared.Length];
-                for (int k = 0; k < i.Length; k++) i[k] = true;
-                instanced = i;
+                foreach (Material m in shared)
+                {
+                    if (m != null) owners.AddOrUpdate(m, this);
+                }
             }
         }
 
         private Material Instance(int index)
         {
             Material m = shared[index];
-            if (m == null || instanced[index]) return m;
+            if (m == null || Owns(m)) return m;
             Material copy = new Material(m);
             copy.name = m.name + " (Instance)";
+            owners.AddOrUpdate(copy, this);
             Material[] s = (Material[])shared.Clone();
-            bool[] i = (bool[])instanced.Clone();
             s[index] = copy;
-            i[index] = true;
             shared = s;
-            instanced = i;
             return copy;
         }
 
@@ -162,57 +162,19 @@ namespace UnityEngine
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-        public Transform rootBone { get; set; }
-        public Transform[] bones { get; set; } = new Transform[0];
-
-        internal override Bounds LocalBounds
-        {
-            get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); }
-        }
-    }
-
     public class MeshFilter : Component
     {
-        private Mesh meshValue;
-        private bool meshOwned;
+        public Mesh sharedMesh { get; set; }
 
-        public Mesh sharedMesh
-        {
-            get { return meshValue; }
-            set
-            {
-                meshValue = value;
-                meshOwned = false;
-            }
-        }
-
-        /// <summary>This filter's own mesh: the shared one is copied on first use, an empty one made when there is none.</summary>
+        /// <summary>The filter's mesh (the shared one; an empty one is made when there is none).</summary>
         public Mesh mesh
         {
             get
             {
-                if (meshValue == null)
-                {
-                    meshValue = new Mesh();
-                    meshOwned = true;
-                }
-                else if (!meshOwned)
-                {
-                    Mesh copy = (Mesh)Instantiate(meshValue);
-                    copy.name = meshValue.name + " Instance";
-                    meshValue = copy;
-                    meshOwned = true;
-                }
-                return meshValue;
+                if (sharedMesh == null) sharedMesh = new Mesh();
+                return sharedMesh;
             }
-            set
-            {
-                meshValue = value;
-                meshOwned = true;
-            }
+            set { sharedMesh = value; }
         }
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JALLERO.Stero;
 using UnityEngine;
 using UnityEngine.UI;
-using Descartes;
 
 namespace EyeYogaV2.Bahaviour
 {

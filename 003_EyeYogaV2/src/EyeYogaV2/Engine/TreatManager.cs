@@ -14,6 +14,21 @@ namespace EyeYogaV2.Engine
 
     public class TreatManager : MonoBehaviour
     {
+        /// <summary>
+        /// 训练类型 (currentStage)
+        /// </summary>
+        public enum VisionTrainType { SimultaneousVision = 0, FusionVision = 1, SteroVison = 2, VisionAcuity = 3, VisionAcuity1 = 4 }
+
+        /// <summary>
+        /// 主导眼 (同时视检测结果 AdjuectData.mainEye)
+        /// </summary>
+        public enum EyeType { 左眼为主导眼, 右眼为主导眼, 左眼被抑制, 右眼被抑制, 正常, 斜视 }
+
+        /// <summary>
+        /// 右眼+左眼 方案的完成状态 (TreatPlan.eyeCompletedStatus)
+        /// </summary>
+        public enum EyeCompletedStatus { NoComplete = 0, LeftComplete = 1 }
+
         public static bool IsLogin = false;
 
         public static List<TreatPlan> treatPlanLists = new List<TreatPlan>();
@@ -433,7 +448,7 @@ namespace EyeYogaV2.Engine
         {
             // Results are stored only when the last scene was a check scene. The same five
             // stage-indexed keys are read back by GetLastCheck in standalone mode.
-            if (SceneManager.lastSceneInfo.sceneType == ESceneType.Check)
+            if (SceneManager.lastSceneInfo.sceneType == SceneType.Check)
             {
                 switch (currentStage)
                 {

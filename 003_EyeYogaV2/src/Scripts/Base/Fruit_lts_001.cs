@@ -49,17 +49,17 @@ namespace Scripts.Base
         
       // The previous selection's marker is set to the same state as this tile, before this tile is
       // recorded as the new prevSelected.
-      if (GameManager._INSTANCE.prevSelected != null)
-        GameManager._INSTANCE.prevSelected.transform.GetChild(1).gameObject.SetActive(isSelected);
+      if (lts_001.GameManager._INSTANCE.prevSelected != null)
+        lts_001.GameManager._INSTANCE.prevSelected.transform.GetChild(1).gameObject.SetActive(isSelected);
 
       this.transform.GetChild(1).gameObject.SetActive(isSelected);
 
       if (isSelected)
       {
-        GameManager._INSTANCE.prevSelected = this.gameObject;
+        lts_001.GameManager._INSTANCE.prevSelected = this.gameObject;
       }
       else {
-        GameManager._INSTANCE.prevSelected = null;
+        lts_001.GameManager._INSTANCE.prevSelected = null;
       }
       
     }

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.DanRenPingPangQiu
 {

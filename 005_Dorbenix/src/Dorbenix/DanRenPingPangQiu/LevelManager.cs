@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.DanRenPingPangQiu
 {

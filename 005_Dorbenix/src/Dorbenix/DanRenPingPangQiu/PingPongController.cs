@@ -1,6 +1,5 @@
 using UnityEngine.EventSystems;
 using UnityEngine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.DanRenPingPangQiu
 {

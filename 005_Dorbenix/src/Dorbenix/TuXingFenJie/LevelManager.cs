@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.TuXingFenJie
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JALLERO.Stero;
 using UnityEngine;
 using UnityEngine.UI; // 必须引入
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.ZhaoZiMu
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BVController = BeiShiYou.BeiShiYou_Controller;
 
 namespace Dorbenix.ZhaoZiMu
 {

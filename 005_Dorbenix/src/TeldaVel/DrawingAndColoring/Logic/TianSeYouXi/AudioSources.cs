@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TeldaVel.DrawingAndColoring.Logic.ScriptableObjects;
 namespace TeldaVel.DrawingAndColoring.Logic.TianSeYouXi
 {
     [DisallowMultipleComponent]

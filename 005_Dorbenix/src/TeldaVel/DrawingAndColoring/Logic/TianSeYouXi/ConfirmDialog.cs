@@ -1,5 +1,3 @@
-using TeldaVel.DrawingAndColoring.Logic.Analytics;
-using TeldaVel.DrawingAndColoring.Logic.Saving;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace yd3d_002
+{
+    /// <summary>
+    /// Sound of a cleared row, at the saved effect volume.
+    /// </summary>
+    public class AudioManageryd_002 : MonoBehaviour
+    {
+        public AudioClip lineClearClip;//消除音效
+
+        public void PlayLineClear()
+        {
+            AudioSource.PlayClipAtPoint(lineClearClip, BVController.CurrentCamera.transform.position, float.Parse(Edata.GetData("Sound_Sound", "0")));
+        }
+    }
+}

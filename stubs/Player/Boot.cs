@@ -1,0 +1,49 @@
+// Part of the start (stubs/Player): what the Unity player does before the first scene, shared by the
+// console start and the tests: the asset folders of the five parts, the server the program talks
+// to, the [RuntimeInitializeOnLoadMethod] methods, the start scene and the prefabs.
+using System;
+using System.IO;
+using UnityEngine.StandIn;
+
+namespace StandIn.Player
+{
+    public static class Boot
+    {
+        /// <summary>The repository's root: the folder holding Program.csproj, above the given one.</summary>
+        public static string FindRoot(string from)
+        {
+            string dir = Path.GetFullPath(from);
+            while (dir != null && !File.Exists(Path.Combine(dir, "Program.csproj")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return dir;
+        }
+
+        /// <summary>The project's asset folders: each part's src (whose Assets/... files load as text assets).</summary>
+        public static void SetAssetRoots(string root)
+        {
+            Host.AssetRoots.Clear();
+            foreach (string part in Directory.GetDirectories(root, "00*"))
+            {
+                Host.AssetRoots.Add(Path.Combine(part, "src"));
+            }
+        }
+
+        /// <summary>
+        /// Before the start scene loads: points every server address the program can choose at the
+        /// server (the start, the first-launch setup, the login's and the log panel's switches), runs
+        /// the [RuntimeInitializeOnLoadMethod] methods, registers the start scene and the prefabs.
+        /// </summary>
+        public static void Prepare(string serverUrl)
+        {
+            FrameContext.Install();
+            Setting.URLServerChina = serverUrl;
+            Setting.URLServerChinaIP = serverUrl;
+            Setting.URLServerAfrica = serverUrl;
+            Host.RunInitializeOnLoadMethods(typeof(Loading).Assembly);
+            Host.RegisterScene(StartScene.Name, StartScene.Create);
+            Prefabs.RegisterAll();
+        }
+    }
+}

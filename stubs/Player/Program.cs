@@ -1,0 +1,90 @@
+// The start (stubs/Player): a console program that does the Unity player's part for the program and
+// no more. `dotnet run --project stubs/Player [-- --data DIR] [--quiet]` starts the maker's server
+// stand-in on 127.0.0.1, sets the player's folders (persistent data in ~/.eyeyoga or DIR), points
+// the program at the server, runs the [RuntimeInitializeOnLoadMethod] methods, loads the start
+// scene and then steps frames and does the user's actions read from standard input (see Session).
+// It prints the program's log (--quiet: warnings and errors only) and stops on Application.Quit,
+// `quit` or the end of the input.
+using System;
+using System.IO;
+using System.Text;
+using StandIn.Server;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace StandIn.Player
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            Console.OutputEncoding = Encoding.UTF8;
+            string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".eyeyoga");
+            bool quiet = false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--data" && i + 1 < args.Length)
+                {
+                    data = args[++i];
+                }
+                else if (args[i] == "--quiet")
+                {
+                    quiet = true;
+                }
+            }
+            string root = Boot.FindRoot(AppContext.BaseDirectory) ?? Boot.FindRoot(Directory.GetCurrentDirectory());
+            if (root == null)
+            {
+                Console.Error.WriteLine("Run it from the repository: no Program.csproj above " + AppContext.BaseDirectory);
+                return 1;
+            }
+            string assets = Path.Combine(root, "003_EyeYogaV2", "src", "Assets");
+            using (ServerHost server = ServerHost.Start())
+            {
+                Console.WriteLine("server stand-in: " + server.BaseUrl + "  data: " + Path.GetFullPath(data));
+                Host.LogWriter = (type, text) =>
+                {
+                    if (!quiet || type != LogType.Log)
+                    {
+                        Console.WriteLine((type == LogType.Log ? "  log: " : "  " + type.ToString().ToLowerInvariant() + ": ") + text);
+                    }
+                };
+                Host.SetFolders(Path.GetFullPath(data), Path.Combine(assets, "StreamingAssets"), assets);
+                Host.SetScreen(1920, 1080);
+                Boot.SetAssetRoots(root);
+                UnityEngine.Random.InitState(Environment.TickCount);
+                Boot.Prepare(server.BaseUrl);
+                Host.LoadScene(StartScene.Name);
+                Session session = new Session(Console.WriteLine);
+                Session.Settle(1f);
+                session.PrintChanges();
+                bool echo = Console.IsInputRedirected;
+                while (!Host.QuitRequested)
+                {
+                    if (!echo)
+                    {
+                        Console.Write("> ");
+                    }
+                    string line = Console.ReadLine();
+                    if (line == null)
+                    {
+                        break;
+                    }
+                    if (echo && line.Trim().Length > 0)
+                    {
+                        Console.WriteLine("> " + line.Trim());
+                    }
+                    if (!session.Do(line))
+                    {
+                        break;
+                    }
+                }
+                if (Host.QuitRequested)
+                {
+                    Console.WriteLine("Application.Quit");
+                }
+            }
+            return 0;
+        }
+    }
+}
