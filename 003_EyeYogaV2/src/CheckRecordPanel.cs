@@ -291,15 +291,15 @@ public class CheckRecordPanel : MonoBehaviour
         {
             return string.Empty;
         }
-        // Details are ';'-separated with convergence at index 2 and divergence at index 3; fewer
-        // fields throw and the row shows nothing.
+        // Details are ';'-separated as FusionCheck writes them, with divergence (散开度) at index 2
+        // and convergence (集合度) at index 3; fewer fields throw and the row shows nothing.
         try
         {
             String[] detail = d.Split(';');
-            String convergence = detail[2];//集合度
-            String divergence = detail[3];//散开度
+            String convergence = detail[2];//散开度
+            String divergence = detail[3];//集合度
             StringBuilder result = new StringBuilder();
-            if (convergence.Contains("集合度:0") || convergence.Contains("Convergence:0.00°"))
+            if (convergence.Contains("散开度:0.00°") || convergence.Contains("Divergence:0.00°"))
             {
                 result.Append(TipsController.Text("散开度") + " " + TipsController.Text("不存在"));
             }
@@ -309,7 +309,7 @@ public class CheckRecordPanel : MonoBehaviour
             }
 
             result.Append(" ");
-            if (divergence.Contains("集合度:0") || divergence.Contains("Divergence:0.00°"))
+            if (divergence.Contains("集合度:0.00°") || divergence.Contains("Convergence:0.00°"))
             {
                 result.Append(TipsController.Text("集合度") + " " + TipsController.Text("不存在"));
             }

@@ -296,10 +296,11 @@ public class FusionCheck : MonoBehaviour
     public void State6()
     {
         timeRemain = 5;
-        // Degrees are negated for display. Divergence was computed from a positive offset and
-        // convergence from a stored sign, and the results follow that convention.
-        string sanKai = string.Format("{0}：{1:F2}°", TipsController.Text("散开度"), -degSanKaiLast);
-        string jiHe = string.Format("{0}：{1:F2}°", TipsController.Text("集合度"), -degJiHeLast);
+        // Degrees are negated for display (as 0 - x, so that a 0° result shows as 0.00, not -0.00).
+        // Divergence was computed from a positive offset and convergence from a stored sign, and
+        // the results follow that convention.
+        string sanKai = string.Format("{0}：{1:F2}°", TipsController.Text("散开度"), 0 - degSanKaiLast);
+        string jiHe = string.Format("{0}：{1:F2}°", TipsController.Text("集合度"), 0 - degJiHeLast);
         textResult.text = sanKai + '\n' + jiHe;
 
         StringBuilder material = new StringBuilder();
@@ -307,9 +308,9 @@ public class FusionCheck : MonoBehaviour
         material.Append(";");
         material.Append($"散开距离:{offsetSanKaiLast}");
         material.Append(";");
-        material.Append($"{TipsController.Text("散开度")}:{-degSanKaiLast:F2}°");
+        material.Append($"{TipsController.Text("散开度")}:{0 - degSanKaiLast:F2}°");
         material.Append(";");
-        material.Append($"{TipsController.Text("集合度")}:{-degJiHeLast:F2}°");
+        material.Append($"{TipsController.Text("集合度")}:{0 - degJiHeLast:F2}°");
         TreatManager.SetChackResult("正常", material.ToString(), "");
 
         dialogFinish.SetActive(true);

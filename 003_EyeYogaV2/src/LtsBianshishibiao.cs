@@ -219,8 +219,8 @@ public class LtsBianshishibiao : MonoBehaviour
         if (correctIndex != 0)
             randomPoint.SetActive(correctIndex, false);
 
-        // The upper bound is exclusive, so layer 26 is never the target.
-        correctIndex = Random.Range(1, 26);
+        // The upper bound is exclusive, so the target is one of layers 1..26.
+        correctIndex = Random.Range(1, 27);
         RePlayShowItem(correctIndex);
         randomPoint.SetActive(correctIndex, true);
         randomPoint.SetOffset(correctIndex, -BVController.changeDisPix);
@@ -304,9 +304,8 @@ public class LtsBianshishibiao : MonoBehaviour
     int newIndex;
     void GetIndex()
     {
-        // The exclusive upper bound means the last entry of list_gos is never picked as a filler
-        // point.
-        newIndex = Random.Range(0, list_gos.Count - 1);
+        // The upper bound is exclusive, so any entry of list_gos can be a filler point.
+        newIndex = Random.Range(0, list_gos.Count);
         if (list_showIndex.Contains(newIndex))
         {
             GetIndex();

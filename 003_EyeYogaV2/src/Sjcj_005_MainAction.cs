@@ -95,7 +95,7 @@ public class Sjcj_005_MainAction : MonoBehaviour
         StartCoroutine(CreatWall());
         StartCoroutine(CreatCloud());
         this.gameObject.GetComponent<Rigidbody2D>().simulated = true;
-        bg.GetComponent<Sjcj_005_bgRoll>().enabled = false;
+        bg.GetComponent<Sjcj_005_bgRoll>().enabled = true;
         daojishi_time_txt.gameObject.SetActive(false);
     }
 

@@ -75,8 +75,8 @@ public class Tss_001_MainControl : MonoBehaviour {
     void Start () {
         score = 0;
         BVController.UI.SetScoreText(score.ToString());
-        BVController.UI.SetGuanKaText(guangakaNumber.ToString());
         guangakaNumber = 1;
+        BVController.UI.SetGuanKaText(guangakaNumber.ToString());
         // Each level starts with 10 shells; CheckNextGame resets this again on level clear.
         PaodanNumber = 10;
         paodanText.text = (PaodanNumber ).ToString();

@@ -79,7 +79,7 @@ public class stardetectiveGame : MonoBehaviour
         };
         run = true;
         levelIndex = Edata.stardetective_level;
-        currentLevelTime = 180;
+        time = 180;
 
         level = GameObject.Instantiate(lv[levelIndex]);
         level.SetActive(true);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Flies out along world forward, turns back once it climbs to y 2, and resets once it drops below
+/// Flies straight up, turns back once it climbs to y 2, and resets once it drops below
 /// y -3.
 /// </summary>
 public class BiShouSuArrow : MonoBehaviour
@@ -26,7 +26,7 @@ public class BiShouSuArrow : MonoBehaviour
     {
         isMoving = true;
         isCanMove = true;
-        fangXiang = Vector3.forward;
+        fangXiang = Vector3.up;
         shengZi[0].gameObject.SetActive(true);
         shengZi[1].gameObject.SetActive(false);
     }

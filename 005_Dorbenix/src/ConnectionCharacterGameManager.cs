@@ -132,6 +132,7 @@ public class ConnectionCharacterGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
 
         GetComponent<Canvas>().worldCamera = BVController.CurrentCamera;

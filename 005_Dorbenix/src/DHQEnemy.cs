@@ -39,7 +39,7 @@ public class DHQEnemy : MonoBehaviour
         float angle = Random.Range(-45f, 45f);
 
         //设置一个从左下角到右上角的方向向量
-        Vector2 bottomLeftToTopRightDirection = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle));
+        Vector2 bottomLeftToTopRightDirection = new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
 
         //设置力
         rigidbody.AddForce(bottomLeftToTopRightDirection * forceMut, ForceMode2D.Impulse);

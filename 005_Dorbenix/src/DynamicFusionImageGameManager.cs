@@ -142,6 +142,7 @@ public class DynamicFusionImageGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
 
         resultBtn.onClick.AddListener(() =>
@@ -173,6 +174,8 @@ public class DynamicFusionImageGameManager : MonoBehaviour
         gameTime = 180;
         _start = true;
         speedLevel = 1;
+        gameAverageDegree = 0;
+        gameMaxDegree = 0;
         SetGameImage();
         // Types 1 and 3 allow separation up to 30 degrees, the others up to 20.
         if (trainType == 3 || trainType == 1)

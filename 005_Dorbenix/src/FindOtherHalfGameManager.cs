@@ -73,6 +73,8 @@ public class FindOtherHalfGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            // The return button also quits the application after going back to the main game.
+            Application.Quit();
         });
     }
 

@@ -204,6 +204,28 @@ public class HRDGameManager : MonoBehaviour
             arr[i] = arr[x];
             arr[x] = tmp;
         }
+        // Only half of the shuffled boards can be slid back: the swaps must be as many, odd or
+        // even, as the blank's steps home; otherwise one more swap of two numbered pieces.
+        int blank = System.Array.IndexOf(arr, arr.Length);
+        int inversions = 0;
+        for (int i = 0; i < arr.Length; i++)
+        {
+            for (int j = i + 1; j < arr.Length; j++)
+            {
+                if (arr[i] > arr[j])
+                {
+                    inversions++;
+                }
+            }
+        }
+        if ((inversions + (level - 1 - blank / level) + (level - 1 - blank % level)) % 2 != 0)
+        {
+            int a = blank == 0 ? 1 : 0;
+            int b = blank <= 1 ? 2 : 1;
+            int tmp = arr[a];
+            arr[a] = arr[b];
+            arr[b] = tmp;
+        }
     }
     /// <summary>
     /// 布局矩阵

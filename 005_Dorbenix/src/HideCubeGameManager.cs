@@ -79,8 +79,10 @@ public class HideCubeGameManager : MonoBehaviour
             resultPanel.SetActive(false);
             GameStart();
         });
+        // Application.Quit has no effect in the editor, so BackMainGame then runs there.
         returnBtn.onClick.AddListener(() =>
         {
+            Application.Quit();
             uiAction.BackMainGame();
         });
     }

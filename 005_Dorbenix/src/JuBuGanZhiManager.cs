@@ -205,6 +205,10 @@ public class JuBuGanZhiManager : MonoBehaviour
         isCanMove = false;
 
         iAction.OpenGameoverPanel("游戏结束");
+        if (socre > scoreHigh)
+        {
+            scoreHigh = socre;
+        }
         gameContextText.text = string.Format("本次得分:{0} \n 最高得分:{1} ", socre, scoreHigh);
         gameOverBtnText.text = "再来一局";
 

@@ -221,7 +221,7 @@ public class MemoryTrainingGameManager : MonoBehaviour
         _characterIndexToCount = new Dictionary<int, int>();
         // Shown 1-based; CurrentLevel itself is 0-based.
         levelText.text = string.Format("第{0}关", CurrentLevel + 1);
-        uIAction.SetGuanKaText(CurrentLevel.ToString());
+        uIAction.SetGuanKaText((CurrentLevel + 1).ToString());
         gameScheduleObj.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 100);
         memoryScheduleObj.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 15);
 

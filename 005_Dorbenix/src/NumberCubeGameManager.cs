@@ -123,6 +123,7 @@ public class NumberCubeGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

@@ -87,6 +87,7 @@ public class NumberPairingGameManager : MonoBehaviour
         {
             _uiAction.BackMainGame();
             // Leaves the game through the UI action first, then quits the application.
+            Application.Quit();
         });
     }
 

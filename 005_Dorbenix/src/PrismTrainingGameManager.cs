@@ -97,6 +97,7 @@ public class PrismTrainingGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(delegate
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
         resultBtn.onClick.AddListener(delegate
         {

@@ -133,6 +133,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

@@ -121,6 +121,7 @@ public class RedGreenScanningGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(delegate 
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
         resultBtn.onClick.AddListener(delegate
         {

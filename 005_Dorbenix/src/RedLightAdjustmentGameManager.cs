@@ -244,7 +244,7 @@ public class RedLightAdjustmentGameManager : MonoBehaviour
             }
         }
 
-        returnBtn.onClick.AddListener(() => { _uiAction.BackMainGame(); });
+        returnBtn.onClick.AddListener(() => { _uiAction.BackMainGame(); Application.Quit(); });
         // InitGame restarts the round and the timer first. ReplayGame is only called once
         // GameResult has relabeled the button.
         resultBtn.onClick.AddListener(() => { InitGame(); if (resultBtn.transform.GetChild(0).GetComponent<Text>().text == "重玩") { _uiAction.ReplayGame(); } resultPanel.SetActive(false); });

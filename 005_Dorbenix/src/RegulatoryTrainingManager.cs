@@ -224,6 +224,7 @@ public class RegulatoryTrainingManager : MonoBehaviour
         {
             _uiAction.BackMainGame();
 
+            Application.Quit();
         });
         resultBtn.onClick.AddListener(() =>
         {

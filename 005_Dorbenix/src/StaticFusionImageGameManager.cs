@@ -178,6 +178,7 @@ public class StaticFusionImageGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() =>
         {
             _uiAction.BackMainGame();
+            Application.Quit();
         });
 
         resultBtn.onClick.AddListener(() =>

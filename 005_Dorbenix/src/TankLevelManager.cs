@@ -18,8 +18,9 @@ public class TankLevelManager : MonoBehaviour
     void Awake()
     {
         UIFrame.dirtyObjects.Add(this.gameObject);
-        // Looks up "FireBtn" by name; each level instance adds one more listener to that shared
-        // button.
+        // Looks up "FireBtn" by name; the previous level's listener (its tank is destroyed) is
+        // removed before this level's is added.
+        GameObject.Find("FireBtn").GetComponent<Button>().onClick.RemoveAllListeners();
         GameObject.Find("FireBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             playerTank.LaunchBullet();

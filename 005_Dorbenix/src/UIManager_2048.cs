@@ -97,8 +97,9 @@ public class UIManager_2048 : MonoBehaviour
     public void BackEvt()
     {
         sound.PlayOneShot(click);
-        // The click is played before leaving.
+        // The click is played before leaving, and Application.Quit does nothing in the editor.
         uiAction.BackMainGame();
+        Application.Quit();
     }
 
     public UIAction GetUiAction()

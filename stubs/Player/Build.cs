@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -40,7 +41,12 @@ namespace StandIn.Player
             {
                 if (current.GetComponent(t) == null)
                 {
-                    current.AddComponent(t);
+                    // An image shows its art (a blank sprite named after the object).
+                    Image image = current.AddComponent(t) as Image;
+                    if (image != null)
+                    {
+                        image.sprite = (Sprite)Host.Placeholder(typeof(Sprite), current.name);
+                    }
                 }
             }
             return current;
@@ -86,6 +92,15 @@ namespace StandIn.Player
             l.target = target;
             l.method = method;
             l.argument = argument == null ? null : Convert.ToString(argument, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Places a UI object: its position from the parent's centre and its size.</summary>
+        public static GameObject At(GameObject go, float x, float y, float width = 160, float height = 60)
+        {
+            RectTransform rect = go.GetComponent<RectTransform>();
+            rect.anchoredPosition = new Vector2(x, y);
+            rect.sizeDelta = new Vector2(width, height);
+            return go;
         }
 
         public static GameObject Hide(GameObject go)

@@ -46,7 +46,7 @@ namespace StandIn.Player
                 {
                     if (!quiet || type != LogType.Log)
                     {
-                        Console.WriteLine((type == LogType.Log ? "  log: " : "  " + type.ToString().ToLowerInvariant() + ": ") + text);
+                        Log.Write((type == LogType.Log ? "  log: " : "  " + type.ToString().ToLowerInvariant() + ": ") + text);
                     }
                 };
                 Host.SetFolders(Path.GetFullPath(data), Path.Combine(assets, "StreamingAssets"), assets);
@@ -55,7 +55,7 @@ namespace StandIn.Player
                 UnityEngine.Random.InitState(Environment.TickCount);
                 Boot.Prepare(server.BaseUrl);
                 Host.LoadScene(StartScene.Name);
-                Session session = new Session(Console.WriteLine);
+                Session session = new Session(line => Log.Write(line));
                 Session.Settle(1f);
                 session.PrintChanges();
                 bool echo = Console.IsInputRedirected;
@@ -65,6 +65,7 @@ namespace StandIn.Player
                     {
                         Console.Write("> ");
                     }
+                    Log.Flush();
                     string line = Console.ReadLine();
                     if (line == null)
                     {
@@ -79,12 +80,42 @@ namespace StandIn.Player
                         break;
                     }
                 }
+                Log.Flush();
                 if (Host.QuitRequested)
                 {
                     Console.WriteLine("Application.Quit");
                 }
             }
             return 0;
+        }
+    }
+
+    /// <summary>The console output: a line repeated at once is printed once with its count.</summary>
+    internal static class Log
+    {
+        private static string last;
+        private static int repeats;
+
+        public static void Write(string line)
+        {
+            if (line == last)
+            {
+                repeats++;
+                return;
+            }
+            Flush();
+            Console.WriteLine(line);
+            last = line;
+        }
+
+        public static void Flush()
+        {
+            if (repeats > 0)
+            {
+                Console.WriteLine("  (the line above " + repeats + " more times)");
+            }
+            repeats = 0;
+            last = null;
         }
     }
 }

@@ -135,7 +135,7 @@ namespace StandIn.Player
         public static GameObject Find(string name)
         {
             List<GameObject> all = Active().ToList();
-            GameObject found = all.LastOrDefault(go => go.name == name || PathOf(go).EndsWith("/" + name));
+            GameObject found = all.LastOrDefault(go => go.name == name || PathOf(go) == name || PathOf(go).EndsWith("/" + name));
             if (found == null)
             {
                 found = all.LastOrDefault(go => TextOf(go) == name) ?? all.LastOrDefault(go => TextOf(go) != null && TextOf(go).Contains(name));
@@ -154,9 +154,10 @@ namespace StandIn.Player
             {
                 string before;
                 lastTexts.TryGetValue(p.Key, out before);
-                if (before != p.Value && !Ticking.IsMatch(p.Value) && !(before == null && p.Value.Length == 0))
+                string path = PathOf(p.Key);
+                if (before != p.Value && !Ticking.IsMatch(p.Value) && !(before == null && p.Value.Length == 0) && !path.StartsWith("Zero/camera"))
                 {
-                    lines.Add("  " + PathOf(p.Key) + ": \"" + Clip(p.Value) + "\"");
+                    lines.Add("  " + path + ": \"" + Clip(p.Value) + "\"");
                 }
             }
             int shownLines = Math.Min(lines.Count, 60);
@@ -172,12 +173,14 @@ namespace StandIn.Player
             lastTexts = texts;
         }
 
-        // The tops of the changed subtrees (a path whose parent path changed too is left out), equal paths counted.
+        // The tops of the changed subtrees (a path whose parent path changed too is left out; of the
+        // stereo rig only its cameras), equal paths counted.
         private static IEnumerable<string> Tops(IEnumerable<string> paths, string prefix)
         {
             List<string> list = paths.ToList();
             HashSet<string> set = new HashSet<string>(list);
             return list.Where(p => p.IndexOf('/') < 0 || !set.Contains(p.Substring(0, p.LastIndexOf('/'))))
+                .Where(p => !p.StartsWith("Zero/camera") || p.Split('/').Length <= 2)
                 .GroupBy(p => p).Select(g => prefix + g.Key + (g.Count() > 1 ? " x" + g.Count() : ""));
         }
 

@@ -82,6 +82,7 @@ namespace StandIn.Player
             controller.getVideoFile = video;
             controller.canvas = canvas.GetComponent<Canvas>();
             controller.text = Build.Text(canvas, "FPS");
+            At(controller.text.gameObject, 880, -500);
             controller.Zero = zero.transform;
             controller.move = bv.GetComponent<MoveManager>();
             controller.alpha = bv.GetComponent<AlphaManager>();
@@ -100,6 +101,7 @@ namespace StandIn.Player
             root("JoystickWatcher", new[] { typeof(JoystickWatcher) });
             root("MainController", new[] { typeof(MainController) });
             root("VisualCheck", new[] { typeof(VisualCheck) });
+            root("AllCheck", new[] { typeof(AllCheck) });
             TextDATA texts = root("TextDATA", new[] { typeof(TextDATA) }).GetComponent<TextDATA>();
             LoadTexts(texts);
             BVEyeTracer tracer = root("BVEyeTracer", new[] { typeof(Canvas), typeof(BVEyeTracer) }).GetComponent<BVEyeTracer>();
@@ -192,11 +194,13 @@ namespace StandIn.Player
             ui.RankPanel = rank;
             RankList list = rank.GetComponent<RankList>();
             list.objParent = Node(rank, "List");
-            list.nameObj = Hide(Node(rank, "Row"));
-            foreach (string cell in new[] { "Rank", "Name", "Score", "createTime" })
+            list.nameObj = Host.BuildPrefab("Row", row =>
             {
-                Build.Text(list.nameObj, cell);
-            }
+                foreach (string cell in new[] { "Rank", "Name", "Score", "createTime" })
+                {
+                    Build.Text(row, cell);
+                }
+            });
             Build.Button(rank, "Close", list, "OnCloseClick");
 
             ui.TTSParamRect = Add<RectTransform>(go, "TTSParamRect");

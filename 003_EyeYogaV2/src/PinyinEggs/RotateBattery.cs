@@ -214,8 +214,7 @@ namespace PinyinEggs
             this.quePinyin.Clear();
         }
         /// <summary>
-        /// The next item is shown as a preview. Peek throws when Dequeue has just taken the last
-        /// item.
+        /// The next item is shown as a preview; after the last item the preview is empty.
         /// </summary>
         public void UpdateTipsPinyin()
         {
@@ -225,7 +224,7 @@ namespace PinyinEggs
             }
             answer = quePinyin.Dequeue().ToString();
             txtTipsLeft.text = answer;
-            txtTipsRight.text = quePinyin.Peek().ToString();
+            txtTipsRight.text = quePinyin.Count > 0 ? quePinyin.Peek().ToString() : "";
 
         }
         /// <summary>

@@ -84,9 +84,8 @@ namespace prinotra
             // The countdown and the 1.5 s Invoke delays only run at normal speed when timeScale is
             // 1.
             Time.timeScale = 1;
-            // Animal and pen share one index, so animalList and coopList must line up. The int
-            // overload excludes Count - 1.
-            InstantiateAnimalAndCoop(Random.Range(0, animalList.Count - 1));
+            // Animal and pen share one index, so animalList and coopList must line up.
+            InstantiateAnimalAndCoop(Random.Range(0, animalList.Count));
             TreatManager.LastGameScore = 0;
 
             AlphaManager.StartDownTime();
@@ -239,7 +238,7 @@ namespace prinotra
             Destroy(coopGameObject);
             isTrigger = false;
             winImg.SetActive(false);
-            InstantiateAnimalAndCoop(Random.Range(0, coopList.Count - 1));
+            InstantiateAnimalAndCoop(Random.Range(0, coopList.Count));
             isImg = false;
         }
 

@@ -192,8 +192,8 @@ namespace sjjx_002
             {
                 NumManager.Instance.isPanduan = false;
 
-                // Compares the two most recently turned cards by GameObject name, not by Card id.
-                if (golist[golist.Count - 2].name == golist[golist.Count - 1].name)
+                // Compares the two most recently turned cards by their Card id.
+                if (golist[golist.Count - 2].GetComponent<Card>().id == golist[golist.Count - 1].GetComponent<Card>().id)
                 {
                     UIController.instance.ScoreAdd();//记分
 

@@ -26,9 +26,7 @@ namespace FootBall
             // z uses the int overload of Random.Range, so it is always 1; x from 0.5 to 1 aims the
             // ball about 27° to 45° off the z axis.
             velocity = new Vector3(Random.Range(0.5f, 1), 0, Random.Range(1, 2)).normalized * MainAction.Instance.ballSpeed;
-            // velocity already has length ballSpeed and is scaled by it again, so at the starting
-            // ballSpeed of 3 the body moves at 9.
-            rb.velocity = velocity * MainAction.Instance.ballSpeed;
+            rb.velocity = velocity;
         }
 
         private void OnCollisionEnter(Collision col)

@@ -120,8 +120,12 @@ namespace PushBox
 
         void OnClickNext()
         {
-            // The level is raised before StartGame so the new round reads the new value.
-            DataConfig.Ins.CurLevel++;
+            // The level is raised before StartGame so the new round reads the new value; the last
+            // level is played again.
+            if (DataConfig.Ins.CurLevel < DataConfig.Ins.MaxLevel)
+            {
+                DataConfig.Ins.CurLevel++;
+            }
             PushBoxGame.Ins.StartGame();
             bgmSource.Play();
 
@@ -164,7 +168,7 @@ namespace PushBox
                 }
                 // OnClickNext is passed as the panel's continue action, the same one used by
                 // nextBtn.
-                OpenLevelCompletePanel(OnClickNext, isWin ? "下一关" : "再玩一次", finalText, isWin);
+                OpenLevelCompletePanel(OnClickNext, nextBtn.GetComponentInChildren<Text>().text, finalText, isWin);
             }
             else
             {

@@ -87,9 +87,23 @@ namespace StandIn.Player
             loginPart.LogoCenter2 = Node(login, "LogoCenter2", typeof(Image));
             Build.Button(login, "LogEnable", loginPart, "LogEnableButtonClick");
             loginPart.SNPanel = sn;
+            // Where the login screen's parts lie (the eye tracer clicks what the gaze rests on).
+            At(main.accountInput.gameObject, 0, 120, 400);
+            At(main.passwordInput.gameObject, 0, 40, 400);
+            At(main.RememberPassword.gameObject, -150, -40);
+            At(main.ShowPassword.gameObject, 150, -40);
+            At(loginPart.Licences, 0, -100, 400);
+            At(main.signIn.gameObject, 0, -180, 300, 80);
+            At(main.txtLoginTimer.gameObject, 0, -240, 300);
+            At(loginPart.ButtonClose, 880, 480, 80, 80);
+            At(loginPart.LogoLANVANIALeftUp, -840, 480);
+            At(loginPart.LogoLANVANIACenter, 0, 300, 400, 120);
+            At(loginPart.LogoCenter1, 0, 420, 400);
+            At(loginPart.LogoCenter2, 0, 420, 400);
+            At(login.transform.Find("LogEnable").gameObject, -900, -500, 40, 40);
             GameObject find = Hide(Node(root, "FindPassword"));
             BuildFindPassword(find);
-            loginPart.ForgetPasssword = Build.Button(login, "ForgetPassword", find, "SetActive", true).gameObject;
+            loginPart.ForgetPasssword = At(Build.Button(login, "ForgetPassword", find, "SetActive", true).gameObject, 200, -280);
 
             // Training types and "start training" (state 2); the chooser's buttons in screen order: stages 3, 4, 0, 1, 2.
             GameObject lobby1 = Node(root, "lobby1");
@@ -114,7 +128,7 @@ namespace StandIn.Player
             main.btnGoTrain = Build.Button(lobby1, "GoTrain", main, "OnGoTrainClick").gameObject;
             Translated(main.btnGoTrain, "开始训练");
             main.UserName = Build.Text(lobby1, "UserName");
-            main.middleTip = Node(root, "middleTip");
+            main.middleTip = At(Node(root, "middleTip"), 0, -420, 800, 120);
             main.toDayfinishCount = Build.Text(main.middleTip, "TodayFinishCount");
             main.totalCount = Build.Text(main.middleTip, "TotalCount");
             main.toDayProgress = Build.Text(main.middleTip, "TodayProgress");
@@ -128,6 +142,7 @@ namespace StandIn.Player
 
             // The log panel (SettingPanel).
             SettingPanel log = Add<SettingPanel>(root, "SettingPanel");
+            At(log.gameObject, -1100, 0, 240, 600);
             log.grid = Add<RectTransform>(log.gameObject, "Grid");
             Add<Slider>(log.grid.gameObject, "Row6/Slider");
             Build.Text(log.grid.gameObject, "Row6/TextNum");

@@ -17,6 +17,19 @@ namespace StandIn.Player
             Folders003Prefab("countingtheanimals", Folders003Counting);
             Folders003Prefab("maze", Folders003Maze);
             Folders003Prefab("sjjx_002", Folders003Cards);
+            Folders003Prefab("sjcj_004", root => Folders003Blocks(root, typeof(sjcj_004.Ctrl_sjcj_004), typeof(sjcj_004.GameManager_sjcj_004), typeof(sjcj_004.CameraManager_sjcj_004),
+                typeof(sjcj_004.AudioManager_sjcj_004), typeof(sjcj_004.MenuState_sjcj_004), typeof(sjcj_004.PlayState_sjcj_004), typeof(sjcj_004.Model_sjcj_004), typeof(sjcj_004.View_sjcj_004), typeof(sjcj_004.Shape_sjcj_004)));
+            Folders003Prefab("tss_tetris", root => Folders003Blocks(root, typeof(welroro.Ctrl_), typeof(welroro.GameManager_), typeof(welroro.CameraManager_),
+                typeof(welroro.AudioManager_), typeof(welroro.MenuState_), typeof(welroro.PlayState_), typeof(welroro.Model_), typeof(welroro.View_), typeof(welroro.Shape_)));
+            Folders003Prefab("rhs_tetris", root => Folders003Blocks(root, typeof(yd3d_002.Ctrlyd_002), typeof(yd3d_002.GameManageryd_002), typeof(yd3d_002.CameraManageryd_002),
+                typeof(yd3d_002.AudioManageryd_002), typeof(yd3d_002.MenuStateyd_002), typeof(yd3d_002.PlayStateyd_002), typeof(yd3d_002.Modelyd_002), typeof(yd3d_002.Viewyd_002), typeof(yd3d_002.Shapeyd_002)));
+            Folders003Prefab("sjjx_012", Folders003Sweets);
+            Folders003Prefab("tss_kuangtaodongwu", Folders003Ktdw);
+            Folders003Prefab("sjjx_017", Folders003MovingE);
+            Folders003Prefab("sjjx_016", Folders003EChart);
+            Folders003Prefab("sjjx_shuzitaoquan", Folders003RingToss);
+            Folders003Prefab("sjjx_004", Folders003AddSub);
+            Folders003Prefab("lts_qingwaguohe", Folders003Frog);
             Folders003Prefab("lts_lianliankan", Folders003Lianliankan, root => root.GetComponentInChildren<lts_001.GameManager>(true).prevSelected = null);
         }
 
@@ -33,6 +46,7 @@ namespace StandIn.Player
         {
             GameObject root = new GameObject(name);
             build(root);
+            Folders003Art(root);
             Host.FillPlaceholders(root);
             foreach (Stero2D stero in root.GetComponentsInChildren<Stero2D>(true))
             {
@@ -53,6 +67,19 @@ namespace StandIn.Player
             GameObject cam = Build.Node(root, "Main Camera", typeof(Camera), typeof(AudioSource));
             cam.tag = "MainCamera";
             return cam.GetComponent<Camera>();
+        }
+
+        /// <summary>Every sprite renderer under the object shows a picture (a blank placeholder), as in the prefab file.</summary>
+        private static GameObject Folders003Art(GameObject go)
+        {
+            foreach (SpriteRenderer sr in go.GetComponentsInChildren<SpriteRenderer>(true))
+            {
+                if (sr.sprite == null)
+                {
+                    sr.sprite = (Sprite)Host.Placeholder(typeof(Sprite), sr.name);
+                }
+            }
+            return go;
         }
 
         private static Sprite[] Folders003Sprites(string name, int count)
@@ -185,6 +212,222 @@ namespace StandIn.Player
                 Build.Node(level, "point/P" + i).transform.localPosition = new Vector3(i % 4 * 2, i / 4 * 3, 0);
             }
             ui.game1 = level;
+        }
+
+        // G26-G28 the three falling-block games (sjcj_004, welroro, yd3d_002), one layout: the
+        // controller object with its managers, BlockHolder and the two states as children, the
+        // model and the view found by tag, the start button on the menu; the shape template is a
+        // domino: two blocks side by side and the pivot.
+        private static void Folders003Blocks(GameObject root, System.Type ctrl, System.Type manager, System.Type camera, System.Type audio,
+            System.Type menu, System.Type play, System.Type model, System.Type view, System.Type shape)
+        {
+            GameObject c = Build.Node(root, "Ctrl", ctrl, manager, camera, audio);
+            Build.Node(c, "BlockHolder");
+            Component menuState = Build.Node(c, "MenuState", menu).GetComponent(menu);
+            Build.Node(c, "PlayState", play);
+            Build.Node(root, "Model", model).tag = "Model";
+            GameObject v = Build.Node(root, "View", view);
+            v.tag = "View";
+            GameObject menuUI = Build.Node(v, "Menu");
+            view.GetField("menuUI").SetValue(v.GetComponent(view), menuUI);
+            Build.Button(menuUI, "BtnStart", (Object)menuState, "OnStartButtonClick");
+            GameObject template = new GameObject("Domino");
+            template.AddComponent(shape);
+            Build.Node(template, "Block0", typeof(SpriteRenderer)).transform.localPosition = Vector3.zero;
+            Build.Node(template, "Block1", typeof(SpriteRenderer)).transform.localPosition = Vector3.right;
+            Build.Node(template, "Pivot");
+            System.Array shapes = System.Array.CreateInstance(shape, 1);
+            shapes.SetValue(template.GetComponent(shape), 0);
+            Component gm = c.GetComponent(manager);
+            manager.GetField("shapes").SetValue(gm, shapes);
+            System.Reflection.FieldInfo colors = manager.GetField("colors");
+            colors.SetValue(gm, colors.FieldType == typeof(Color[]) ? (object)new[] { Color.red, Color.green } : Folders003Sprites("block", 2));
+        }
+
+        // G35 match-3 (sjjx_012): the board and its four sweet templates.
+        private static void Folders003Sweets(GameObject root)
+        {
+            root.AddComponent<sjjx_012.UIController>();
+            sjjx_012.GameManager board = Build.Add<sjjx_012.GameManager>(root, "Board");
+            System.Func<string, System.Type, GameObject> sweet = (name, clear) =>
+            {
+                GameObject go = new GameObject(name);
+                go.AddComponent<SpriteRenderer>();
+                go.AddComponent<BoxCollider2D>();
+                go.AddComponent<sjjx_012.GameSweet>();
+                go.AddComponent<sjjx_012.MovedSweet>();
+                if (clear != typeof(sjjx_012.ClearColorSweet))
+                {
+                    go.AddComponent<sjjx_012.ColorSweet>().colorSprites = Folders003Sprites("sweet", 6);
+                }
+                go.AddComponent(clear);
+                return go;
+            };
+            board.normalPrefab = sweet("Normal", typeof(sjjx_012.ClearedSweet));
+            board.rowClearPrefab = sweet("RowClear", typeof(sjjx_012.ClearLineSweet));
+            board.rowClearPrefab.GetComponent<sjjx_012.ClearLineSweet>().isRow = true;
+            board.columnClearPrefab = sweet("ColumnClear", typeof(sjjx_012.ClearLineSweet));
+            board.rainbowPrefab = sweet("Rainbow", typeof(sjjx_012.ClearColorSweet));
+        }
+
+        // G24 animal to pen (prinotra): two animal and pen templates (an animal shows one of its six
+        // pictures; the pen moves and senses the animal); the sounds go through the AudioManager.
+        private static void Folders003Ktdw(GameObject root)
+        {
+            AudioManager audio = root.AddComponent<AudioManager>();
+            audio.audioSource = root.AddComponent<AudioSource>();
+            prinotra.ktdw game = root.AddComponent<prinotra.ktdw>();
+            game.bgAudioSource = root.AddComponent<AudioSource>();
+            game.winImg = Build.Hide(Build.Node(root, "Canvas/Win", typeof(Image)));
+            game.loseImg = Build.Hide(Build.Node(root, "Canvas/Lose", typeof(Image)));
+            game.animalList = new List<GameObject>();
+            game.coopList = new List<GameObject>();
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject animal = new GameObject("Animal" + i);
+                animal.AddComponent<prinotra.AinmalControlelr>();
+                for (int k = 0; k < 6; k++)
+                {
+                    Build.Hide(Build.Node(animal, "Picture" + k, typeof(SpriteRenderer), typeof(Stero2D)));
+                }
+                game.animalList.Add(Folders003Art(animal));
+                GameObject coop = new GameObject("Coop" + i);
+                coop.AddComponent<SpriteRenderer>();
+                coop.AddComponent<Stero2D>();
+                coop.AddComponent<prinotra.MoveController>();
+                coop.AddComponent<BoxCollider>().isTrigger = true;
+                coop.AddComponent<prinotra.TriggerDecide>();
+                game.coopList.Add(Folders003Art(coop));
+            }
+        }
+
+        // G38 moving E (sjjx_017, also sjjx_015's E): the E and its backdrop, the arrows.
+        private static void Folders003MovingE(GameObject root)
+        {
+            root.AddComponent<AudioSource>();
+            sjjx_017.GameRoot_017 game = root.AddComponent<sjjx_017.GameRoot_017>();
+            game.audionizhenbang = Build.Add<AudioSource>(root, "Sound");
+            game.audio = new[] { (AudioClip)Host.Placeholder(typeof(AudioClip), "right"), (AudioClip)Host.Placeholder(typeof(AudioClip), "wrong") };
+            game.canvas = Build.Add<Canvas>(root, "Canvas");
+            game.scoreText = Build.Text(root, "Canvas/Score");
+            game.Notext = Build.Hide(Build.Node(root, "Canvas/No", typeof(Image)));
+            sjjx_017.E3_017 e = Build.Add<sjjx_017.E3_017>(root, "E");
+            e.gameObject.AddComponent<Image>();
+            e.bgTrans = Build.Node(root, "Ebg", typeof(Image)).transform;
+            string[] arrows = { "Up", "Down", "Left", "Right" };
+            foreach (string a in arrows)
+            {
+                Build.Button(root, "Canvas/Btn" + a, game, "OnBtn" + a + "Click");
+            }
+        }
+
+        // G39 E chart (sjjx_016): a page of symbols, each with its four facings (up, left, down,
+        // right), the arrows and the page buttons.
+        private static void Folders003EChart(GameObject root)
+        {
+            sjjx_016.GameController game = root.AddComponent<sjjx_016.GameController>();
+            game.AudioPlayer = root.AddComponent<AudioSource>();
+            game.bgAudioSource = root.AddComponent<AudioSource>();
+            game.audio = new[] { (AudioClip)Host.Placeholder(typeof(AudioClip), "right"), (AudioClip)Host.Placeholder(typeof(AudioClip), "wrong") };
+            game.gameCanvas = Build.Add<Canvas>(root, "Canvas");
+            game.gameObjects = new List<GameObject>();
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject symbol = Build.Node(root, "Canvas/Page/E" + i);
+                foreach (string facing in new[] { "Up", "Left", "Down", "Right" })
+                {
+                    Build.Node(symbol, facing, typeof(Image));
+                }
+                game.gameObjects.Add(symbol);
+            }
+            game.FanYe = Build.Hide(Build.Node(root, "Canvas/FanYe"));
+            game.btnNextPage = Build.Button(root, "Canvas/BtnNext", game, "NextAddClick").gameObject;
+            game.btnPrevPage = Build.Button(root, "Canvas/BtnPrev", game, "LastAddClick").gameObject;
+            foreach (string a in new[] { "Up", "Down", "Left", "Right" })
+            {
+                Build.Button(root, "Canvas/Btn" + a, game, "OnBtn" + a + "Click");
+            }
+        }
+
+        // G33 number ring toss (sjjx_005): eleven numbered sticks (the number on child 0, the ring's
+        // place on child 1), the question, the ring that flies to the right stick.
+        private static void Folders003RingToss(GameObject root)
+        {
+            sjjx_005.NewLevelController_sjjx_005 level = root.AddComponent<sjjx_005.NewLevelController_sjjx_005>();
+            level.uiCanvas = Build.Add<Canvas>(root, "Canvas");
+            sjjx_005.NewGameController_sjjx_005 game = Build.Add<sjjx_005.NewGameController_sjjx_005>(root, "controller");
+            game.bgAudioSource = game.gameObject.AddComponent<AudioSource>();
+            game.level = 10;
+            game.num1Text = Build.Add<TextMesh>(root, "Question/Num1");
+            game.num2Text = Build.Add<TextMesh>(root, "Question/Num2");
+            game.operateSum = Build.Node(root, "Question/Sum");
+            game.operateSub = Build.Node(root, "Question/Sub");
+            Build.Node(root, "moveRing");
+            game.ring = new GameObject("Ring");
+            game.ring.AddComponent<SpriteRenderer>();
+            game.ring.AddComponent<sjjx_005.RingMove_sjjx_005>();
+            Folders003Art(game.ring);
+            game.numTextArray = new TextMesh[11];
+            for (int i = 0; i < 11; i++)
+            {
+                GameObject stick = Build.Node(root, "Sticks/Stick" + i, typeof(BoxCollider), typeof(sjjx_005.Sticks_sjjx_005));
+                stick.transform.localPosition = new Vector3(i - 5, 0, 0);
+                game.numTextArray[i] = Build.Add<TextMesh>(stick, "Num");
+                Build.Node(stick, "Arm");
+            }
+        }
+
+        // G32 add and subtract (sjjx_004): the two digit pictures (ten each, with their number),
+        // the sign, the four answers.
+        private static void Folders003AddSub(GameObject root)
+        {
+            sjjx_004.GameController game = Build.Add<sjjx_004.GameController>(root, "GameController");
+            game.gameObject.AddComponent<sjjx_004.NumManager>();
+            game.bgAudioSource = game.gameObject.AddComponent<AudioSource>();
+            game.uiCanvas = Build.Add<Canvas>(root, "Canvas");
+            game.right = Build.Hide(Build.Node(root, "Canvas/Right", typeof(Image)));
+            game.wrong = Build.Hide(Build.Node(root, "Canvas/Wrong", typeof(Image)));
+            sjjx_004.Jiajian sign = Build.Add<sjjx_004.Jiajian>(root, "sumOrSub");
+            sign.sumImg = Build.Node(sign.gameObject, "Sum", typeof(Image));
+            sign.subImg = Build.Node(sign.gameObject, "Sub", typeof(Image));
+            foreach (string digits in new[] { "Num1Img", "Num2Img" })
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    Build.Hide(Build.Node(root, digits + "/N" + i, typeof(SpriteRenderer))).AddComponent<sjjx_004.NumID>().numID = i;
+                }
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject answer = Build.Node(root, "anList/A" + i, typeof(Text), typeof(BoxCollider));
+                answer.AddComponent<sjjx_004.Decides>().t = answer.GetComponent<Text>();
+            }
+        }
+
+        // G23 frog crosses the river (lts_006): the water (WaterCon), the goal (WinPoints), the ball
+        // template the player steers, and its start point.
+        private static void Folders003Frog(GameObject root)
+        {
+            lts_006.WaterCon water = Build.Add<lts_006.WaterCon>(root, "Water");
+            water.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            water.bgStero2D = Build.Node(root, "Bg", typeof(SpriteRenderer), typeof(Stero2D)).GetComponent<Stero2D>();
+            water.point = Build.Node(root, "StartPoint").transform;
+            water.point.localPosition = new Vector3(0, -4, 0);
+            GameObject ball = new GameObject("Ball");
+            ball.tag = "Player";
+            ball.AddComponent<SpriteRenderer>();
+            ball.AddComponent<BoxCollider>();
+            lts_006.PLayerController player = ball.AddComponent<lts_006.PLayerController>();
+            player.stero = ball.AddComponent<Stero2D>();
+            water.player = Folders003Art(ball);
+            lts_006.WinPoints goal = Build.Add<lts_006.WinPoints>(root, "Goal");
+            goal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            goal.point = water.point;
+            goal.player = ball;
+            foreach (string a in new[] { "Up", "Down", "Left", "Right" })
+            {
+                Build.Button(root, "Canvas/Btn" + a, water, "OnBtn" + a + "Click");
+            }
         }
     }
 

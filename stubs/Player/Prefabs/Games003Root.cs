@@ -50,6 +50,21 @@ namespace StandIn.Player
             return list;
         }
 
+        /// <summary>A sprite object (its renderer or image shows a blank sprite, which its Stero2D copies).</summary>
+        private static GameObject Root003Sprite(GameObject go)
+        {
+            Sprite sprite = (Sprite)Host.Placeholder(typeof(Sprite), go.name);
+            if (go.GetComponent<SpriteRenderer>() != null)
+            {
+                go.GetComponent<SpriteRenderer>().sprite = sprite;
+            }
+            else
+            {
+                go.GetComponent<Image>().sprite = sprite;
+            }
+            return go;
+        }
+
         /// <summary>An EventTrigger entry of the object calling target.method (a persistent listener of the inspector).</summary>
         private static void Root003Trigger(GameObject go, EventTriggerType type, Component target, string method)
         {
@@ -96,7 +111,7 @@ namespace StandIn.Player
         private static RandomPoint Root003RandomPoint(GameObject root, string path, int layers, bool active)
         {
             RandomPoint point = Build.Add<RandomPoint>(root, path);
-            Build.Node(point.gameObject, "Point", typeof(Image), typeof(SteroUI));
+            Root003Sprite(Build.Node(point.gameObject, "Point", typeof(Image), typeof(SteroUI)));
             point.randomImages = new List<RandomImage>();
             point.randomImages.Add(new RandomImage { size = new Vector2(1920, 1080) });
             for (int i = 1; i < layers; i++)
@@ -134,7 +149,7 @@ namespace StandIn.Player
             game.BottomTips = Build.Text(root, "Canvas/BottomTips");
         }
 
-        // G4 pick the fruit that stands out (stereopsis)
+        // G4 pick the fruit that stands out (stereopsis): the game and its shell
         private static void Root003Jianshuiguo(GameObject root)
         {
             LTS_JianShuiGuoManager game = root.AddComponent<LTS_JianShuiGuoManager>();
@@ -143,6 +158,11 @@ namespace StandIn.Player
             game.gameCanvas.gameObject.AddComponent<AudioSource>();
             game.radomPoint = Root003RandomPoint(root, "Canvas/RandomPoint", 6, true);
             game.offsetText = Build.Text(root, "Canvas/Offset");
+            // The shell beside it: the overlay, the time and the game-over panel.
+            LTS_JianShuiGuoNew shell = root.AddComponent<LTS_JianShuiGuoNew>();
+            shell.randomPoint = game.radomPoint;
+            shell.canvasScaler = game.gameCanvas.GetComponent<CanvasScaler>();
+            shell.BottomTips = Build.Text(root, "Canvas/BottomTips");
             game.correctObj = Build.Hide(Build.Node(root, "Canvas/Correct", typeof(Image)));
             game.wrongObj = Build.Hide(Build.Node(root, "Canvas/Wrong", typeof(Image)));
         }
@@ -161,7 +181,7 @@ namespace StandIn.Player
             game.positions = new List<Vector2>();
             for (int i = 0; i < 6; i++)
             {
-                game.steroUIs.Add(Build.Node(game.gameObject, "Image" + (i + 1), typeof(Image), typeof(SteroUI)).GetComponent<SteroUI>());
+                game.steroUIs.Add(Root003Sprite(Build.Node(game.gameObject, "Image" + (i + 1), typeof(Image), typeof(SteroUI))).GetComponent<SteroUI>());
                 game.positions.Add(new Vector2((i % 3 - 1) * 500, i < 3 ? 250 : -250));
             }
             game.size = new Vector2(200, 200);
@@ -172,8 +192,8 @@ namespace StandIn.Player
         {
             root.AddComponent<Canvas>();
             TuXiang3DYDManager game = root.AddComponent<TuXiang3DYDManager>();
-            game.bg = Build.Node(root, "Bg", typeof(Image), typeof(SteroUI)).GetComponent<SteroUI>();
-            game.icon = Build.Node(root, "Icon", typeof(Image), typeof(SteroUI)).GetComponent<SteroUI>();
+            game.bg = Root003Sprite(Build.Node(root, "Bg", typeof(Image), typeof(SteroUI))).GetComponent<SteroUI>();
+            game.icon = Root003Sprite(Build.Node(root, "Icon", typeof(Image), typeof(SteroUI))).GetComponent<SteroUI>();
             game.bgImg = Build.Hide(Build.Node(root, "BgPicker"));
             game.qgImg = Build.Hide(Build.Node(root, "QgPicker"));
             for (int i = 0; i < 6; i++)
@@ -207,11 +227,11 @@ namespace StandIn.Player
         {
             WeiXiaoGou game = root.AddComponent<WeiXiaoGou>();
             game.canvas = Build.Add<Canvas>(root, "Canvas");
-            game.Up = Build.Node(root, "Canvas/Up", typeof(Image), typeof(SteroUI));
+            game.Up = Root003Sprite(Build.Node(root, "Canvas/Up", typeof(Image), typeof(SteroUI)));
             Build.Button(root, "Canvas/Up", game, "OnUpClick");
-            game.Down = Build.Node(root, "Canvas/Down", typeof(Image), typeof(SteroUI));
+            game.Down = Root003Sprite(Build.Node(root, "Canvas/Down", typeof(Image), typeof(SteroUI)));
             Build.Button(root, "Canvas/Down", game, "OnDownClick");
-            game.Dog = Build.Node(root, "Canvas/Dog", typeof(Image), typeof(SteroUI));
+            game.Dog = Root003Sprite(Build.Node(root, "Canvas/Dog", typeof(Image), typeof(SteroUI)));
             game.sprites = Root003Sprites("food", 4).ToArray();
             game.textTips = Build.Text(root, "Canvas/Tips");
             game.bottomTips = Build.Text(root, "Canvas/BottomTips");
@@ -234,16 +254,16 @@ namespace StandIn.Player
                 ball.transform.localPosition = new Vector3(i * 1.5f - 3.75f, 2f, 0f);
                 ball.GetComponent<Tss_001_BallAction>().colorBall = colors;
             }
-            game.Paotong1 = Build.Node(root, "Paotong1", typeof(SpriteRenderer), typeof(Stero2D)).GetComponent<Stero2D>();
-            game.Paotong2 = Build.Node(root, "Paotong2", typeof(SpriteRenderer), typeof(Stero2D)).GetComponent<Stero2D>();
-            game.Paotong3 = Build.Node(root, "Paotong3", typeof(SpriteRenderer), typeof(Stero2D)).GetComponent<Stero2D>();
+            game.Paotong1 = Root003Sprite(Build.Node(root, "Paotong1", typeof(SpriteRenderer), typeof(Stero2D))).GetComponent<Stero2D>();
+            game.Paotong2 = Root003Sprite(Build.Node(root, "Paotong2", typeof(SpriteRenderer), typeof(Stero2D))).GetComponent<Stero2D>();
+            game.Paotong3 = Root003Sprite(Build.Node(root, "Paotong3", typeof(SpriteRenderer), typeof(Stero2D))).GetComponent<Stero2D>();
             game.RoleTrans = Build.Node(root, "Role", typeof(SpriteRenderer)).transform;
             Tss_001_PaoAction pao = Build.Add<Tss_001_PaoAction>(root, "Paotong1");
             pao.controller = game;
             pao.shootPoint = Build.Node(root, "Paotong1/ShootPoint");
             pao.bulletPrefab = Host.BuildPrefab("Bullet", bullet =>
             {
-                bullet.AddComponent<SpriteRenderer>();
+                Root003Sprite(bullet.AddComponent<SpriteRenderer>().gameObject);
                 bullet.AddComponent<Rigidbody2D>();
                 bullet.AddComponent<AudioSource>();
                 bullet.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -257,12 +277,12 @@ namespace StandIn.Player
             Tss_003_MainAction game = root.AddComponent<Tss_003_MainAction>();
             game.canvas = Build.Add<Canvas>(root, "Canvas");
             game.canvas2 = Build.Add<Canvas>(root, "Canvas2");
-            game.miaozhunjing_obj = Build.Node(root, "Canvas/MiaoZhunJing", typeof(Image), typeof(SteroUI)).GetComponent<RectTransform>();
+            game.miaozhunjing_obj = Root003Sprite(Build.Node(root, "Canvas/MiaoZhunJing", typeof(Image), typeof(SteroUI))).GetComponent<RectTransform>();
             game.miaozhunjing_obj.GetComponent<Image>().raycastTarget = false;
             game.timeText = Build.Text(root, "Canvas2/Time");
             game.exploder_prefab = Host.BuildPrefab("Exploder", e =>
             {
-                e.AddComponent<SpriteRenderer>();
+                Root003Sprite(e.AddComponent<SpriteRenderer>().gameObject);
                 e.AddComponent<Stero2D>();
                 e.AddComponent<AudioSource>();
             });
@@ -273,7 +293,7 @@ namespace StandIn.Player
             {
                 Host.BuildPrefab("BallSprite", ball =>
                 {
-                    ball.AddComponent<SpriteRenderer>();
+                    Root003Sprite(ball.AddComponent<SpriteRenderer>().gameObject);
                     ball.AddComponent<Stero2D>();
                     ball.AddComponent<CircleCollider2D>();
                     ball.AddComponent<Rigidbody2D>();
@@ -282,9 +302,18 @@ namespace StandIn.Player
             };
         }
 
+        /// <summary>The game's own camera: games that switch the stereo rig off (BVController.SwitchToOld) bring one.</summary>
+        private static void Root003Camera(GameObject root)
+        {
+            GameObject camera = Build.Node(root, "Main Camera", typeof(Camera), typeof(AudioSource));
+            camera.tag = "MainCamera";
+            camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+        }
+
         // G10 fly through the doors (visual stimulation)
         private static void Root003Feiya(GameObject root)
         {
+            Root003Camera(root);
             GameObject plane = Build.Node(root, "Plane", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D));
             Sjcj_005_MainAction game = plane.AddComponent<Sjcj_005_MainAction>();
             game.bg = Build.Node(root, "Bg", typeof(SpriteRenderer), typeof(Sjcj_005_bgRoll));
@@ -307,6 +336,7 @@ namespace StandIn.Player
         // G11 collect the golden eggs (visual fineness); the eggs find the game on the object "EventSystem"
         private static void Root003Eggs(GameObject root)
         {
+            Root003Camera(root);
             Sjjx_010_MainAction game = Build.Add<Sjjx_010_MainAction>(root, "EventSystem");
             game.canvas = Build.Node(root, "Canvas", typeof(Canvas)).transform;
             game.basket_obj = Build.Node(root, "Canvas/BasketImage", typeof(Image), typeof(BoxCollider2D)).GetComponent<RectTransform>();

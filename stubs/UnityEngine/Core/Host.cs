@@ -297,6 +297,8 @@ namespace UnityEngine.StandIn
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             Collect(root, list, true);
             foreach (MonoBehaviour mb in list) behaviours.Add(mb);
+            // Behaviours under inactive children wake when those children are activated.
+            AddInactive(root);
             if (!root.activeInHierarchy) return;
             foreach (MonoBehaviour mb in list)
             {

@@ -575,7 +575,7 @@ namespace UnityEngine
             foreach (Object o in Object.FindObjectsOfType(typeof(Collider2D)))
             {
                 Collider2D c = (Collider2D)o;
-                if (c.isTrigger && !queriesHitTriggers) continue;
+                if (!c.enabled || c.isTrigger && !queriesHitTriggers) continue;
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Rigidbody2D body = c.attachedRigidbody;
                 if (body != null && !body.simulated) continue;

@@ -100,9 +100,10 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
-        /// A click on the object at its centre: pointer down, pointer up, click. Returns whether a click
-        /// handler (e.g. a Button, a Toggle, an EventTrigger) received it. Nothing happens to an object
-        /// that is not active in the hierarchy.
+        /// A click on the object at its centre: pointer down, pointer up, click, and the mouse messages
+        /// of an object with a collider. Returns whether a click handler (e.g. a Button, a Toggle, an
+        /// EventTrigger) or a collider received it. Nothing happens to an object that is not active in
+        /// the hierarchy.
         /// </summary>
         public static bool Click(GameObject go)
         {
@@ -116,7 +117,24 @@ namespace UnityEngine.StandIn
             PointerEventData data = Pointer(position);
             GameObject handler = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
             uiPointer = null;
-            return handler != null;
+            return MouseClick(go) | handler != null;
+        }
+
+        /// <summary>
+        /// What Unity sends to the behaviours of an object with a collider that the mouse presses and
+        /// releases: OnMouseEnter, OnMouseDown, OnMouseUp, OnMouseUpAsButton, OnMouseExit.
+        /// </summary>
+        private static bool MouseClick(GameObject go)
+        {
+            if (go.GetComponent<Collider>() == null && go.GetComponent<Collider2D>() == null)
+            {
+                return false;
+            }
+            foreach (string message in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit" })
+            {
+                go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            }
+            return true;
         }
 
         public static bool Click(Component c)

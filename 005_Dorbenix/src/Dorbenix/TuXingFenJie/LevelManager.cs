@@ -172,7 +172,7 @@ namespace Dorbenix.TuXingFenJie
             SoundPlayer.Play();
 
             m_Level++;
-            BVController.UI.SetTimeText(m_Level.ToString());
+            BVController.UI.SetGuanKaText(m_Level.ToString());
             // Wraps to the first target after the last, so the levels loop.
             if (m_Level >= m_IconTargets.Count)
             {

@@ -31,7 +31,7 @@ namespace Dorbenix.ZhaoZiMu
         {
             if (letterText == null)
             {
-                letterText = transform.GetComponentInChildren<Text>();
+                letterText = transform.GetComponentInChildren<Text>(true);
             }
             letterText.text = letter;
         }

@@ -15,7 +15,7 @@ namespace Dorbenix.ZhaoZiMu
         {
             if (letterText == null)
             {
-                letterText = GetComponentInChildren<Text>();
+                letterText = GetComponentInChildren<Text>(true);
             }
             letterText.text = letter;
         }

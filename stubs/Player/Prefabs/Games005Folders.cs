@@ -1,0 +1,339 @@
+// Part of the start (stubs/Player): the prefabs of the games in the folders of 005_Dorbenix/src
+// (issue 11), as their prefab files hold them, written as code: the entry class, and the objects
+// whose components the entry class's serialized fields, Find paths and child indexes need, with the
+// inspector's button listeners. Blank placeholders fill the rest. Level data are the text assets
+// under 005_Dorbenix/src/Assets/Res.
+using System;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using static StandIn.Player.Build;
+using Object = UnityEngine.Object;
+
+namespace StandIn.Player
+{
+    static partial class Prefabs
+    {
+        internal static void RegisterGames005Folders()
+        {
+            Host.RegisterPrefab(ScenePath + "117DaQiuChiXiaoQiuPrefab.prefab", Folders005DaQiu);
+            Host.RegisterPrefab(ScenePath + "118DaYuChiXiaoYuPrefab.prefab", Folders005DaYu);
+            Host.RegisterPrefab(ScenePath + "football.prefab", Folders005FootBall);
+            Host.RegisterPrefab(ScenePath + "115FengKuangXuanZhuanPrefab.prefab", Folders005FengKuang);
+            Host.RegisterPrefab(ScenePath + "buhudie.prefab", Folders005BuHuDie);
+            Host.RegisterPrefab(ScenePath + "buyu.prefab", Folders005BuYu);
+            Host.RegisterPrefab(ScenePath + "danrenpingpangqiu.prefab", Folders005PingPang);
+            Host.RegisterPrefab(ScenePath + "duitulianxian.prefab", Folders005DuiTu);
+            Host.RegisterPrefab(ScenePath + "tuxingfenjie.prefab", Folders005TuXing);
+            Host.RegisterPrefab(ScenePath + "zhaozimu.prefab", Folders005ZhaoZiMu);
+            Folders005Prefab("shudu", Folders005ShuDu, root =>
+            {
+                ShuDu.MainAction action = root.GetComponent<ShuDu.MainAction>();
+                Object.DestroyImmediate(action.currentCeil.gameObject);
+                Object.DestroyImmediate(action.currentLevelObj);
+                Object.DestroyImmediate(action.lastLevelObj);
+            });
+        }
+
+        /// <summary>A game prefab whose fields that the code fills at run time start empty (unset after the placeholders).</summary>
+        private static void Folders005Prefab(string scene, Action<GameObject> build, Action<GameObject> unset)
+        {
+            Host.RegisterAsset(ScenePath + scene + ".prefab", Host.AsAsset(() =>
+            {
+                GameObject root = Host.BuildPrefab(scene, build);
+                unset(root);
+                return root;
+            }));
+        }
+
+        /// <summary>Sets a private serialized field, as the inspector does.</summary>
+        private static void Folders005Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+        }
+
+        /// <summary>A text asset of the part's data (Assets/Res/...).</summary>
+        private static TextAsset Folders005Text(string path)
+        {
+            return AssetBundle.LoadFromFile("res").LoadAsset<TextAsset>("Assets/Res/" + path);
+        }
+
+        // G94 big ball eats small balls: MainAction (with GameRes) on the root, the player ball, the
+        // spawner and the enemy ball template ("enemy": a sprite first, then the "Sphere" mesh).
+        internal static void Folders005DaQiu(GameObject root)
+        {
+            root.AddComponent<AudioSource>();
+            root.AddComponent<DaQiuChiXiaoQIu.GameRes>();
+            DaQiuChiXiaoQIu.MainAction action = root.AddComponent<DaQiuChiXiaoQIu.MainAction>();
+            action.player = Add<DaQiuChiXiaoQIu.Player>(root, "player");
+            action.player.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            action.enemyController = Add<DaQiuChiXiaoQIu.EnemyController>(root, "EnemyController");
+            action.enmyPre = Host.BuildPrefab("enemy", enemy =>
+            {
+                enemy.AddComponent<SphereCollider>();
+                Node(enemy, "Sprite", typeof(SpriteRenderer));
+                Node(enemy, "Sphere", typeof(MeshRenderer));
+                enemy.AddComponent<DaQiuChiXiaoQIu.Enemy>().mlist = new[] { (Material)Host.Placeholder(typeof(Material), "ball") };
+            });
+        }
+
+        // G95 big fish eats small fish: MainAction (with GameRes), the child "player" it adds Player
+        // to, and the 13 fish templates ("enemy...").
+        internal static void Folders005DaYu(GameObject root)
+        {
+            root.AddComponent<AudioSource>();
+            root.AddComponent<DaYuChiXiaoYu.GameRes>();
+            Node(root, "player").AddComponent<SphereCollider>().isTrigger = true;
+            DaYuChiXiaoYu.MainAction action = root.AddComponent<DaYuChiXiaoYu.MainAction>();
+            action.canvas = Add<Canvas>(root, "Canvas");
+            action.fishList = new System.Collections.Generic.List<GameObject>();
+            for (int i = 0; i < 13; i++)
+            {
+                action.fishList.Add(Host.BuildPrefab("enemy_fish" + i, fish => fish.AddComponent<SphereCollider>()));
+            }
+        }
+
+        // G103 football: MainAction, the bat on the "plane", the rival, the two goal sides and the
+        // ball template (FootBall with its Rigidbody); a game of 60 seconds.
+        internal static void Folders005FootBall(GameObject root)
+        {
+            FootBall.MainAction action = root.AddComponent<FootBall.MainAction>();
+            action.gameTime = 60;
+            Node(root, "plane", typeof(BoxCollider)).transform.localScale = new Vector3(30, 0.1f, 30);
+            Node(root, "Player", typeof(FootBall.Player), typeof(BoxCollider));
+            Node(root, "Rival", typeof(FootBall.Rival), typeof(BoxCollider));
+            Node(root, "playerSide", typeof(BoxCollider));
+            Node(root, "rivalSide", typeof(BoxCollider));
+            action.ballPre = Host.BuildPrefab("ball", ball =>
+            {
+                ball.AddComponent<Rigidbody>();
+                ball.AddComponent<SphereCollider>();
+                ball.AddComponent<FootBall.FootBall>();
+            });
+        }
+
+        // G102 crazy rotation: GameController, the colour wheel (PlayerController) with one segment a
+        // colour, the falling ball templates named after their colour, the next-ball previews.
+        internal static void Folders005FengKuang(GameObject root)
+        {
+            string[] colors = { "red", "yellow", "blue", "green" };
+            root.AddComponent<FengKuangXuanZhuan.GameManager>();
+            root.AddComponent<FengKuangXuanZhuan.SoundManager>();
+            FengKuangXuanZhuan.GameController controller = root.AddComponent<FengKuangXuanZhuan.GameController>();
+            GameObject wheel = Node(root, "Wheel", typeof(FengKuangXuanZhuan.PlayerController));
+            controller.Balls = new GameObject[colors.Length];
+            controller.NextBalls = new GameObject[colors.Length];
+            for (int i = 0; i < colors.Length; i++)
+            {
+                GameObject segment = Node(wheel, colors[i], typeof(BoxCollider2D), typeof(BoxCollider));
+                segment.AddComponent<FengKuangXuanZhuan.ClickColor>().z = i * 90;
+                controller.Balls[i] = Host.BuildPrefab("ball_" + colors[i], ball =>
+                {
+                    ball.AddComponent<Rigidbody2D>();
+                    ball.AddComponent<CircleCollider2D>();
+                    ball.AddComponent<FengKuangXuanZhuan.BallController>();
+                });
+                controller.NextBalls[i] = Node(root, "Canvas/Next/" + colors[i], typeof(Image));
+            }
+            controller.SpawnPoint = new Vector3(0, 5, 0);
+        }
+
+        // G111 sudoku: MainAction with its UIAction, the "Game" parent, one grid template a level
+        // (a cell: Button, Ceil, its number text and the selection mark), the number picker and the
+        // levels' data.
+        internal static void Folders005ShuDu(GameObject root)
+        {
+            int[] sizes = { 4, 4, 6, 6, 9, 9, 9, 9 };
+            UIAction ui = root.AddComponent<UIAction>();
+            ui.EnableScoreText = ui.EnableTimeText = ui.EnableGuanKaText = true;
+            root.AddComponent<AudioSource>();
+            ShuDu.MainAction action = root.AddComponent<ShuDu.MainAction>();
+            action.ac = root.GetComponent<AudioSource>();
+            action.canvas = Add<Canvas>(root, "Canvas");
+            Node(root, "Canvas/Game");
+            action.levelAssets = new TextAsset[sizes.Length];
+            action.levelObjList = new System.Collections.Generic.List<GameObject>();
+            for (int i = 0; i < sizes.Length; i++)
+            {
+                int size = sizes[i];
+                action.levelAssets[i] = Folders005Text("ShuDu/Level" + (i + 1) + ".json");
+                action.levelObjList.Add(Host.BuildPrefab("Grid" + size, grid =>
+                {
+                    grid.AddComponent<RectTransform>();
+                    for (int c = 0; c < size * size; c++)
+                    {
+                        Button cell = Button(grid, "Ceil" + c);
+                        ShuDu.Ceil ceil = cell.gameObject.AddComponent<ShuDu.Ceil>();
+                        ceil.numText = Text(cell.gameObject, "Num");
+                        ceil.clickedImg = Hide(Node(cell.gameObject, "Clicked", typeof(Image)));
+                    }
+                }));
+            }
+            action.chooseImg = Hide(Node(root, "Canvas/ChooseImg"));
+            for (int n = 1; n <= 9; n++)
+            {
+                Button(action.chooseImg, "Num" + n).gameObject.AddComponent<ShuDu.ChooseNum>().num = n;
+            }
+            action.nextImg = Hide(Node(root, "Canvas/NextImg"));
+            action.winOverImg = Hide(Node(root, "Canvas/WinOverImg"));
+            action.nextBtn = Button(root, "Canvas/NextImg/NextBtn");
+        }
+
+        // G96 catch the butterflies: LevelManager with its canvas and the three butterfly templates
+        // (a button that moves), under the content parent.
+        internal static void Folders005BuHuDie(GameObject root)
+        {
+            Dorbenix.BuHuDie.LevelManager manager = root.AddComponent<Dorbenix.BuHuDie.LevelManager>();
+            manager.canvas = Add<Canvas>(root, "Canvas");
+            manager.Content = Node(root, "Canvas/Content").transform;
+            manager.HdTemplates = new Dorbenix.BuHuDie.HdTarget[3];
+            for (int i = 0; i < 3; i++)
+            {
+                manager.HdTemplates[i] = Host.BuildPrefab("HuDie" + i, hd =>
+                {
+                    hd.AddComponent<RectTransform>();
+                    hd.AddComponent<Image>();
+                    hd.AddComponent<Button>();
+                    hd.AddComponent<Dorbenix.BuHuDie.HdTarget>();
+                }).GetComponent<Dorbenix.BuHuDie.HdTarget>();
+            }
+            manager.HdTemplate = manager.HdTemplates[0];
+            Node(root, "Canvas/WangDou", typeof(Animator)).AddComponent<Dorbenix.BuHuDie.BuHuDieWangDou>();
+        }
+
+        // G97 fishing: LevelManager, the cursor, the fish templates (a sprite that jumps, grabbed with
+        // the mouse), two buckets on the boat and the boat's edges.
+        internal static void Folders005BuYu(GameObject root)
+        {
+            Dorbenix.BuYu.LevelManager manager = root.AddComponent<Dorbenix.BuYu.LevelManager>();
+            manager.Cursur = Add<Dorbenix.BuYu.Cursur>(root, "Cursur");
+            manager.templates = new System.Collections.Generic.List<Dorbenix.BuYu.YuTarget>();
+            for (int i = 0; i < 3; i++)
+            {
+                manager.templates.Add(Host.BuildPrefab("Yu" + i, yu =>
+                {
+                    yu.AddComponent<SpriteRenderer>();
+                    yu.AddComponent<Animator>();
+                    yu.AddComponent<BoxCollider2D>();
+                    Dorbenix.BuYu.YuTarget target = yu.AddComponent<Dorbenix.BuYu.YuTarget>();
+                    target.spriteRenderer = yu.GetComponent<SpriteRenderer>();
+                    target.shuihuaTem = Host.BuildPrefab("ShuiHua", sh => sh.AddComponent<Dorbenix.BuYu.ShuiHua>());
+                }).GetComponent<Dorbenix.BuYu.YuTarget>());
+            }
+            manager.shuitongs = new Transform[2];
+            for (int i = 0; i < 2; i++)
+            {
+                Dorbenix.BuYu.ShuiTong tong = Add<Dorbenix.BuYu.ShuiTong>(root, "Chuan/ShuiTong" + i);
+                tong.transform.localPosition = new Vector3(i * 4 - 2, 3, 0);
+                tong.target = Node(tong.gameObject, "Fish", typeof(SpriteRenderer)).transform;
+                tong.sp = tong.target.GetComponent<SpriteRenderer>();
+                manager.shuitongs[i] = tong.transform;
+            }
+            manager.chuanHeight = Node(root, "Chuan/Height").transform;
+            manager.chuanHeight.localPosition = new Vector3(0, 1, 0);
+            manager.chuanLeft = Node(root, "Chuan/Left").transform;
+            manager.chuanLeft.localPosition = new Vector3(-6, 1, 0);
+            manager.chuanRight = Node(root, "Chuan/Right").transform;
+            manager.chuanRight.localPosition = new Vector3(6, 1, 0);
+        }
+
+        // G98 single-player ping-pong: LevelManager, the ball (PingPong with its DOTweenAnimation)
+        // and the bat under the canvas; level 1 at start.
+        internal static void Folders005PingPang(GameObject root)
+        {
+            Dorbenix.DanRenPingPangQiu.LevelManager manager = root.AddComponent<Dorbenix.DanRenPingPangQiu.LevelManager>();
+            manager.Level = 1;
+            manager.canvas = Add<Canvas>(root, "Canvas");
+            Dorbenix.DanRenPingPangQiu.PingPong ball = Add<Dorbenix.DanRenPingPangQiu.PingPong>(root, "Canvas/PingPong");
+            ball.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            Dorbenix.DanRenPingPangQiu.PingPongController bat = Add<Dorbenix.DanRenPingPangQiu.PingPongController>(root, "Canvas/QiuPai");
+            ball.PingPongCtrl = bat;
+            bat.PingPongBall = ball;
+        }
+
+        // G99 copy the figure: LevelManager with the maps, the target (left) and player (right) boards
+        // of 4x4 dots, the panels and the check button.
+        internal static void Folders005DuiTu(GameObject root)
+        {
+            Dorbenix.DuiTuLianXian.LevelManager manager = root.AddComponent<Dorbenix.DuiTuLianXian.LevelManager>();
+            manager.textAsset = Folders005Text("DuiTuLianXian/maps.json");
+            manager.canvas = Add<Canvas>(root, "Canvas");
+            foreach (string side in new[] { "left", "right" })
+            {
+                Dorbenix.DuiTuLianXian.PointerGroup group = Add<Dorbenix.DuiTuLianXian.PointerGroup>(root, "Canvas/" + side);
+                At(group.gameObject, side == "left" ? -500 : 300, 150, 400, 400);
+                for (int i = 0; i < 16; i++)
+                {
+                    GameObject dot = At(Node(group.gameObject, "Pointer" + i, typeof(Image)), i % 4 * 100, -(i / 4) * 100, 40, 40);
+                    dot.AddComponent<BoxCollider2D>().size = new Vector2(40, 40);
+                    dot.AddComponent<Dorbenix.DuiTuLianXian.Pointer>().IsCanLink = side == "right";
+                }
+                Folders005Set(manager, side, group);
+            }
+            Dorbenix.DuiTuLianXian.MainPanel main = Add<Dorbenix.DuiTuLianXian.MainPanel>(root, "Canvas/MainPanel");
+            Folders005Set(manager, "mainPanel", main);
+            Button(main.gameObject, "CheckBtn", main, "CheckResult");
+            Button(main.gameObject, "UndoBtn", manager, "Undo");
+            Button(main.gameObject, "RestartBtn", manager, "Restart");
+        }
+
+        // G100 shape decomposition: LevelManager, two figures (IconTarget: the parts that make it),
+        // each with four part toggles, and the check button.
+        internal static void Folders005TuXing(GameObject root)
+        {
+            Dorbenix.TuXingFenJie.LevelManager manager = root.AddComponent<Dorbenix.TuXingFenJie.LevelManager>();
+            manager.canvas = Add<Canvas>(root, "Canvas");
+            manager.m_IconTargets = new System.Collections.Generic.List<Dorbenix.TuXingFenJie.IconTarget>();
+            for (int t = 0; t < 2; t++)
+            {
+                Dorbenix.TuXingFenJie.IconTarget target = Add<Dorbenix.TuXingFenJie.IconTarget>(root, "Canvas/Target" + t);
+                target.m_Icons = new System.Collections.Generic.List<Sprite>();
+                for (int i = 0; i < 4; i++)
+                {
+                    Sprite part = (Sprite)Host.Placeholder(typeof(Sprite), "part" + t + i);
+                    GameObject option = Node(target.gameObject, "Part" + i, typeof(Toggle));
+                    option.AddComponent<Image>().sprite = part;
+                    Node(option, "Image", typeof(Image));
+                    option.AddComponent<Dorbenix.TuXingFenJie.TuXingFenJieImage>();
+                    // The first two parts make the figure.
+                    if (i < 2)
+                    {
+                        target.m_Icons.Add(part);
+                    }
+                }
+                Hide(target.gameObject);
+                manager.m_IconTargets.Add(target);
+            }
+            Button(root, "Canvas/CheckBtn", manager, "OnCheck");
+        }
+
+        // G101 find the letters: LevelManager with the word list, the main panel under the canvas
+        // (letter tile and slot templates, their parents) and the sound manager.
+        internal static void Folders005ZhaoZiMu(GameObject root)
+        {
+            Dorbenix.ZhaoZiMu.LevelManager manager = root.AddComponent<Dorbenix.ZhaoZiMu.LevelManager>();
+            manager.textAsset = Folders005Text("ZhaoZiMu/words.txt");
+            manager.canvas = Add<Canvas>(root, "Canvas");
+            root.GetComponentInChildren<Canvas>().gameObject.AddComponent<GraphicRaycaster>();
+            Dorbenix.ZhaoZiMu.MainPanel main = Add<Dorbenix.ZhaoZiMu.MainPanel>(root, "Canvas/MainPanel");
+            manager.mainPanel = main;
+            Folders005Set(main, "LetterItemContent", Node(main.gameObject, "Items").transform);
+            Folders005Set(main, "LetterSlotContent", At(Node(main.gameObject, "Slots", typeof(HorizontalLayoutGroup)), 0, -300, 1000, 120).transform);
+            Folders005Set(main, "letterItemTemplete", Host.BuildPrefab("Item", item =>
+            {
+                item.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+                item.AddComponent<Image>();
+                item.AddComponent<CanvasGroup>();
+                Text(item, "Text").raycastTarget = false;
+                item.AddComponent<Dorbenix.ZhaoZiMu.ImageItem>();
+            }).GetComponent<Dorbenix.ZhaoZiMu.ImageItem>());
+            Folders005Set(main, "letterSlotTemplete", Host.BuildPrefab("Slot", slot =>
+            {
+                slot.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+                slot.AddComponent<Image>();
+                Text(slot, "Text").raycastTarget = false;
+                slot.AddComponent<Dorbenix.ZhaoZiMu.ImageSlot>();
+            }).GetComponent<Dorbenix.ZhaoZiMu.ImageSlot>());
+        }
+    }
+}

@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using System.Linq;
+using EyeYogaV2.Engine;
+using StandIn.Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
+
+namespace Program.Tests
+{
+    /// <summary>The games at the root of 005, second half (G73–G91): each loaded by SceneManager from the scene list and its prefab.</summary>
+    public partial class Games005RootTests : HostTest
+    {
+        /// <summary>
+        /// The host's part: the start scene's resident objects (no boot), the training type (0 tss
+        /// ... 4 sjcj) with its check data already fetched, the scene list read, then the game
+        /// loaded by its name as the game list loads it.
+        /// </summary>
+        internal static GameObject Play(string scene, int stage, int seed = 6)
+        {
+            AppStatics.Restore();
+            Boot.Prepare("http://127.0.0.1:9/");
+            Random.InitState(seed);
+            TreatManager.currentStage = stage;
+            TreatManager.LastGameScore = 0;
+            // A training session long enough for any game's own end.
+            TreatManager.UseTime = 3600;
+            GameParam.data = new TreatManager.AdjuectData();
+            GameParam.NeedUpdate_SimultaneousVision = GameParam.NeedUpdate_FusionVision = GameParam.NeedUpdate_Stereopsis = GameParam.NeedUpdate_Visual = false;
+            GameParam.stereopsis = 5;
+            TreatManager.treatPlanLists = new List<TreatManager.TreatPlan> { new TreatManager.TreatPlan { Projectid = stage + 1, trainEyeType = "双眼" } };
+            StartScene.Create();
+            GameObject.Find("Loading").SetActive(false);
+            Host.Step(0.02f);
+            ApiDefaultJson.Load();
+            BLL.updateSceneInfoList();
+            SceneManager.mainscene_root = new GameObject("mainscene");
+            SceneManager.LoadScene(scene);
+            Host.Step(0.02f);
+            Host.Step(0.02f);
+            return SceneManager.game_curr;
+        }
+
+        /// <summary>No exception was thrown by the game's code inside the frame loop.</summary>
+        public override void Dispose()
+        {
+            var thrown = Host.Exceptions.ToList();
+            base.Dispose();
+            Assert.Empty(thrown);
+        }
+
+        internal static int Score
+        {
+            get { return TreatManager.LastGameScore; }
+        }
+
+        internal static bool GameOver
+        {
+            get { return BVController.UI.GameOverPanel.activeSelf; }
+        }
+
+        /// <summary>The score slot of the overlay.</summary>
+        private static string Overlay
+        {
+            get { return BVController.UI.ScoreText.transform.GetChild(1).GetComponent<Text>().text; }
+        }
+
+        /// <summary>The level slot of the overlay.</summary>
+        private static string OverlayLevel
+        {
+            get { return BVController.UI.GuanKaText.transform.GetChild(1).GetComponent<Text>().text; }
+        }
+
+        private static bool LevelDone
+        {
+            get { return BVController.UI.levelCompletePanel.activeSelf; }
+        }
+
+        /// <summary>The overlay's level-complete button (it runs the game's callback).</summary>
+        private static void NextLevel()
+        {
+            Assert.True(Host.Click(BVController.UI.levelCompletePanel.transform.Find("Bg/Button").gameObject));
+        }
+
+        private static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+        }
+
+        /// <summary>A collision handler called as the physics engine would.</summary>
+        private static void Touch(Component self, string handler, GameObject other)
+        {
+            if (handler.EndsWith("2D"))
+            {
+                self.SendMessage(handler, handler.StartsWith("OnTrigger") ? (object)other.GetComponent<Collider2D>() : Host.MakeCollision2D(other.GetComponent<Collider2D>()));
+            }
+            else
+            {
+                self.SendMessage(handler, Host.MakeCollision(other.GetComponent<Collider>()));
+            }
+        }
+
+        /// <summary>The mouse over a world point as the game's camera shows it.</summary>
+        private static void MouseAt(Vector3 world)
+        {
+            Host.SetMousePosition(BVController.CurrentCamera.WorldToScreenPoint(world));
+        }
+
+        /// <summary>The 2048 board as its tile texts show it (0 for an empty tile).</summary>
+        private static int[] Board(GameController_2048 board)
+        {
+            return board.cellTexts.Select(t => t.text == "" ? 0 : int.Parse(t.text)).ToArray();
+        }
+
+        [Fact]
+        public void Game2048()
+        {
+            GameObject main = Play("game_2048", 3, 7);
+            GameController_2048 board = main.GetComponentInChildren<GameController_2048>();
+            Assert.Equal(2, Board(board).Count(v => v != 0));
+            // A move that merges adds the merged value; every move adds a tile, until no move is left.
+            KeyCode[] keys = { KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.DownArrow };
+            for (int i = 0; i < 3000 && !GameOver; i++)
+            {
+                Host.PressKey(keys[i % 4]);
+            }
+            Assert.True(GameOver);
+            Assert.True(main.transform.Find("Canvas/FloatWin").gameObject.activeSelf);
+            Assert.Equal(Board(board).Count(v => v != 0), 16);
+            Assert.True(Score >= 16);
+            Assert.Equal(Score.ToString(), main.transform.Find("Canvas/PanelMain/TextScore").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void Minesweeper()
+        {
+            GameObject main = Play("saolei", 3, 3);
+            Host.Run(0.1f);
+            Saolei_Element[,] cells = main.GetComponentInChildren<Saolei_GameManager>().elementArray;
+            Saolei_Element safe = cells.Cast<Saolei_Element>().First(e => !e.isBomb && Neighbours(cells, e) > 0);
+            Saolei_Element bomb = cells.Cast<Saolei_Element>().First(e => e.isBomb);
+            // A flag opens nothing; a safe numbered cell opens and scores one.
+            bomb.OnRightClick();
+            Assert.Equal("红旗", bomb.ThisSpriteRenderer.sprite.name);
+            bomb.OnLeftClick();
+            Assert.Equal(0, Score);
+            safe.OnLeftClick();
+            Assert.Equal(1, Score);
+            Assert.Equal(Neighbours(cells, safe).ToString(), safe.ThisSpriteRenderer.sprite.name);
+            // Unflagged, the mine ends the game.
+            bomb.OnRightClick();
+            bomb.OnLeftClick();
+            Assert.True(GameOver);
+            Assert.Equal("您输了", main.GetComponentInChildren<Saolei_Float>().Message.text);
+        }
+
+        private static int Neighbours(Saolei_Element[,] cells, Saolei_Element e)
+        {
+            int x = Mathf.RoundToInt(e.transform.localPosition.x), y = Mathf.RoundToInt(e.transform.localPosition.y), n = 0;
+            for (int i = x - 1; i <= x + 1; i++)
+                for (int j = y - 1; j <= y + 1; j++)
+                    if (i >= 0 && j >= 0 && i < cells.GetLength(0) && j < cells.GetLength(1) && cells[i, j].isBomb) n++;
+            return n;
+        }
+
+        [Fact]
+        public void BubbleShooter()
+        {
+            GameObject main = Play("paopaolong", 0, 5);
+            Host.Run(0.6f);
+            PPLBubbleGrid grid = main.GetComponent<PPLBubbleGrid>();
+            int start = grid.Count;
+            Assert.True(start > 0);
+            // Shoots left and right of the centre until the board reaches the compressor: each bubble
+            // parks on the board, a run of three or more of one colour pops and scores.
+            PPLBubbleManager game = main.GetComponent<PPLBubbleManager>();
+            int level = PPLSingleton<PPLLevels>.Instance.current;
+            int shots = 0;
+            // Ends lost (the board reached the compressor) or won (a cleared board loads the next level).
+            while (game.gameOverScoreText.text == "" && PPLSingleton<PPLLevels>.Instance.current == level && shots++ < 200)
+            {
+                Host.SetMousePosition(new Vector3(shots % 2 == 0 ? 700 : 1220, 1000, 0));
+                Host.PressKey(KeyCode.Mouse0);
+                Host.Run(1f);
+            }
+            Assert.True(shots > 1 && shots < 200);
+            Assert.True(GameOver || Score > 0);
+            Assert.Equal(PPLConstantData.HighestScore, Score);
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using System.Linq;
+using System.Runtime.InteropServices;
+using EyeYogaV2.Engine;
+using JALLERO.Stero;
+using StandIn.Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
+
+namespace Program.Tests
+{
+    /// <summary>V1-V3: the video training players, the native training window (C02) and the stimulation backgrounds.</summary>
+    public class VideoTests : AppTest
+    {
+        // The host's side of the C02 and user32 stand-ins (stubs/C02).
+        [DllImport("C02")]
+        private static extern string C02_Fire(int num, string s);
+
+        [DllImport("C02")]
+        private static extern void C02_SetKeys(int up, int down);
+
+        [DllImport("C02")]
+        private static extern float C02_GetParam(int param);
+
+        [DllImport("C02")]
+        private static extern int C02_GetModel(int param);
+
+        [DllImport("C02")]
+        private static extern int C02_IsStarted();
+
+        [DllImport("C02")]
+        private static extern void C02_Reset();
+
+        [DllImport("user32.dll")]
+        private static extern int User32_LastShow();
+
+        public VideoTests()
+        {
+            C02_Reset();
+        }
+
+        /// <summary>A check of that kind made before on this screen, so the server lets training begin.</summary>
+        private void Checked(string type, string checkName, string details, string result = "正常")
+        {
+            Server.Store.Write(s => s.CheckRecords.Add(new StandIn.Server.CheckRecord
+            {
+                Id = s.NextId(), UserId = s.AccountByName("patient01").Id, Type = type, CheckName = checkName, CheckMode = "0", CheckResult = result,
+                Details = details, LoginTime = "2024-01-01 10:00:00", LogoutTime = "2024-01-01 10:05:00",
+                ScreenWidth = Screen.width, ScreenHeight = Screen.height, CreateTime = s.Now
+            }));
+        }
+
+        /// <summary>Opens the training type's list, enters the player and picks the online film by its series and episode names.</summary>
+        private static BVVideo Play(string trainingType, string player, string series, string episode)
+        {
+            // No film is decoded: the host gives every film twenty minutes.
+            Host.SetVideoLength(null, 1200);
+            OpenGameList(trainingType);
+            Click(player, 1f);
+            BVVideo video = SceneManager.game_curr.GetComponent<BVVideo>();
+            Click("BtnNetwork", 1f);
+            if (series != null)
+            {
+                Click(series, 1f);
+            }
+            Click(episode, 1f);
+            return video;
+        }
+
+        [Fact]
+        public void Fusion_player_plays_the_chosen_film_moves_the_images_and_ends_with_the_training_time()
+        {
+            Checked("FusionVision", "fusioncheck", "集合距离:6;散开距离:5;散开度:1.00°;集合度:1.00°");
+            BVVideo video = Play("融合视", "融合视影片", "立体视动画", "第2集");
+            Assert.EndsWith("files/videos/lts_02.mp4", video.player.url);
+            Assert.True(video.player.isPlaying);
+            Assert.True(FilePath.IsPLAY);
+            Assert.True(video.imageBG.gameObject.activeSelf);
+            MoveManager move = BVController.Instance.move;
+            Assert.True(MoveManager.IsEnable);
+            Assert.Equal(3, move.model);
+            Assert.True(move.isAuto);
+            float before = TreatManager.UseTime;
+            Host.Run(2f);
+            Assert.True(move.offset != 0);
+            Assert.Equal(before - 2f, TreatManager.UseTime, 1);
+
+            Host.Run(TreatManager.UseTime + 1f, 0.5f);
+            Session.Settle(1f);
+            Assert.Contains("当前模块训练已完成，点击“开始训练”进入下一个模块训练！", Boxes());
+            Assert.True(SceneManager.mainscene_root.activeSelf);
+            StandIn.Server.GameRecord record = Server.Store.Read(s => s.GameRecords.Single());
+            Assert.Equal("fusionplayer", record.GameName);
+        }
+
+        [Fact]
+        public void Screen_mode_hands_the_fusion_film_to_the_native_window_and_takes_it_back()
+        {
+            Checked("FusionVision", "fusioncheck", "集合距离:6;散开距离:5;散开度:1.00°;集合度:1.00°");
+            BVVideo video = Play("融合视", "融合视影片", "立体视动画", "第1集");
+            Click("BtnVideoScreen");
+            Assert.Equal(1, C02_IsStarted());
+            Assert.Equal(VideoScreen.SW_SHOWMINIMIZED, User32_LastShow());
+
+            // The window asks for its parameters, then the user holds its "up" key (divergence).
+            Assert.Equal("0", C02_Fire(VideoScreen.C02_CbSetParam, ""));
+            Assert.Equal((float)VideoScreen.ModelEnum.Fusion, C02_GetParam((int)VideoScreen.ParamEnum.TrainModel));
+            Assert.Equal(0.65f, C02_GetParam((int)VideoScreen.ParamEnum.Fusion_BgAlpha));
+            Assert.Equal(SteroController.modelType, C02_GetModel(VideoScreen.C02_LR));
+            Assert.Equal((float)VideoScreen.LangEum.cn, C02_GetParam((int)VideoScreen.ParamEnum.Lang));
+            MoveManager move = BVController.Instance.move;
+            C02_SetKeys(1, 0);
+            Host.Run(1f);
+            Assert.True(move.offset > 0);
+            Assert.Equal(move.offset, C02_GetParam(VideoScreen.C02_BR02_OFFSET));
+            Assert.Equal(move.offsetBG, C02_GetParam(VideoScreen.C02_BR02_OFFSET_BG));
+
+            // Its exit stops the timer and restores the program's window; leaving the player ends it.
+            Assert.Equal("1", C02_Fire(VideoScreen.C02_CbExit, ""));
+            Assert.False(FilePath.IsPLAY);
+            Assert.Equal(VideoScreen.SW_SHOWMAXIMIZED, User32_LastShow());
+            BVController.UI.BackMainGame();
+            Session.Settle();
+            Assert.Equal(0, C02_IsStarted());
+            Assert.False(VideoScreen.isStarted);
+        }
+
+        [Fact]
+        public void Band_background_cycles_its_materials_with_the_stripe_width_from_the_acuity_check()
+        {
+            Checked("VisualStimulation", "visualchack", "左眼视力:0.05;右眼视力:0.06");
+            OpenGameList("视觉刺激");
+
+            // The camera of a stimulation game holds the band background; a grating game's
+            // background holds TiaoWenGe with its materials.
+            GameObject camera = new GameObject("BandCamera", typeof(Camera), typeof(AudioSource));
+            camera.tag = "MainCamera";
+            camera.AddComponent<CameraBand>();
+            GameObject grating = new GameObject("Grating", typeof(RectTransform), typeof(RawImage));
+            grating.SetActive(false);
+            TiaoWenGe tiaoWenGe = grating.AddComponent<TiaoWenGe>();
+            tiaoWenGe.mat_group = new[] { new Material(Shader.Find("Grating0")), new Material(Shader.Find("Grating1")) };
+            tiaoWenGe.ShaderValue = 0.5f;
+            Host.FillPlaceholders(grating);
+            grating.SetActive(true);
+            Host.Step(0.02f);
+            Assert.Same(tiaoWenGe.mat_group[0], grating.GetComponent<RawImage>().material);
+            Assert.Equal(0.5f, tiaoWenGe.mat_group[0].GetFloat("_I"));
+
+            // Both eyes train ("双眼"): the left eye's 0.05 (chart 3.7) at 40 cm sets the stripe width.
+            VisualCheck.Instance.distance = 0.4f;
+            VisualCheck.Instance.RefreshList();
+            VisualCheck.EyeValue eye = VisualCheck.Instance.eyeValues.First(v => v.value2 == "0.05");
+            float e = eye.w_mm / 10f * 0.3937f * Screen.dpi / 5 * GameParam.visionValue;
+            Material first = CameraBand.materials[0];
+            Assert.Equal(e, first.GetFloat("_E"), 3);
+            Assert.Equal(GameParam.colorIntensity, first.GetFloat("_BandAlpha"));
+            Assert.Equal(0f, CameraBand.materials[1].GetFloat("_E"));
+            Host.Run(15f, 0.5f);
+            Assert.Equal(e, CameraBand.materials[1].GetFloat("_E"), 3);
+            Assert.Same(tiaoWenGe.mat_group[1], grating.GetComponent<RawImage>().material);
+            Assert.Contains(CameraBand.materials[1].GetFloat("_Type"), new[] { 0f, 1f });
+        }
+
+        [Fact]
+        public void Simultaneous_player_shows_the_anaglyph_film_and_steps_the_suppressed_eyes_contrast()
+        {
+            Checked("SimultaneousVision", "simultaneousvisioncheck", "对比度:0.5", "右眼被抑制");
+            BVVideo video = Play("同时视", "同时视影片", null, "视觉刺激动画");
+            Assert.EndsWith("files/videos/sjcj_01.mp4", video.player.url);
+            Assert.True(video.rawImage.gameObject.activeSelf);
+            Assert.Equal(SteroColor.ColorLeft, video.rawImage.material.GetColor("_ColorLeft"));
+            Assert.Equal(SteroColor.ColorRight, video.rawImage.material.GetColor("_ColorRight"));
+            Simultaneousplayer panel = SceneManager.game_curr.GetComponentInChildren<Simultaneousplayer>();
+            Assert.True(panel.btnAddAlpha.gameObject.activeSelf);
+            Assert.Equal("对比度:50%", panel.textAlpha.text);
+            Host.Click(panel.btnMinusAlpha);
+            Host.Step(0.02f);
+            Assert.NotEqual("对比度:50%", panel.textAlpha.text);
+            Host.Click(panel.btnAddAlpha);
+            Host.Step(0.02f);
+            Assert.Equal("对比度:50%", panel.textAlpha.text);
+        }
+
+        [Fact]
+        public void Screen_mode_is_not_started_in_the_ALB_edition()
+        {
+            Checked("FusionVision", "fusioncheck", "集合距离:6;散开距离:5;散开度:1.00°;集合度:1.00°");
+            Play("融合视", "融合视影片", "立体视动画", "第1集");
+            Loading.IsALBVersion = true;
+            Click("BtnVideoScreen");
+            Assert.Contains("功能开发中，敬请期待", Boxes());
+            Assert.Equal(0, C02_IsStarted());
+            Assert.False(VideoScreen.isStarted);
+        }
+    }
+}
