@@ -20,19 +20,19 @@ public class Sjjx_010_EggAction : MonoBehaviour
         {
 
             // 加分
-            FindObjectOfType<Sjjx_010_MainAction>().AddScore(1);
-            FindObjectOfType<Sjjx_010_MainAction>().DelayCreatEgg();
+            GameObject.Find("EventSystem").GetComponent<Sjjx_010_MainAction>().AddScore(1);
+            GameObject.Find("EventSystem").GetComponent<Sjjx_010_MainAction>().DelayCreatEgg();
 
             //删除自己
             Destroy(this.gameObject);
         }
         else if (other.name.Contains("GroundPlane"))
         {
-            FindObjectOfType<Sjjx_010_MainAction>().ReduceScore(1,false);
-            FindObjectOfType<Sjjx_010_MainAction>().DelayCreatEgg();
+            GameObject.Find("EventSystem").GetComponent<Sjjx_010_MainAction>().ReduceScore(1,false);
+            GameObject.Find("EventSystem").GetComponent<Sjjx_010_MainAction>().DelayCreatEgg();
 
             // 碎蛋
-            GameObject broken = Instantiate(FindObjectOfType<Sjjx_010_MainAction>().brokenEggAnimatePrefab);
+            GameObject broken = Instantiate(GameObject.Find("EventSystem").GetComponent<Sjjx_010_MainAction>().brokenEggAnimatePrefab);
             // Volume comes from the stored sound setting and parses to 0 when nothing is stored.
             broken.GetComponent<AudioSource>().volume = float.Parse(Edata.GetData("Sound_Sound", "0"));
             broken.transform.SetParent(this.gameObject.transform.parent);

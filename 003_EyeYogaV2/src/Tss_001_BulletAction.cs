@@ -51,7 +51,7 @@ public class Tss_001_BulletAction : MonoBehaviour {
             print("击中彩蛋");
             // Set before DesGo runs so the later timeout skips the miss penalty for this bullet.
             isBreakEgg = true;
-            FindObjectOfType<Tss_001_MainControl>().AddScore();
+            GameObject.Find("MainController").GetComponent<Tss_001_MainControl>().AddScore();
             collision.gameObject.SetActive(false);
              GameObject exploder = Instantiate(exploder_prefab);
            
@@ -62,7 +62,7 @@ public class Tss_001_BulletAction : MonoBehaviour {
            
             // Runs after the egg is deactivated, so the count of active eggs no longer includes
             // it.
-            FindObjectOfType<Tss_001_MainControl>().CheckNextGame();
+            GameObject.Find("MainController").GetComponent<Tss_001_MainControl>().CheckNextGame();
 
         }
     }

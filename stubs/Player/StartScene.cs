@@ -99,7 +99,7 @@ namespace StandIn.Player
             root("TipsController", new[] { typeof(AudioSource), typeof(TipsController) });
             root("TreatManager", new[] { typeof(TreatManager) });
             root("JoystickWatcher", new[] { typeof(JoystickWatcher) });
-            root("MainController", new[] { typeof(MainController) });
+            root("AppMainController", new[] { typeof(MainController) });
             root("VisualCheck", new[] { typeof(VisualCheck) });
             root("AllCheck", new[] { typeof(AllCheck) });
             TextDATA texts = root("TextDATA", new[] { typeof(TextDATA) }).GetComponent<TextDATA>();
@@ -112,7 +112,7 @@ namespace StandIn.Player
             tracer.BtnTrace = Build.Button(tracer.SettingPanel, "Trace", tracer, "OnBtnTraceClick");
             Build.Button(tracer.SettingPanel, "Close", tracer, "OnBtnCloseSettingPanelClick");
             tracer.Calibration = Hide(Node(tracer.EyeTracerPanel, "Calibration"));
-            GameObject events = root("EventSystem", new[] { typeof(EventSystem), typeof(BvInputModule) });
+            GameObject events = root("AppEventSystem", new[] { typeof(EventSystem), typeof(BvInputModule) });
             events.GetComponent<BvInputModule>().eyeTracer = tracer;
 
             foreach (GameObject go in roots)
