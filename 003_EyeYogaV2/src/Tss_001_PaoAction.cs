@@ -70,7 +70,7 @@ public class Tss_001_PaoAction : MonoBehaviour {
 					// Bullets take the left-eye colour.
 					render.color = SteroColor.ColorLeft;
 					Tss_001_BulletAction action = bullet.GetComponent<Tss_001_BulletAction> ();
-					FindObjectOfType<Tss_001_MainControl> ().ReducePaodan ();
+					GameObject.Find ("MainController").GetComponent<Tss_001_MainControl> ().ReducePaodan ();
 				}
         }
     }
