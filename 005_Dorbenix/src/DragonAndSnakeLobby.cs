@@ -23,7 +23,7 @@ public class DragonAndSnakeLobby : MonoBehaviour
     {
         // The stored music volume is text and is parsed as a float. A missing key falls back to
         // "0".
-        transform.parent.GetComponent<AudioSource>().volume = float.Parse(Edata.GetData("sound_music", "0"));
+        transform.parent.GetComponent<AudioSource>().volume = float.Parse(Edata.GetData("Sound_BG", "0"));
 
         RectTransform RT = GetComponent<RectTransform>();
         // Stretches the panel to fill its parent with unit scale, whatever layout it was

@@ -212,8 +212,8 @@ public class PrismTrainingGameManager : MonoBehaviour
                 CurrentLevel += 2;
             }
             spriteIndex++;
-            // The wrap happens one index early, so the last sprite in the array is never shown.
-            if (spriteIndex == sprites.Length - 1)
+            // Past the last sprite the pictures start again from the first.
+            if (spriteIndex == sprites.Length)
             {
                 spriteIndex = 0;
             }

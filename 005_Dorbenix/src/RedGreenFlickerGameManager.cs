@@ -275,8 +275,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
 
     /// <summary>
     /// Three correct answers in a row lower the level by one (fainter target, floor 1); three wrong
-    /// in a row raise it (ceiling 5). A wrong answer resets the right streak, but a right answer
-    /// does not reset the wrong streak.
+    /// in a row raise it (ceiling 5). Each answer resets the other streak.
     /// </summary>
     private void InputResult(bool isRight, int time)
     {
@@ -293,6 +292,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         inputCount++;
         if (isRight)
         {
+            continuityWrongCount = 0;
             continuityRightCount++;
             if (continuityRightCount>=3)
             {

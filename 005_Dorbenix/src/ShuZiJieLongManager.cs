@@ -251,7 +251,7 @@ public class ShuZiJieLongManager : UIAction
         GameOverTitle[0].gameObject.SetActive(isWin);
         GameOverTitle[1].gameObject.SetActive(!isWin);
         GameOverBtns[0].gameObject.SetActive(isWin);
-        GameOverTitle[1].gameObject.SetActive(!isWin);
+        GameOverBtns[1].gameObject.SetActive(!isWin);
         if (isWin)
         {
             // The level goes up before NextStartGame, so the next sequence uses the larger

@@ -348,9 +348,8 @@ public class StaticFusionImageGameManager : MonoBehaviour
                 hadError = true;
                 PlayHintClip(hint2Clip);
                 spriteIndex++;
-                // The index resets when it reaches the second-to-last slot, so the final sprite in
-                // the array is never shown. With one sprite the index grows past the end.
-                if (spriteIndex == sprites.Length - 1)
+                // Past the last sprite the pictures start again from the first.
+                if (spriteIndex == sprites.Length)
                 {
                     spriteIndex = 0;
                 }
@@ -394,7 +393,7 @@ public class StaticFusionImageGameManager : MonoBehaviour
         }
         ContinuityErrorCount = 0;
         spriteIndex++;
-        if (spriteIndex == sprites.Length - 1)
+        if (spriteIndex == sprites.Length)
         {
             spriteIndex = 0;
         }

@@ -257,14 +257,14 @@ public class TangramSplicingManager : MonoBehaviour
     private void ShowResultPanel(bool result)
     {
         _start = false;
-            // The top score is saved before the level bonus is added, so a new best shows up only
-            // in a later round.
+            // The top score is saved here, and again once a win's level bonus is added.
             topScore = Mathf.Max(score, topScore);
         if (result)
         {
             // The bonus is one point for every full 30 seconds left, plus one; for example 65
             // seconds left gives 65/30+1 = 3.
             score += (gameTime / 30) + 1;
+            topScore = Mathf.Max(score, topScore);
             _uiAction.OpenLevelCompletePanel(() => {
                 InitLevel();
                 if (!result)

@@ -527,15 +527,14 @@ public class YouYouPingTu : MonoBehaviour
     void GameOver()
     {
         isStart = false;
-        // curTime is reset before it is read below. addScore therefore always equals level * 60 +
-        // 100.
+        // The seconds played are read before the clock is reset.
+        int addScore = (level * 60 + 100 - curTime);
         this.curTime = 0;//0秒
         UpdateTime();
         Debug.Log("胜利");
         CancelInvoke("UpdateTime");//定时器
         hintObj.SetActive(false);
-        int addScore = (level * 60 + 100 - curTime);
-        // Each win adds at least 60. For example, level 2 adds 220.
+        // Each win adds at least 60. For example, level 2 solved in 20 seconds adds 200.
         curScore += Mathf.Max(addScore,60);
         SetScore();
 

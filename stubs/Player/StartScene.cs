@@ -170,7 +170,7 @@ namespace StandIn.Player
             ui.ProtoLeftTop = Hide(Node(go, "ProtoLeftTop", typeof(Image)));
             Build.Text(ui.ProtoLeftTop, "Title");
             Build.Text(ui.ProtoLeftTop, "Value");
-            ui.SpritesTopLeft = new[] { (Sprite)Host.Placeholder(typeof(Sprite), "time"), (Sprite)Host.Placeholder(typeof(Sprite), "score"), (Sprite)Host.Placeholder(typeof(Sprite), "guanka") };
+            ui.SpritesTopLeft = new[] { (Sprite)Host.Placeholder(typeof(Sprite), "time"), (Sprite)Host.Placeholder(typeof(Sprite), "score"), (Sprite)Host.Placeholder(typeof(Sprite), "guanka"), (Sprite)Host.Placeholder(typeof(Sprite), "target") };
 
             GameObject tips = Hide(Node(go, "TipsPanel"));
             ui.TipsTextCN = Build.Text(tips, "TextCN");

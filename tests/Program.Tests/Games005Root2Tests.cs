@@ -239,5 +239,363 @@ namespace Program.Tests
             Assert.True(Host.RunUntil(() => GameOver, 45f, 0.5f));
             Assert.Equal(0, Score);
         }
+
+        [Fact]
+        public void YouYouPingTu()
+        {
+            GameObject main = Play("youyoupingtu", 0);
+            YouYouPingTu game = main.GetComponent<YouYouPingTu>();
+            Transform table = game.tableTrans[0];
+            Func<int, string> shown = i => table.GetChild(i).GetComponent<Image>().sprite.name;
+            // The 2x2 picture is shown for 10 s, then shuffled; the clock starts then.
+            Host.Run(30.5f);
+            Assert.Equal("20", BVController.UI.TimeText.transform.GetChild(1).GetComponent<Text>().text);
+            // Diagonal tiles don't swap.
+            string[] before = Enumerable.Range(0, 4).Select(shown).ToArray();
+            Host.Click(table.GetChild(0).gameObject);
+            Host.Click(table.GetChild(3).gameObject);
+            Assert.Equal(before, Enumerable.Range(0, 4).Select(shown));
+            // Neighbours swap: the tiles go round the ring 0-1-3-2 into their order.
+            int[] ring = { 0, 1, 3, 2 };
+            for (int p = 0; p < 4; p++)
+            {
+                for (int q = Array.FindIndex(ring, i => shown(i) == game.spriteNameArr[ring[p]]); q > p; q--)
+                {
+                    Host.Click(table.GetChild(ring[q]).gameObject);
+                    Host.Click(table.GetChild(ring[q - 1]).gameObject);
+                }
+            }
+            // Solved: 2 s later the level ends with level*60+100 less the seconds played (23).
+            Host.Run(2.1f);
+            Assert.True(LevelDone);
+            Assert.Equal(137, Score);
+            NextLevel();
+            Assert.True(game.tableTrans[1].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ShuZiJieLong()
+        {
+            GameObject main = Play("shuzijielong", 3);
+            ShuZiJieLongManager game = ShuZiJieLongManager.Ins;
+            Func<int, GameObject> tile = n => game.tableNumsList.First(t => t.name == "piece" + n).gameObject;
+            // Level 1 is 1, 2, ... 14 with 1 and 2 in place: the next number scores 100, another costs 60.
+            Host.Click(tile(3));
+            Assert.Equal(100, Score);
+            Host.Click(tile(5));
+            Assert.Equal(40, Score);
+            Assert.Equal("40", Overlay);
+            for (int n = 4; n <= 14; n++)
+            {
+                Host.Click(tile(n));
+            }
+            Assert.Equal(1140, Score);
+            Assert.True(LevelDone);
+            Assert.True(game.GameOverBtns[0].activeSelf);
+            Assert.False(game.GameOverBtns[1].activeSelf);
+            // Level 2 counts in twos; the minute running out loses, with the local panel's retry button.
+            NextLevel();
+            Assert.Equal("piece4", game.selectNumsList[1].name);
+            Host.Run(61f, 0.25f);
+            Assert.True(GameOver);
+            Assert.True(game.GameOverBtns[1].activeSelf);
+            Assert.False(game.GameOverBtns[0].activeSelf);
+        }
+
+        [Fact]
+        public void Tangram()
+        {
+            GameObject main = Play("tangram", 1);
+            Transform level = main.transform.Find("Canvas/Level1");
+            Func<string, int, GameObject> part = (kind, i) => level.Find(kind + "s/" + kind + i).gameObject;
+            Action<int, int> drag = (piece, outline) => Host.DragFromTo(part("Piece", piece), Host.ScreenPointOf(part("Piece", piece)), Host.ScreenPointOf(part("Outline", outline)));
+            // A piece dropped on another's outline goes back.
+            Vector3 start = part("Piece", 0).transform.position;
+            drag(0, 1);
+            Assert.Equal(start, part("Piece", 0).transform.position);
+            // The seven on their own outlines win: one point per full 30 s left, plus one.
+            for (int i = 0; i < 7; i++)
+            {
+                drag(i, i);
+            }
+            Assert.True(LevelDone);
+            Assert.Equal(4, Score);
+            Assert.Contains("分数:4 最高分:4", BVController.UI.levelCompletePanel.GetComponentsInChildren<Text>().Select(t => t.text).First(t => t.Contains("分数")));
+            NextLevel();
+            Assert.Equal("2", OverlayLevel);
+            // Level 2's 90 s run out: the game ends.
+            Host.Run(91f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Equal(4, Score);
+        }
+
+        /// <summary>Waits for the brush to be done and an item of the kind (a germ or a bubble) to show, and taps it.</summary>
+        private static void Tap(YCBWZGameManager game, bool germ)
+        {
+            YCBWZGameItem item = null;
+            Assert.True(Host.RunUntil(() => !game.yaShuaTrans.gameObject.activeSelf
+                && (item = game.parentTrans.GetComponentsInChildren<YCBWZGameItem>().FirstOrDefault(i => i.score > 0 == germ)) != null));
+            Assert.True(Host.Click(item.gameObject));
+        }
+
+        [Fact]
+        public void Ycbwz()
+        {
+            GameObject main = Play("ycbwz", 1);
+            YCBWZGameManager game = main.GetComponent<YCBWZGameManager>();
+            // A germ scores its point, a bubble takes one off; the brush locks taps while it scrubs.
+            Tap(game, true);
+            Assert.Equal(1, Score);
+            Assert.True(game.yaShuaTrans.gameObject.activeSelf);
+            Tap(game, false);
+            Assert.Equal(0, Score);
+            Assert.Equal("0", Overlay);
+            // Level 1's 90 s run out short of its target of 30: the game ends.
+            Host.Run(90f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Equal("你的得分：0分\n目标分数：30分", game.gameContextText.text);
+        }
+
+        [Fact]
+        public void PrismTraining()
+        {
+            GameObject main = Play("prismtraining", 1);
+            PrismTrainingGameManager game = main.GetComponent<PrismTrainingGameManager>();
+            Text level = Get<Text>(game, "currentPrismText");
+            Image image = Get<Image>(game, "steroImage");
+            Button confirm = Get<Button>(game, "confirmBtn");
+            Assert.Equal("当前训练等级：2", level.text);
+            // Fused and confirmed at once: after a 10 s pause the next round is two prism steps up,
+            // with the next picture (the last of the three too).
+            for (int round = 1; round <= 2; round++)
+            {
+                Host.Click(confirm);
+                Host.Run(10.1f);
+                Assert.Equal("当前训练等级：" + (2 + 2 * round), level.text);
+                Assert.Equal("prism" + round, image.sprite.name);
+            }
+            // No answer for 15 s: two steps down.
+            Host.Run(15f);
+            Assert.Equal("当前训练等级：4", level.text);
+            // The session's 180 s end it with the highest prism reached; no score is kept.
+            Host.Run(150f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Contains("能达到的最大棱镜度：6", Get<Text>(game, "resultContext").text);
+            Assert.Equal(0, Score);
+        }
+
+        /// <summary>Answers a training game's arrow question: the button of the shown direction (angle 0, 90, 180, 270 or index 0..3), or the next one round.</summary>
+        private static void Answer(GameObject main, float direction, bool right)
+        {
+            string[] names = { "up", "left", "down", "right" };
+            int index = (int)(direction >= 4 ? direction / 90 : direction);
+            Assert.True(Host.Click(main.transform.Find("Canvas/Arrows/" + names[right ? index : (index + 1) % 4]).gameObject));
+        }
+
+        [Fact]
+        public void RedGreenFlicker()
+        {
+            GameObject main = Play("redgreenflicker", 0);
+            RedGreenFlickerGameManager game = main.GetComponent<RedGreenFlickerGameManager>();
+            Text level = Get<Text>(game, "levelText");
+            Action<bool> answer = right => Answer(main, Get<float>(game, "direction"), right);
+            // Three right in a row make the landmark fainter; wrong answers between right ones don't
+            // add up, three wrong in a row make it brighter.
+            for (int i = 0; i < 3; i++) answer(true);
+            Assert.Equal("亮度：4级", level.text);
+            foreach (bool right in new[] { false, true, false, true, false }) answer(right);
+            Assert.Equal("亮度：4级", level.text);
+            for (int i = 0; i < 3; i++) answer(false);
+            Assert.Equal("亮度：5级", level.text);
+            // The 180 s session ends with the accuracy and the level reached; no score is kept.
+            Host.Run(180f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Contains("总正确率：45.5%", Get<Text>(game, "resultContext").text);
+            Assert.Contains("结束5级", Get<Text>(game, "resultContext").text);
+            Assert.Equal(0, Score);
+        }
+
+        [Fact]
+        public void RedGreenScanning()
+        {
+            GameObject main = Play("redgreenscanning", 0);
+            RedGreenScanningGameManager game = main.GetComponent<RedGreenScanningGameManager>();
+            Func<int> targets = () => Get<GameObject[]>(game, "items").Count(i => i.transform.GetChild(0).GetComponent<Image>().sprite == Get<Image[]>(game, "targetImages")[0].sprite);
+            Action<int> tap = n => { for (int i = 0; i < n; i++) Host.Click(main.transform.Find("Canvas/Confirm").gameObject); };
+            // A red round: one tap for each tile with the target symbol within 10 s is right.
+            tap(targets());
+            Host.Run(10.1f);
+            Assert.Equal("红色正确率：100%", Get<Text>(game, "redAccuracyText").text);
+            // After 3 s a green round: one tap too many is wrong.
+            Host.Run(3f);
+            tap(targets() + 1);
+            Host.Run(10.1f);
+            Assert.Equal("绿色正确率：0%", Get<Text>(game, "greenAccuracyText").text);
+            // The 180 s session ends with the accuracy per eye (red right, green left); no score is kept.
+            Host.Run(160f, 0.5f);
+            Assert.True(GameOver);
+            string result = Get<Text>(game, "resultContext").text;
+            Assert.Contains("右眼：" + Mathf.CeilToInt(100f / Get<int>(game, "redTrainCount")) + "%", result);
+            Assert.Contains("左眼：0%", result);
+            Assert.Equal(0, Score);
+        }
+
+        [Fact]
+        public void StaticFusionImage()
+        {
+            GameObject main = Play("staticfusionimage", 1);
+            StaticFusionImageGameManager game = main.GetComponent<StaticFusionImageGameManager>();
+            Text level = Get<Text>(game, "levelText");
+            Func<string> picture = () => Get<JALLERO.Stero.SteroUI>(game, "streoImage").GetComponent<Image>().sprite.name;
+            Action<bool> answer = right => Answer(main, Get<float>(game, "direction"), right);
+            // Level 10: the arrows sit 190 apart, the one to name 10 less.
+            float[] offsets = Get<JALLERO.Stero.SteroUI[]>(game, "steroArrows").Select(a => a.offset).ToArray();
+            Assert.Equal(new[] { 180f, 190f, 190f, 190f }, offsets.OrderBy(o => o));
+            Assert.Equal(180f, offsets[(int)Get<float>(game, "direction")]);
+            // Right: after 10 s two levels up and the next picture.
+            answer(true);
+            Host.Run(10.1f);
+            Assert.Equal("当前等级：12", level.text);
+            Assert.Equal("fusion1", picture());
+            // Two wrong in a row: a level down and the next picture (the last of the three).
+            answer(false);
+            answer(false);
+            Assert.Equal("当前等级：11", level.text);
+            Assert.Equal("fusion2", picture());
+            // Right after an error: one level up; the pictures start again.
+            answer(true);
+            Host.Run(10.1f);
+            Assert.Equal("当前等级：12", level.text);
+            Assert.Equal("fusion0", picture());
+            // No answer in 15 s: a level down (to 10 at least). The 180 s session ends with the accuracy and
+            // levels; no score.
+            Host.Run(15f);
+            Assert.Equal("当前等级：11", level.text);
+            Host.Run(150f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Contains("总正确率：50% \n 当前棱镜度：10 \n最大棱镜度：12", Get<Text>(game, "resultContext").text);
+            Assert.Equal(0, Score);
+        }
+
+        /// <summary>G90: both accommodation drills (plain and on red light) run one lens-flipper rule.</summary>
+        [Theory]
+        [InlineData("regulatorytraining", 3)]
+        [InlineData("redlightadjustment", 4)]
+        public void Accommodation(string scene, int stage)
+        {
+            GameObject main = Play(scene, stage);
+            MonoBehaviour game = main.GetComponents<MonoBehaviour>().First(m => m is RegulatoryTrainingManager || m is RedLightAdjustmentGameManager);
+            // Sizes show as index × 0.1 (a float, so 4.7 may print as 4.7000003).
+            Func<string, string> text = field => Get<Text>(game, field).text;
+            Func<string, string> size = field => float.Parse(text(field).Substring(4)).ToString("0.0");
+            Action<bool> answer = right => Answer(main, Get<float>(game, "direction"), right);
+            Assert.Equal("4.7", size("justMarkText"));
+            // A wrong answer on the plus lens shows a larger E (one size step) and keeps the lens.
+            answer(false);
+            Assert.Equal("4.6", size("justMarkText"));
+            // Right answers swap lenses; the fifth quick one in a row on a lens shows a smaller E.
+            for (int i = 0; i < 10; i++) answer(true);
+            Assert.Equal("4.7", size("justMarkText"));
+            Assert.Equal("4.8", size("negativeMarkText"));
+            // The minus E at its smallest: the next right plus answer takes the minus lens 0.5 D on, at size 4.5.
+            answer(true);
+            Assert.Equal("负镜片：-1.00D", text("negativeDegreeText"));
+            Assert.Equal("4.5", size("negativeMarkText"));
+            // No answer in 5 s: a larger E.
+            Host.Run(5.1f);
+            Assert.Equal("4.4", size("negativeMarkText"));
+            // The 180 s session ends with the accuracy and each lens's averages; no score is kept.
+            Host.Run(200f, 0.5f);
+            Assert.True(GameOver);
+            Assert.Contains("总正确率：91.7%", text("resultContext"));
+            Assert.Contains("+0.50D:0s 视标:4.6/-0.50D:0s 视标:4.7", text("resultContext"));
+            Assert.Equal(0, Score);
+        }
+
+        [Fact]
+        public void ZouGangSi()
+        {
+            GameObject main = Play("zougangsi", 2);
+            ZouGangSiPlayer walker = main.GetComponentInChildren<ZouGangSiPlayer>();
+            Func<float> tilt = () => Mathf.DeltaAngle(0, walker.transform.localEulerAngles.z);
+            // Leaning against the tilt with the arrow keys keeps the walker up: a point for each unit walked.
+            KeyCode held = KeyCode.None;
+            for (int i = 0; i < 200; i++)
+            {
+                KeyCode lean = tilt() > 0 ? KeyCode.LeftArrow : KeyCode.RightArrow;
+                if (lean != held)
+                {
+                    Host.KeyUp(held);
+                    Host.KeyDown(held = lean);
+                }
+                Host.Step(0.02f);
+            }
+            Host.KeyUp(held);
+            Assert.False(GameOver);
+            int walked = Mathf.FloorToInt(walker.transform.position.z);
+            Assert.InRange(Score, walked - 1, walked);
+            Assert.True(Score >= 15);
+            // Leaning one way only tips the walker over: the game ends, the walker back at the start.
+            Host.KeyDown(KeyCode.RightArrow);
+            Assert.True(Host.RunUntil(() => GameOver, 10f));
+            Assert.Equal(0f, walker.transform.position.z, 3);
+        }
+
+        /// <summary>
+        /// The bubble shooter's hex grid: each cell's centre maps back to the cell, odd rows sit half
+        /// a bubble to the right, and of the six neighbours those on the board are one bubble (2r) away.
+        /// </summary>
+        [Fact]
+        public void HexGridOfTheBubbleShooter()
+        {
+            float r = PPLConstantData.radius;
+            PPlLBRect rect = new PPlLBRect(-216, -354, 432, 708);
+            for (int row = 0; row < PPLConstantData.rows; row++)
+            {
+                for (int col = 0; col < PPLConstantData.cols - row % 2; col++)
+                {
+                    Vector3 centre = PPLMisc.IndexToPosition(rect, new PPLIndex(row, col), -1);
+                    PPLIndex back = PPLMisc.PositionToIndex(rect, centre + new Vector3(r * 0.4f, -r * 0.4f, 0));
+                    Assert.Equal((row, col), (back.row, back.col));
+                    Assert.Equal(rect.left + r + col * 2 * r + row % 2 * r, centre.x, 3);
+                    PPLIndex[] near = PPLMisc.GetNeighbours(new PPLIndex(row, col)).ToArray();
+                    Assert.Equal(6, near.Distinct().Count());
+                    foreach (PPLIndex n in near.Where(n => n.row >= 0 && n.row < PPLConstantData.rows && n.col >= 0 && n.col < PPLConstantData.cols - n.row % 2))
+                    {
+                        Assert.Equal(2 * r, Vector3.Distance(centre, PPLMisc.IndexToPosition(rect, n, -1)), 2);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The ZuMa chain's run of one colour: both ways along the links from a ball, up to another colour or a gap.</summary>
+        [Fact]
+        public void SameColourRunsOfTheZuMaChain()
+        {
+            ZuMaBallType[] colours = { ZuMaBallType.Red, ZuMaBallType.Blue, ZuMaBallType.Blue, ZuMaBallType.Blue, ZuMaBallType.Red, ZuMaBallType.Red };
+            ZuMaBall[] chain = colours.Select(c =>
+            {
+                ZuMaBall ball = new GameObject("Ball").AddComponent<ZuMaBall>();
+                ball.zuMaBallType = c;
+                return ball;
+            }).ToArray();
+            for (int i = 1; i < chain.Length; i++)
+            {
+                chain[i - 1].Next = chain[i];
+                chain[i].Pre = chain[i - 1];
+            }
+            Assert.Equal(3, chain[2].SameColorCount(out List<ZuMaBall> run));
+            Assert.Equal(chain.Skip(1).Take(3).OrderBy(b => b.GetInstanceID()), run.OrderBy(b => b.GetInstanceID()));
+            Assert.Equal(2, chain[5].SameColorCount(out run));
+            Assert.Equal(1, chain[0].SameColorCount(out run));
+            // A gap (the chain split in two segments) ends the run and the segment.
+            chain[2].Next = null;
+            chain[3].Pre = null;
+            Assert.Equal(2, chain[1].SameColorCount(out run));
+            Assert.Equal(1, chain[3].SameColorCount(out run));
+            Assert.Same(chain[0], chain[2].Head);
+            Assert.Same(chain[2], chain[0].Tail);
+            Assert.Same(chain[3], chain[5].Head);
+        }
     }
 }

@@ -171,25 +171,35 @@ namespace Program.Tests
         public void BubbleShooter()
         {
             GameObject main = Play("paopaolong", 0, 5);
-            Host.Run(0.6f);
-            PPLBubbleGrid grid = main.GetComponent<PPLBubbleGrid>();
-            int start = grid.Count;
-            Assert.True(start > 0);
-            // Shoots left and right of the centre until the board reaches the compressor: each bubble
-            // parks on the board, a run of three or more of one colour pops and scores.
             PPLBubbleManager game = main.GetComponent<PPLBubbleManager>();
-            int level = PPLSingleton<PPLLevels>.Instance.current;
-            int shots = 0;
-            // Ends lost (the board reached the compressor) or won (a cleared board loads the next level).
-            while (game.gameOverScoreText.text == "" && PPLSingleton<PPLLevels>.Instance.current == level && shots++ < 200)
+            PPLBubbleGrid grid = main.GetComponent<PPLBubbleGrid>();
+            // Input is taken from 0.5 s on.
+            Host.Run(0.6f);
+            Assert.True(grid.Count > 0);
+            // Shots fan out over the board. One that sticks scores nothing; one that makes a run of
+            // three or more of its colour pops the run (10 each) and drops what hung from it (20 each).
+            bool stuck = false, popped = false;
+            for (int shot = 0; shot < 100 && !GameOver; shot++)
             {
-                Host.SetMousePosition(new Vector3(shots % 2 == 0 ? 700 : 1220, 1000, 0));
+                int count = grid.Count, score = Score, level = PPLSingleton<PPLLevels>.Instance.current;
+                Host.SetMousePosition(new Vector3(960 + (shot % 5 - 2) * 150, 1000, 0));
                 Host.PressKey(KeyCode.Mouse0);
-                Host.Run(1f);
+                Assert.True(Host.RunUntil(() => GameOver || !Get<bool>(game, "_fired"), 3f));
+                if (GameOver || PPLSingleton<PPLLevels>.Instance.current != level)
+                {
+                    continue;
+                }
+                int removed = count + 1 - grid.Count, dropped = (Score - score - 10 * removed) / 10;
+                stuck |= removed == 0;
+                popped |= removed > 0;
+                Assert.Equal(removed == 0 ? score : score + 10 * (removed - dropped) + 20 * dropped, Score);
+                Assert.True(removed == 0 || removed - dropped >= 3 && dropped >= 0);
             }
-            Assert.True(shots > 1 && shots < 200);
-            Assert.True(GameOver || Score > 0);
-            Assert.Equal(PPLConstantData.HighestScore, Score);
+            Assert.True(stuck && popped);
+            // The board reaching the compressor loses; the best score is kept.
+            Assert.True(GameOver);
+            Assert.Equal(Score.ToString(), Overlay);
+            Assert.Equal(Score, PPLConstantData.HighestScore);
         }
     }
 }

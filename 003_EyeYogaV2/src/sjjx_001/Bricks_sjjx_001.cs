@@ -25,9 +25,8 @@ namespace sjjx_001
             gc = GameObject.Find("controller").GetComponent<NewController_sjjx_001>();
             int a = Random.Range(0, 5);
             mat = this.gameObject.GetComponent<MeshRenderer>().material;
-            mat = red1;
-            // Assigns a texture to the shared red1 asset, not to this brick's instance, so every
-            // brick using red1 shows the last texture set; list_Texts needs at least 5 entries.
+            // Assigns a random texture to this brick's own material; list_Texts needs at least 5
+            // entries.
             mat.SetTexture("_MainTex", NewLevelController_sjjx_001.instance.list_Texts[a]);
         }
         void InitGo(GameObject _go)

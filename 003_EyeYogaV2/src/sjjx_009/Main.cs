@@ -88,6 +88,7 @@ namespace sjjx_009
             BVController.StartTime();
             this.goanswerParent.SetActive(isActive);
             this.isGameStart = isActive;
+            gameTimer = Constans.GameTimerStart;
 
             // A new target fish is picked even when the round is ending.
             answer.Fishanswer = UnityEngine.Random.Range(0, 5);

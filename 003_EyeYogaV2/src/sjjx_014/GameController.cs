@@ -74,7 +74,7 @@ namespace sjjx_014
             {
                 // Win rule: for example, 400 px traced with 100 px or less off the outline wins,
                 // and 101 px off loses.
-                if (mouseDistance >= minDistance && outMouseDistance <= mouseDistance * 0.25f)
+                if (mouseDistance >= distance && outMouseDistance <= mouseDistance * 0.25f)
                 {   
                     
                     winImg.SetActive(true);

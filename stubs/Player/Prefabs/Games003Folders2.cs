@@ -39,6 +39,13 @@ namespace StandIn.Player
             {
                 Host.RegisterPrefab("Assets/Res/Prefabs/Other/sjjx_caibilainshuzi/main" + n + ".prefab", Folders2NumberPicture);
             }
+            Folders003Prefab("sjjx_009", Folders2Fishing);
+            Folders003Prefab("sjjx_003", root => root.AddComponent<NewReplayeGame_pintu>().gameObj = Host.BuildPrefab("pintu", Folders2Jigsaw));
+            Folders003Prefab("sjjx_013", Folders2Maze3D);
+            Folders003Prefab("sjjx_014", Folders2Tracing);
+            // Listed in SceneManager.array_SceneName: the prefab is chosen by the screen's aspect.
+            Folders003Prefab("16_9/sjjx_dazhuankuai", Folders2Bricks);
+            Folders003Prefab("4_3/sjjx_dazhuankuai", Folders2Bricks);
             // The things the pinyin game loads from its bundle: the bullet, the egg and the two props.
             const string pinyin = "Assets/Res/Prefabs/Other/sjcj_pinyincaidan/";
             Host.RegisterPrefab(pinyin + "bullet.prefab", bullet =>
@@ -319,6 +326,236 @@ namespace StandIn.Player
             game.bgImg = Build.Hide(Build.Node(root, "Canvas/Bg", typeof(Image)));
             game.regulationText = Build.Hide(Build.Node(root, "Canvas/Regulation", typeof(Text)));
             Folders003Art(root);
+        }
+
+        // G34 fishing (sjjx_009): the player with its rope and hook, the five fish, the target fish
+        // and its pictures, the catch counts on "ScoreBg", the start and next buttons.
+        private static void Folders2Fishing(GameObject root)
+        {
+            Folders003Camera(root);
+            sjjx_009.Main game = root.AddComponent<sjjx_009.Main>();
+            sjjx_009.Btn btn = root.AddComponent<sjjx_009.Btn>();
+            game.audioSvc = Build.Add<sjjx_009.AudioSvc>(root, "Audio");
+            game.audioSvc.audioUI = game.audioSvc.gameObject.AddComponent<AudioSource>();
+            game.audioSvc.clip = new AudioClip[4];
+            for (int i = 0; i < 4; i++)
+            {
+                game.audioSvc.clip[i] = (AudioClip)Host.Placeholder(typeof(AudioClip), "clip" + i);
+            }
+            game.goStart = Build.Node(root, "Canvas/Start");
+            Build.Button(game.goStart, "btnStart", btn, "OnClickBtnStart");
+            game.goBtnNext = Build.Button(root, "Canvas/BtnNext", btn, "BtnNext").gameObject;
+            game.goTimer = Build.Node(root, "Canvas/Timer");
+            game.goScore = Build.Node(root, "Canvas/Score");
+            for (int i = 0; i < 5; i++)
+            {
+                Build.Text(root, "ScoreBg/Fish" + i + "/Text");
+            }
+            game.goPlayer = Build.Node(root, "Player");
+            game.goPlayer.transform.localPosition = new Vector3(0, 640, 0);
+            sjjx_009.Player player = game.goPlayer.AddComponent<sjjx_009.Player>();
+            sjjx_009.FishgordTrigger hook = Build.Add<sjjx_009.FishgordTrigger>(game.goPlayer, "Rope/Hook");
+            hook.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            hook.txtFishScore = new Text[5];
+            hook.ScoreText = Build.Text(root, "Canvas/Score/Text");
+            hook.GoalText = Build.Text(root, "Canvas/Goal");
+            player.fishgord = btn.fishgordTrigger = hook;
+            game.goanswerParent = Build.Node(root, "Canvas/AnswerParent");
+            game.answer = Build.Add<sjjx_009.Answer>(game.goanswerParent, "Answer");
+            Build.Node(game.answer.gameObject, "Image", typeof(Image));
+            game.answer.sprites = new GameObject[5];
+            game.bornPrefab = Build.Add<sjjx_009.BornPrefab>(root, "Born");
+            game.bornPrefab.bornLeft = Build.Node(root, "Born/Left").transform;
+            game.bornPrefab.bornLeft.localPosition = new Vector3(-1000, -200, 0);
+            game.bornPrefab.bornRight = Build.Node(root, "Born/Right").transform;
+            game.bornPrefab.bornRight.localPosition = new Vector3(1000, -200, 0);
+            game.bornPrefab.parent = Build.Node(root, "Fishes").transform;
+            game.bornPrefab.fishArr = new GameObject[5];
+            for (int i = 0; i < 5; i++)
+            {
+                game.answer.sprites[i] = Build.Node(game.goanswerParent, "Sprite" + i, typeof(Image));
+                game.bornPrefab.fishArr[i] = Host.BuildPrefab("Fish" + i, fish =>
+                {
+                    fish.tag = "gofishing_fish";
+                    fish.AddComponent<Image>();
+                    fish.AddComponent<BoxCollider>().isTrigger = true;
+                    fish.AddComponent<sjjx_009.Fish>();
+                });
+            }
+        }
+
+        // G29 brick breaker (sjjx_001): the controller, the ball and its template, the paddle, the
+        // floor, the force points and the five brick layouts of two bricks each.
+        private static void Folders2Bricks(GameObject root)
+        {
+            Material red = (Material)Host.Placeholder(typeof(Material), "red1");
+            GameObject[] rewards = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+            {
+                rewards[i] = Host.BuildPrefab("reward" + (i + 1), r =>
+                {
+                    r.AddComponent<BoxCollider>().isTrigger = true;
+                    r.AddComponent<sjjx_001.RewardController_sjjx_001>();
+                });
+            }
+            System.Action<GameObject> ball = b =>
+            {
+                b.tag = "boll";
+                b.AddComponent<SphereCollider>();
+                b.AddComponent<Rigidbody>();
+                b.AddComponent<sjjx_001.BollController_sjjx_001>();
+            };
+            sjjx_001.NewController_sjjx_001 game = Build.Add<sjjx_001.NewController_sjjx_001>(root, "controller");
+            sjjx_001.NewLevelController_sjjx_001 levels = game.gameObject.AddComponent<sjjx_001.NewLevelController_sjjx_001>();
+            game.uiCanvas = Build.Add<Canvas>(root, "Canvas");
+            game.bloodText = Build.Text(root, "Canvas/Blood");
+            game.brickText = Build.Text(root, "Canvas/Bricks");
+            game.winObject = Build.Hide(Build.Node(root, "Canvas/Win", typeof(Image)));
+            game.instanBrick = Host.BuildPrefab("boll", ball);
+            game.insPoint = Build.Node(root, "insPoint").transform;
+            game.insPoint.localPosition = new Vector3(0, -20, 0);
+            game.brickList = new List<GameObject>();
+            ball(Build.Node(root, "boll"));
+            Build.Node(root, "boll").transform.localPosition = new Vector3(0, -20, 0);
+            for (int i = 0; i < 4; i++)
+            {
+                Build.Node(root, "forcesPoint/F" + i).transform.localPosition = new Vector3(i * 10 - 15, 30, 0);
+            }
+            sjjx_001.BoradController_sjjx_001 paddle = Build.Add<sjjx_001.BoradController_sjjx_001>(root, "borad");
+            paddle.gameObject.AddComponent<BoxCollider>();
+            paddle.transform.localScale = new Vector3(10, 1, 1);
+            paddle.brickR = Host.BuildPrefab("boll2", ball);
+            Build.Node(root, "floor", typeof(BoxCollider), typeof(sjjx_001.FloorTrigger_sjjx_001));
+            for (int i = 0; i < 5; i++)
+            {
+                levels.list_Texts.Add((Texture2D)Host.Placeholder(typeof(Texture2D), "brick" + i));
+            }
+            levels.levelList = new List<GameObject>();
+            for (int lv = 0; lv < 5; lv++)
+            {
+                GameObject level = Build.Hide(Build.Node(root, "Level" + lv));
+                for (int i = 0; i < 2; i++)
+                {
+                    sjjx_001.Bricks_sjjx_001 brick = Build.Add<sjjx_001.Bricks_sjjx_001>(level, "Brick" + i);
+                    brick.gameObject.AddComponent<MeshRenderer>().sharedMaterial = red;
+                    brick.gameObject.AddComponent<BoxCollider>();
+                    brick.transform.localPosition = new Vector3(i * 6 - 3, 20, 0);
+                    brick.HP = 1;
+                    brick.red1 = red;
+                    brick.reward1 = rewards[0];
+                    brick.reward2 = rewards[1];
+                    brick.reward3 = rewards[2];
+                    brick.reward4 = rewards[3];
+                }
+                levels.levelList.Add(level);
+            }
+        }
+
+        // G31 jigsaw (sjjx_003), the game that NewReplayeGame_pintu spawns: two levels of four
+        // pieces, each level with its slots under "point<n>", its picture and its cover; a level's
+        // levelNum is the index of the level that follows it (the last one stays).
+        private static void Folders2Jigsaw(GameObject root)
+        {
+            sjjx_003.NewLevelController_sjjx_003 game = root.AddComponent<sjjx_003.NewLevelController_sjjx_003>();
+            game.uiCanvas = Build.Add<Canvas>(root, "Canvas");
+            game.bgAudioSource = root.AddComponent<AudioSource>();
+            game.levelList = new List<GameObject>();
+            for (int lv = 0; lv < 2; lv++)
+            {
+                GameObject level = Build.Hide(Build.Node(root, "Level" + lv));
+                sjjx_003.GameController_sjjx_003 control = level.AddComponent<sjjx_003.GameController_sjjx_003>();
+                control.levelNum = 1;
+                control.pointName = "point" + lv;
+                control.picture = Build.Node(level, "Picture", typeof(SpriteRenderer));
+                control.OcclusionImg = Build.Node(level, "Cover", typeof(SpriteRenderer));
+                for (int i = 0; i < 4; i++)
+                {
+                    Build.Node(level, control.pointName + "/P" + i).transform.localPosition = new Vector3(i % 2 * 2 - 1, i / 2 * 2, 0);
+                    GameObject piece = Build.Node(level, "Pieces/Piece" + i, typeof(SpriteRenderer), typeof(BoxCollider));
+                    piece.transform.localPosition = new Vector3(4 + i % 2 * 1.5f, i / 2 * 2 - 3, 0);
+                    sjjx_003.Picture_sjjx_003 picture = piece.AddComponent<sjjx_003.Picture_sjjx_003>();
+                    picture.id = i;
+                    picture.pictureFrame = Build.Hide(Build.Node(piece, "Frame", typeof(SpriteRenderer)));
+                }
+                game.levelList.Add(level);
+            }
+            Folders003Art(root);
+        }
+
+        // G36 3D maze (sjjx_013): the level choice, two fixed mazes with their end points, the
+        // player (16-unit steps) with a wall sensor on each side, the arrows, the sounds.
+        private static void Folders2Maze3D(GameObject root)
+        {
+            Folders2Camera(root, 60);
+            Maze.MazeAudioManager audio = Build.Add<Maze.MazeAudioManager>(root, "Audio");
+            audio.bgAudioSource = audio.gameObject.AddComponent<AudioSource>();
+            audio.audioSource = audio.gameObject.AddComponent<AudioSource>();
+            sjjx_013.LevelController levels = root.AddComponent<sjjx_013.LevelController>();
+            levels.main = root;
+            levels.camObject = Build.Node(root, "OverviewCamera", typeof(Camera));
+            levels.buttonClose = Build.Button(root, "Canvas/BtnClose");
+            levels.ChoseImg = Build.Hide(Build.Node(root, "Canvas/Chose", typeof(Image)));
+            Build.Button(root, "Canvas/BtnChose", levels, "OpenChosePanel");
+            levels.levelArray = new GameObject[2];
+            levels.endList = new List<GameObject>();
+            for (int lv = 0; lv < 2; lv++)
+            {
+                Build.Button(levels.ChoseImg, "Level" + lv, levels, "LevelChose", lv);
+                levels.levelArray[lv] = Build.Hide(Build.Node(root, "Maze" + lv));
+                GameObject end = Build.Node(levels.levelArray[lv], "End", typeof(MeshRenderer), typeof(sjjx_013.blink));
+                end.transform.localPosition = new Vector3(lv * 16, 0, 32);
+                levels.endList.Add(end);
+            }
+            sjjx_013.PlayerController player = Build.Add<sjjx_013.PlayerController>(root, "Player");
+            player.gameObject.AddComponent<BoxCollider>();
+            player.endPoint = levels.endList[0];
+            foreach (string side in new[] { "up", "down", "left", "right" })
+            {
+                sjjx_013._TriggerEvents sensor = Build.Add<sjjx_013._TriggerEvents>(player.gameObject, side);
+                sensor.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                sensor.enterText = side + "Enter";
+                sensor.exitText = side + "Exit";
+            }
+            Build.Node(player.gameObject, "Mark").transform.parent.gameObject.AddComponent<sjjx_013.playerMark>().mark = player.transform.Find("Mark").gameObject;
+            levels.EtcInput = Build.Node(root, "Canvas/Arrows");
+            foreach (string a in new[] { "Up", "Down", "Left", "Right" })
+            {
+                Build.Button(levels.EtcInput, "Btn" + a, player, "OnBtn" + a + "Click");
+            }
+            Build.Node(root, "Wall", typeof(BoxCollider));
+        }
+
+        // G37 tracing (sjjx_014): the mode and picture choice; each picture under "BackGround"
+        // holds its tracer (GameController) and the outline's points under "point", placed in
+        // screen pixels as the tracer reads them; the line that the pictures take.
+        private static void Folders2Tracing(GameObject root)
+        {
+            Folders2Camera(root, 5);
+            root.AddComponent<AudioSource>();
+            sjjx_014._GameController game = root.AddComponent<sjjx_014._GameController>();
+            root.AddComponent<sjjx_014.GameContro>();
+            sjjx_014.CameraScreenshot shot = root.AddComponent<sjjx_014.CameraScreenshot>();
+            shot.Canvas_Par = Build.Add<Canvas>(root, "Canvas").gameObject;
+            shot.Obj = Build.Node(root, "Line");
+            shot.ImageName = Build.Input(root, "Canvas/Save/Name");
+            shot.SaveUI = Build.Hide(shot.ImageName.transform.parent.gameObject);
+            game.ModelUI = Build.Node(root, "Canvas/Model");
+            Build.Button(game.ModelUI, "BtnEasy", game, "EasyModel");
+            Build.Button(game.ModelUI, "BtnDifficulty", game, "DifficultyModel");
+            game.chosePictureImg = Build.Node(root, "Canvas/Chose");
+            game.Pens = new List<GameObject> { Build.Hide(Build.Node(root, "Canvas/Pens", typeof(Toggle))) };
+            for (int n = 0; n < 2; n++)
+            {
+                Build.Button(game.chosePictureImg, "Picture" + n, game, "OnClickPicture", n);
+                GameObject picture = Build.Hide(Build.Node(root, "BackGround/Picture" + n, typeof(SpriteRenderer)));
+                sjjx_014.GameController tracer = picture.AddComponent<sjjx_014.GameController>();
+                tracer.winImg = Build.Hide(Build.Node(root, "Canvas/Win" + n, typeof(Image)));
+                tracer.loseImg = Build.Hide(Build.Node(root, "Canvas/Lose" + n, typeof(Image)));
+                for (int i = 0; i < 4; i++)
+                {
+                    Build.Node(picture, "point/P" + i).transform.position = new Vector3(800 + i * 100, 500 - n * 100, 0);
+                }
+            }
         }
 
         /// <summary>A picture's selection frame is made when it is first selected: it starts empty.</summary>

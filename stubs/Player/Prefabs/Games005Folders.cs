@@ -26,6 +26,19 @@ namespace StandIn.Player
             Host.RegisterPrefab(ScenePath + "duitulianxian.prefab", Folders005DuiTu);
             Host.RegisterPrefab(ScenePath + "tuxingfenjie.prefab", Folders005TuXing);
             Host.RegisterPrefab(ScenePath + "zhaozimu.prefab", Folders005ZhaoZiMu);
+            Host.RegisterPrefab(ScenePath + "youbiaoshili.prefab", Folders005YouBiao);
+            Host.RegisterPrefab(ScenePath + "zhaobutong.prefab", Folders005ZhaoBuTong);
+            Host.RegisterPrefab(ScenePath + "116ZhaoCha.prefab", Folders005ZhaoCha);
+            for (int i = 1; i <= 2; i++)
+            {
+                Host.RegisterPrefab("Assets/Games/116ZhaoCha/LevelPre/" + i + ".prefab", Folders005ZhaoChaLevel);
+            }
+            Host.RegisterPrefab(ScenePath + "kuaisupipei.prefab", Folders005KuaiSu);
+            Host.RegisterPrefab(ScenePath + "shubiaosaiche.prefab", Folders005SaiChe);
+            Host.RegisterPrefab(ScenePath + "puzzle1010.prefab", Folders005Puzzle);
+            Host.RegisterPrefab(ScenePath + "113YiBiHuaXian.prefab", Folders005YiBi);
+            Host.RegisterPrefab(ScenePath + "119TianSeYouXiPrefab.prefab", Folders005TianSe);
+            Host.RegisterPrefab(ScenePath + "caisexiantiao.prefab", Folders005CaiSe);
             Folders005Prefab("shudu", Folders005ShuDu, root =>
             {
                 ShuDu.MainAction action = root.GetComponent<ShuDu.MainAction>();
@@ -334,6 +347,261 @@ namespace StandIn.Player
                 Text(slot, "Text").raycastTarget = false;
                 slot.AddComponent<Dorbenix.ZhaoZiMu.ImageSlot>();
             }).GetComponent<Dorbenix.ZhaoZiMu.ImageSlot>());
+        }
+
+        // G114 vernier acuity: UIManager with its UIAction, the two line segments 100 apart under the
+        // stage, the "move" and "aligned" buttons and the clips (move, right, wrong).
+        internal static void Folders005YouBiao(GameObject root)
+        {
+            YouBiaoShiLi.UIManager ui = root.AddComponent<YouBiaoShiLi.UIManager>();
+            ui.iAction = root.AddComponent<UIAction>();
+            ui.canvas = Add<Canvas>(root, "Canvas");
+            ui.uiPar = Node(root, "Canvas/Stage");
+            ui.lefImg = Add<Image>(ui.uiPar, "Left");
+            At(ui.lefImg.gameObject, -200, 50, 400, 20);
+            ui.rigImg = Add<Image>(ui.uiPar, "Right");
+            At(ui.rigImg.gameObject, 200, -50, 400, 20);
+            ui.lefBtn = Button(root, "Canvas/AlignedBtn", ui, "lefBtnMethod");
+            ui.rigBtn = Button(root, "Canvas/MoveBtn", ui, "rigBtnMethod");
+            ui.clip = new[] { (AudioClip)Host.Placeholder(typeof(AudioClip), "move"), (AudioClip)Host.Placeholder(typeof(AudioClip), "right"), (AudioClip)Host.Placeholder(typeof(AudioClip), "wrong") };
+        }
+
+        // G115 find the different character: UIManager with Randoms (which places the character
+        // buttons under the grid parent), the button template, the popup with its confirm button.
+        internal static void Folders005ZhaoBuTong(GameObject root)
+        {
+            ZhaoBuTong.UIManager ui = root.AddComponent<ZhaoBuTong.UIManager>();
+            Randoms randoms = root.AddComponent<Randoms>();
+            randoms.uIManager = ui;
+            ui.canvas = Add<Canvas>(root, "Canvas");
+            ui.btnParent = Node(root, "Canvas/Grid", typeof(GridLayoutGroup));
+            randoms.uiParent = ui.btnParent;
+            ui.enemyTow = new[] { Host.BuildPrefab("Zi", zi =>
+            {
+                zi.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+                zi.AddComponent<Image>();
+                zi.AddComponent<Button>();
+                Text(zi, "Text");
+            }) };
+            ui.popup = Hide(Node(root, "Canvas/Popup"));
+            ui.confirm = Button(ui.popup, "Confirm");
+        }
+
+        // G116 spot the difference: MainAction, the level list (a tile a level: its picture, the
+        // lock button "img"), the 60-second clock text and the parent of the loaded level ("zbtgamepar").
+        internal static void Folders005ZhaoCha(GameObject root)
+        {
+            ZhaoCha.MainAction action = root.AddComponent<ZhaoCha.MainAction>();
+            action.timeText = Text(root, "CanvasUI/Time", "60");
+            action.nextUI = Node(root, "CanvasUI/Levels");
+            for (int i = 1; i <= 2; i++)
+            {
+                GameObject tile = Button(action.nextUI, "Level" + i).gameObject;
+                Node(tile, "Image", typeof(Image)).transform.SetAsFirstSibling();
+                Button(tile, "img", action, "BtnClockLevel");
+                tile.AddComponent<ZhaoCha.LevelPenelItem>().str = i.ToString();
+            }
+            Node(root, "zbtgamepar").transform.localPosition = new Vector3(0, 1, 10);
+        }
+
+        // A spot-the-difference level: the picture (a miss, "bt_image"), the five differences
+        // ("mask_image", hidden marks on the pictures) and the answers (child 2).
+        internal static void Folders005ZhaoChaLevel(GameObject root)
+        {
+            Node(root, "Picture", typeof(BoxCollider)).tag = "bt_image";
+            Node(root, "Picture").GetComponent<BoxCollider>().size = new Vector3(20, 10, 1);
+            GameObject differences = Node(root, "Differences");
+            GameObject answers = Node(root, "Answers");
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject difference = Node(differences, "Diff" + i, typeof(BoxCollider), typeof(Image));
+                difference.tag = "mask_image";
+                difference.transform.localPosition = new Vector3(i * 2 - 4, 0, -1);
+                difference.GetComponent<Image>().color = new Color(1, 0, 0, 0);
+                Node(answers, "Answer" + i, typeof(Image)).GetComponent<Image>().color = Color.clear;
+            }
+        }
+
+        // G105 quick matching: UIManager with Randoms, the four pictures to remember, the countdown
+        // label (DaoJiSHi) and ten candidate pictures (a button that calls TransmitObj.matching).
+        internal static void Folders005KuaiSu(GameObject root)
+        {
+            KuaiSuPiPei.UIManager ui = root.AddComponent<KuaiSuPiPei.UIManager>();
+            root.AddComponent<KuaiSuPiPei.Randoms>().uiParent = Node(root, "Canvas/Candidates");
+            ui.canvas = Add<Canvas>(root, "Canvas");
+            ui.currentImgs = new Image[4];
+            for (int i = 0; i < 4; i++)
+            {
+                ui.currentImgs[i] = Add<Image>(root, "Canvas/Show/Img" + i);
+                Hide(ui.currentImgs[i].gameObject);
+            }
+            Node(root, "Canvas/DaoJiShi", typeof(Text), typeof(CanvasGroup), typeof(KuaiSuPiPei.DaoJiSHi));
+            ui.m_enemy = new GameObject[10];
+            for (int i = 0; i < 10; i++)
+            {
+                string name = "pic" + i;
+                ui.m_enemy[i] = Host.BuildPrefab(name, pic =>
+                {
+                    pic.AddComponent<RectTransform>();
+                    pic.AddComponent<Image>().sprite = (Sprite)Host.Placeholder(typeof(Sprite), name);
+                    Button b = pic.AddComponent<Button>();
+                    On(b.gameObject, pic.AddComponent<KuaiSuPiPei.TransmitObj>(), "matching");
+                });
+            }
+        }
+
+        // G110 mouse racing: exist with its 11 levels (UIManger: the track, the car with Target and
+        // its three probes, three checkpoints; only level 1 shown) and the music source "bgSource".
+        internal static void Folders005SaiChe(GameObject root)
+        {
+            ShuBiaoSaiChe.exist holder = root.AddComponent<ShuBiaoSaiChe.exist>();
+            Node(root, "bgSource", typeof(AudioSource));
+            Texture2D track = new Texture2D(64, 64);
+            for (int x = 0; x < 64; x++)
+            {
+                for (int y = 0; y < 64; y++)
+                {
+                    track.SetPixel(x, y, x < 32 ? Color.white : Color.clear);
+                }
+            }
+            holder.uIMangers = new ShuBiaoSaiChe.UIManger[11];
+            for (int i = 0; i < 11; i++)
+            {
+                ShuBiaoSaiChe.UIManger level = Add<ShuBiaoSaiChe.UIManger>(root, "Level" + (i + 1));
+                level.Level = i + 1;
+                level.textures = track;
+                level.targetParentRect = Node(level.gameObject, "Map", typeof(Image)).GetComponent<RectTransform>();
+                level.mapUI = level.targetParentRect.gameObject;
+                level.target = Add<Image>(level.gameObject, "Car");
+                ShuBiaoSaiChe.Target car = level.target.gameObject.AddComponent<ShuBiaoSaiChe.Target>();
+                car.level = i + 1;
+                car.clip = new[] { (AudioClip)Host.Placeholder(typeof(AudioClip), "dot") };
+                level.targetUp = Node(car.gameObject, "Up").transform;
+                level.targetUpl = Node(car.gameObject, "UpLeft").transform;
+                level.targetUpr = Node(car.gameObject, "UpRight").transform;
+                car.Dots = Node(level.gameObject, "Dots").transform;
+                for (int d = 0; d < 3; d++)
+                {
+                    Node(car.Dots.gameObject, "Dot" + d, typeof(BoxCollider2D));
+                }
+                Node(level.gameObject, "Countdown/Text", typeof(Text));
+                level.countdownTimerText = level.transform.Find("Countdown/Text").GetComponent<Text>();
+                holder.uIMangers[i] = level;
+                level.gameObject.SetActive(i == 0);
+            }
+        }
+
+        // G108 1010!: GameController1010 and UIGameManager1010 (a UIAction), the 10x10 board (a cell:
+        // its highlight first), the board's corner, the three tray pieces and the brick template.
+        internal static void Folders005Puzzle(GameObject root)
+        {
+            Puzzle1010.UIGameManager1010 ui = root.AddComponent<Puzzle1010.UIGameManager1010>();
+            ui.EnableScoreText = true;
+            Puzzle1010.GameController1010 game = root.AddComponent<Puzzle1010.GameController1010>();
+            game.UICanvas = Add<Canvas>(root, "Canvas");
+            game.ChessBoardTrans = Node(root, "Canvas/Board").transform;
+            for (int i = 0; i < 100; i++)
+            {
+                Hide(Node(game.ChessBoardTrans.gameObject, "Cell" + i + "/Highlight", typeof(Image)));
+            }
+            game.StartPos = At(Node(root, "Canvas/StartPos"), -410, 410, 1, 1).transform;
+            game.EndPos = At(Node(root, "Canvas/EndPos"), 410, -410, 1, 1).transform;
+            Puzzle1010.Brick brick = Host.BuildPrefab("Brick", b =>
+            {
+                b.AddComponent<RectTransform>();
+                Puzzle1010.Brick br = b.AddComponent<Puzzle1010.Brick>();
+                br.BrickImage = b.AddComponent<Image>();
+                br.TextAni = Hide(Node(b, "Score", typeof(Text))).AddComponent<Puzzle1010.ScoreTextAni>();
+                br.brickSprites = new Sprite[6];
+                for (int c = 0; c < 6; c++)
+                {
+                    br.brickSprites[c] = (Sprite)Host.Placeholder(typeof(Sprite), "brick" + c);
+                }
+            }).GetComponent<Puzzle1010.Brick>();
+            game.ItemsList = new Puzzle1010.FiguresItem[3];
+            for (int i = 0; i < 3; i++)
+            {
+                game.ItemsList[i] = Add<Puzzle1010.FiguresItem>(root, "Canvas/Item" + i);
+                At(game.ItemsList[i].gameObject, i * 300 - 300, -600, 1, 1);
+                game.ItemsList[i].emptyBrickPrefab = brick;
+            }
+            ui.gameOverTitle = new[] { Node(root, "Canvas/GameOver/Over"), Node(root, "Canvas/GameOver/Win") };
+        }
+
+        // G113 one-stroke drawing: GameAction (with its music source) and GameLevelUp, the board in
+        // play ("YiBiHuaXian_Game") and the board template: UIControllerForGame over three puzzles.
+        internal static void Folders005YiBi(GameObject root)
+        {
+            Action<GameObject> board = b =>
+            {
+                YiBiLianXian.UIControllerForGame controller = b.AddComponent<YiBiLianXian.UIControllerForGame>();
+                controller.levels = Node(b, "Levels").transform;
+                for (int i = 0; i < 3; i++)
+                {
+                    Node(b, "Levels/Puzzle" + i);
+                }
+            };
+            root.AddComponent<AudioSource>();
+            YiBiLianXian.GameAction action = root.AddComponent<YiBiLianXian.GameAction>();
+            root.AddComponent<YiBiLianXian.GameLevelUp>();
+            board(Node(root, "YiBiHuaXian_Game"));
+            action.gamePre = Host.BuildPrefab("YiBiHuaXian_Game", board);
+        }
+
+        // G112 colouring: DeawingControl and the colouring GameManager, three shapes (parts to
+        // colour, white at first), the level list under "UICanvas" (a tile a level, named from 0,
+        // with its lock) and the finish button.
+        internal static void Folders005TianSe(GameObject root)
+        {
+            TianSeYouXi.DeawingControl control = root.AddComponent<TianSeYouXi.DeawingControl>();
+            TeldaVel.DrawingAndColoring.Logic.GameManager manager = root.AddComponent<TeldaVel.DrawingAndColoring.Logic.GameManager>();
+            control.ShapesC = Node(root, "Shapes");
+            manager.shapesParent = control.ShapesC.transform;
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject shape = Hide(Node(control.ShapesC, "Shape" + i));
+                for (int p = 0; p < 3; p++)
+                {
+                    Node(shape, "Parts/Part" + p, typeof(SpriteRenderer));
+                }
+            }
+            GameObject levels = Node(root, "UICanvas/LevelImg");
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tile = Button(levels, i.ToString()).gameObject;
+                Node(tile, "Image", typeof(Image));
+                Node(tile, "Image/lockImg", typeof(Image));
+                tile.AddComponent<TeldaVel.DrawingAndColoring.Logic.LevelImgCon>().levelImg = levels;
+            }
+            control.scoreText = Node(root, "UICanvas/Score", typeof(Text));
+            control.currentNext = Hide(Node(root, "UICanvas/Next"));
+            control.noNextImg = Hide(Node(root, "UICanvas/NoNext"));
+            Button(root, "UICanvas/FinishBtn", control, "ButtonFUN");
+        }
+
+        // G93 colour lines: the menu flow (EnterMainScene, the missions view, the levels view) and
+        // the game view with its 180-second Timer; each view a prefab of GamePrefabs.
+        internal static void Folders005CaiSe(GameObject root)
+        {
+            CaiSeXianTiao.GamePrefabs prefabs = root.AddComponent<CaiSeXianTiao.GamePrefabs>();
+            root.AddComponent<CaiSeXianTiao.EnterMainScene>();
+            root.AddComponent<CaiSeXianTiao.UIEvents>();
+            prefabs.Missions_Pre = Host.BuildPrefab("Missions", view =>
+            {
+                view.AddComponent<CaiSeXianTiao.EnterMissions>();
+                view.AddComponent<CaiSeXianTiao.UIEvents>();
+                Button(view, "Mission-1");
+                Button(view, "Mission-2");
+            });
+            prefabs.Levels_Pre = Host.BuildPrefab("Levels", view =>
+            {
+                view.AddComponent<CaiSeXianTiao.EnterLevelScene>();
+                for (int i = 1; i <= 3; i++)
+                {
+                    Button(view, "Level-" + i).gameObject.AddComponent<CaiSeXianTiao.UIEvents>();
+                }
+            });
+            prefabs.Game_Pre = Host.BuildPrefab("Game", view => Node(view, "Time", typeof(Text), typeof(CaiSeXianTiao.Timer)));
         }
     }
 }

@@ -428,7 +428,7 @@ namespace StandIn.Player
             Func<string, int, GameObject> item = (name, score) => Host.BuildPrefab(name, go =>
             {
                 go.AddComponent<RectTransform>().localScale = Vector3.one * 0.25f;
-                go.AddComponent<Image>();
+                go.AddComponent<Image>().sprite = Root2Sprite(name);
                 go.AddComponent<Button>();
                 go.AddComponent<YCBWZGameItem>().score = score;
             });
@@ -449,10 +449,10 @@ namespace StandIn.Player
             root.AddComponent<AudioSource>();
             UIAction action = root.AddComponent<UIAction>();
             MonoBehaviour manager = (MonoBehaviour)root.AddComponent(game);
-            FieldInfo canvas = game.GetField("canvas");
-            if (canvas != null)
+            Canvas canvas = Add<Canvas>(root, "Canvas");
+            if (game.GetField("canvas") != null)
             {
-                canvas.SetValue(manager, Add<Canvas>(root, "Canvas"));
+                game.GetField("canvas").SetValue(manager, canvas);
             }
             Root2Set(manager, "_uiAction", action);
             Root2Set(manager, "clipPlaySource", Add<AudioSource>(root, "ClipPlay"));

@@ -48,6 +48,15 @@ namespace StandIn.Player
             Host.RegisterPrefab(ScenePath + "pingpang.prefab", Root1PingPang);
             Host.RegisterPrefab(ScenePath + "wujinxiaoqiu.prefab", Root1Wujinxiaoqiu);
             Host.RegisterPrefab(ScenePath + "billiards.prefab", Root1Billiards);
+            Host.RegisterPrefab(ScenePath + "dragonandsnake.prefab", Root1DragonAndSnake);
+            for (int i = 0; i < 8; i++)
+            {
+                Host.RegisterPrefab("Assets/Res/Prefabs/Other/dragonandsnake/role" + i + ".prefab", Root1SnakeRole);
+            }
+            foreach (string skill in new[] { "skill_shoe", "skill_cleaner", "skill_pocket", "skill_rocket_boom", "skill_agnel", "skill_seccotine", "skill_net" })
+            {
+                Host.RegisterPrefab("Assets/Res/Prefabs/Other/dragonandsnake/" + skill + ".prefab", typeof(SpriteRenderer));
+            }
         }
 
         /// <summary>Sets a field of the component, private serialized ones included (as the inspector does).</summary>
@@ -65,6 +74,18 @@ namespace StandIn.Player
                 sprites[i] = (Sprite)Host.Placeholder(typeof(Sprite), prefix + i);
             }
             return sprites;
+        }
+
+        /// <summary>A prefab of its own (an asset the game instantiates) holding the components.</summary>
+        private static GameObject Root1Asset(string name, params Type[] components)
+        {
+            return Host.BuildPrefab(name, go =>
+            {
+                foreach (Type t in components)
+                {
+                    go.AddComponent(t);
+                }
+            });
         }
 
         /// <summary>A two-digit sprite number: a grid with the tens and ones images.</summary>
@@ -257,7 +278,7 @@ namespace StandIn.Player
         {
             HideCubeGameManager game = root.AddComponent<HideCubeGameManager>();
             Root1Set(game, "uiAction", Root1Action(root));
-            Root1Set(game, "cubeCloneObj", Host.BuildPrefab("Cube", cube => Node(cube, "", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(CubeItem))));
+            Root1Set(game, "cubeCloneObj", Root1Asset("Cube", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(CubeItem)));
             Root1Set(game, "cubeGroup", Node(root, "Cubes").transform);
             Root1Set(game, "character", Node(root, "Character", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource), typeof(CharacterControl)).GetComponent<CharacterControl>());
             Root1Set(game, "cubeSprites", Root1Sprites("cube", 3));
@@ -702,13 +723,7 @@ namespace StandIn.Player
             game.iAction = Root1Action(root);
             game.fjPlayer = Node(root, "Hero", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(FJDZPlayer)).GetComponent<FJDZPlayer>();
             game.fjPlayer.transform.localPosition = new Vector3(0, -3, 0);
-            GameObject bullet = Host.BuildPrefab("Bullet", b =>
-            {
-                b.AddComponent<SpriteRenderer>();
-                b.AddComponent<BoxCollider2D>();
-                b.AddComponent<AudioSource>();
-                b.AddComponent<FJDZBullet>();
-            });
+            GameObject bullet = Root1Asset("Bullet", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource), typeof(FJDZBullet));
             foreach (string gun in new[] { "Top", "Left", "Right" })
             {
                 Add<FJDZGun>(game.fjPlayer.gameObject, "Gun" + gun).bullet = bullet;
@@ -779,14 +794,8 @@ namespace StandIn.Player
             ui.gameOverTitle = new[] { Node(root, "Canvas/GameOverPanel/Win"), Node(root, "Canvas/GameOverPanel/Lose") };
             GameLayer game = Add<GameLayer>(root, "Table");
             game.initAllBalls = Add<InitAllBalls>(root, "Table/Rack");
-            game.initAllBalls.ball = Host.BuildPrefab("Ball", ball =>
-            {
-                foreach (Type t in new[] { typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(BallScript) })
-                {
-                    ball.AddComponent(t);
-                }
-                ball.tag = "Balls";
-            });
+            game.initAllBalls.ball = Root1Asset("Ball", typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(BallScript));
+            game.initAllBalls.ball.tag = "Balls";
             game.cueBall = Node(root, "Table/CueBall", typeof(MeshRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(BallScript));
             game.cueBall.tag = "Balls";
             game.cueBall.transform.localPosition = new Vector3(0, 0.98f, -5);
@@ -796,6 +805,76 @@ namespace StandIn.Player
             }
             Node(root, "Table/CueBall/Line", typeof(LineRenderer), typeof(LineTool));
             Add<PowerBar>(root, "Canvas/PowerBar");
+        }
+
+        /// <summary>Objects under the parent, named name0.., only the first shown; the parent a button if asked.</summary>
+        private static GameObject Root1Choices(GameObject parent, string path, string name, int count, bool button)
+        {
+            GameObject holder = button ? Button(parent, path).gameObject : Node(parent, path);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject choice = Node(holder, name + i, typeof(Image));
+                choice.SetActive(i == 0);
+            }
+            return holder;
+        }
+
+        // G71 the snake arena (game 131): the lobby (roles with their foods, two skills, Single), the
+        // game's own panel (skills, length, time, mini map, ranks, result) and the arena with its
+        // eight food templates; the roles are prefabs of their own (Other/dragonandsnake/roleN).
+        private static void Root1DragonAndSnake(GameObject root)
+        {
+            GameObject canvas = Node(root, "Canvas", typeof(Canvas), typeof(CanvasScaler), typeof(AudioSource), typeof(UIFrameEventAction));
+            root.AddComponent<dragonandsnake>().ui = canvas.GetComponent<UIFrameEventAction>();
+            GameObject lobby = Node(canvas, "lobby");
+            Root1Choices(lobby, "Foods", "Food", 8, false);
+            Root1Choices(lobby, "RoleShow", "Role", 8, true);
+            Root1Choices(lobby, "ToolShow", "Tool", 7, true).transform.GetChild(0).gameObject.SetActive(true);
+            Root1Choices(lobby, "ToolShow1", "Tool", 7, true);
+            Text(lobby, "Portrait/NickName");
+            Button(lobby, "Close");
+            Button(lobby, "Help");
+            Button(Hide(Node(lobby, "HowToPlay")), "Button");
+            Button(lobby, "Single");
+            lobby.AddComponent<DragonAndSnakeLobby>();
+            GameObject ui = Node(canvas, "gameui");
+            for (int t = 0; t < 2; t++)
+            {
+                Node(Root1Choices(ui, "Button_Tool" + t, "Icon", 7, false), "Button", typeof(Image));
+            }
+            Text(ui, "Length");
+            Text(ui, "Time");
+            Node(ui, "MIniMap/UserTag", typeof(Image));
+            GameObject over = Hide(Node(ui, "GameOver", typeof(Image)));
+            foreach (string prize in new[] { "Prize1", "Prize2", "Prize3" })
+            {
+                Hide(Node(over, prize, typeof(Image)));
+            }
+            Text(over, "Text");
+            Text(over, "Text (1)");
+            Button(over, "Button");
+            for (int i = 0; i < 9; i++)
+            {
+                Text(ui, "Rank/Image/Line" + i);
+            }
+            ui.AddComponent<DragonAndSnakeGameUI>();
+            GameObject game = Node(root, "game");
+            foreach (string food in new[] { "pizza", "rice", "cream", "sausage", "bamboo", "juice", "banana", "cabbage" })
+            {
+                Hide(Node(game, "food_" + food, typeof(SpriteRenderer), typeof(CircleCollider2D)));
+            }
+            game.AddComponent<DragonAndSnakeGame>();
+        }
+
+        // A snake of the arena: its head (name tag, direction mark), tail and the two body-node templates.
+        private static void Root1SnakeRole(GameObject root)
+        {
+            GameObject head = Node(root, "head", typeof(SpriteRenderer), typeof(CircleCollider2D));
+            Text(head, "nickname/Canvas/Bg/Text");
+            Hide(Node(head, "dir", typeof(SpriteRenderer)));
+            Node(root, "tail", typeof(SpriteRenderer));
+            Hide(Node(root, "node0", typeof(SpriteRenderer), typeof(CircleCollider2D)));
+            Hide(Node(root, "node1", typeof(SpriteRenderer), typeof(CircleCollider2D)));
         }
     }
 }

@@ -160,7 +160,7 @@ namespace Dorbenix.DuiTuLianXian
                     overPanel.RefreshLevel((level + 1).ToString());
                     //游戏没时间了
                     BVController.UI.OpenGameoverPanel("游戏结束");
-                    soundManager.PlayWinAudio();
+                    soundManager.PlayOverAudio();
                 }
                 else
                 {
