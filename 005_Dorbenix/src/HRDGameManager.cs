@@ -238,7 +238,7 @@ public class HRDGameManager : MonoBehaviour
         foreach (int i in arr)
         {
             val += i.ToString() + ",";
-            table.transform.Find("piece" + i.ToString()).SetAsLastSibling();
+            table.transform.Find("piece" + i.ToString()).SetSiblingIndex(-1);
         }
         Debug.Log("num: " + val);
     }

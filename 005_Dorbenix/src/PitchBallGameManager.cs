@@ -126,7 +126,7 @@ public class PitchBallGameManager : MonoBehaviour
                 pitchBallLevelConfig.PitchBallLevelDatas[i].CupPos.x + 0.5f, 2 - 0.5f * _round).SetEase(Ease.Linear)
                 .SetLoops(-1, LoopType.Yoyo);
         }
-        _uiAction.SetGuanKaText((i+1).ToString());
+        _uiAction.SetGuanKaText((CurrentLevel + 1).ToString());
 
         // Reset to 3, but InitBall subtracts one at once, so the first ball already shows 2 lives
         // left.

@@ -74,6 +74,96 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void G13_separating_picture()
+        {
+            GameObject main = Play("rhs_3dyd_001", 1, 20f);
+            var game = main.GetComponent<Dyd_001.HuDieController_3dyd_001>();
+            Material shader = game.hudieShader;
+            Assert.True(Host.RunUntil(() => game.move.offset >= 10f));   // the two pictures move apart
+            Host.Click(main.transform.Find("Canvas/ToggleStart").gameObject); // paused: nothing moves
+            Assert.True(game.move.pause);
+            float seen = game.move.offset;
+            Host.Run(0.5f);
+            Assert.Equal(seen, game.move.offset);
+            Assert.Equal(new Vector4(0, 0, seen, 0), shader.GetVector("_OffsetR"));
+            Assert.Equal(-seen, shader.GetVector("_OffsetL").z);
+            Host.Click(main.transform.Find("Canvas/BtnSmile").gameObject);    // one picture became two
+            Assert.Equal(seen, game.move.fusionOpticDispersion);
+            Assert.Equal(0f, game.move.offset);
+            Assert.False(game.move.pause);
+            Host.Click(main.transform.Find("Canvas/BtnFaster").gameObject);
+            Assert.Equal(45f, game.move.speed);
+            Host.Click(main.transform.Find("Canvas/BtnJiHeDown").gameObject);  // held: converge by hand, as far as the check's limit
+            Host.Run(1f);
+            Host.Click(main.transform.Find("Canvas/BtnJiHeUp").gameObject);
+            Assert.Equal(-20f, game.move.offset);
+            Host.Click(main.transform.Find("Canvas/BtnBg").gameObject);
+            Host.Click(main.transform.Find("Canvas/BgPicker/Bg2").gameObject);
+            Assert.Same(main.GetComponent<Dyd_001.SpeedPicController_3dyd_001>().bgs[2], shader.GetTexture("_BgTex"));
+            Assert.Equal(0, Score);                            // a training without points
+        }
+
+        [Fact]
+        public void G14_butterfly_nearer_or_farther()
+        {
+            GameObject main = Play("rhs_dongtaishicharonghe", 1, 20f);
+            var game = main.GetComponent<dyd_005.HuDie>();
+            GameObject confirm = main.transform.Find("Canvas/BtnDown").gameObject;
+            Assert.Equal(1, game.move.model);                  // farther first: the target is out at 20 x 1.4
+            Assert.Equal(28f, game.upSteroUI.offset, 3);
+            Host.Click(confirm);                               // too early
+            Assert.Equal(0, Score);
+            Assert.True(main.transform.Find("Canvas/Wrong").gameObject.activeSelf);
+            Host.Run(2.1f);                                    // then the next mode: closer
+            Assert.Equal(2, game.move.model);
+            Assert.True(Host.RunUntil(() => game.move.offset <= -game.move.max_dispersed));
+            Assert.Equal(game.move.offset, game.downSteroUI.offset);
+            Host.Click(confirm);
+            Assert.Equal(5, Score);
+            Host.Step(0.02f);
+            Assert.Equal("5", Shown);
+            Host.Run(181f, 0.5f);
+            Assert.True(GameOver);
+        }
+
+        [Fact]
+        public void G15_shoot_the_bubbles()
+        {
+            GameObject main = Play("sjcj_dadiji", 4);
+            Host.Run(2.5f);                                    // bubbles come up in their box
+            var bubbles = main.GetComponentsInChildren<Games_sjcj_dadiji.BallAction>();
+            Assert.NotEmpty(bubbles);
+            MouseAt(Host.ScreenPointOf(bubbles[0].gameObject));
+            Assert.Equal(2, Score);
+            Assert.Equal("2", Shown);
+            Assert.True(bubbles[0] == null);                   // burst
+            MouseAt(new Vector2(5, 5));                        // nothing there
+            Assert.Equal(2, Score);
+            Host.Run(121f, 0.5f);
+            Assert.True(GameOver);
+        }
+
+        [Fact]
+        public void G17_happy_shooting()
+        {
+            GameObject main = Play("tss_happyshooting", 0);
+            Assert.True(Host.RunUntil(() => Object.FindObjectOfType<Games_tss_005.BallAction>() != null));
+            Host.Step(0.02f);
+            Transform target = Object.FindObjectOfType<Games_tss_005.BallAction>().transform;
+            Assert.Contains("ObjMove", target.name);
+            MouseAt(BVController.CurrentCamera.WorldToScreenPoint(target.position));
+            Assert.Equal(5, Score);
+            Assert.Equal("5", Shown);
+            Assert.False(target);
+            float alpha = AlphaManager.alpha;
+            MouseAt(new Vector2(5, 5));                        // a miss lowers the contrast a step
+            Assert.Equal(5, Score);
+            Assert.Equal(alpha - 0.05f, AlphaManager.alpha, 3);
+            Host.Run(183f, 0.5f);                              // 2 s lead-in, then 180 s
+            Assert.True(GameOver);
+        }
+
+        [Fact]
         public void G18_gold_miner()
         {
             GameObject main = Play("sjcj_huangjinkuanggong", 4);
@@ -101,6 +191,31 @@ namespace Program.Tests
             Assert.Equal("-1000", Shown);
             Assert.Equal(-1000, Score);
             Host.Run(61f, 0.5f);                               // level 2 has 60 s
+            Assert.True(GameOver);
+        }
+
+        /// <summary>Lts_004's round and clock (GameController, NewLevel_lts_004), as the find-near-and-far game (lts_zhaoyuanjin) uses them.</summary>
+        [Fact]
+        public void G19_depth_order_rounds()
+        {
+            GameObject main = Play("lts_zhaoyuanjin", 2);
+            Host.Run(0.2f);
+            var game = main.GetComponentInChildren<ShaderController>();
+            System.Func<JALLERO.Stero.SteroUI> nearest = () => game.steroUIs.Where(s => s.gameObject.activeSelf).OrderByDescending(s => Mathf.Abs(s.offset)).First();
+            for (int i = 1; i <= 6; i++)                       // nearest to farthest: a point each
+            {
+                Host.Click(nearest().gameObject);
+                Host.Step(0.02f);
+                Assert.Equal(i, Score);
+            }
+            Assert.Equal(0, Lts_004.GameController.Instance.mouseIndex);   // a new round of all six
+            Assert.Equal(6, game.steroUIs.Count(s => s.gameObject.activeSelf));
+            Assert.Equal("6", Shown);
+            Host.Click(game.steroUIs.Where(s => s.gameObject.activeSelf).OrderBy(s => Mathf.Abs(s.offset)).First().gameObject);
+            Host.Step(0.02f);
+            Assert.Equal(6, Score);
+            Host.Run(181f, 0.5f);
+            Assert.True(Lts_004.NewLevel_lts_004.Instance.isOver);
             Assert.True(GameOver);
         }
 
@@ -155,120 +270,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G15_shoot_the_bubbles()
-        {
-            GameObject main = Play("sjcj_dadiji", 4);
-            Host.Run(2.5f);                                    // bubbles come up in their box
-            var bubbles = main.GetComponentsInChildren<Games_sjcj_dadiji.BallAction>();
-            Assert.NotEmpty(bubbles);
-            MouseAt(Host.ScreenPointOf(bubbles[0].gameObject));
-            Assert.Equal(2, Score);
-            Assert.Equal("2", Shown);
-            Assert.True(bubbles[0] == null);                   // burst
-            MouseAt(new Vector2(5, 5));                        // nothing there
-            Assert.Equal(2, Score);
-            Host.Run(121f, 0.5f);
-            Assert.True(GameOver);
-        }
-
-        [Fact]
-        public void G17_happy_shooting()
-        {
-            GameObject main = Play("tss_happyshooting", 0);
-            Assert.True(Host.RunUntil(() => Object.FindObjectOfType<Games_tss_005.BallAction>() != null));
-            Host.Step(0.02f);
-            Transform target = Object.FindObjectOfType<Games_tss_005.BallAction>().transform;
-            Assert.Contains("ObjMove", target.name);
-            MouseAt(BVController.CurrentCamera.WorldToScreenPoint(target.position));
-            Assert.Equal(5, Score);
-            Assert.Equal("5", Shown);
-            Assert.False(target);
-            float alpha = AlphaManager.alpha;
-            MouseAt(new Vector2(5, 5));                        // a miss lowers the contrast a step
-            Assert.Equal(5, Score);
-            Assert.Equal(alpha - 0.05f, AlphaManager.alpha, 3);
-            Host.Run(183f, 0.5f);                              // 2 s lead-in, then 180 s
-            Assert.True(GameOver);
-        }
-
-        [Fact]
-        public void G40_find_the_match()
-        {
-            GameObject main = Play("tss_zhaopipei", 0);
-            var pictures = main.transform.Find("object").GetComponentsInChildren<tss_006.FruitController_tss_006>();
-            Assert.Equal(48, pictures.Length);
-            System.Action<tss_006.FruitController_tss_006> click = p => MouseAt(BVController.CurrentCamera.WorldToScreenPoint(p.transform.position));
-            var left = pictures.First(p => p.a == 1);
-            var partner = pictures.Single(p => p.a == 2 && p.Id == left.Id);
-            float alpha = AlphaManager.alpha;
-            click(left);
-            click(pictures.First(p => p.a == 2 && p.Id != left.Id));
-            Assert.Equal(0, Score);
-            Assert.Equal(alpha - 0.05f, AlphaManager.alpha, 3);
-            click(left);
-            click(partner);
-            Assert.Equal(1, Score);
-            Assert.Equal("1", Shown);
-            Host.Run(0.5f);
-            Assert.False(partner);                             // the pair leaves the board
-            Host.Run(181f, 0.5f);
-            Assert.True(GameOver);
-        }
-
-        [Fact]
-        public void G14_butterfly_nearer_or_farther()
-        {
-            GameObject main = Play("rhs_dongtaishicharonghe", 1, 20f);
-            var game = main.GetComponent<dyd_005.HuDie>();
-            GameObject confirm = main.transform.Find("Canvas/BtnDown").gameObject;
-            Assert.Equal(1, game.move.model);                  // farther first: the target is out at 20 x 1.4
-            Assert.Equal(28f, game.upSteroUI.offset, 3);
-            Host.Click(confirm);                               // too early
-            Assert.Equal(0, Score);
-            Assert.True(main.transform.Find("Canvas/Wrong").gameObject.activeSelf);
-            Host.Run(2.1f);                                    // then the next mode: closer
-            Assert.Equal(2, game.move.model);
-            Assert.True(Host.RunUntil(() => game.move.offset <= -game.move.max_dispersed));
-            Assert.Equal(game.move.offset, game.downSteroUI.offset);
-            Host.Click(confirm);
-            Assert.Equal(5, Score);
-            Host.Step(0.02f);
-            Assert.Equal("5", Shown);
-            Host.Run(181f, 0.5f);
-            Assert.True(GameOver);
-        }
-
-        [Fact]
-        public void G13_separating_picture()
-        {
-            GameObject main = Play("rhs_3dyd_001", 1, 20f);
-            var game = main.GetComponent<Dyd_001.HuDieController_3dyd_001>();
-            Material shader = game.hudieShader;
-            Assert.True(Host.RunUntil(() => game.move.offset >= 10f));   // the two pictures move apart
-            Host.Click(main.transform.Find("Canvas/ToggleStart").gameObject); // paused: nothing moves
-            Assert.True(game.move.pause);
-            float seen = game.move.offset;
-            Host.Run(0.5f);
-            Assert.Equal(seen, game.move.offset);
-            Assert.Equal(new Vector4(0, 0, seen, 0), shader.GetVector("_OffsetR"));
-            Assert.Equal(-seen, shader.GetVector("_OffsetL").z);
-            Host.Click(main.transform.Find("Canvas/BtnSmile").gameObject);    // one picture became two
-            Assert.Equal(seen, game.move.fusionOpticDispersion);
-            Assert.Equal(0f, game.move.offset);
-            Assert.False(game.move.pause);
-            Host.Click(main.transform.Find("Canvas/BtnFaster").gameObject);
-            Assert.Equal(45f, game.move.speed);
-            Host.Click(main.transform.Find("Canvas/BtnJiHeDown").gameObject);  // held: converge by hand, as far as the check's limit
-            Host.Run(1f);
-            Host.Click(main.transform.Find("Canvas/BtnJiHeUp").gameObject);
-            Assert.Equal(-20f, game.move.offset);
-            Host.Click(main.transform.Find("Canvas/BtnBg").gameObject);
-            Host.Click(main.transform.Find("Canvas/BgPicker/Bg2").gameObject);
-            Assert.Same(main.GetComponent<Dyd_001.SpeedPicController_3dyd_001>().bgs[2], shader.GetTexture("_BgTex"));
-            Assert.Equal(0, Score);                            // a training without points
-        }
-
-        [Fact]
         public void G25_connect_the_numbers()
         {
             GameObject main = Play("sjjx_caibilainshuzi", 3);
@@ -293,52 +294,6 @@ namespace Program.Tests
             Assert.Empty(main.GetComponentsInChildren<sjcj_003.NumInfo>());
             Host.Run(235f, 0.5f);
             Assert.True(GameOver);
-        }
-
-        [Fact]
-        public void G34_fishing()
-        {
-            GameObject main = Play("sjjx_009", 3);
-            var game = sjjx_009.Main.ins;
-            Transform hook = main.transform.Find("Player/Rope/Hook");
-            // A fish of the target type or not comes (BornPrefab), the rod goes down and hooks it.
-            System.Action<bool> hookFish = right =>
-            {
-                sjjx_009.Fish fish;
-                do
-                {
-                    game.bornPrefab.BornFish();
-                    fish = game.bornPrefab.parent.GetComponentsInChildren<sjjx_009.Fish>().Last();
-                } while ((fish.FishType == game.answer.Fishanswer) != right);
-                MouseAt(new Vector2(960, 540));
-                hook.SendMessage("OnTriggerEnter", fish.GetComponent<Collider>());
-                Host.Step(0.02f);
-            };
-            Host.Run(100f, 0.1f);
-            hookFish(false);
-            Assert.Equal(0, Score);
-            for (int i = 1; i <= 3; i++)                       // three of the target end the round
-            {
-                hookFish(true);
-                Assert.Equal(i.ToString(), Shown);
-            }
-            Assert.False(game.isGameStart);
-            Assert.Equal(3, Score);
-            Host.Click(game.goBtnNext);
-            Assert.True(game.isGameStart);
-            Assert.Equal(4, game.answer.sum);                  // level 1: 3 + 1 more
-            Host.Run(100f, 0.1f);
-            Assert.True(game.isGameStart);                     // a round has its own 180 s
-            Host.Run(81f, 0.1f);
-            Assert.False(game.isGameStart);
-            while (!GameOver)                                  // the 16th level ends the game
-            {
-                Host.Click(game.goBtnNext);
-                for (int k = game.answer.sum; k > 0 || game.isGameStart; k--) hookFish(true);
-                Assert.True(game.answer.Level <= 16);
-            }
-            Assert.Equal(16, game.answer.Level);
-            Assert.Equal(3 + 4 + 5 + 6 + 7 + 8 + 9 + 10 * 8 + 1 + 1, Score);
         }
 
         [Fact]
@@ -416,6 +371,52 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void G34_fishing()
+        {
+            GameObject main = Play("sjjx_009", 3);
+            var game = sjjx_009.Main.ins;
+            Transform hook = main.transform.Find("Player/Rope/Hook");
+            // A fish of the target type or not comes (BornPrefab), the rod goes down and hooks it.
+            System.Action<bool> hookFish = right =>
+            {
+                sjjx_009.Fish fish;
+                do
+                {
+                    game.bornPrefab.BornFish();
+                    fish = game.bornPrefab.parent.GetComponentsInChildren<sjjx_009.Fish>().Last();
+                } while ((fish.FishType == game.answer.Fishanswer) != right);
+                MouseAt(new Vector2(960, 540));
+                hook.SendMessage("OnTriggerEnter", fish.GetComponent<Collider>());
+                Host.Step(0.02f);
+            };
+            Host.Run(100f, 0.1f);
+            hookFish(false);
+            Assert.Equal(0, Score);
+            for (int i = 1; i <= 3; i++)                       // three of the target end the round
+            {
+                hookFish(true);
+                Assert.Equal(i.ToString(), Shown);
+            }
+            Assert.False(game.isGameStart);
+            Assert.Equal(3, Score);
+            Host.Click(game.goBtnNext);
+            Assert.True(game.isGameStart);
+            Assert.Equal(4, game.answer.sum);                  // level 1: 3 + 1 more
+            Host.Run(100f, 0.1f);
+            Assert.True(game.isGameStart);                     // a round has its own 180 s
+            Host.Run(81f, 0.1f);
+            Assert.False(game.isGameStart);
+            while (!GameOver)                                  // the 16th level ends the game
+            {
+                Host.Click(game.goBtnNext);
+                for (int k = game.answer.sum; k > 0 || game.isGameStart; k--) hookFish(true);
+                Assert.True(game.answer.Level <= 16);
+            }
+            Assert.Equal(16, game.answer.Level);
+            Assert.Equal(3 + 4 + 5 + 6 + 7 + 8 + 9 + 10 * 8 + 1 + 1, Score);
+        }
+
+        [Fact]
         public void G36_maze_3D()
         {
             GameObject main = Play("sjjx_013", 3);
@@ -472,28 +473,27 @@ namespace Program.Tests
             Assert.Equal(0, Score);                            // a picture to trace, without points
         }
 
-        /// <summary>Lts_004's round and clock (GameController, NewLevel_lts_004), as the find-near-and-far game (lts_zhaoyuanjin) uses them.</summary>
         [Fact]
-        public void G19_depth_order_rounds()
+        public void G40_find_the_match()
         {
-            GameObject main = Play("lts_zhaoyuanjin", 2);
-            Host.Run(0.2f);
-            var game = main.GetComponentInChildren<ShaderController>();
-            System.Func<JALLERO.Stero.SteroUI> nearest = () => game.steroUIs.Where(s => s.gameObject.activeSelf).OrderByDescending(s => Mathf.Abs(s.offset)).First();
-            for (int i = 1; i <= 6; i++)                       // nearest to farthest: a point each
-            {
-                Host.Click(nearest().gameObject);
-                Host.Step(0.02f);
-                Assert.Equal(i, Score);
-            }
-            Assert.Equal(0, Lts_004.GameController.Instance.mouseIndex);   // a new round of all six
-            Assert.Equal(6, game.steroUIs.Count(s => s.gameObject.activeSelf));
-            Assert.Equal("6", Shown);
-            Host.Click(game.steroUIs.Where(s => s.gameObject.activeSelf).OrderBy(s => Mathf.Abs(s.offset)).First().gameObject);
-            Host.Step(0.02f);
-            Assert.Equal(6, Score);
+            GameObject main = Play("tss_zhaopipei", 0);
+            var pictures = main.transform.Find("object").GetComponentsInChildren<tss_006.FruitController_tss_006>();
+            Assert.Equal(48, pictures.Length);
+            System.Action<tss_006.FruitController_tss_006> click = p => MouseAt(BVController.CurrentCamera.WorldToScreenPoint(p.transform.position));
+            var left = pictures.First(p => p.a == 1);
+            var partner = pictures.Single(p => p.a == 2 && p.Id == left.Id);
+            float alpha = AlphaManager.alpha;
+            click(left);
+            click(pictures.First(p => p.a == 2 && p.Id != left.Id));
+            Assert.Equal(0, Score);
+            Assert.Equal(alpha - 0.05f, AlphaManager.alpha, 3);
+            click(left);
+            click(partner);
+            Assert.Equal(1, Score);
+            Assert.Equal("1", Shown);
+            Host.Run(0.5f);
+            Assert.False(partner);                             // the pair leaves the board
             Host.Run(181f, 0.5f);
-            Assert.True(Lts_004.NewLevel_lts_004.Instance.isOver);
             Assert.True(GameOver);
         }
     }

@@ -75,8 +75,8 @@ namespace ShuBiaoSaiChe
                     }
                     uIManger.gameObject.SetActive(false);
 
-                    // LoadLevel is given level - 1.
-                    exist.Instance.LoadLevel(level - 1);
+                    // level is this level's number from 1, which is the next level's index.
+                    exist.Instance.LoadLevel(level);
                 }
             }
         }

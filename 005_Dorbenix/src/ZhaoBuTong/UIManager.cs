@@ -252,7 +252,7 @@ namespace ZhaoBuTong
                 }
                 init();
                 levelDesign.text = string.Format("关卡:{0}",levelNum);
-                BVController.UI.SetGuanKaText(count.ToString());
+                BVController.UI.SetGuanKaText(levelNum.ToString());
             }
         }
         //随机文字

@@ -516,7 +516,7 @@ namespace StandIn.Player
                 sensor.enterText = side + "Enter";
                 sensor.exitText = side + "Exit";
             }
-            Build.Node(player.gameObject, "Mark").transform.parent.gameObject.AddComponent<sjjx_013.playerMark>().mark = player.transform.Find("Mark").gameObject;
+            player.gameObject.AddComponent<sjjx_013.playerMark>().mark = Build.Node(player.gameObject, "Mark");
             levels.EtcInput = Build.Node(root, "Canvas/Arrows");
             foreach (string a in new[] { "Up", "Down", "Left", "Right" })
             {

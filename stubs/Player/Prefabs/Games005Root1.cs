@@ -3,8 +3,8 @@
 // whose components the entry class's serialized fields and Find paths need; blank placeholders fill
 // the rest). Level configs (ScriptableObjects) hold the plainest levels their code reads.
 using System;
-using System.Reflection;
 using System.Collections.Generic;
+using System.Reflection;
 using JALLERO.Stero;
 using UnityEngine;
 using UnityEngine.StandIn;

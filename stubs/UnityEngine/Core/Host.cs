@@ -198,7 +198,7 @@ namespace UnityEngine.StandIn
             if (c.gameObject.activeInHierarchy)
             {
                 Wake(mb);
-                if (mb.enabledFlag && !mb.destroyed) EnableCall(mb);
+                if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy) EnableCall(mb);
             }
         }
 
@@ -247,7 +247,7 @@ namespace UnityEngine.StandIn
                 {
                     if (!mb.gameObject.activeInHierarchy) continue;
                     Wake(mb);
-                    if (mb.enabledFlag) EnableCall(mb);
+                    if (mb.enabledFlag && mb.gameObject.activeInHierarchy) EnableCall(mb);
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace UnityEngine.StandIn
             {
                 if (mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
                 Wake(mb);
-                if (mb.enabledFlag) EnableCall(mb);
+                if (mb.enabledFlag && mb.gameObject.activeInHierarchy) EnableCall(mb);
             }
         }
 

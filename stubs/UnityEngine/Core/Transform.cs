@@ -157,7 +157,8 @@ namespace UnityEngine
             if (parentValue == null) return;
             List<Transform> list = parentValue.children;
             list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+            // An index out of range (a negative one too) puts it last.
+            list.Insert(index < 0 || index > list.Count ? list.Count : index, this);
         }
 
         public void SetAsFirstSibling()

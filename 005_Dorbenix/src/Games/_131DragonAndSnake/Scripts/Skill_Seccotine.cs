@@ -22,8 +22,7 @@ namespace Games._131DragonAndSnake.Scripts
             {
                 this.CdRemain = this.Cd;
                 int nearestIndex = 0;
-                // The 650 limit is above the 600 starting sentinel, so any other snake within 600
-                // is always hit. Only an empty field leaves index 0, the caster, as the target.
+                // The 600 starting sentinel means no target is found beyond that range.
                 float nearestDis = 600;
                 var roles = DragonAndSnakeGame.Instance.roles;
                 for (int i = 0; i < roles.Count; i++)
@@ -38,7 +37,7 @@ namespace Games._131DragonAndSnake.Scripts
                         }
                     }
                 }
-                if (nearestDis < 650)
+                if (nearestDis < 600)
                 {
                     roles[nearestIndex].AddBuff(new Buff_Slowdown());
                     var go = SceneManager.LoadSceneAssets("skill_seccotine");
