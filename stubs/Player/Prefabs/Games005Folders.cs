@@ -39,6 +39,7 @@ namespace StandIn.Player
             Host.RegisterPrefab(ScenePath + "113YiBiHuaXian.prefab", Folders005YiBi);
             Host.RegisterPrefab(ScenePath + "119TianSeYouXiPrefab.prefab", Folders005TianSe);
             Host.RegisterPrefab(ScenePath + "caisexiantiao.prefab", Folders005CaiSe);
+            Host.RegisterPrefab(ScenePath + "sokoban.prefab", Folders005Sokoban);
             Folders005Prefab("shudu", Folders005ShuDu, root =>
             {
                 ShuDu.MainAction action = root.GetComponent<ShuDu.MainAction>();
@@ -185,7 +186,7 @@ namespace StandIn.Player
             action.chooseImg = Hide(Node(root, "Canvas/ChooseImg"));
             for (int n = 1; n <= 9; n++)
             {
-                Button(action.chooseImg, "Num" + n).gameObject.AddComponent<ShuDu.ChooseNum>().num = n;
+                Button(action.chooseImg, "Num" + n);
             }
             action.nextImg = Hide(Node(root, "Canvas/NextImg"));
             action.winOverImg = Hide(Node(root, "Canvas/WinOverImg"));
@@ -602,6 +603,42 @@ namespace StandIn.Player
                 }
             });
             prefabs.Game_Pre = Host.BuildPrefab("Game", view => Node(view, "Time", typeof(Text), typeof(CaiSeXianTiao.Timer)));
+        }
+
+        // G107 Sokoban: SokobanUIManager (a UIAction) and PushBoxGame, the 32 level toggles with their
+        // locks, the start button, the next and replay buttons with their labels, the map parent and
+        // one unit template a type (a UnitBase of that type over a sprite).
+        internal static void Folders005Sokoban(GameObject root)
+        {
+            PushBox.SokobanUIManager ui = root.AddComponent<PushBox.SokobanUIManager>();
+            ui.EnableGuanKaText = true;
+            PushBox.PushBoxGame game = root.AddComponent<PushBox.PushBoxGame>();
+            game.mapRoot = Node(root, "Map").transform;
+            game.unitPrefabs = new PushBox.UnitBase[4];
+                        for (int i = 0; i < 4; i++)
+            {
+                PushBox.EUnitType unitType = (PushBox.EUnitType)i;
+                game.unitPrefabs[i] = Host.BuildPrefab(unitType.ToString(), unit =>
+                {
+                    Node(unit, "Sprite", typeof(SpriteRenderer));
+                    Folders005Set(unit.AddComponent<PushBox.UnitBase>(), "_unitType", unitType);
+                }).GetComponent<PushBox.UnitBase>();
+            }
+            GameObject select = Node(root, "Canvas/Select");
+            ui.togglesList = new System.Collections.Generic.List<Toggle>();
+            ui.suoList = new System.Collections.Generic.List<GameObject>();
+            for (int i = 1; i <= 32; i++)
+            {
+                ui.togglesList.Add(Add<Toggle>(select, "Level" + i));
+                ui.suoList.Add(Node(select, "Level" + i + "/Suo", typeof(Image)));
+            }
+            Button(select, "StartBtn", ui, "StartGameSelect");
+            ui.SelectButton = Button(root, "Canvas/SelectButton").gameObject;
+            ui.gameOverTitle = new[] { Node(root, "Canvas/GameOver/Win"), Node(root, "Canvas/GameOver/Lose") };
+            ui.nextBtn = Button(root, "Canvas/GameOver/NextBtn");
+            Text(ui.nextBtn.gameObject, "Text");
+            ui.repalyBtn = Button(root, "Canvas/GameOver/ReplayBtn");
+            Text(ui.repalyBtn.gameObject, "Text");
         }
     }
 }
