@@ -30,22 +30,23 @@ namespace Program.Tests
 
         /// <summary>
         /// Waits for a ball that fits (for the shooter's next colour) to come to where a straight shot
-        /// up meets it and fires. Returns the ball, the run the shot makes, and how many of the balls
-        /// on the track before the shot left it (new balls keep rolling out of the start hole).
+        /// up meets it and fires. Returns the ball and the one after it, the run the shot makes, and how
+        /// many of the balls on the track before the shot left it (new balls keep rolling out of the
+        /// start hole).
         /// </summary>
-        private static (ZuMaBall ball, int run, int removed) Shoot(GameObject main, Func<ZuMaBall, ZuMaBallType, bool> fits)
+        private static (ZuMaBall ball, ZuMaBall next, int run, int removed) Shoot(GameObject main, Func<ZuMaBall, ZuMaBallType, bool> fits)
         {
             ZuMaBallType next = (ZuMaBallType)Enum.Parse(typeof(ZuMaBallType), ZuMaShootBallManager.Instance.nextBallRenderer.sprite.name);
             ZuMaBall target = null;
             // The chain moves 1.2 units a second and the shot 10 from 6 units below, so the shot leads by 0.75.
             Assert.True(Host.RunUntil(() => (target = Chain(main).FirstOrDefault(b => fits(b, next) && Mathf.Abs(b.transform.position.x + 0.75f) < 0.05f)) != null));
             List<ZuMaBall> before = Chain(main).Where(b => b.progress > 2).ToList();
-            int run = RunAfter(target, next);
+            (ZuMaBall ball, ZuMaBall next, int run) shot = (target, target.Next, RunAfter(target, next));
             MouseAt(new Vector3(0, 3, 0));
             Host.PressKey(KeyCode.Mouse0);
             Assert.True(Host.RunUntil(() => ZuMaShootBallManager.Instance.shootBallList.Count == 0, 2f));
             Host.Step(0.02f);
-            return (target, run, before.Count(b => !b.gameObject.activeSelf || b.progress < 2));
+            return (shot.ball, shot.next, shot.run, before.Count(b => !b.gameObject.activeSelf || b.progress < 2));
         }
 
         [Fact]
@@ -57,10 +58,9 @@ namespace Program.Tests
             var shot = Shoot(main, (b, next) => RunAfter(b, next) >= 3);
             Assert.Equal(shot.run - 1, shot.removed);
             // A shot of a colour its neighbours don't have just joins the chain after the ball it hits.
-            ZuMaBall after = null;
-            shot = Shoot(main, (b, next) => RunAfter(b, next) == 1 && (after = b.Next) != null);
+            shot = Shoot(main, (b, next) => RunAfter(b, next) == 1 && b.Next != null);
             Assert.Equal(0, shot.removed);
-            Assert.Same(after, shot.ball.Next.Next);
+            Assert.Same(shot.next, shot.ball.Next.Next);
             // ZuMa keeps no score; the chain's tail reaching the end of the path loses.
             Assert.True(Host.RunUntil(() => GameOver, 30f));
             Assert.Equal(0, Score);
@@ -70,29 +70,28 @@ namespace Program.Tests
         public void Tank()
         {
             GameObject main = Play("tank", 4);
-            TankLevelManager level = main.GetComponentInChildren<TankLevelManager>();
-            TankAI[] enemies = Get<TankAI[]>(level, "aiTanks");
+            TankAI[] enemies = Get<TankAI[]>(main.GetComponentInChildren<TankLevelManager>(), "aiTanks");
+            Func<GameObject> aiBullet = () => Host.RunUntil(() => GameObject.Find("aiBullet") != null, 3f) ? GameObject.Find("aiBullet") : null;
+            // The computer tanks fire on their own; their bullets don't harm their side.
+            Touch(enemies[1], "OnCollisionEnter", aiBullet());
+            Host.Step(0.02f);
+            Assert.True(enemies[1] != null);
             // Space fires the player's bullet; it destroys a computer tank for a point.
             Host.PressKey(KeyCode.Space);
             GameObject bullet = GameObject.Find("Bullet");
             Touch(enemies[0], "OnCollisionEnter", bullet);
             Assert.Equal(1, Score);
             Assert.Equal("1", Overlay);
-            // A computer tank's bullet does not harm its own side; the last computer tank gone wins the level.
-            Touch(enemies[1], "OnCollisionEnter", enemies[1].bulletPrefab);
-            Assert.True(enemies[1] != null);
+            // The last computer tank gone wins the level.
             Touch(enemies[1], "OnCollisionEnter", bullet);
             Assert.True(Host.RunUntil(() => LevelDone, 2f));
             NextLevel();
             Host.Step(0.02f);
             Assert.Equal("2", OverlayLevel);
             // The fire button shoots from the new level's tank; a computer bullet on it loses.
-            TankController player = main.GetComponentInChildren<TankLevelManager>().playerTank;
             Assert.True(Host.Click(GameObject.Find("FireBtn")));
             Assert.NotNull(GameObject.Find("Bullet"));
-            GameObject aiBullet = Object.Instantiate(player.bulletPrefab);
-            aiBullet.name = "aiBullet";
-            Touch(player, "OnCollisionEnter", aiBullet);
+            Touch(main.GetComponentInChildren<TankLevelManager>().playerTank, "OnCollisionEnter", aiBullet());
             Assert.True(Host.RunUntil(() => GameOver, 2f));
             Assert.Equal(2, Score);
         }
@@ -504,7 +503,8 @@ namespace Program.Tests
             // No answer in 5 s: a larger E.
             Host.Run(5.1f);
             Assert.Equal("4.4", size("negativeMarkText"));
-            // The 180 s session ends with the accuracy and each lens's averages; no score is kept.
+            // The 180 s session ends with the accuracy (11 of 12) and each lens's average time and E
+            // (plus: 4.7 once, 4.6 five times, 4.7 once; minus: 4.7 five times); no score is kept.
             Host.Run(200f, 0.5f);
             Assert.True(GameOver);
             Assert.Contains("总正确率：91.7%", text("resultContext"));

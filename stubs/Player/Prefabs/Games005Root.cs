@@ -1,6 +1,7 @@
-// Part of the start (stubs/Player): the prefabs of the games at the root of 005_Dorbenix/src, as
-// their prefab files hold them (written as code: the entry class, and the objects whose components
-// the entry class's serialized fields and Find paths need; blank placeholders fill the rest).
+// Part of the start (stubs/Player): the prefabs of the games at the root of 005_Dorbenix/src, second
+// half (G73–G91), as their prefab files hold them (written as code: the entry class, and the objects
+// whose components the entry class's serialized fields and Find paths need; blank placeholders fill
+// the rest). Inspector data the code reads (the ZuMa path, item scores) is the plainest that works.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
