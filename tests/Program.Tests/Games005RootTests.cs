@@ -146,9 +146,9 @@ namespace Program.Tests
             // A flag opens nothing; a safe numbered cell opens and scores one.
             bomb.OnRightClick();
             Assert.Equal("红旗", bomb.ThisSpriteRenderer.sprite.name);
-            bomb.OnLeftClick();
+            Host.Click(bomb.gameObject);
             Assert.Equal(0, Score);
-            safe.OnLeftClick();
+            Host.Click(safe.gameObject);
             Assert.Equal(1, Score);
             Assert.Equal(Neighbours(cells, safe).ToString(), safe.ThisSpriteRenderer.sprite.name);
             // Unflagged, the mine ends the game.

@@ -122,7 +122,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// What Unity sends to the behaviours of an object with a collider that the mouse presses and
-        /// releases: OnMouseEnter, OnMouseDown, OnMouseUp, OnMouseUpAsButton, OnMouseExit.
+        /// releases: OnMouseEnter, OnMouseDown, OnMouseOver (with the left button down that frame),
+        /// OnMouseUp, OnMouseUpAsButton, OnMouseExit.
         /// </summary>
         private static bool MouseClick(GameObject go)
         {
@@ -130,7 +131,15 @@ namespace UnityEngine.StandIn
             {
                 return false;
             }
-            foreach (string message in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit" })
+            go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+            // The frame in which the left button goes down over the object.
+            bool wasHeld = !Input.held.Add(KeyCode.Mouse0);
+            bool wasDown = !Input.down.Add(KeyCode.Mouse0);
+            go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+            if (!wasDown) Input.down.Remove(KeyCode.Mouse0);
+            if (!wasHeld) Input.held.Remove(KeyCode.Mouse0);
+            foreach (string message in new[] { "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit" })
             {
                 go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
             }
