@@ -13,7 +13,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 namespace Program.Tests
 {
     /// <summary>The games at the root of 003 (G1, G3–G12): each loaded by SceneManager from the scene list and its prefab.</summary>
-    public class Games003RootTests : HostTest
+    public class Games003RootTests : GameTest
     {
         /// <summary>
         /// The host's part: the start scene's resident objects (no boot), the training type (0 tss
@@ -22,39 +22,9 @@ namespace Program.Tests
         /// </summary>
         private static GameObject Play(string scene, int stage, float polymerization = 0f)
         {
-            AppStatics.Restore();
-            Boot.Prepare("http://127.0.0.1:9/");
-            Random.InitState(6);
-            TreatManager.currentStage = stage;
-            GameParam.data = new TreatManager.AdjuectData { disPix = 30, polymerization = polymerization, dispersed = polymerization };
-            GameParam.NeedUpdate_SimultaneousVision = GameParam.NeedUpdate_FusionVision = GameParam.NeedUpdate_Stereopsis = GameParam.NeedUpdate_Visual = false;
-            GameParam.stereopsis = 5;
-            TreatManager.treatPlanLists = new List<TreatManager.TreatPlan> { new TreatManager.TreatPlan { Projectid = stage + 1, trainEyeType = "双眼" } };
-            TreatManager.UseTime = 0;  // no session countdown
-            TreatManager.S = 0;
-            StartScene.Create();
-            GameObject.Find("Loading").SetActive(false);
-            Host.Step(0.02f);
-            ApiDefaultJson.Load();
-            BLL.updateSceneInfoList();
-            SceneManager.mainscene_root = new GameObject("mainscene");
-            SceneManager.LoadScene(scene);
-            Host.Step(0.02f);
-            return SceneManager.game_curr;
+            return LoadGame(scene, stage, new TreatManager.AdjuectData { disPix = 30, polymerization = polymerization, dispersed = polymerization }, 0);  // no session countdown
         }
 
-        /// <summary>No exception was thrown by the game's code inside the frame loop.</summary>
-        public override void Dispose()
-        {
-            var thrown = Host.Exceptions.ToList();
-            base.Dispose();
-            Assert.Empty(thrown);
-        }
-
-        private static int Score
-        {
-            get { return TreatManager.LastGameScore; }
-        }
 
         /// <summary>The value an overlay slot (time, score, level) shows.</summary>
         internal static string Shown(GameObject slot)

@@ -15,7 +15,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 namespace Program.Tests
 {
     /// <summary>The games at the root of 005, first half (G41–G72): each loaded by SceneManager from the scene list and its prefab.</summary>
-    public class Games005Root1Tests : HostTest
+    public class Games005Root1Tests : GameTest
     {
         /// <summary>
         /// The host's part: the start scene's resident objects (no boot), the training type with its
@@ -24,40 +24,10 @@ namespace Program.Tests
         /// </summary>
         private static GameObject Play(string scene, int stage)
         {
-            AppStatics.Restore();
-            Boot.Prepare("http://127.0.0.1:9/");
-            Random.InitState(6);
-            TreatManager.currentStage = stage;
             // A training session long enough for any game's own end.
-            TreatManager.UseTime = 3600;
-            GameParam.data = new TreatManager.AdjuectData();
-            GameParam.NeedUpdate_SimultaneousVision = GameParam.NeedUpdate_FusionVision = GameParam.NeedUpdate_Stereopsis = GameParam.NeedUpdate_Visual = false;
-            GameParam.stereopsis = 5;
-            TreatManager.treatPlanLists = new List<TreatManager.TreatPlan> { new TreatManager.TreatPlan { Projectid = stage + 1, trainEyeType = "双眼" } };
-            StartScene.Create();
-            GameObject.Find("Loading").SetActive(false);
-            Host.Step(0.02f);
-            ApiDefaultJson.Load();
-            BLL.updateSceneInfoList();
-            SceneManager.mainscene_root = new GameObject("mainscene");
-            SceneManager.LoadScene(scene);
-            Host.Step(0.02f);
-            Host.Step(0.02f);
-            return SceneManager.game_curr;
+            return LoadGame(scene, stage, new TreatManager.AdjuectData(), 3600, 6, 2);
         }
 
-        /// <summary>No exception was thrown by the game's code inside the frame loop.</summary>
-        public override void Dispose()
-        {
-            var thrown = Host.Exceptions.ToList();
-            base.Dispose();
-            Assert.Empty(thrown);
-        }
-
-        private static int Score
-        {
-            get { return TreatManager.LastGameScore; }
-        }
 
         /// <summary>The score slot of the overlay.</summary>
         private static string Overlay

@@ -13,7 +13,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 namespace Program.Tests
 {
     /// <summary>The games at the root of 005, second half (G73–G91): each loaded by SceneManager from the scene list and its prefab.</summary>
-    public partial class Games005RootTests : HostTest
+    public partial class Games005RootTests : GameTest
     {
         /// <summary>
         /// The host's part: the start scene's resident objects (no boot), the training type (0 tss
@@ -22,38 +22,12 @@ namespace Program.Tests
         /// </summary>
         internal static GameObject Play(string scene, int stage, int seed = 6)
         {
-            AppStatics.Restore();
-            Boot.Prepare("http://127.0.0.1:9/");
-            Random.InitState(seed);
-            TreatManager.currentStage = stage;
-            TreatManager.LastGameScore = 0;
             // A training session long enough for any game's own end.
-            TreatManager.UseTime = 3600;
-            GameParam.data = new TreatManager.AdjuectData();
-            GameParam.NeedUpdate_SimultaneousVision = GameParam.NeedUpdate_FusionVision = GameParam.NeedUpdate_Stereopsis = GameParam.NeedUpdate_Visual = false;
-            GameParam.stereopsis = 5;
-            TreatManager.treatPlanLists = new List<TreatManager.TreatPlan> { new TreatManager.TreatPlan { Projectid = stage + 1, trainEyeType = "双眼" } };
-            StartScene.Create();
-            GameObject.Find("Loading").SetActive(false);
-            Host.Step(0.02f);
-            ApiDefaultJson.Load();
-            BLL.updateSceneInfoList();
-            SceneManager.mainscene_root = new GameObject("mainscene");
-            SceneManager.LoadScene(scene);
-            Host.Step(0.02f);
-            Host.Step(0.02f);
-            return SceneManager.game_curr;
+            return LoadGame(scene, stage, new TreatManager.AdjuectData(), 3600, seed, 2);
         }
 
-        /// <summary>No exception was thrown by the game's code inside the frame loop.</summary>
-        public override void Dispose()
-        {
-            var thrown = Host.Exceptions.ToList();
-            base.Dispose();
-            Assert.Empty(thrown);
-        }
 
-        internal static int Score
+        internal static new int Score
         {
             get { return TreatManager.LastGameScore; }
         }
