@@ -1,6 +1,6 @@
-// Stand-in for the maker's server: devices, logs, versions and files. The device's edition and
-// activation (BLL.CheckVersion, BLL.validateDevice for OfflineKeys, BLL.checkDeviceBind) come only
-// from a binding made through the program's own call (SNPanel -> bindingDevice); device and client
+// Stand-in for the maker's server: devices, logs, versions and files. As a licence server's
+// stand-in it activates no device: the binding (SNPanel -> bindingDevice) refuses every card, and
+// BLL.CheckVersion, BLL.validateDevice (OfflineKeys) and BLL.checkDeviceBind answer not activated; device and client
 // logs (BLL.putDeviceInfo, BLL.postClientLog); the version history (VersionInfo) and the
 // installers SoftwareUpdate downloads; the online video catalogue (FilePath -> animationUrl).
 using System;
@@ -25,95 +25,35 @@ namespace StandIn.Server
             host.Map("GET", "files/", File);
         }
 
-        /// <summary>The device of the request's device_token when it is bound and not expired.</summary>
-        private static BoundDevice ActiveDevice(ApiRequest r, out bool expired)
-        {
-            BoundDevice device = r.Store.DeviceById(r.Str("device_token"));
-            expired = device != null && device.ExpireTime <= r.Store.Now;
-            return device != null && !expired ? device : null;
-        }
-
-        // data: the model name of a bound device ("BV-1A", "BV-2B"...), or "" for any other device.
+        // data: the model name of an activated device; "" here, as no device is ever activated.
         private static object CheckVersion(ApiRequest r)
         {
-            bool expired;
-            BoundDevice device = ActiveDevice(r, out expired);
             JObject answer = Api.Ok();
-            answer["data"] = device != null ? device.Model : "";
+            answer["data"] = "";
             return answer;
         }
 
+        // A licence server's stand-in: every card is refused, so no device is ever activated.
         private static object BindingDevice(ApiRequest r)
         {
-            ServerStore store = r.Store;
-            string cardNo = r.Str("cardNo", "").Trim();
-            string snNo = r.Str("snNo", "").Trim();
             string deviceId = r.Str("device", "").Trim();
             if (deviceId.Length == 0 || deviceId == "0")
             {
                 throw new ApiError("10003", "机器码异常请联系管理员");
             }
-            Card card = store.Cards.FirstOrDefault(c => c.CardNo == cardNo && c.SnNo == snNo);
-            if (card == null)
-            {
-                throw new ApiError("10001", "卡号或卡密错误");
-            }
-            if (card.BoundDevice != null && card.BoundDevice != deviceId)
-            {
-                throw new ApiError("10002", "该卡已被使用");
-            }
-            if (card.BoundDevice == deviceId)
-            {
-                return Api.Ok(null, "设备已激活");
-            }
-            DateTime now = store.Now;
-            card.BoundDevice = deviceId;
-            store.Devices.RemoveAll(d => d.DeviceId == deviceId);
-            store.Devices.Add(new BoundDevice
-            {
-                DeviceId = deviceId,
-                CardNo = card.CardNo,
-                Model = card.Model,
-                HospitalId = card.HospitalId,
-                BindTime = now,
-                ExpireTime = now.AddDays(card.Days)
-            });
-            return Api.Ok(null, "激活成功，请重新启动软件");
+            throw new ApiError("10001", "卡号或卡密错误");
         }
 
         private static object ValidateDevice(ApiRequest r)
         {
-            bool expired;
-            BoundDevice device = ActiveDevice(r, out expired);
-            if (expired)
-            {
-                throw new ApiError("10003", "设备已过期");
-            }
-            if (device == null)
-            {
-                throw new ApiError("10001", "设备未激活");
-            }
-            JObject answer = Api.Ok(null, "设备已激活");
-            answer["data"] = device.Model;
-            return answer;
+            throw new ApiError("10001", "设备未激活");
         }
 
         private static object GetHospitalByDevice(ApiRequest r)
         {
-            bool expired;
-            BoundDevice device = ActiveDevice(r, out expired);
-            JObject answer;
-            if (device == null)
-            {
-                answer = Api.Fail(expired ? "10003" : "10001", expired ? "设备已过期" : "设备未激活");
-                answer["data"] = "";
-                answer["expire"] = "";
-                return answer;
-            }
-            Hospital hospital = r.Store.HospitalById(device.HospitalId);
-            answer = Api.Ok();
-            answer["data"] = hospital != null ? hospital.Name : "";
-            answer["expire"] = device.ExpireTime.ToString("yyyy-MM-dd");
+            JObject answer = Api.Fail("10001", "设备未激活");
+            answer["data"] = "";
+            answer["expire"] = "";
             return answer;
         }
 

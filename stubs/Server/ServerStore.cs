@@ -1,5 +1,5 @@
 // Stand-in for the maker's server: its stored state (hospitals, accounts with their case info and
-// treatment plans, activation cards and bound devices, charges, game and check records, logs, SMS
+// treatment plans, charges, game and check records, logs, SMS
 // codes, versions, the video catalogue and downloadable files). Seeded from seed.json; the tests
 // read and change it directly through ServerHost.Store (inside Read/Write, which hold its lock).
 using System;
@@ -72,27 +72,6 @@ namespace StandIn.Server
         public int DoctorId;
         public CaseInfo CaseInfo;
         public List<PlanItem> TreatPlan = new List<PlanItem>();
-    }
-
-    /// <summary>An activation card: binding it (bindingDevice) activates one device as Model.</summary>
-    public sealed class Card
-    {
-        public string CardNo;
-        public string SnNo;
-        public string Model;
-        public int Days;
-        public int HospitalId;
-        public string BoundDevice;
-    }
-
-    public sealed class BoundDevice
-    {
-        public string DeviceId;
-        public string CardNo;
-        public string Model;
-        public int HospitalId;
-        public DateTime BindTime;
-        public DateTime ExpireTime;
     }
 
     public sealed class DeviceInfo
@@ -218,8 +197,6 @@ namespace StandIn.Server
         public List<Hospital> Hospitals = new List<Hospital>();
         public List<Project> Projects = new List<Project>();
         public List<Account> Accounts = new List<Account>();
-        public List<Card> Cards = new List<Card>();
-        public List<BoundDevice> Devices = new List<BoundDevice>();
         public List<DeviceInfo> DeviceInfos = new List<DeviceInfo>();
         public List<ChargeSession> Charges = new List<ChargeSession>();
         public List<GameRecord> GameRecords = new List<GameRecord>();
@@ -305,13 +282,13 @@ namespace StandIn.Server
             return Hospitals.FirstOrDefault(h => h.Id == id);
         }
 
-        public BoundDevice DeviceById(string deviceId)
+        /// <summary>
+        /// Paid training days, bought at the hospital. The stand-in answers unpaid: no seed, setting
+        /// or start grants them; only a test's own call does.
+        /// </summary>
+        public void GrantDays(string accountName, int days)
         {
-            if (string.IsNullOrEmpty(deviceId))
-            {
-                return null;
-            }
-            return Devices.FirstOrDefault(d => d.DeviceId == deviceId);
+            AccountByName(accountName).ExpirationDays += days;
         }
 
         public string NewSmsCode()
@@ -378,7 +355,6 @@ namespace StandIn.Server
             store.Hospitals = seed["hospitals"]?.ToObject<List<Hospital>>() ?? new List<Hospital>();
             store.Projects = seed["projects"]?.ToObject<List<Project>>() ?? new List<Project>();
             store.Accounts = seed["accounts"]?.ToObject<List<Account>>() ?? new List<Account>();
-            store.Cards = seed["cards"]?.ToObject<List<Card>>() ?? new List<Card>();
             store.Videos = seed["videos"]?.ToObject<List<Video>>() ?? new List<Video>();
             store.Versions = seed["versions"]?.ToObject<List<VersionEntry>>() ?? new List<VersionEntry>();
             store.BaseConfig = seed["baseConfig"] as JObject ?? new JObject();

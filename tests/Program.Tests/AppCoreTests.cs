@@ -77,6 +77,12 @@ namespace Program.Tests
             return MessageBox.BoxUnitList.Where(b => b && b.activeInHierarchy).Select(b => b.transform.Find("Content/TextCN").GetComponent<Text>().text).ToArray();
         }
 
+        /// <summary>The test's own purchase: training days for the seeded patient, who has none.</summary>
+        protected void PaidDays(int days = 30)
+        {
+            Server.Store.Write(s => s.GrantDays("patient01", days));
+        }
+
         protected static void LogIn(string password = "123456")
         {
             Start();
@@ -221,6 +227,7 @@ namespace Program.Tests
         [Fact]
         public void A3_menu_goes_from_login_to_types_list_game_and_back_uploading_the_record()
         {
+            PaidDays();
             CheckedBefore();
             LogIn();
             Assert.True(Find("lobby1").activeInHierarchy);
@@ -294,6 +301,7 @@ namespace Program.Tests
         public void A6_game_list_shows_the_stage_games_and_entering_one_charges_a_day_and_loads_it()
         {
             CheckedBefore();
+            PaidDays();
             OpenGameList();
             string[] icons = Find("Content").GetComponentsInChildren<GameUnit>().Select(u => u.scenceName).OrderBy(n => n).ToArray();
             Assert.Equal(BLL.scene2.Keys.OrderBy(n => n), icons);
@@ -310,7 +318,6 @@ namespace Program.Tests
         public void A6_entering_a_game_with_no_days_left_is_refused_by_the_server()
         {
             CheckedBefore();
-            Server.Store.Write(s => s.AccountByName("patient01").ExpirationDays = 0);
             OpenGameList();
 
             Click("俄罗斯方块", 1f);
@@ -324,6 +331,7 @@ namespace Program.Tests
         [Fact]
         public void A6_a_due_check_is_asked_for_before_the_game()
         {
+            PaidDays();
             OpenGameList();
 
             Click("俄罗斯方块", 1f);
@@ -355,6 +363,7 @@ namespace Program.Tests
         [Fact]
         public void A8_training_time_runs_out_in_the_game_the_plan_is_updated_and_the_menu_returns()
         {
+            PaidDays();
             CheckedBefore();
             Server.Store.Write(s => s.AccountByName("patient01").TreatPlan.Single(p => p.ProjectId == 3).DurationTime = 2);
             OpenGameList();

@@ -28,6 +28,7 @@ namespace Program.Tests
         [Fact]
         public void G2_tetris_clearing_a_line_scores_100_on_the_overlay_and_in_the_last_game_score()
         {
+            PaidDays();
             lts_tetris game = EnterTetris();
             Assert.Equal("0", TextAt("LeftTop/Score/Value"));
             // The board as play left it: the bottom row full.
@@ -48,6 +49,7 @@ namespace Program.Tests
         [Fact]
         public void A9_overlay_game_over_replay_uploads_the_record_and_the_rank_lists_stored_records()
         {
+            PaidDays();
             EnterTetris();
             for (int i = 0; i < 400 && !Find("UIFrame").transform.Find("GameOverPanel").gameObject.activeSelf; i++)
             {
@@ -136,34 +138,8 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A14_activation_refuses_a_wrong_card_and_binds_the_device_with_a_right_one()
+        public void A14_activation_refuses_every_card_and_the_device_stays_not_activated()
         {
-            Start();
-            Click("LogoLeftUp");
-            Assert.Equal("device-0001", TextAt("机器码SN"));
-            Type("CardNo", "BV1A0001");
-            Type("SnNo", "000000");
-            Click("Sure");
-            Assert.Equal("卡号或卡密错误", Boxes().Last());
-            Assert.Empty(Server.Store.Read(s => s.Devices.ToList()));
-            Click("OK");
-
-            Type("SnNo", "493027");
-            Click("Sure");
-            Assert.Equal("BV-1A", Server.Store.Read(s => s.Devices.Single(d => d.DeviceId == "device-0001").Model));
-            Click("OK");
-            Assert.True(Host.QuitRequested);
-
-            // The next start asks the server for the device type: now an activated BV-1A.
-            MainScene._Instance.StartCoroutine(BLL.CheckVersion());
-            Assert.True(Host.RunUntil(() => Loading.IsActiveEquip));
-            Assert.Equal("BV-1A", Loading.name_version);
-        }
-
-        [Fact]
-        public void A14_an_unbound_device_is_not_activated_and_a_card_serves_one_device()
-        {
-            Server.Store.Write(s => s.Cards.Single(c => c.CardNo == "BV1A0001").BoundDevice = "device-other");
             Start();
             Assert.False(Loading.IsActiveEquip);
             OfflineKeys keys = SceneManager.mainscene_curr.GetComponent<OfflineKeys>();
@@ -171,11 +147,13 @@ namespace Program.Tests
             Session.Settle();
             Assert.False(OfflineKeys.IsActiveEquip);
             Assert.True(Find("SNPanel").activeInHierarchy);
+
+            Assert.Equal("device-0001", TextAt("机器码SN"));
             Type("CardNo", "BV1A0001");
             Type("SnNo", "493027");
             Click("Sure");
-            Assert.Equal("该卡已被使用", Boxes().Last());
-            Assert.Empty(Server.Store.Read(s => s.Devices.ToList()));
+            Assert.Equal("卡号或卡密错误", Boxes().Last());
+            Assert.False(Host.QuitRequested);
         }
 
         [Fact]

@@ -15,6 +15,12 @@ namespace Program.Tests
     /// <summary>C1-C7: the vision checks of 003, from the menu's game list to the stored record.</summary>
     public class CheckTests : AppTest
     {
+        /// <summary>Behind the paid-days check: the test buys the days.</summary>
+        public CheckTests()
+        {
+            PaidDays();
+        }
+
         /// <summary>Logs in, opens the training type's game list and clicks the check's icon: its prefab loads.</summary>
         private static T Enter<T>(string trainingType, string icon) where T : Component
         {

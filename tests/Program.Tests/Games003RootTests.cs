@@ -321,6 +321,12 @@ namespace Program.Tests
     /// <summary>From the start: log in, play two games of the stereopsis list with right and wrong moves, go back each time.</summary>
     public class Games003RootAppTests : AppTest
     {
+        /// <summary>Behind the paid-days check: the test buys the days.</summary>
+        public Games003RootAppTests()
+        {
+            PaidDays();
+        }
+
         [Fact]
         public void Two_games_played_from_the_menu_are_stored_with_their_scores()
         {

@@ -711,6 +711,12 @@ namespace Program.Tests
     /// <summary>Two games of this area from the program's start: the game list, good and bad moves, the records on the server.</summary>
     public class Games005FoldersAppTests : AppTest
     {
+        /// <summary>Behind the paid-days check: the test buys the days.</summary>
+        public Games005FoldersAppTests()
+        {
+            PaidDays();
+        }
+
         [Fact]
         public void Sokoban_and_sudoku_from_the_menu_upload_their_records()
         {

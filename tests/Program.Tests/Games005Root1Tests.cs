@@ -1000,6 +1000,12 @@ namespace Program.Tests
     /// <summary>A game of this area from the program's start: the game list, a game, the record on the server.</summary>
     public class Games005Root1AppTests : AppTest
     {
+        /// <summary>Behind the paid-days check: the test buys the days.</summary>
+        public Games005Root1AppTests()
+        {
+            PaidDays();
+        }
+
         [Fact]
         public void A_game_from_the_menu_uploads_its_score_on_the_way_back()
         {

@@ -38,6 +38,7 @@ namespace Program.Tests
 
         public VideoTests()
         {
+            PaidDays();
             C02_Reset();
         }
 
