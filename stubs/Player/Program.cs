@@ -14,9 +14,18 @@ using UnityEngine.StandIn;
 
 namespace StandIn.Player
 {
-    internal static class Program
+    public static class Program
     {
         private static int Main(string[] args)
+        {
+            using (ServerHost server = ServerHost.Start())
+            {
+                return Run(args, server);
+            }
+        }
+
+        /// <summary>The start on a running server stand-in (a try behind the paid-days check starts its own and buys the days first).</summary>
+        public static int Run(string[] args, ServerHost server)
         {
             Console.OutputEncoding = Encoding.UTF8;
             string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".eyeyoga");
@@ -39,7 +48,6 @@ namespace StandIn.Player
                 return 1;
             }
             string assets = Path.Combine(root, "003_EyeYogaV2", "src", "Assets");
-            using (ServerHost server = ServerHost.Start())
             {
                 Console.WriteLine("server stand-in: " + server.BaseUrl + "  data: " + Path.GetFullPath(data));
                 Host.LogWriter = (type, text) =>
