@@ -32,8 +32,10 @@ namespace StandIn.Player
 
         /// <summary>
         /// Before the start scene loads: points every server address the program can choose at the
-        /// server (the start, the first-launch setup, the login's and the log panel's switches), runs
-        /// the [RuntimeInitializeOnLoadMethod] methods, registers the start scene and the prefabs.
+        /// server (the start, the first-launch setup, the login's and the log panel's switches; once the
+        /// scene has woken, before Start reads them, the address an edition's Loading.Awake sets and the
+        /// server saved at an earlier launch), runs the [RuntimeInitializeOnLoadMethod] methods,
+        /// registers the start scene and the prefabs.
         /// </summary>
         public static void Prepare(string serverUrl)
         {
@@ -43,6 +45,15 @@ namespace StandIn.Player
             Setting.URLServerChina = serverUrl;
             Setting.URLServerChinaIP = serverUrl;
             Setting.URLServerAfrica = serverUrl;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                Setting.URLServerChina = serverUrl;
+                // The server the global edition's setup saved at an earlier launch was that run's stand-in.
+                if (Loading.IsGlobalVersion && Edata.GetData("init", "no") != "no")
+                {
+                    Edata.SetData("CurrentServerURL", serverUrl);
+                }
+            };
             Host.RunInitializeOnLoadMethods(typeof(Loading).Assembly);
             Host.RegisterScene(StartScene.Name, StartScene.Create);
             Prefabs.RegisterAll();

@@ -4,7 +4,7 @@
 // the program at the server, runs the [RuntimeInitializeOnLoadMethod] methods, loads the start
 // scene and then steps frames and does the user's actions read from standard input (see Session).
 // It prints the program's log (--quiet: warnings and errors only) and stops on Application.Quit,
-// `quit` or the end of the input.
+// `quit` or the end of the input. `--edition NAME` first sets an edition's flags (Edition).
 using System;
 using System.IO;
 using System.Text;
@@ -39,6 +39,11 @@ namespace StandIn.Player
                 else if (args[i] == "--quiet")
                 {
                     quiet = true;
+                }
+                else if (args[i] == "--edition" && i + 1 < args.Length && !Edition.Set(args[++i]))
+                {
+                    Console.Error.WriteLine("No edition " + args[i] + "; editions: " + string.Join(", ", Edition.Names));
+                    return 1;
                 }
             }
             string root = Boot.FindRoot(AppContext.BaseDirectory) ?? Boot.FindRoot(Directory.GetCurrentDirectory());

@@ -208,7 +208,7 @@ namespace Program.Tests
         [Fact]
         public void A2_first_launch_setup_saves_language_and_server_then_boots()
         {
-            Loading.IsGlobalVersion = true;
+            Edition.Set("Global");
             Start();
             Assert.False(SceneManager.mainscene_loaded);
 

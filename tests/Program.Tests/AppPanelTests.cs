@@ -88,7 +88,7 @@ namespace Program.Tests
         [Fact]
         public void A11_texts_follow_the_language_chosen_in_the_settings()
         {
-            Loading.IsGlobalVersion = true;
+            Edition.Set("Global");
             Edata.SetData("init", "yes");
             LogIn();
             Assert.Equal("立体视", TextAt("立体视/Text"));
