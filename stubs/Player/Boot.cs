@@ -35,7 +35,7 @@ namespace StandIn.Player
         /// server (the start, the first-launch setup, the login's and the log panel's switches; once the
         /// scene has woken, before Start reads them, the address an edition's Loading.Awake sets and the
         /// server saved at an earlier launch), runs the [RuntimeInitializeOnLoadMethod] methods,
-        /// registers the start scene and the prefabs.
+        /// registers the start scene, the demo scenes and the prefabs.
         /// </summary>
         public static void Prepare(string serverUrl)
         {
@@ -56,6 +56,7 @@ namespace StandIn.Player
             };
             Host.RunInitializeOnLoadMethods(typeof(Loading).Assembly);
             Host.RegisterScene(StartScene.Name, StartScene.Create);
+            DemoScenes.Register();
             Prefabs.RegisterAll();
         }
     }

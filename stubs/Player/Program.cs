@@ -4,7 +4,8 @@
 // the program at the server, runs the [RuntimeInitializeOnLoadMethod] methods, loads the start
 // scene and then steps frames and does the user's actions read from standard input (see Session).
 // It prints the program's log (--quiet: warnings and errors only) and stops on Application.Quit,
-// `quit` or the end of the input. `--edition NAME` first sets an edition's flags (Edition).
+// `quit` or the end of the input. `--edition NAME` first sets an edition's flags (Edition);
+// `--scene NAME` loads a demo scene (DemoScenes) instead of the start scene.
 using System;
 using System.IO;
 using System.Text;
@@ -30,6 +31,7 @@ namespace StandIn.Player
             Console.OutputEncoding = Encoding.UTF8;
             string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".eyeyoga");
             bool quiet = false;
+            string scene = StartScene.Name;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data" && i + 1 < args.Length)
@@ -39,6 +41,10 @@ namespace StandIn.Player
                 else if (args[i] == "--quiet")
                 {
                     quiet = true;
+                }
+                else if (args[i] == "--scene" && i + 1 < args.Length)
+                {
+                    scene = args[++i];
                 }
                 else if (args[i] == "--edition" && i + 1 < args.Length && !Edition.Set(args[++i]))
                 {
@@ -67,7 +73,12 @@ namespace StandIn.Player
                 Boot.SetAssetRoots(root);
                 UnityEngine.Random.InitState(Environment.TickCount);
                 Boot.Prepare(server.BaseUrl);
-                Host.LoadScene(StartScene.Name);
+                if (!UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).IsValid())
+                {
+                    Console.Error.WriteLine("No scene " + scene + "; scenes: " + StartScene.Name + ", " + string.Join(", ", DemoScenes.Names));
+                    return 1;
+                }
+                Host.LoadScene(scene);
                 Session session = new Session(line => Log.Write(line));
                 Session.Settle(1f);
                 session.PrintChanges();

@@ -1,4 +1,5 @@
 using JALLERO.Stero;
+using StandIn.Player;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -69,32 +70,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Monitor_sliders_set_prism_view_distance_and_the_texts()
+        public void Monitor_sliders_set_prism_view_distance_animal_and_the_texts()
         {
-            BuildZero();
-            GameObject go = new GameObject("monitor");
-            Stero3DMonitor monitor = go.AddComponent<Stero3DMonitor>();
-            Slider Make(string n) { Slider s = new GameObject(n, typeof(Slider)).GetComponent<Slider>(); s.maxValue = 1000; return s; }
-            Text Label(string n) { return new GameObject(n, typeof(Text)).GetComponent<Text>(); }
-            monitor.SliderDegree = Make("degree");
-            monitor.SliderPupillary = Make("pupillary");
-            monitor.SliderObjRotate = Make("rotate");
-            monitor.SliderViewZ = Make("viewZ");
-            monitor.SliderAnimal = Make("animal");
-            monitor.TextDegree = Label("tDegree");
-            monitor.TextPupillary = Label("tPupillary");
-            monitor.TextObjRotate = Label("tRotate");
-            monitor.TextViewZ = Label("tViewZ");
-            monitor.TextAnimal = Label("tAnimal");
-            monitor.viewZ = new GameObject("viewZ");
-            // The scene wires each slider to its handler.
-            monitor.SliderDegree.onValueChanged.AddListener(v => monitor.OnDegreeChange());
-            monitor.SliderViewZ.onValueChanged.AddListener(v => monitor.OnViewZChange());
-            monitor.SliderPupillary.onValueChanged.AddListener(v => monitor.OnPupillaryChange());
-
+            DemoScenes.Register();
+            Host.LoadScene("Stero3DMonitor");
+            Stero3DMonitor monitor = Object.FindObjectOfType<Stero3DMonitor>();
             monitor.SliderPupillary.value = 64;
             monitor.SliderViewZ.value = 400;
             monitor.SliderDegree.value = 1.74538f;
+            monitor.SliderAnimal.value = 3;
             Host.Step(0.02f);
 
             Assert.Equal(400f, SteroController.focus_z_mm);
@@ -102,6 +86,9 @@ namespace Program.Tests
             Assert.Equal("1.00度 | 1.75△ | 6.98毫米", monitor.TextDegree.text);
             Assert.Equal("瞳距(相机距离): 64毫米", monitor.TextPupillary.text);
             Assert.Equal("视野距离: 400毫米", monitor.TextViewZ.text);
+            Assert.Equal("动物模型 : 狐狸", monitor.TextAnimal.text);
+            Assert.True(monitor.AnimalArray[3].activeInHierarchy);
+            Assert.False(monitor.AnimalArray[0].activeInHierarchy);
         }
 }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using StandIn.Player;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -18,11 +19,6 @@ namespace Program.Tests
         {
             Host.SetDeviceModel(Model);
             Host.AddWebCamDevice("front", true, WebCamKind.WideAngle);
-        }
-
-        private static T UI<T>(string name) where T : Component
-        {
-            return new GameObject(name, typeof(RectTransform), typeof(T)).GetComponent<T>();
         }
 
         [Fact]
@@ -58,27 +54,16 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Preview_with_a_test_image_reports_no_face_and_hides_the_markers()
+        public void Preview_reports_no_face_and_hides_the_markers()
         {
-            GameObject go = new GameObject("preview");
-            go.SetActive(false);
-            CameraPreviewUI preview = go.AddComponent<CameraPreviewUI>();
-            preview.imgShow = UI<RawImage>("imgShow");
-            preview.textFPS = UI<Text>("fps");
-            preview.textEyePos = UI<Text>("eyes");
-            preview.textInputSize = UI<Text>("size");
-            preview.markLeft = new GameObject("markLeft");
-            preview.markRight = new GameObject("markRight");
-            preview.useImageTest = true;
-            preview.texTest = new Texture2D(640, 480);
-            go.SetActive(true);
+            DemoScenes.Register();
+            Host.LoadScene("CameraPreview");
             Host.Run(0.1f);
+            CameraPreviewUI preview = UnityEngine.Object.FindObjectOfType<CameraPreviewUI>();
 
             Assert.Equal("Face Not Found", preview.textEyePos.text);
             Assert.False(preview.markLeft.activeSelf);
             Assert.Equal("Input Size = 640 / 480", preview.textInputSize.text);
-            UnityEngine.Object.Destroy(go);
-            Host.Step(0.02f);
             Assert.Empty(Host.Exceptions);
         }
 
@@ -101,45 +86,28 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Demo_scenes_show_the_profile_and_move_the_stereo_rig()
+        public void Demo_scenes_show_the_profile_and_their_buttons_change_to_each_other()
         {
-            GameObject go = new GameObject("example");
-            go.SetActive(false);
-            Example3D example = go.AddComponent<Example3D>();
-            example.imgCameraPreview = UI<RawImage>("preview");
-            example.imgResult = UI<RawImage>("result");
-            example.textEyeInfo = UI<Text>("eye");
-            example.textSize = UI<Text>("size");
-            example.textDeviceInfo = UI<Text>("device");
-            example.textFPS = UI<Text>("fps");
-            example.textDeltaResult = UI<Text>("delta");
-            go.SetActive(true);
+            DemoScenes.Register();
+            Host.LoadScene("Example3D");
             Host.Run(0.1f);
+            Example3D example = UnityEngine.Object.FindObjectOfType<Example3D>();
+            Assert.Equal("No Face…", example.textEyeInfo.text);
             Assert.StartsWith("DeviceName = " + Model + "\nParameter = " + Model, example.textDeviceInfo.text);
             Assert.Equal("Fail：No Delta Parameter in Device Storage", example.textDeltaResult.text);
             Assert.NotNull(example.imgResult.texture);
 
-            GameObject holoGo = new GameObject("holo");
-            holoGo.SetActive(false);
-            Holo holo = holoGo.AddComponent<Holo>();
-            holo.camL = new GameObject("camL", typeof(Camera)).GetComponent<Camera>();
-            holo.camR = new GameObject("camR", typeof(Camera)).GetComponent<Camera>();
-            holo.imgResult = UI<RawImage>("holoResult");
-            holo.StereoCamera = new GameObject("StereoCamera");
-            holoGo.SetActive(true);
-            Host.Step(0.02f);
+            Assert.True(Host.Click(Session.Find("BtnChangeScene")));
+            Host.Run(0.1f);
+            Holo holo = UnityEngine.Object.FindObjectOfType<Holo>();
             Assert.Equal(new Vector3(-0.25f, 0, 0), holo.camL.transform.localPosition);
             holo.Disparity = -1f;
             Assert.Equal(Vector3.zero, holo.camR.transform.localPosition);
 
-            bool loaded = false;
-            Host.RegisterScene("Holo", () => loaded = true);
-            GameObject button = UI<Button>("btnChange").gameObject;
-            button.AddComponent<BtnChangeScene>().SceneName = "Holo";
-            Host.Step(0.02f);
-            Host.Click(button);
-            Host.Step(0.02f);
-            Assert.True(loaded);
+            Assert.True(Host.Click(Session.Find("BtnChangeScene")));
+            Host.Run(0.1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Holo>());
+            Assert.Equal("No Face…", UnityEngine.Object.FindObjectOfType<Example3D>().textEyeInfo.text);
             Assert.Empty(Host.Exceptions);
         }
     }

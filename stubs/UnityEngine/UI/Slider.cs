@@ -47,6 +47,12 @@ namespace UnityEngine.UI
         [SerializeField]
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
+        public RectTransform handleRect
+        {
+            get { return m_HandleRect; }
+            set { m_HandleRect = value; UpdateVisuals(); }
+        }
+
         public float minValue
         {
             get { return m_MinValue; }
