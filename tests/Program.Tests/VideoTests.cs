@@ -171,6 +171,9 @@ namespace Program.Tests
             Checked("SimultaneousVision", "simultaneousvisioncheck", "对比度:0.5", "右眼被抑制");
             BVVideo video = Play("同时视", "同时视影片", null, "视觉刺激动画");
             Assert.EndsWith("files/videos/sjcj_01.mp4", video.player.url);
+            // The volume slider opens at the saved film volume, which the player's sound takes.
+            Assert.Equal(float.Parse(Edata.GetData("Sound_BG")), video.sliderSound.value);
+            Assert.Equal(video.sliderSound.value, video.player.GetDirectAudioVolume(0));
             Assert.True(video.rawImage.gameObject.activeSelf);
             Assert.Equal(SteroColor.ColorLeft, video.rawImage.material.GetColor("_ColorLeft"));
             Assert.Equal(SteroColor.ColorRight, video.rawImage.material.GetColor("_ColorRight"));

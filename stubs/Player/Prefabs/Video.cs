@@ -1,9 +1,9 @@
 // Part of the start (stubs/Player): the video-training prefabs (the simultaneous, fusion, stereopsis
 // and stimulation players), written as code. Each holds BVVideo with its model (1 simultaneous,
-// 2 fusion, 3 stereopsis, 4 stimulation: VideoScreen.ModelEnum), the video player, the menu bar,
-// the source chooser (GetVideoFile) with the file browser (FilePath and the objects it finds by
-// name), the size buttons (MaterialSetter) and the mode's own panel, with the inspector's listeners.
-// Blank placeholders fill the other fields.
+// 2 fusion, 3 stereopsis, 4 stimulation: VideoScreen.ModelEnum), the video player, the menu bar
+// (its volume slider set by VideoController), the source chooser (GetVideoFile) with the file
+// browser (FilePath and the objects it finds by name), the size buttons (MaterialSetter) and the
+// mode's own panel, with the inspector's listeners. Blank placeholders fill the other fields.
 using System;
 using JALLERO.Stero;
 using UnityEngine;
@@ -77,6 +77,10 @@ namespace StandIn.Player
             video.bgBtn = Build.Button(menu, "BtnBG");
             video.btnVideoScreen = Build.Button(menu, "BtnVideoScreen");
             video.sliderSound = Build.Add<Slider>(menu, "SliderSound");
+            // The volume slider shows the saved film volume when the player opens.
+            VideoController volume = root.AddComponent<VideoController>();
+            volume.slider_sound = video.sliderSound;
+            volume.videoPlayer = video.player;
             video.sliderProgress = Build.Add<Slider>(menu, "SliderProgress");
             video.textPlayTime = Build.Text(menu, "TextPlayTime");
             Build.Button(menu, "BtnVideoType", video, "OnVideoTypeClick");
