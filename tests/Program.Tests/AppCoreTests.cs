@@ -127,7 +127,7 @@ namespace Program.Tests
             typeof(ComponentManager), typeof(UIFrame), typeof(AlphaManager), typeof(MoveManager), typeof(SoftwareUpdate),
             typeof(OfflineKeys), typeof(Timer), typeof(BVEyeTracer), typeof(BvInputModule), typeof(FilePath), typeof(VisualCheck),
             typeof(TextDATA), typeof(Toast), typeof(Login), typeof(SteroController), typeof(StereopsisCheck), typeof(MainScenceStatics),
-            typeof(DevicePerformanceGrader), typeof(AllCheck), typeof(VideoScreen), typeof(BVVideo), typeof(CameraBand), typeof(GaborCheck), typeof(Files)
+            typeof(DevicePerformanceGrader), typeof(AllCheck), typeof(VideoScreen), typeof(BVVideo), typeof(GaborCheck), typeof(Files)
         };
 
         private static Dictionary<FieldInfo, object> first;

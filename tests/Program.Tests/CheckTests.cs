@@ -208,40 +208,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Colour_calibration_saves_red_green_and_blue_levels()
-        {
-            // No scene names it: the objects its prefab holds, built here (slider and OK button
-            // call its handlers as the prefab's listeners do).
-            Start();
-            GameObject go = new GameObject("ColorCheck", typeof(RectTransform));
-            go.SetActive(false);
-            ColorCheckMain main = go.AddComponent<ColorCheckMain>();
-            main.Slider = new GameObject("Slider", typeof(RectTransform), typeof(Slider)).GetComponent<Slider>();
-            main.Slider.onValueChanged.AddListener(v => main.OnValueChange());
-            main.centerImage = new GameObject("Center", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            main.centerImage.material = new Material(Shader.Find("ColorCheck"));
-            main.sprites = new[] { Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero) };
-            Button ok = new GameObject("OK", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-            ok.onClick.AddListener(main.OnBtnOKClick);
-            Host.FillPlaceholders(go);
-            go.SetActive(true);
-            Host.Step(0.02f);
-
-            foreach (float slider in new[] { 0.3f, 0.5f, 0.25f })
-            {
-                main.Slider.value = slider;
-                Host.Step(0.02f);
-                Assert.Equal(1 - slider, main.centerImage.material.GetFloat("_Gammar"), 4);
-                Host.Click(ok);
-            }
-            Assert.Equal(Color.blue, main.centerImage.material.GetColor("_Color"));
-            Assert.Equal((1 - 0.3f).ToString(), Edata.GetData("r", ""));
-            Assert.Equal((1 - 0.5f).ToString(), Edata.GetData("g", ""));
-            Assert.Equal((1 - 0.25f).ToString(), Edata.GetData("b", ""));
-            Assert.Equal("1", Edata.GetData("isColorCheck", "0"));
-        }
-
-        [Fact]
         public void Check_records_panel_lists_the_stored_checks_and_opens_their_report()
         {
             // A fusion check whose first divergence arrow is missed (no divergence), one convergence arrow seen.

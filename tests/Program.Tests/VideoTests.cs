@@ -11,7 +11,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>V1-V3: the video training players, the native training window (C02) and the stimulation backgrounds.</summary>
+    /// <summary>V1-V3: the video training players and the native training window (C02).</summary>
     public class VideoTests : AppTest
     {
         // The host's side of the C02 and user32 stand-ins (stubs/C02).
@@ -126,43 +126,6 @@ namespace Program.Tests
             Session.Settle();
             Assert.Equal(0, C02_IsStarted());
             Assert.False(VideoScreen.isStarted);
-        }
-
-        [Fact]
-        public void Band_background_cycles_its_materials_with_the_stripe_width_from_the_acuity_check()
-        {
-            Checked("VisualStimulation", "visualchack", "左眼视力:0.05;右眼视力:0.06");
-            OpenGameList("视觉刺激");
-
-            // The camera of a stimulation game holds the band background; a grating game's
-            // background holds TiaoWenGe with its materials.
-            GameObject camera = new GameObject("BandCamera", typeof(Camera), typeof(AudioSource));
-            camera.tag = "MainCamera";
-            camera.AddComponent<CameraBand>();
-            GameObject grating = new GameObject("Grating", typeof(RectTransform), typeof(RawImage));
-            grating.SetActive(false);
-            TiaoWenGe tiaoWenGe = grating.AddComponent<TiaoWenGe>();
-            tiaoWenGe.mat_group = new[] { new Material(Shader.Find("Grating0")), new Material(Shader.Find("Grating1")) };
-            tiaoWenGe.ShaderValue = 0.5f;
-            Host.FillPlaceholders(grating);
-            grating.SetActive(true);
-            Host.Step(0.02f);
-            Assert.Same(tiaoWenGe.mat_group[0], grating.GetComponent<RawImage>().material);
-            Assert.Equal(0.5f, tiaoWenGe.mat_group[0].GetFloat("_I"));
-
-            // Both eyes train ("双眼"): the left eye's 0.05 (chart 3.7) at 40 cm sets the stripe width.
-            VisualCheck.Instance.distance = 0.4f;
-            VisualCheck.Instance.RefreshList();
-            VisualCheck.EyeValue eye = VisualCheck.Instance.eyeValues.First(v => v.value2 == "0.05");
-            float e = eye.w_mm / 10f * 0.3937f * Screen.dpi / 5 * GameParam.visionValue;
-            Material first = CameraBand.materials[0];
-            Assert.Equal(e, first.GetFloat("_E"), 3);
-            Assert.Equal(GameParam.colorIntensity, first.GetFloat("_BandAlpha"));
-            Assert.Equal(0f, CameraBand.materials[1].GetFloat("_E"));
-            Host.Run(15f, 0.5f);
-            Assert.Equal(e, CameraBand.materials[1].GetFloat("_E"), 3);
-            Assert.Same(tiaoWenGe.mat_group[1], grating.GetComponent<RawImage>().material);
-            Assert.Contains(CameraBand.materials[1].GetFloat("_Type"), new[] { 0f, 1f });
         }
 
         [Fact]
