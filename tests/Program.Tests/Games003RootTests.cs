@@ -232,6 +232,8 @@ namespace Program.Tests
             var game = main.GetComponentInChildren<Sjcj_005_MainAction>();
             var bg = game.bg.GetComponent<Sjcj_005_bgRoll>();
             Assert.False(bg.enabled);
+            var grating = main.GetComponentInChildren<Games_sjjx_feiya.BgAction>();   // the stimulation grating
+            Assert.Same(grating.mat_group[0], grating.GetComponent<RawImage>().material);
             Host.Run(5.1f);
             Assert.True(bg.enabled);
             Assert.True(game.GetComponent<Rigidbody2D>().simulated);

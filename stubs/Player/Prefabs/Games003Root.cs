@@ -317,6 +317,8 @@ namespace StandIn.Player
             GameObject plane = Build.Node(root, "Plane", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D));
             Sjcj_005_MainAction game = plane.AddComponent<Sjcj_005_MainAction>();
             game.bg = Build.Node(root, "Bg", typeof(SpriteRenderer), typeof(Sjcj_005_bgRoll));
+            // The grating of the acuity check's stripe width (the game's own camera turns the rig's band off).
+            Build.Node(root, "Canvas/Bg", typeof(RawImage), typeof(Games_sjjx_feiya.BgAction)).GetComponent<Games_sjjx_feiya.BgAction>().mat_group = Folders2Materials("bg", 3);
             game.plane_born_point = Build.Node(root, "PlaneBornPoint");
             game.plane_born_point.transform.localPosition = new Vector3(-4f, 0f, 0f);
             game.wallbornpoint = Build.Node(root, "WallBornPoint").transform;
