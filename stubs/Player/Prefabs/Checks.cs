@@ -106,7 +106,7 @@ namespace StandIn.Player
             Build.Hide(game.ObjGaborCheck);
 
             game.GaborGraph = Graph(root, "GaborGraph");
-            Build.Button(root, "GaborGraph/Graph/BtnClose", game, "BtnCloseGraphClick");
+            Build.On(game.GaborGraph.buttonClose.gameObject, game, "BtnCloseGraphClick");
         }
 
         /// <summary>The contrast-sensitivity graph: six points an eye (one a page of the test) and a line prototype.</summary>

@@ -17,8 +17,12 @@ namespace StandIn.Player
             Folders003Prefab("countingtheanimals", Folders003Counting);
             Folders003Prefab("maze", Folders003Maze);
             Folders003Prefab("sjjx_002", Folders003Cards);
-            Folders003Prefab("sjcj_004", root => Folders003Blocks(root, typeof(sjcj_004.Ctrl_sjcj_004), typeof(sjcj_004.GameManager_sjcj_004), typeof(sjcj_004.CameraManager_sjcj_004),
-                typeof(sjcj_004.AudioManager_sjcj_004), typeof(sjcj_004.MenuState_sjcj_004), typeof(sjcj_004.PlayState_sjcj_004), typeof(sjcj_004.Model_sjcj_004), typeof(sjcj_004.View_sjcj_004), typeof(sjcj_004.Shape_sjcj_004)));
+            Folders003Prefab("sjcj_004", root =>
+            {
+                Folders003Camera(root);
+                Folders003Blocks(root, typeof(sjcj_004.Ctrl_sjcj_004), typeof(sjcj_004.GameManager_sjcj_004), typeof(sjcj_004.CameraManager_sjcj_004),
+                    typeof(sjcj_004.AudioManager_sjcj_004), typeof(sjcj_004.MenuState_sjcj_004), typeof(sjcj_004.PlayState_sjcj_004), typeof(sjcj_004.Model_sjcj_004), typeof(sjcj_004.View_sjcj_004), typeof(sjcj_004.Shape_sjcj_004));
+            });
             Folders003Prefab("tss_tetris", root => Folders003Blocks(root, typeof(welroro.Ctrl_), typeof(welroro.GameManager_), typeof(welroro.CameraManager_),
                 typeof(welroro.AudioManager_), typeof(welroro.MenuState_), typeof(welroro.PlayState_), typeof(welroro.Model_), typeof(welroro.View_), typeof(welroro.Shape_)));
             Folders003Prefab("rhs_tetris", root => Folders003Blocks(root, typeof(yd3d_002.Ctrlyd_002), typeof(yd3d_002.GameManageryd_002), typeof(yd3d_002.CameraManageryd_002),
@@ -215,38 +219,56 @@ namespace StandIn.Player
         }
 
         // G26-G28 the three falling-block games (sjcj_004, welroro, yd3d_002), one layout: the
-        // controller object with its managers, BlockHolder and the two states as children, the
-        // model and the view found by tag, the start button on the menu; the shape template is a
-        // domino: two blocks side by side and the pivot.
+        // overlay (score) on the root, whose one child (beside sjcj_004's own camera, which its
+        // Ctrl and CameraManager find as Camera.main) is the controller object with its managers,
+        // BlockHolder, the two states, the model and the view (found by tag); the start button on
+        // the menu and the four arrow buttons on the view; the shape templates are the seven
+        // tetrominoes: four blocks and the pivot they turn about.
         private static void Folders003Blocks(GameObject root, System.Type ctrl, System.Type manager, System.Type camera, System.Type audio,
             System.Type menu, System.Type play, System.Type model, System.Type view, System.Type shape)
         {
+            root.AddComponent<UIAction>().EnableScoreText = true;
             GameObject c = Build.Node(root, "Ctrl", ctrl, manager, camera, audio);
             Build.Node(c, "BlockHolder");
             Component menuState = Build.Node(c, "MenuState", menu).GetComponent(menu);
             Build.Node(c, "PlayState", play);
-            Build.Node(root, "Model", model).tag = "Model";
-            GameObject v = Build.Node(root, "View", view);
+            Build.Node(c, "Model", model).tag = "Model";
+            GameObject v = Build.Node(c, "View", view);
             v.tag = "View";
             GameObject menuUI = Build.Node(v, "Menu");
             view.GetField("menuUI").SetValue(v.GetComponent(view), menuUI);
             Build.Button(menuUI, "BtnStart", (Object)menuState, "OnStartButtonClick");
-            GameObject template = new GameObject("Domino");
-            template.AddComponent(shape);
-            Build.Node(template, "Block0", typeof(SpriteRenderer)).transform.localPosition = Vector3.zero;
-            Build.Node(template, "Block1", typeof(SpriteRenderer)).transform.localPosition = Vector3.right;
-            Build.Node(template, "Pivot");
-            System.Array shapes = System.Array.CreateInstance(shape, 1);
-            shapes.SetValue(template.GetComponent(shape), 0);
             Component gm = c.GetComponent(manager);
+            foreach (string a in new[] { "Up", "Down", "Left", "Right" })
+            {
+                Build.Button(v, "Btn" + a, gm, "OnBtn" + a + "Click");
+            }
+            string[] names = { "I", "O", "T", "S", "Z", "J", "L" };
+            int[][] cells = { new[] { -1, 0, 0, 0, 1, 0, 2, 0 }, new[] { 0, 0, 1, 0, 0, 1, 1, 1 }, new[] { -1, 0, 0, 0, 1, 0, 0, 1 }, new[] { -1, 0, 0, 0, 0, 1, 1, 1 },
+                new[] { -1, 1, 0, 1, 0, 0, 1, 0 }, new[] { -1, 1, -1, 0, 0, 0, 1, 0 }, new[] { -1, 0, 0, 0, 1, 0, 1, 1 } };
+            System.Array shapes = System.Array.CreateInstance(shape, names.Length);
+            for (int i = 0; i < names.Length; i++)
+            {
+                GameObject template = new GameObject(names[i]);
+                template.AddComponent(shape);
+                for (int b = 0; b < 4; b++)
+                {
+                    Build.Node(template, "Block" + b, typeof(SpriteRenderer)).transform.localPosition = new Vector3(cells[i][2 * b], cells[i][2 * b + 1], 0);
+                }
+                float p = i < 2 ? 0.5f : 0f;
+                Build.Node(template, "Pivot").transform.localPosition = new Vector3(p, p, 0);
+                shapes.SetValue(template.GetComponent(shape), i);
+            }
             manager.GetField("shapes").SetValue(gm, shapes);
             System.Reflection.FieldInfo colors = manager.GetField("colors");
             colors.SetValue(gm, colors.FieldType == typeof(Color[]) ? (object)new[] { Color.red, Color.green } : Folders003Sprites("block", 2));
         }
 
-        // G35 match-3 (sjjx_012): the board and its four sweet templates.
+        // G35 match-3 (sjjx_012): the overlay (score, time), the board and its four sweet templates.
         private static void Folders003Sweets(GameObject root)
         {
+            UIAction overlay = root.AddComponent<UIAction>();
+            overlay.EnableScoreText = overlay.EnableTimeText = true;
             root.AddComponent<sjjx_012.UIController>();
             sjjx_012.GameManager board = Build.Add<sjjx_012.GameManager>(root, "Board");
             System.Func<string, System.Type, GameObject> sweet = (name, clear) =>
@@ -301,9 +323,12 @@ namespace StandIn.Player
             }
         }
 
-        // G38 moving E (sjjx_017, also sjjx_015's E): the E and its backdrop, the arrows.
+        // G38 moving E (sjjx_017, also sjjx_015's E): the overlay (score, time), the E and its
+        // backdrop, the arrows.
         private static void Folders003MovingE(GameObject root)
         {
+            UIAction overlay = root.AddComponent<UIAction>();
+            overlay.EnableScoreText = overlay.EnableTimeText = true;
             root.AddComponent<AudioSource>();
             sjjx_017.GameRoot_017 game = root.AddComponent<sjjx_017.GameRoot_017>();
             game.audionizhenbang = Build.Add<AudioSource>(root, "Sound");

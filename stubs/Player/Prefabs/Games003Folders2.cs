@@ -525,12 +525,13 @@ namespace StandIn.Player
             Build.Node(root, "Wall", typeof(BoxCollider));
         }
 
-        // G37 tracing (sjjx_014): the mode and picture choice; each picture under "BackGround"
-        // holds its tracer (GameController) and the outline's points under "point", placed in
-        // screen pixels as the tracer reads them; the line that the pictures take.
+        // G37 tracing (sjjx_014): the overlay, the mode and picture choice; each picture under
+        // "BackGround" holds its tracer (GameController) and the outline's points under "point",
+        // placed in screen pixels as the tracer reads them; the line that the pictures take.
         private static void Folders2Tracing(GameObject root)
         {
             Folders2Camera(root, 5);
+            root.AddComponent<UIAction>();
             root.AddComponent<AudioSource>();
             sjjx_014._GameController game = root.AddComponent<sjjx_014._GameController>();
             root.AddComponent<sjjx_014.GameContro>();
