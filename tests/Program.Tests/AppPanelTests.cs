@@ -131,9 +131,11 @@ namespace Program.Tests
             Click("Face");
             Assert.Equal("普通用户", TextAt("Basic/Text"));
             Click("Tabs/TrainingRecords");
+            Assert.Null(Session.Find("personal/Basic"));           // the tabs show one page at a time
             Assert.Equal("1/1", TextAt("PageMax"));
             Assert.Equal(new[] { "01", "立体视", "俄罗斯方块" }, Find("TrainingRecords/Content").transform.GetChild(0).GetComponentsInChildren<Text>().Take(3).Select(t => t.text));
             Click("Tabs/Version");
+            Assert.Null(Session.Find("personal/TrainingRecords"));
             Assert.Equal("113", TextAt("VersionLine"));
         }
 

@@ -136,8 +136,9 @@ namespace Program.Tests
             Assert.Equal(10, game.state);
             Assert.True(game.GaborGraph.graph.activeSelf);
             Assert.True(game.GaborGraph.PointsRight.All(p => p.activeSelf));
-            game.GaborGraph.graph.transform.Find("BtnClose").GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(11, game.state);
+            Click("BtnCloseGraph");
+            Assert.False(game.GaborGraph.graph.activeInHierarchy);
+            Assert.Equal("检测完毕", game.textResult.text);
             string curve = string.Join(";", new[] { right, left }.Select(eye => string.Join(",", eye.Select((n, page) => (1 / GaborCheck.EList[n]) + "|" + GaborCheck.CPDValues[page]))));
             Assert.Equal(curve, TreatManager.lastGaborCheckResult);
 

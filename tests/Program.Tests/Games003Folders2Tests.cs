@@ -440,6 +440,8 @@ namespace Program.Tests
             stroke(new[] { 800f, 850f, 900f, 950f, 1000f, 1050f, 1100f });   // along the outline
             Assert.True(main.transform.Find("Canvas/Win0").gameObject.activeSelf);
             Assert.Equal(0, Score);                            // a picture to trace, without points
+            Assert.True(Host.Click(BVController.UI.BtnQuitGame));   // the overlay's quit leaves the game
+            Assert.True(SceneManager.mainscene_root.activeSelf);
         }
 
         [Fact]

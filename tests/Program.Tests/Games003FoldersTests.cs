@@ -5,51 +5,28 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The games in the folders of 003 (G13–G40): each started from its prefab as SceneManager loads it.</summary>
-    public class Games003FoldersTests : HostTest
+    /// <summary>The games in the folders of 003 (G13–G40): each loaded by SceneManager from the scene list and its prefab.</summary>
+    public class Games003FoldersTests : GameTest
     {
-        /// <summary>
-        /// The host's part: the start scene's resident objects, the training type (0 tss ... 4 sjcj)
-        /// with its check data already fetched, then the game's prefab under its root, named "main".
-        /// </summary>
-        private static GameObject Play(string prefab, int stage)
+        /// <summary>The game loaded by its name from the scene list, for the training type (0 tss ... 4 sjcj), with no session countdown.</summary>
+        private static GameObject Play(string scene, int stage)
         {
-            Boot.Prepare("http://127.0.0.1:9/");
-            TreatManager.currentStage = stage;
-            GameParam.data = new TreatManager.AdjuectData();
-            GameParam.NeedUpdate_SimultaneousVision = GameParam.NeedUpdate_FusionVision = GameParam.NeedUpdate_Stereopsis = GameParam.NeedUpdate_Visual = false;
-            GameParam.stereopsis = 5;
-            TreatManager.treatPlanLists = new System.Collections.Generic.List<TreatManager.TreatPlan> { new TreatManager.TreatPlan { Projectid = stage + 1, trainEyeType = "双眼" } };
-            TreatManager.UseTime = 0;  // no session countdown
-            TreatManager.S = 0;
-            StartScene.Create();
-            Host.Step(0.02f);
-            GameObject root = new GameObject(prefab);
-            GameObject main = Object.Instantiate(BundleUnit.LoadBundle<GameObject>(Prefabs.ScenePath + prefab + ".prefab"), root.transform);
-            main.name = "main";
-            Host.Step(0.02f);
-            return main;
-        }
-
-        /// <summary>No exception was thrown by the game's code inside the frame loop.</summary>
-        public override void Dispose()
-        {
-            var thrown = Host.Exceptions.ToList();
-            base.Dispose();
-            Assert.Empty(thrown);
-        }
-
-        private static int Score
-        {
-            get { return TreatManager.LastGameScore; }
+            return LoadGame(scene, stage, new TreatManager.AdjuectData(), 0);
         }
 
         private static bool GameOver
         {
-            get { return BVController.UI.GameOverPanel.activeSelf; }
+            get { return BVController.UI.GameOverPanel.activeInHierarchy; }
+        }
+
+        /// <summary>The score the overlay shows.</summary>
+        private static string Shown
+        {
+            get { return BVController.UI.ScoreText.transform.GetChild(1).GetComponent<Text>().text; }
         }
 
         [Fact]
@@ -174,26 +151,40 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// A falling-block game: after Start, five dominoes steered to columns 0, 2, 4, 6, 8 fill the
-        /// bottom row, which clears for 10 points (one more Left at the wall changes nothing); then
-        /// dominoes dropped straight pile up to the spawn rows and end the game.
+        /// A falling-block game, its overlay showing the score: after Start, with the arrow buttons,
+        /// seed 7's first three pieces (I, J, L) laid flat side by side fill the bottom row, which
+        /// clears for 10 points (one more Left at the wall changes nothing); then pieces dropped
+        /// straight pile up to the spawn rows and end the game; its panel's Back leaves the game.
         /// </summary>
-        private static void FallingBlocks(string prefab, int stage)
+        private static void FallingBlocks(string scene, int stage)
         {
-            GameObject main = Play(prefab, stage);
-            GameObject ctrl = main.transform.Find("Ctrl").gameObject;
-            Host.Click(main.transform.Find("View/Menu/BtnStart").gameObject);
-            System.Action<string> press = m => { ctrl.SendMessage(m); Host.Step(0.02f); };
-            foreach (int column in new[] { 0, 2, 4, 6, 8 })
+            GameObject main = LoadGame(scene, stage, new TreatManager.AdjuectData(), 0, 7);
+            Transform view = main.transform.Find("Ctrl/View");
+            Assert.True(BVController.UI.ScoreText.activeInHierarchy);
+            Assert.Equal("0", Shown);
+            Host.Click(view.Find("Menu/BtnStart").gameObject);
+            System.Action<string, int> press = (button, times) =>
+            {
+                for (int k = 0; k < times; k++)
+                {
+                    Assert.True(Host.Click(view.Find(button).gameObject));
+                    Host.Step(0.02f);
+                }
+            };
+            foreach (var (button, times) in new[] { ("BtnLeft", 4), ("BtnRight", 1), ("BtnRight", 4) })
             {
                 Host.Step(0.02f);
-                for (int k = 0; k < System.Math.Abs(column - 4) + (column == 0 ? 1 : 0); k++) press(column < 4 ? "OnBtnLeftClick" : "OnBtnRightClick");
-                for (int k = 0; k < 21; k++) press("OnBtnDownClick");
+                press(button, times);
+                press("BtnDown", 21);
             }
-            Assert.Equal(10, Score);
-            for (int k = 0; k < 2000 && !GameOver; k++) press("OnBtnDownClick");
+            Assert.Equal("10", Shown);
+            Assert.DoesNotContain(Host.Logs, log => log.Key == LogType.Error);   // yd3d_002 counts the children of "main"
+            for (int k = 0; k < 2000 && !GameOver; k++) press("BtnDown", 1);
             Assert.True(GameOver);
-            Assert.Equal(10, Score);
+            Assert.Equal("10", Shown);
+            Host.Click(BVController.UI.GameOverBtnBack);
+            Assert.False(BVController.UI.gameObject.activeInHierarchy);
+            Assert.True(SceneManager.mainscene_root.activeSelf);
         }
 
         [Fact]
@@ -244,10 +235,12 @@ namespace Program.Tests
             var right = pairs.First(lines);
             var wrong = pairs.First(p => !lines(p));
             swap(wrong.Item1, wrong.Item2);                   // no line: the swap is undone
-            Assert.Equal(0, Score);
+            Assert.Equal("0", Shown);
+            Assert.True(BVController.UI.TimeText.activeInHierarchy);
             Assert.Equal(wrong.Item1, grid()[wrong.Item1.X, wrong.Item1.Y]);
             swap(right.Item1, right.Item2);
             Assert.True(Score >= 3);
+            Assert.Equal(Score.ToString(), Shown);
             var after = grid();
             for (int x = 0; x < board.xColumn; x++)
                 for (int y = 0; y < board.yRow; y++)
@@ -293,12 +286,13 @@ namespace Program.Tests
             var e = main.GetComponentInChildren<sjjx_017.E3_017>();
             System.Func<sjjx_017.Arrow, string> btn = a => "Canvas/Btn" + a;
             Host.Click(main.transform.Find(btn(e.arrow)).gameObject);
-            Host.Step(0.02f);
-            Assert.Equal(5, Score);
+            Host.Run(0.04f);
+            Assert.Equal("5", Shown);
+            Assert.True(BVController.UI.TimeText.activeInHierarchy);
             var miss = new[] { sjjx_017.Arrow.Up, sjjx_017.Arrow.Down, sjjx_017.Arrow.Left, sjjx_017.Arrow.Right }.First(a => a != e.arrow);
             Host.Click(main.transform.Find(btn(miss)).gameObject);
-            Host.Step(0.02f);
-            Assert.Equal(4, Score);
+            Host.Run(0.04f);
+            Assert.Equal("4", Shown);
             Host.Run(181f, 0.5f);
             Assert.True(GameOver);
         }

@@ -361,9 +361,18 @@ namespace StandIn.Player
             version.upContent = Build.Text(version.UPContent, "Text");
             version.versionLine = Build.Text(version.gameObject, "VersionLine");
 
-            foreach (GameObject page in new[] { basic.gameObject, records.gameObject, checks.gameObject, version.gameObject })
+            GameObject[] pages = { basic.gameObject, records.gameObject, checks.gameObject, version.gameObject };
+            foreach (GameObject page in pages)
             {
-                Build.Button(go, "Tabs/" + page.name, page, "SetActive", true);
+                // A tab shows its page and hides the others: one page at a time.
+                Button tab = Build.Button(go, "Tabs/" + page.name, page, "SetActive", true);
+                foreach (GameObject other in pages)
+                {
+                    if (other != page)
+                    {
+                        Build.On(tab.gameObject, other, "SetActive", false);
+                    }
+                }
             }
             Build.Button(go, "Close", go, "SetActive", false);
         }
