@@ -309,7 +309,7 @@ namespace Program.Tests
                     Host.Click(contrast.gabors[2].gameObject);
                 }
             }
-            contrast.GaborGraph.graph.transform.Find("BtnClose").GetComponent<Button>().onClick.Invoke();
+            Host.Click(contrast.GaborGraph.buttonClose);
             Host.Click(contrast.btnReturn);
 
             Simutaneousvisioncheck balls = Next<Simutaneousvisioncheck>();
