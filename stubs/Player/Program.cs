@@ -11,6 +11,7 @@ using System.Text;
 using StandIn.Server;
 using UnityEngine;
 using UnityEngine.StandIn;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace StandIn.Player
 {
@@ -64,6 +65,11 @@ namespace StandIn.Player
                 Boot.Prepare(server.BaseUrl);
                 Host.LoadScene(StartScene.Name);
                 Session session = new Session(line => Log.Write(line));
+                // The boot, however long it takes: the version request answered and the main menu shown.
+                while (!Host.QuitRequested && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
+                {
+                    Session.Settle(0.1f);
+                }
                 Session.Settle(1f);
                 session.PrintChanges();
                 bool echo = Console.IsInputRedirected;

@@ -1,8 +1,10 @@
 // Part of the start (stubs/Player): the user's side. It steps frames (50 a second of game time) and
-// does the user's actions, one a line: click NAME, type NAME TEXT, key KEYCODE, wait SECONDS,
-// choose NAME INDEX, show, quit. NAME is an active object's name or the end of its path (a/b), or
-// else a text shown on it. After each action it lets the program settle (its requests answered,
-// half a second of game time) and prints what changed: objects shown and hidden, texts changed.
+// does the user's actions, one a line: click NAME, rightclick NAME, move NAME|X Y, drag NAME NAME|X Y,
+// type NAME TEXT, key KEYCODE, down KEYCODE, up KEYCODE, wait SECONDS, choose NAME INDEX,
+// slide NAME VALUE, show, quit. NAME is an active object's name or the end of its path (a/b), or else
+// a text shown on it; NAME#n is the n-th of that name. The mouse goes to the object it names (the
+// host's stand-in for a raycast). After each action it lets the program settle (its requests
+// answered, half a second of game time) and prints what changed: objects shown and hidden, texts changed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 
@@ -58,53 +61,115 @@ namespace StandIn.Player
                     Run(seconds);
                     break;
                 case "key":
+                case "down":
+                case "up":
                     KeyCode key;
                     if (!Enum.TryParse(rest, true, out key))
                     {
                         output("no key " + rest);
                         return true;
                     }
-                    Host.PressKey(key);
-                    Settle();
+                    if (verb == "key")
+                    {
+                        Host.PressKey(key);
+                    }
+                    else if (verb == "down")
+                    {
+                        Host.KeyDown(key);
+                    }
+                    else
+                    {
+                        Host.KeyUp(key);
+                    }
+                    // A press held with `down` lasts one frame plus the waits until `up`.
+                    Settle(verb == "down" ? Frame : 0.5f);
                     break;
                 case "click":
+                case "rightclick":
                     GameObject target = Find(rest);
                     if (target == null)
                     {
                         output("nothing named or showing \"" + rest + "\"");
                         return true;
                     }
-                    if (!Host.Click(target))
+                    if (ExecuteEvents.GetEventHandler<IPointerClickHandler>(target) == null && target.GetComponent<Collider>() == null && target.GetComponent<Collider2D>() == null)
                     {
-                        output(PathOf(target) + " takes no click");
+                        output(PathOf(target) + " takes no click (the mouse pressed there)");
+                    }
+                    Host.MoveMouse(Host.ScreenPointOf(target), target);
+                    Host.PressKey(verb == "click" ? KeyCode.Mouse0 : KeyCode.Mouse1);
+                    Settle();
+                    break;
+                case "move":
+                case "drag":
+                    GameObject from = verb == "drag" && words.Length == 3 ? Find(words[1]) : null;
+                    GameObject over;
+                    Vector2 point;
+                    if (verb == "drag" && from == null || !Aim(verb == "drag" ? words[2] : rest, out point, out over))
+                    {
+                        output(verb + (verb == "drag" ? " NAME" : "") + " NAME|X Y: nothing named or showing that");
+                        return true;
+                    }
+                    if (from != null)
+                    {
+                        Host.MoveMouse(Host.ScreenPointOf(from), from);
+                        Host.KeyDown(KeyCode.Mouse0);
+                        Host.Step(Frame);
+                    }
+                    // The mouse glides there in ten frames, over nothing named on the way.
+                    Vector2 start = Input.mousePosition;
+                    for (int i = 1; i <= 10; i++)
+                    {
+                        Host.MoveMouse(Vector2.Lerp(start, point, i / 10f), i == 10 ? over : null);
+                        Host.Step(Frame);
+                    }
+                    if (from != null)
+                    {
+                        Host.KeyUp(KeyCode.Mouse0);
                     }
                     Settle();
                     break;
                 case "type":
                 case "choose":
+                case "slide":
                     if (words.Length < 3)
                     {
-                        output(verb + " NAME " + (verb == "type" ? "TEXT" : "INDEX"));
+                        output(verb + " NAME " + (verb == "type" ? "TEXT" : verb == "choose" ? "INDEX" : "VALUE"));
                         return true;
                     }
                     GameObject field = Find(words[1]);
                     int index;
+                    float value;
                     bool done = field != null && (verb == "type"
                         ? Host.TypeText(field, words[2])
-                        : int.TryParse(words[2], out index) && Host.Choose(field, index));
+                        : verb == "choose" ? int.TryParse(words[2], out index) && Host.Choose(field, index)
+                        : float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value) && Host.Slide(field, value));
                     if (!done)
                     {
-                        output("no " + (verb == "type" ? "input field" : "dropdown option") + " at \"" + words[1] + "\"");
+                        output("no " + (verb == "type" ? "input field" : verb == "choose" ? "dropdown option" : "slider") + " at \"" + words[1] + "\"");
                         return true;
                     }
                     Settle();
                     break;
                 default:
-                    output("actions: click NAME | type NAME TEXT | key KEYCODE | wait SECONDS | choose NAME INDEX | show | quit");
+                    output("actions: click NAME | rightclick NAME | move NAME|X Y | drag NAME NAME|X Y | type NAME TEXT | key KEYCODE | down KEYCODE | up KEYCODE"
+                        + " | wait SECONDS | choose NAME INDEX | slide NAME VALUE | show | quit");
                     return true;
             }
             PrintChanges();
             return !Host.QuitRequested;
+        }
+
+        /// <summary>The screen point "X Y" (over nothing named), or that of the object NAME (over it); false if neither.</summary>
+        private static bool Aim(string text, out Vector2 point, out GameObject over)
+        {
+            string[] xy = text.Split(' ');
+            float x = 0f, y = 0f;
+            bool isPoint = xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+            over = isPoint ? null : Find(text);
+            point = over != null ? Host.ScreenPointOf(over) : new Vector2(x, y);
+            return isPoint || over != null;
         }
 
         /// <summary>Steps frames until the program's requests are answered and the given game time has passed.</summary>
@@ -131,16 +196,23 @@ namespace StandIn.Player
             }
         }
 
-        /// <summary>The active object with the name (or path end), else one showing the text; the newest if several.</summary>
+        /// <summary>The active object with the name (or path end), else one showing the text; the newest if several, the n-th with NAME#n.</summary>
         public static GameObject Find(string name)
         {
+            Match numbered = Regex.Match(name, @"^(.+)#(\d+)$");
+            int n = numbered.Success ? int.Parse(numbered.Groups[2].Value) : 0;
+            name = numbered.Success ? numbered.Groups[1].Value : name;
             List<GameObject> all = Active().ToList();
-            GameObject found = all.LastOrDefault(go => go.name == name || PathOf(go) == name || PathOf(go).EndsWith("/" + name));
-            if (found == null)
+            List<GameObject> found = all.Where(go => go.name == name || PathOf(go) == name || PathOf(go).EndsWith("/" + name)).ToList();
+            if (found.Count == 0)
             {
-                found = all.LastOrDefault(go => TextOf(go) == name) ?? all.LastOrDefault(go => TextOf(go) != null && TextOf(go).Contains(name));
+                found = all.Where(go => TextOf(go) == name).ToList();
             }
-            return found;
+            if (found.Count == 0)
+            {
+                found = all.Where(go => TextOf(go) != null && TextOf(go).Contains(name)).ToList();
+            }
+            return n > 0 ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
         }
 
         public void PrintChanges()
@@ -184,15 +256,27 @@ namespace StandIn.Player
                 .GroupBy(p => p).Select(g => prefix + g.Key + (g.Count() > 1 ? " x" + g.Count() : ""));
         }
 
+        /// <summary>Prints the texts and what takes the mouse (selectables, colliders: [NAME#n] where names repeat; a slider's value, a sprite's name, a scene object's screen point).</summary>
         public void Show()
         {
-            foreach (GameObject go in Active())
+            List<GameObject> all = Active().ToList();
+            Dictionary<string, int> counts = all.GroupBy(go => go.name).ToDictionary(g => g.Key, g => g.Count());
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (GameObject go in all)
             {
                 string text = TextOf(go);
-                bool clickable = go.GetComponent<Selectable>() != null;
+                Slider slider = go.GetComponent<Slider>();
+                SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+                int n;
+                seen[go.name] = n = seen.TryGetValue(go.name, out n) ? n + 1 : 1;
+                bool clickable = go.GetComponent<Selectable>() != null || go.GetComponent<Collider>() != null || go.GetComponent<Collider2D>() != null;
                 if (text != null && text.Length > 0 || clickable)
                 {
-                    output((clickable ? "[" + go.name + "] " : "  ") + PathOf(go) + (text != null && text.Length > 0 ? ": \"" + Clip(text) + "\"" : ""));
+                    output((clickable ? "[" + go.name + (counts[go.name] > 1 ? "#" + n : "") + "] " : "  ") + PathOf(go)
+                        + (text != null && text.Length > 0 ? ": \"" + Clip(text) + "\"" : "")
+                        + (slider != null ? " = " + slider.value.ToString(CultureInfo.InvariantCulture) : "")
+                        + (clickable && sprite != null && sprite.sprite != null ? " (" + sprite.sprite.name + ")" : "")
+                        + (clickable && go.GetComponentInParent<Canvas>() == null ? " at " + Point(Host.ScreenPointOf(go)) : ""));
                 }
             }
         }
@@ -253,6 +337,11 @@ namespace StandIn.Player
                 path = t.name + "/" + path;
             }
             return path;
+        }
+
+        private static string Point(Vector2 p)
+        {
+            return Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y);
         }
 
         private static string Clip(string text)

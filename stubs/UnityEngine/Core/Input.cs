@@ -128,6 +128,7 @@ namespace UnityEngine.StandIn
     {
         private static readonly HashSet<KeyCode> pressNext = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> releaseNext = new HashSet<KeyCode>();
+        private static GameObject mouseOver, mouseEntered, mousePressed;
 
         /// <summary>The key (or mouse button, KeyCode.Mouse0..2) goes down at the next frame and stays held.</summary>
         public static void KeyDown(KeyCode key)
@@ -155,6 +156,57 @@ namespace UnityEngine.StandIn
             Input.mousePosition = position;
         }
 
+        /// <summary>
+        /// The mouse goes to the position over the object. The stand-in casts no rays, so the caller names what
+        /// lies under the pointer (null: nothing; the UI's raycast decides). From the next frame the input module
+        /// sends the UI's pointer events to it, and a collider's object gets Unity's mouse messages.
+        /// </summary>
+        public static void MoveMouse(Vector3 position, GameObject over)
+        {
+            Input.mousePosition = position;
+            mouseOver = over;
+        }
+
+        /// <summary>The object named by MoveMouse while it is active, else null.</summary>
+        internal static GameObject MouseOver
+        {
+            get { return mouseOver != null && mouseOver.activeInHierarchy ? mouseOver : null; }
+        }
+
+        // Unity's OnMouse* messages to the collider under the mouse (the object named by MoveMouse), once a frame.
+        private static void SendMouseEvents()
+        {
+            GameObject over = MouseOver;
+            if (over != null && over.GetComponent<Collider>() == null && over.GetComponent<Collider2D>() == null) over = null;
+            if (Input.GetMouseButtonDown(0))
+            {
+                mousePressed = over;
+                MouseMessage(over, "OnMouseDown");
+            }
+            else if (Input.GetMouseButtonUp(0))
+            {
+                if (over == mousePressed) MouseMessage(over, "OnMouseUpAsButton");
+                MouseMessage(mousePressed, "OnMouseUp");
+                mousePressed = null;
+            }
+            else if (Input.GetMouseButton(0))
+            {
+                MouseMessage(mousePressed, "OnMouseDrag");
+            }
+            if (over != mouseEntered)
+            {
+                MouseMessage(mouseEntered, "OnMouseExit");
+                MouseMessage(over, "OnMouseEnter");
+                mouseEntered = over;
+            }
+            MouseMessage(over, "OnMouseOver");
+        }
+
+        private static void MouseMessage(GameObject go, string message)
+        {
+            if (go != null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+        }
+
         public static void SetAxis(string name, float value)
         {
             Input.axes[name] = value;
@@ -178,6 +230,7 @@ namespace UnityEngine.StandIn
             }
             pressNext.Clear();
             releaseNext.Clear();
+            SendMouseEvents();
         }
 
         private static void EndInputFrame()
@@ -197,6 +250,7 @@ namespace UnityEngine.StandIn
             Input.joysticks.Clear();
             Input.touches.Clear();
             Input.mousePosition = Vector3.zero;
+            mouseOver = mouseEntered = mousePressed = null;
         }
     }
 }

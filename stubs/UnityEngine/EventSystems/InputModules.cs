@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.EventSystems.BaseInputModule and StandaloneInputModule (Unity's UI
-// package). The standalone module turns the host's mouse (Input.mousePosition and the left button)
-// into pointer events: enter/exit as the pointer moves, down on press, up and click on release,
-// begin drag/drag/end drag/drop when the pointer moves past the drag threshold while held.
+// package). The standalone module turns the host's mouse (Input.mousePosition, the buttons, and the
+// object that Host.MoveMouse names as under the pointer, else the raycast's) into pointer events:
+// enter/exit as the pointer moves, down on press, up and click on release, begin drag/drag/end
+// drag/drop when the pointer moves past the drag threshold while held.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.StandIn;
 
 namespace UnityEngine.EventSystems
 {
@@ -103,16 +105,25 @@ namespace UnityEngine.EventSystems
             system.RaycastAll(data, m_RaycastResultCache);
             data.pointerCurrentRaycast = FindFirstRaycast(m_RaycastResultCache);
             m_RaycastResultCache.Clear();
+            if (Host.MouseOver != null)
+            {
+                data.pointerCurrentRaycast = new RaycastResult { gameObject = Host.MouseOver, screenPosition = position };
+            }
             GameObject currentOver = data.pointerCurrentRaycast.gameObject;
 
-            if (Input.GetMouseButtonDown(0))
+            for (int button = 0; button < 3; button++)
             {
-                Press(system, data, currentOver);
+                data.button = (PointerEventData.InputButton)button;
+                if (Input.GetMouseButtonDown(button))
+                {
+                    Press(system, data, currentOver);
+                }
+                if (Input.GetMouseButtonUp(button))
+                {
+                    Release(data, currentOver);
+                }
             }
-            if (Input.GetMouseButtonUp(0))
-            {
-                Release(data, currentOver);
-            }
+            data.button = PointerEventData.InputButton.Left;
             HandlePointerExitAndEnter(data, currentOver);
             if (Input.GetMouseButton(0))
             {

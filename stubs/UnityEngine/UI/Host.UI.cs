@@ -4,9 +4,10 @@
 // events go to the first object up the hierarchy that handles each, so a Button's onClick runs only
 // while it is active in the hierarchy and interactable. The other calls send one pointer event each
 // with a PointerEventData at a screen position (whose raycast is filled from the UI under that
-// point); TypeText types into an InputField; Choose picks a Dropdown option. Once a frame the UI part
-// lays out the root canvases and the layout groups that changed.
+// point); TypeText types into an InputField; Choose picks a Dropdown option; Slide moves a Slider.
+// Once a frame the UI part lays out the root canvases and the layout groups that changed.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -49,7 +50,7 @@ namespace UnityEngine.StandIn
             return go;
         }
 
-        /// <summary>The screen point at the centre of a UI object (or of a scene object seen by the main camera).</summary>
+        /// <summary>The screen point at the centre of a UI object (or of a scene object seen by the main camera, else the one drawn last).</summary>
         public static Vector2 ScreenPointOf(GameObject go)
         {
             Canvas.UpdateAll();
@@ -72,7 +73,7 @@ namespace UnityEngine.StandIn
                     return RectTransformUtility.WorldToScreenPoint(canvasCamera, world);
                 }
             }
-            Camera cam = Camera.main;
+            Camera cam = Camera.main ?? Camera.allCameras.OrderBy(c => c.depth).LastOrDefault();
             return cam != null ? RectTransformUtility.WorldToScreenPoint(cam, world) : new Vector2(world.x, world.y);
         }
 
@@ -281,6 +282,18 @@ namespace UnityEngine.StandIn
                 return false;
             }
             dropdown.value = index;
+            return true;
+        }
+
+        /// <summary>Moves the Slider on the object (or its nearest parent) to the value, as a user dragging its handle.</summary>
+        public static bool Slide(GameObject go, float value)
+        {
+            Slider slider = go == null ? null : go.GetComponentInParent<Slider>();
+            if (slider == null || !slider.IsActive() || !slider.IsInteractable())
+            {
+                return false;
+            }
+            slider.value = value;
             return true;
         }
 
