@@ -65,8 +65,8 @@ namespace StandIn.Player
                 Boot.Prepare(server.BaseUrl);
                 Host.LoadScene(StartScene.Name);
                 Session session = new Session(line => Log.Write(line));
-                // The boot, however long it takes: the version request answered and the main menu shown.
-                while (!Host.QuitRequested && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
+                // The start scene's boot, however long it takes: the version request answered and the main menu shown.
+                while (!Host.QuitRequested && UnityEngine.Object.FindObjectOfType<Loading>() != null && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
                 {
                     Session.Settle(0.1f);
                 }
