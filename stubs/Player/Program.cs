@@ -12,6 +12,7 @@ using System.Text;
 using StandIn.Server;
 using UnityEngine;
 using UnityEngine.StandIn;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace StandIn.Player
 {
@@ -80,6 +81,11 @@ namespace StandIn.Player
                 }
                 Host.LoadScene(scene);
                 Session session = new Session(line => Log.Write(line));
+                // The start scene's boot, however long it takes: the version request answered and the main menu shown.
+                while (!Host.QuitRequested && UnityEngine.Object.FindObjectOfType<Loading>() != null && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
+                {
+                    Session.Settle(0.1f);
+                }
                 Session.Settle(1f);
                 session.PrintChanges();
                 bool echo = Console.IsInputRedirected;
