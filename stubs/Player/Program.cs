@@ -81,8 +81,11 @@ namespace StandIn.Player
                 }
                 Host.LoadScene(scene);
                 Session session = new Session(line => Log.Write(line));
-                // The start scene's boot, however long it takes: the version request answered and the main menu shown.
-                while (!Host.QuitRequested && UnityEngine.Object.FindObjectOfType<Loading>() != null && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
+                // The start scene's boot, however long it takes: the version request answered and the main
+                // menu shown, or the first-launch setup waiting for the user.
+                Loading loading;
+                while (!Host.QuitRequested && (loading = UnityEngine.Object.FindObjectOfType<Loading>()) != null && !loading.canvasInit.activeInHierarchy
+                    && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
                 {
                     Session.Settle(0.1f);
                 }
