@@ -548,13 +548,13 @@ public class BVController : MonoBehaviour {
             checkData = AdjustSetting("stereopsischeck");
             return;
         }
-        // Stages 3 and 4 share the same check-data key.
+        // Stage 3's check is "visualchack1", stage 4's "visualchack" (TreatManager's check names).
         if (EyeYogaV2.Engine.TreatManager.currentStage == 3) {
             checkData = AdjustSetting("visualchack1");
             return;
         }
         if (EyeYogaV2.Engine.TreatManager.currentStage == 4) {
-            checkData = AdjustSetting("visualchack1");
+            checkData = AdjustSetting("visualchack");
             return;
         }
 

@@ -133,6 +133,8 @@ namespace Program.Tests
         {
             Checked("VisualStimulation", "visualchack", "左眼视力:0.05;右眼视力:0.06");
             OpenGameList("视觉刺激");
+            Click("黄金矿工", 1f);                           // the stage's games read that check
+            Assert.Empty(Boxes());
 
             // The camera of a stimulation game holds the band background; a grating game's
             // background holds TiaoWenGe with its materials.
