@@ -5,7 +5,9 @@
  * UnityCallBack slots (0 test, 1 show, 2 hide, 3 exit, 4 set-param, 5 Enter, 6..8 keys 1..3, 9 A).
  * This stand-in opens nothing: it keeps what it is told (callbacks, parameters, models, started)
  * and calls a slot back only when the host asks it to (C02_Fire), as the device would on its own
- * events. The host also sets its key state (C02_SetKeys) and reads back what it was told.
+ * events. Its window ends, reporting the exit (slot 3), on UnityExit or on the Escape key that
+ * the host hands it while it is open (C02_Escape). The host also sets its key state (C02_SetKeys)
+ * and reads back what it was told.
  * Built as libC02.so beside the program by stubs/C02/C02.targets with the machine's C compiler.
  */
 #include <stdlib.h>
@@ -59,9 +61,22 @@ int UnityStart(void)
     return 0;
 }
 
-int UnityExit(void)
+/* The window closes and reports its exit through the registered slot; the answer is freed. */
+static void end(void)
 {
     started = 0;
+    if (callbacks[3] != NULL)
+    {
+        free(callbacks[3](""));
+    }
+}
+
+int UnityExit(void)
+{
+    if (started)
+    {
+        end();
+    }
     return 0;
 }
 
@@ -101,6 +116,15 @@ char *C02_Fire(int num, const char *s)
         return NULL;
     }
     return callbacks[num](s);
+}
+
+/* The Escape key pressed while the window is open (it has the focus then) ends it. */
+void C02_Escape(void)
+{
+    if (started)
+    {
+        end();
+    }
 }
 
 void C02_SetKeys(int up, int down)

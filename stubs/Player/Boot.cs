@@ -38,6 +38,7 @@ namespace StandIn.Player
         public static void Prepare(string serverUrl)
         {
             FrameContext.Install();
+            NativeWindow.Install();
             // Films are not decoded here: each plays for twenty minutes of game time.
             Host.SetVideoLength(null, 1200);
             Setting.URLServerChina = serverUrl;

@@ -118,13 +118,17 @@ namespace Program.Tests
             Assert.Equal(move.offset, C02_GetParam(VideoScreen.C02_BR02_OFFSET));
             Assert.Equal(move.offsetBG, C02_GetParam(VideoScreen.C02_BR02_OFFSET_BG));
 
-            // Its exit stops the timer and restores the program's window; leaving the player ends it.
-            Assert.Equal("1", C02_Fire(VideoScreen.C02_CbExit, ""));
+            // Escape in its window ends it: the exit stops the timer, restores the program's window, closes the box.
+            Host.PressKey(KeyCode.Escape);
+            Assert.Equal(0, C02_IsStarted());
+            Assert.Empty(Boxes());
             Assert.False(FilePath.IsPLAY);
             Assert.Equal(VideoScreen.SW_SHOWMAXIMIZED, User32_LastShow());
+            Click("BtnVideoScreen");                               // again; leaving the player ends it
             BVController.UI.BackMainGame();
             Session.Settle();
             Assert.Equal(0, C02_IsStarted());
+            Assert.Empty(Boxes());
             Assert.False(VideoScreen.isStarted);
         }
 
