@@ -135,6 +135,7 @@ namespace Program.Tests
             Assert.Equal(new[] { "01", "立体视", "俄罗斯方块" }, Find("TrainingRecords/Content").transform.GetChild(0).GetComponentsInChildren<Text>().Take(3).Select(t => t.text));
             Click("Tabs/Version");
             Assert.Equal("113", TextAt("VersionLine"));
+            Assert.Empty(Host.Exceptions);                     // the licence text loaded
         }
 
         [Fact]
