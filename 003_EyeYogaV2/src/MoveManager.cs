@@ -199,8 +199,10 @@ public class MoveManager : MonoBehaviour
                 break;
             case 3:
             case 4:
+                // Held at least a second (also with stopTime 0), so a press at the limit can be
+                // judged there (HuDie), and then the queue goes on.
                 stopTimeCount += delta;
-                if (stopTimeCount >= stopTime)
+                if (stopTimeCount >= Mathf.Max(stopTime, 1f))
                 {
                     stopTimeCount = 0;
                     NextState();

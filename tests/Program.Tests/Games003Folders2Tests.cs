@@ -86,6 +86,7 @@ namespace Program.Tests
             Host.Run(2.1f);                                    // then the next mode: closer
             Assert.Equal(2, game.move.model);
             Assert.True(Host.RunUntil(() => game.move.offset <= -game.move.max_dispersed));
+            Host.Run(0.5f);                                    // it holds there for the press
             Assert.Equal(game.move.offset, game.downSteroUI.offset);
             Host.Click(confirm);
             Assert.Equal(5, Score);
