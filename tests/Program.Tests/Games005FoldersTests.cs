@@ -633,11 +633,13 @@ namespace Program.Tests
             Host.Click(finish);
             Assert.True(main.transform.Find("UICanvas/NoNext").gameObject.activeSelf);
             Assert.Equal(0, Score);
-            // All parts coloured: ten points; then level 2 opens and the list comes back.
-            foreach (SpriteRenderer part in shape.GetComponentsInChildren<SpriteRenderer>())
+            // All parts coloured with the red tool: ten points; then level 2 opens and the list comes back.
+            Host.Click(main.transform.Find("UICanvas/Tools/Tool0").gameObject);
+            foreach (Transform part in shape.Find("Parts"))
             {
-                part.color = Color.red;
+                Host.Click(part.gameObject);
             }
+            Assert.Equal(Color.red, shape.GetComponentInChildren<SpriteRenderer>().color);
             Host.Click(finish);
             Assert.Equal(10, Score);
             Host.Run(3.1f);

@@ -550,8 +550,9 @@ namespace StandIn.Player
         }
 
         // G112 colouring: DeawingControl and the colouring GameManager, three shapes (parts to
-        // colour, white at first), the level list under "UICanvas" (a tile a level, named from 0,
-        // with its lock) and the finish button.
+        // colour, white at first, each a button colouring it), the colour tools (red, green, blue),
+        // the level list under "UICanvas" (a tile a level, named from 0, with its lock) and the
+        // finish button.
         internal static void Folders005TianSe(GameObject root)
         {
             TianSeYouXi.DeawingControl control = root.AddComponent<TianSeYouXi.DeawingControl>();
@@ -564,7 +565,17 @@ namespace StandIn.Player
                 for (int p = 0; p < 3; p++)
                 {
                     Node(shape, "Parts/Part" + p, typeof(SpriteRenderer));
+                    Button(shape, "Parts/Part" + p, manager, "ColourPart", p);
                 }
+            }
+            Color[] colours = { Color.red, Color.green, Color.blue };
+            manager.tools = new TeldaVel.DrawingAndColoring.Logic.ToolContent[colours.Length];
+            for (int i = 0; i < colours.Length; i++)
+            {
+                GameObject tool = Button(root, "UICanvas/Tools/Tool" + i, manager, "SelectTool", i).gameObject;
+                tool.AddComponent<Animator>();
+                manager.tools[i] = tool.AddComponent<TeldaVel.DrawingAndColoring.Logic.ToolContent>();
+                manager.tools[i].gradientColor = new Gradient { colorKeys = new[] { new GradientColorKey(colours[i], 0f) } };
             }
             GameObject levels = Node(root, "UICanvas/LevelImg");
             for (int i = 0; i < 3; i++)
