@@ -114,14 +114,17 @@ namespace DG.Tweening
             GotoSafely(elapsed + dt);
         }
 
-        /// <summary>Goes to a time of a top-level tween, killing it if its values can't be written; ends it on completion.</summary>
+        /// <summary>
+        /// Goes to a time of a top-level tween, killing it if its values can't be written (safe mode:
+        /// also a setter whose object is missing, e.g. destroyed: a NullReferenceException); ends it on completion.
+        /// </summary>
         private void GotoSafely(float time)
         {
             try
             {
                 Goto(time);
             }
-            catch (TargetGoneException)
+            catch (Exception e) when (e is TargetGoneException || e is NullReferenceException)
             {
                 DoKill(false);
                 return;

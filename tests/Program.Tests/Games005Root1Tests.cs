@@ -630,6 +630,15 @@ namespace Program.Tests
             Assert.Equal("0", TimeSlot);
         }
 
+        [Fact]
+        public void G60_dynamic_fusion_left_while_the_pair_moves()
+        {
+            Play("dynamicfusionimage", 1);
+            Host.Run(1f);
+            SceneManager.unload_current_scence();                   // as the way back to the menu does
+            Host.Run(0.1f);                                         // its tween dies with it
+        }
+
         /// <summary>The direction an optotype's E points (0 up, 1 down, 2 left, 3 right), from its rotation.</summary>
         private static int Direction(Transform e)
         {
