@@ -20,6 +20,13 @@ namespace XLua
 
         public LuaTable Global { get; private set; }
 
+        // MoonSharp finds UnityEngine types, so its scripts load through its Unity loader (from
+        // Resources), which looks for "UnityEngine.Resources, UnityEngine": the engine stand-in.
+        static LuaEnv()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => new AssemblyName(e.Name).Name == "UnityEngine" ? typeof(UnityEngine.Resources).Assembly : null;
+        }
+
         public LuaEnv()
         {
             UserData.RegistrationPolicy = InteropRegistrationPolicy.Automatic;
