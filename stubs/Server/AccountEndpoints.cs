@@ -1,7 +1,8 @@
 // Stand-in for the maker's server: accounts. Login (MainScene.LoginAnsyc), the SMS code and the
 // password reset (FindPassword) and the phone check (AccountManager). Passwords are kept as the
 // client sends them at login (lower-case MD5 hex); findPass sends the new password in clear, so it
-// is stored hashed the same way.
+// is stored hashed the same way. The SMS gateway is outside: a code is "sent" by printing the phone
+// and the code on the standard output (the start's console).
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -86,14 +87,16 @@ namespace StandIn.Server
             {
                 throw new ApiError("10001", "手机号码与账号不符");
             }
-            r.Store.SmsCodes.Add(new SmsCode
+            SmsCode sms = new SmsCode
             {
                 Mobile = phone,
                 Account = account.Name,
                 Purpose = purpose,
                 Code = r.Store.NewSmsCode(),
                 Time = r.Store.Now
-            });
+            };
+            r.Store.SmsCodes.Add(sms);
+            Console.WriteLine("(SMS to " + phone + ") 验证码 " + sms.Code);
             return Api.Ok(null, "验证码已发送");
         }
 
