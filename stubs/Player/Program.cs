@@ -4,7 +4,8 @@
 // the program at the server, runs the [RuntimeInitializeOnLoadMethod] methods, loads the start
 // scene and then steps frames and does the user's actions read from standard input (see Session).
 // It prints the program's log (--quiet: warnings and errors only) and stops on Application.Quit,
-// `quit` or the end of the input.
+// `quit` or the end of the input. A seed.json in the data folder adds its versions (and their
+// installers) to the server stand-in's (ServerStore.AddSeedVersions).
 using System;
 using System.IO;
 using System.Text;
@@ -48,6 +49,11 @@ namespace StandIn.Player
                 return 1;
             }
             string assets = Path.Combine(root, "003_EyeYogaV2", "src", "Assets");
+            string seed = Path.Combine(data, "seed.json");
+            if (File.Exists(seed))
+            {
+                server.Store.Write(s => s.AddSeedVersions(seed));
+            }
             {
                 Console.WriteLine("server stand-in: " + server.BaseUrl + "  data: " + Path.GetFullPath(data));
                 Host.LogWriter = (type, text) =>

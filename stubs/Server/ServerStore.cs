@@ -296,10 +296,13 @@ namespace StandIn.Server
             return random.Next(0, 1000000).ToString("D6");
         }
 
-        /// <summary>The newest version entry of a platform (the seed holds the client's own, 113).</summary>
+        /// <summary>
+        /// The newest version of a platform that has an installer: the update offered (the client
+        /// downloads every offer; the seed's 113, the client's own, has none).
+        /// </summary>
         public VersionEntry LatestVersion(string platform)
         {
-            return Versions.Where(v => v.Platform == platform).OrderByDescending(v => v.Version).FirstOrDefault();
+            return Versions.Where(v => v.Platform == platform && v.FileName != null).OrderByDescending(v => v.Version).FirstOrDefault();
         }
 
         /// <summary>Stores a version with its installer, served at files/NAME for SoftwareUpdate.</summary>
@@ -320,6 +323,25 @@ namespace StandIn.Server
             }
             Versions.Add(entry);
             return entry;
+        }
+
+        /// <summary>
+        /// Adds the versions of a data folder's seed.json (only its "versions" are read, so it grants
+        /// no days and activates nothing). An entry's fileName is an installer in that folder, served
+        /// at files/NAME with its upper-case MD5 unless the entry gives an "md5".
+        /// </summary>
+        public void AddSeedVersions(string seedPath)
+        {
+            JObject seed = ParseJson(File.ReadAllText(seedPath, Encoding.UTF8));
+            foreach (VersionEntry entry in seed["versions"]?.ToObject<List<VersionEntry>>() ?? new List<VersionEntry>())
+            {
+                if (entry.FileName != null)
+                {
+                    Files[entry.FileName] = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName));
+                    entry.Md5 = entry.Md5 == "" ? Md5Hex(Files[entry.FileName]).ToUpperInvariant() : entry.Md5;
+                }
+                Versions.Add(entry);
+            }
         }
 
         /// <summary>Lower-case MD5 hex of UTF-8 text: how the client hashes passwords.</summary>
