@@ -5,7 +5,8 @@
 // scene and then steps frames and does the user's actions read from standard input (see Session).
 // It prints the program's log (--quiet: warnings and errors only) and stops on Application.Quit,
 // `quit` or the end of the input. `--edition NAME` first sets an edition's flags (Edition);
-// `--scene NAME` loads a demo scene (DemoScenes) instead of the start scene.
+// `--scene NAME` loads a demo scene (DemoScenes) instead of the start scene. A seed.json in the
+// data folder adds its versions (and their installers) to the server stand-in's (ServerStore.AddSeedVersions).
 using System;
 using System.IO;
 using System.Text;
@@ -60,6 +61,11 @@ namespace StandIn.Player
                 return 1;
             }
             string assets = Path.Combine(root, "003_EyeYogaV2", "src", "Assets");
+            string seed = Path.Combine(data, "seed.json");
+            if (File.Exists(seed))
+            {
+                server.Store.Write(s => s.AddSeedVersions(seed));
+            }
             {
                 Console.WriteLine("server stand-in: " + server.BaseUrl + "  data: " + Path.GetFullPath(data));
                 Host.LogWriter = (type, text) =>

@@ -137,6 +137,7 @@ namespace Program.Tests
             Click("Tabs/Version");
             Assert.Null(Session.Find("personal/TrainingRecords"));
             Assert.Equal("113", TextAt("VersionLine"));
+            Assert.Empty(Host.Exceptions);                     // the licence text loaded
         }
 
         [Fact]
@@ -180,6 +181,17 @@ namespace Program.Tests
 
             Assert.Equal(4, SoftwareUpdate.dl_state);
             Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "downloads", "114.exe")));
+        }
+
+        [Fact]
+        public void A15_a_version_without_an_installer_is_not_offered()
+        {
+            Server.Store.Write(s => s.AddVersion(114, "新版本114", null));
+            LogIn();
+            Session.Settle(3f);
+
+            Assert.Equal(0, SoftwareUpdate.dl_state);
+            Assert.Empty(Host.Exceptions);
         }
 
         [Fact]

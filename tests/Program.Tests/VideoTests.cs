@@ -118,14 +118,28 @@ namespace Program.Tests
             Assert.Equal(move.offset, C02_GetParam(VideoScreen.C02_BR02_OFFSET));
             Assert.Equal(move.offsetBG, C02_GetParam(VideoScreen.C02_BR02_OFFSET_BG));
 
-            // Its exit stops the timer and restores the program's window; leaving the player ends it.
-            Assert.Equal("1", C02_Fire(VideoScreen.C02_CbExit, ""));
+            // Escape in its window ends it: the exit stops the timer, restores the program's window, closes the box.
+            Host.PressKey(KeyCode.Escape);
+            Assert.Equal(0, C02_IsStarted());
+            Assert.Empty(Boxes());
             Assert.False(FilePath.IsPLAY);
             Assert.Equal(VideoScreen.SW_SHOWMAXIMIZED, User32_LastShow());
+            Click("BtnVideoScreen");                               // again; leaving the player ends it
             BVController.UI.BackMainGame();
             Session.Settle();
             Assert.Equal(0, C02_IsStarted());
+            Assert.Empty(Boxes());
             Assert.False(VideoScreen.isStarted);
+        }
+
+        [Fact]
+        public void A_stimulation_game_after_the_acuity_check_reads_it_and_opens_with_no_error_box()
+        {
+            Checked("VisualStimulation", "visualchack", "左眼视力:0.05;右眼视力:0.06");
+            OpenGameList("视觉刺激");
+            Click("黄金矿工", 1f);                           // the stage's games read that check
+            Assert.Empty(Boxes());
+            Assert.Equal("sjcj_huangjinkuanggong", SceneManager.game_root.name);
         }
 
         [Fact]
