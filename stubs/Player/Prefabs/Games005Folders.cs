@@ -153,8 +153,8 @@ namespace StandIn.Player
         }
 
         // G111 sudoku: MainAction with its UIAction, the "Game" parent, one grid template a level
-        // (a cell: Button, Ceil, its number text and the selection mark), the number picker and the
-        // levels' data.
+        // (a cell: Button, Ceil, its number text and the selection mark), the number picker (its
+        // buttons a ChooseNum each) and the levels' data.
         internal static void Folders005ShuDu(GameObject root)
         {
             int[] sizes = { 4, 4, 6, 6, 9, 9, 9, 9 };
@@ -186,7 +186,7 @@ namespace StandIn.Player
             action.chooseImg = Hide(Node(root, "Canvas/ChooseImg"));
             for (int n = 1; n <= 9; n++)
             {
-                Button(action.chooseImg, "Num" + n);
+                Button(action.chooseImg, "Num" + n).gameObject.AddComponent<ShuDu.ChooseNum>().num = n;
             }
             action.nextImg = Hide(Node(root, "Canvas/NextImg"));
             action.winOverImg = Hide(Node(root, "Canvas/WinOverImg"));
