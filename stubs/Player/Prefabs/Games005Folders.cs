@@ -35,7 +35,7 @@ namespace StandIn.Player
             }
             Host.RegisterPrefab(ScenePath + "kuaisupipei.prefab", Folders005KuaiSu);
             Host.RegisterPrefab(ScenePath + "shubiaosaiche.prefab", Folders005SaiChe);
-            Host.RegisterPrefab(ScenePath + "puzzle1010.prefab", Folders005Puzzle);
+            Folders005Prefab("puzzle1010", Folders005Puzzle, root => Object.DestroyImmediate(root.GetComponent<Puzzle1010.GameController1010>().curItem.gameObject));
             Host.RegisterPrefab(ScenePath + "113YiBiHuaXian.prefab", Folders005YiBi);
             Host.RegisterPrefab(ScenePath + "119TianSeYouXiPrefab.prefab", Folders005TianSe);
             Host.RegisterPrefab(ScenePath + "caisexiantiao.prefab", Folders005CaiSe);
@@ -493,7 +493,8 @@ namespace StandIn.Player
         }
 
         // G108 1010!: GameController1010 and UIGameManager1010 (a UIAction), the 10x10 board (a cell:
-        // its highlight first), the board's corner, the three tray pieces and the brick template.
+        // its highlight first), the board's corner, the three tray pieces and the brick template; no
+        // piece dragged at first (curItem unset).
         internal static void Folders005Puzzle(GameObject root)
         {
             Puzzle1010.UIGameManager1010 ui = root.AddComponent<Puzzle1010.UIGameManager1010>();
@@ -503,6 +504,8 @@ namespace StandIn.Player
             game.ChessBoardTrans = Node(root, "Canvas/Board").transform;
             for (int i = 0; i < 100; i++)
             {
+                // Cell x + 10y, one cell (82) right of and below the corner for each step, as the drag maps it.
+                At(Node(game.ChessBoardTrans.gameObject, "Cell" + i), -410 + (i % 10 + 1) * 82, 410 - (i / 10 + 1) * 82, 82, 82);
                 Hide(Node(game.ChessBoardTrans.gameObject, "Cell" + i + "/Highlight", typeof(Image)));
             }
             game.StartPos = At(Node(root, "Canvas/StartPos"), -410, 410, 1, 1).transform;
