@@ -398,6 +398,9 @@ namespace Program.Tests
             RedGreenFlickerGameManager game = main.GetComponent<RedGreenFlickerGameManager>();
             Text level = Get<Text>(game, "levelText");
             Action<bool> answer = right => Answer(main, Get<float>(game, "direction"), right);
+            // The colour dropdown's second mode starts the circle red.
+            Assert.True(Host.Choose(main.transform.Find("Canvas/Dropdown").gameObject, 1));
+            Assert.Equal(Color.red, Get<Image>(game, "circularImage").color);
             // Three right in a row make the landmark fainter; wrong answers between right ones don't
             // add up, three wrong in a row make it brighter.
             for (int i = 0; i < 3; i++) answer(true);
@@ -447,10 +450,12 @@ namespace Program.Tests
             Text level = Get<Text>(game, "levelText");
             Func<string> picture = () => Get<JALLERO.Stero.SteroUI>(game, "streoImage").GetComponent<Image>().sprite.name;
             Action<bool> answer = right => Answer(main, Get<float>(game, "direction"), right);
-            // Level 10: the arrows sit 190 apart, the one to name 10 less.
+            // Train type 外展 (the dropdown's second option): the offsets turn negative. Level 10: the
+            // arrows sit 190 apart, the one to name 10 more.
+            Assert.True(Host.Choose(main.transform.Find("Canvas/Dropdown").gameObject, 1));
             float[] offsets = Get<JALLERO.Stero.SteroUI[]>(game, "steroArrows").Select(a => a.offset).ToArray();
-            Assert.Equal(new[] { 180f, 190f, 190f, 190f }, offsets.OrderBy(o => o));
-            Assert.Equal(180f, offsets[(int)Get<float>(game, "direction")]);
+            Assert.Equal(new[] { -200f, -190f, -190f, -190f }, offsets.OrderBy(o => o));
+            Assert.Equal(-200f, offsets[(int)Get<float>(game, "direction")]);
             // Right: after 10 s two levels up and the next picture.
             answer(true);
             Host.Run(10.1f);

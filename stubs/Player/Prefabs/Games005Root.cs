@@ -467,6 +467,18 @@ namespace StandIn.Player
             return manager;
         }
 
+        /// <summary>The mode dropdown of a training game (its label shows the mode): one option a mode its handler reads.</summary>
+        private static Dropdown Root2Dropdown(GameObject root, params string[] options)
+        {
+            Dropdown dropdown = Add<Dropdown>(root, "Canvas/Dropdown");
+            dropdown.captionText = Text(dropdown.gameObject, "Label");
+            foreach (string option in options)
+            {
+                dropdown.options.Add(new Dropdown.OptionData { text = option });
+            }
+            return dropdown;
+        }
+
         /// <summary>The four answer buttons (up, left, down, right) of a training game.</summary>
         private static void Root2Arrows(MonoBehaviour manager, GameObject root)
         {
@@ -486,12 +498,12 @@ namespace StandIn.Player
             Root2Set(game, "sprites", Root2Many(3, i => Root2Sprite("prism" + i)));
         }
 
-        // G87 red-green flicker: the colour dropdown, the landmark over the flickering circle and
-        // the four answer buttons.
+        // G87 red-green flicker: the colour dropdown (the circle green or red first), the landmark
+        // over the flickering circle and the four answer buttons.
         private static void Root2RedGreenFlicker(GameObject root)
         {
             MonoBehaviour game = Root2Training(root, typeof(RedGreenFlickerGameManager));
-            Root2Set(game, "dropdown", Add<Dropdown>(root, "Canvas/Dropdown"));
+            Root2Set(game, "dropdown", Root2Dropdown(root, "绿色", "红色"));
             Root2Set(game, "circularImage", Add<Image>(root, "Canvas/Circle"));
             Root2Set(game, "landMarkImage", Add<Image>(root, "Canvas/Circle/LandMark"));
             Root2Arrows(game, root);
@@ -515,11 +527,12 @@ namespace StandIn.Player
         }
 
         // G89 static fusion: the picture, the arrow background and four arrows, each drawn with a
-        // stereo offset; the train-type dropdown and the four answer buttons.
+        // stereo offset; the train-type dropdown (the offset's sign and top level) and the four
+        // answer buttons.
         private static void Root2StaticFusion(GameObject root)
         {
             MonoBehaviour game = Root2Training(root, typeof(StaticFusionImageGameManager));
-            Root2Set(game, "dropdown", Add<Dropdown>(root, "Canvas/Dropdown"));
+            Root2Set(game, "dropdown", Root2Dropdown(root, "内收24", "外展24", "内收24", "外展34"));
             Root2Set(game, "streoImage", Node(root, "Canvas/Image", typeof(Image), typeof(JALLERO.Stero.SteroUI)).GetComponent<JALLERO.Stero.SteroUI>());
             Root2Set(game, "streoArrowBG", Node(root, "Canvas/ArrowBG", typeof(Image), typeof(JALLERO.Stero.SteroUI)).GetComponent<JALLERO.Stero.SteroUI>());
             Root2Set(game, "steroArrows", Root2Many(4, i => Node(root, "Canvas/ArrowBG/Arrow" + i, typeof(Image), typeof(JALLERO.Stero.SteroUI)).GetComponent<JALLERO.Stero.SteroUI>()));
