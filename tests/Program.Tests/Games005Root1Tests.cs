@@ -391,9 +391,10 @@ namespace Program.Tests
             Assert.Equal(1, Score);
             Assert.Equal("1", Overlay);
             Assert.Equal(4, main.transform.Find("Clouds").childCount);
-            // 180 s end the game.
+            // 180 s end the game: the overlay's panel, not the game's own result panel.
             Host.Run(181, 0.25f);
             Assert.True(GameOver);
+            Assert.False(Find(main, "Canvas/ResultPanel").activeInHierarchy);
             Assert.Equal(1, PlayerPrefs.GetInt("NumberCloud_TopScore"));
         }
 
@@ -555,10 +556,12 @@ namespace Program.Tests
         {
             GameObject main = Play("fluentandwitty", 3);
             Transform letters = main.transform.Find("Canvas/Letters");
-            Func<string, GameObject> tile = c => letters.Cast<Transform>().First(t => t.gameObject.activeSelf && t.GetComponent<Button>() != null
-                && t.name != "Letter" && t.GetComponentInChildren<Text>().text == c).gameObject;
+            Func<string, GameObject> tile = c => letters.Cast<Transform>().First(t => t.gameObject.activeInHierarchy && t.GetComponentInChildren<Text>().text == c).gameObject;
             Host.Run(1.1f);
             Assert.Equal("59", TimeSlot);
+            // Twelve letters to pick from, three slots for the word.
+            Assert.Equal(12, letters.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy));
+            Assert.Equal(3, main.transform.Find("Canvas/Answers").Cast<Transform>().Count(t => t.gameObject.activeInHierarchy));
             // A letter out of order costs 3 s; the word in order wins the seconds left.
             Host.Click(tile("T"));
             Assert.Equal("56", TimeSlot);

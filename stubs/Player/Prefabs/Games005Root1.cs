@@ -324,7 +324,7 @@ namespace StandIn.Player
             NumberCloudGameManager game = root.AddComponent<NumberCloudGameManager>();
             Root1Set(game, "_uiAction", Root1Action(root));
             Root1Set(game, "_audioClips", new[] { new AudioClip(), new AudioClip() });
-            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Result(game, root);
             Root1Set(game, "bgItemClone", Hide(Node(root, "Bgs/Bg", typeof(SpriteRenderer))));
             GameObject line = Hide(Node(root, "Clouds/Line", typeof(NumberCloudLine)));
             Sprite[] digits = Root1Sprites("", 10);
@@ -342,6 +342,13 @@ namespace StandIn.Player
             Root1Set(avatar.GetComponent<NumberCloudAvatarController>(), "_audioClips", new[] { new AudioClip(), new AudioClip() });
             Root1Set(avatar.GetComponent<NumberCloudAvatarController>(), "explainPanel", Hide(Node(root, "Canvas/Explain")));
             Root1Set(game, "avatar", avatar.GetComponent<NumberCloudAvatarController>());
+        }
+
+        /// <summary>The game's own result panel, hidden (the overlay shows the result), and its button labelled by its first child.</summary>
+        private static void Root1Result(MonoBehaviour game, GameObject root)
+        {
+            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Set(game, "resultPanel", Hide(Node(root, "Canvas/ResultPanel")));
         }
 
         /// <summary>A button whose label is its first child.</summary>
@@ -380,7 +387,7 @@ namespace StandIn.Player
                 At(buttons[i].gameObject, (i - 1.5f) * 200, -450);
             }
             Root1Set(game, "selectButtons", buttons);
-            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Result(game, root);
         }
 
         // G54 make ten: the number cell template (its number and selection frame), the grid, two levels.
@@ -401,7 +408,7 @@ namespace StandIn.Player
                 new NumberPairingLevelData { Time = 60, RawCount = 3, ConstraintCount = 4, PairNum = 3 }
             };
             Root1Set(game, "levelConfig", config);
-            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Result(game, root);
         }
 
         // G55 memory training: the cell template (picture, two side layers, result mark), the grid,
@@ -467,7 +474,7 @@ namespace StandIn.Player
             Root1Set(game, "idiomsTxt", AssetBundle.LoadFromFile("res").LoadAsset<TextAsset>("Assets/Res/EliminatingIdioms/idioms.txt"));
             Root1Set(game, "itemSprites", Root1Sprites("tile", 2));
             Root1Set(game, "selectClips", new[] { new AudioClip(), new AudioClip() });
-            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Result(game, root);
         }
 
         // G58 spelling: the answer slot and letter tile templates, two levels (cat, dog).
@@ -476,10 +483,10 @@ namespace StandIn.Player
             FluentAndWittyGameManager game = root.AddComponent<FluentAndWittyGameManager>();
             Root1Set(game, "_uiAction", Root1Action(root));
             game.canvas = Add<Canvas>(root, "Canvas");
-            GameObject slot = Node(root, "Canvas/Answers/Slot", typeof(Image));
+            GameObject slot = Hide(Node(root, "Canvas/Answers/Slot", typeof(Image)));
             Text(slot, "Text");
             Root1Set(game, "answerItem", slot);
-            GameObject letter = Node(root, "Canvas/Letters/Letter", typeof(Image), typeof(Button));
+            GameObject letter = Hide(Node(root, "Canvas/Letters/Letter", typeof(Image), typeof(Button)));
             Node(root, "Canvas/Letters", typeof(GridLayoutGroup), typeof(AudioSource));
             Text(letter, "Text");
             Root1Set(game, "letterItem", letter);
@@ -490,7 +497,7 @@ namespace StandIn.Player
                 new FluentAndWittyLevelInfoDatas { time = 60, word = "dog", icon = (Sprite)Host.Placeholder(typeof(Sprite), "dog"), scale = 1, clip = new AudioClip() }
             };
             Root1Set(game, "levelConfig", config);
-            Root1Set(game, "resultBtn", Root1TextButton(root, "Canvas/ResultPanel/ResultBtn"));
+            Root1Result(game, root);
             Root1Set(game, "resultClips", new[] { new AudioClip(), new AudioClip() });
         }
 
