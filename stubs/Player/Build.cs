@@ -2,7 +2,8 @@
 // and prefabs are not shipped, so the start builds the objects they hold: a hierarchy of named
 // objects with their components (Node), and the inspector's persistent listeners of the UI events
 // (Listener: a button's onClick, a toggle's or dropdown's onValueChanged, an input field's
-// onEndEdit calling a method of a component, with a fixed argument if the method takes one).
+// onEndEdit, a DOTween animation's onStepComplete calling a method of a component, with a fixed
+// argument if the method takes one).
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -147,6 +148,12 @@ namespace StandIn.Player
             if (field != null)
             {
                 field.onEndEdit.AddListener(v => Call());
+                return;
+            }
+            DG.Tweening.DOTweenAnimation tween = GetComponent<DG.Tweening.DOTweenAnimation>();
+            if (tween != null)
+            {
+                tween.onStepComplete.AddListener(Call);
             }
         }
 

@@ -66,6 +66,15 @@ namespace StandIn.Player
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
         }
 
+        /// <summary>The overlay the game writes to: a UIAction on the root showing the texts it sets (score, time, level).</summary>
+        private static void Folders005Overlay(GameObject root, bool score, bool time, bool level)
+        {
+            UIAction ui = root.AddComponent<UIAction>();
+            ui.EnableScoreText = score;
+            ui.EnableTimeText = time;
+            ui.EnableGuanKaText = level;
+        }
+
         /// <summary>A text asset of the part's data (Assets/Res/...).</summary>
         private static TextAsset Folders005Text(string path)
         {
@@ -255,11 +264,19 @@ namespace StandIn.Player
         // and the bat under the canvas; level 1 at start.
         internal static void Folders005PingPang(GameObject root)
         {
+            Folders005Overlay(root, true, false, true);
             Dorbenix.DanRenPingPangQiu.LevelManager manager = root.AddComponent<Dorbenix.DanRenPingPangQiu.LevelManager>();
             manager.Level = 1;
             manager.canvas = Add<Canvas>(root, "Canvas");
             Dorbenix.DanRenPingPangQiu.PingPong ball = Add<Dorbenix.DanRenPingPangQiu.PingPong>(root, "Canvas/PingPong");
-            ball.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            // The ball flies to the bat and back (its scale, looping): at the bat, small, each step
+            // ends and calls OnPingpongHit.
+            DG.Tweening.DOTweenAnimation flight = ball.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            flight.endValueV3 = Vector3.one * 0.5f;
+            flight.duration = 1;
+            flight.loops = -1;
+            flight.loopType = DG.Tweening.LoopType.Yoyo;
+            On(ball.gameObject, ball, "OnPingpongHit");
             Dorbenix.DanRenPingPangQiu.PingPongController bat = Add<Dorbenix.DanRenPingPangQiu.PingPongController>(root, "Canvas/QiuPai");
             ball.PingPongCtrl = bat;
             bat.PingPongBall = ball;
