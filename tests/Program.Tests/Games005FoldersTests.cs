@@ -9,18 +9,13 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The games in the folders of 005 (G92–G116): each started from its prefab as SceneManager loads it.</summary>
-    public class Games005FoldersTests : HostTest
+    /// <summary>The games in the folders of 005 (G92–G116): each loaded by SceneManager from the scene list and its prefab.</summary>
+    public class Games005FoldersTests : GameTest
     {
-        /// <summary>The host's part: the start scene's resident objects, then the game's prefab under its root, named "main".</summary>
-        internal static GameObject Play(string prefab)
+        /// <summary>The host's part: the game loaded by its name from the scene list, as the game list loads it (a visual-fineness game).</summary>
+        internal static GameObject Play(string scene, int seed = 6)
         {
-            StartHost();
-            GameObject root = new GameObject(prefab);
-            GameObject main = Object.Instantiate(BundleUnit.LoadBundle<GameObject>(Prefabs.ScenePath + prefab + ".prefab"), root.transform);
-            main.name = "main";
-            Host.Step(0.02f);
-            return main;
+            return LoadGame(scene, 3, new TreatManager.AdjuectData(), 3600, seed);
         }
 
         /// <summary>The start scene's resident objects (BVController, the overlay, the stereo rig), as a game finds them.</summary>
@@ -35,26 +30,38 @@ namespace Program.Tests
             Host.Step(0.02f);
         }
 
-        internal static int Score
+        internal static new int Score
         {
             get { return TreatManager.LastGameScore; }
+        }
+
+        /// <summary>The value of a slot of the host's overlay, which is on screen.</summary>
+        private static string Slot(GameObject slot)
+        {
+            Assert.True(slot.activeInHierarchy);
+            return slot.transform.GetChild(1).GetComponent<Text>().text;
         }
 
         /// <summary>The score the host's overlay shows.</summary>
         internal static string Shown
         {
-            get { return BVController.UI.ScoreText.transform.GetChild(1).GetComponent<Text>().text; }
+            get { return Slot(BVController.UI.ScoreText); }
         }
 
         /// <summary>The level the host's overlay shows.</summary>
         internal static string ShownLevel
         {
-            get { return BVController.UI.GuanKaText.transform.GetChild(1).GetComponent<Text>().text; }
+            get { return Slot(BVController.UI.GuanKaText); }
+        }
+
+        internal static string ShownTime
+        {
+            get { return Slot(BVController.UI.TimeText); }
         }
 
         internal static bool GameOver
         {
-            get { return BVController.UI.GameOverPanel.activeSelf; }
+            get { return BVController.UI.GameOverPanel.activeInHierarchy; }
         }
 
         /// <summary>The host's level-complete panel (its button runs the game's callback).</summary>
@@ -65,16 +72,13 @@ namespace Program.Tests
 
         internal static void NextOnPanel()
         {
-            Assert.True(LevelPanel.activeSelf);
-            // Games that never show the overlay (InitUI) leave it hidden: the button is pressed as a click would.
-            LevelPanel.transform.Find("Bg/Button").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Host.Click(LevelPanel.transform.Find("Bg/Button").gameObject));
         }
 
         [Fact]
         public void DaQiuChiXiaoQiu()
         {
-            Random.InitState(1);
-            GameObject main = Play("117DaQiuChiXiaoQiuPrefab");
+            GameObject main = Play("daqiuchixiaoqiu", 1);
             Host.Run(1f);
             DaQiuChiXiaoQIu.Enemy[] balls = main.transform.parent.GetComponentsInChildren<DaQiuChiXiaoQIu.Enemy>();
             Assert.True(balls.Length >= 3);
@@ -94,8 +98,7 @@ namespace Program.Tests
         [Fact]
         public void DaYuChiXiaoYu()
         {
-            Random.InitState(2);
-            GameObject main = Play("118DaYuChiXiaoYuPrefab");
+            GameObject main = Play("dayuchixiaoyu", 2);
             Host.Run(3.2f);
             DaYuChiXiaoYu.Enemy[] fish = main.transform.parent.GetComponentsInChildren<DaYuChiXiaoYu.Enemy>();
             Assert.True(fish.Length >= 3);
@@ -118,8 +121,7 @@ namespace Program.Tests
         [Fact]
         public void FootBall()
         {
-            Random.InitState(3);
-            GameObject main = Play("football");
+            GameObject main = Play("football", 3);
             FootBall.MainAction action = main.GetComponent<FootBall.MainAction>();
             // The ball starts at the ball speed.
             Assert.Equal(action.ballSpeed, action.ball.GetComponent<Rigidbody>().velocity.magnitude, 3);
@@ -131,6 +133,7 @@ namespace Program.Tests
             action.ball.gameObject.SendMessage("OnCollisionEnter", Host.MakeCollision(rivalSide));
             Assert.Equal(0, Score);
             Assert.Equal("0", Shown);
+            Assert.Equal("59", ShownTime);
             Host.Run(61f);
             Assert.True(GameOver);
         }
@@ -138,8 +141,7 @@ namespace Program.Tests
         [Fact]
         public void FengKuangXuanZhuan()
         {
-            Random.InitState(4);
-            GameObject main = Play("115FengKuangXuanZhuanPrefab");
+            GameObject main = Play("fengkuangxuanzhuan", 4);
             FengKuangXuanZhuan.GameController controller = main.GetComponent<FengKuangXuanZhuan.GameController>();
             Transform wheel = main.transform.Find("Wheel");
             // A click on a segment turns the wheel to its angle.
@@ -155,6 +157,7 @@ namespace Program.Tests
                 Transform segment = hits == 0 ? wheel.Find(color) : wheel.Cast<Transform>().First(t => t.name != color);
                 ball.gameObject.SendMessage("OnTriggerEnter2D", segment.GetComponent<Collider2D>());
                 Assert.Equal(hits == 0 ? 2 : System.Math.Max(0, 2 - hits), Score);
+                Assert.Equal(Score.ToString(), Shown);
                 hits++;
             }
             // Below zero the game ends.
@@ -162,43 +165,31 @@ namespace Program.Tests
             Assert.Equal(4, hits);
         }
 
-        /// <summary>
-        /// What a number on the choose panel does (the panel's buttons are not in the code): fills the
-        /// chosen cell, closes the panel, and wins the level when every cell is right.
-        /// </summary>
-        internal static void Enter(ShuDu.MainAction action, int number)
+        /// <summary>A cell clicked, then a number on the choose panel that it opens.</summary>
+        internal static void Enter(ShuDu.MainAction action, ShuDu.Ceil cell, int number)
         {
-            action.currentCeil.SetNum(number);
-            action.currentCeil = null;
-            action.ClickUpCeil();
-            action.chooseImg.SetActive(false);
-            if (action.IsScuuess())
-            {
-                action.WinLevel();
-            }
+            Assert.True(Host.Click(cell.gameObject));
+            Assert.True(Host.Click(action.chooseImg.transform.Find("Num" + number).gameObject));
         }
 
         [Fact]
         public void ShuDu()
         {
-            Random.InitState(5);
-            GameObject main = Play("shudu");
+            GameObject main = Play("shudu", 5);
             Host.Run(0.1f);
             ShuDu.MainAction action = main.GetComponent<ShuDu.MainAction>();
             ShuDu.Ceil[] cells = action.currentLevelObj.GetComponentsInChildren<ShuDu.Ceil>();
             ShuDu.Ceil[] hidden = cells.Where(c => c.numText.text == "").ToArray();
             Assert.Equal(16, cells.Length);
             Assert.Equal(4, hidden.Length);
-            // A wrong number fills the cell but wins nothing.
-            Host.Click(hidden[0].gameObject);
-            Assert.True(action.chooseImg.activeSelf);
-            Enter(action, hidden[0].num % 4 + 1);
-            Assert.False(hidden[0].isCorrect);
-            Assert.False(LevelPanel.activeSelf);
+            // A wrong number fills the cell and closes the panel but wins nothing.
+            Enter(action, hidden[0], hidden[0].num % 4 + 1);
+            Assert.Equal((hidden[0].num % 4 + 1).ToString(), hidden[0].numText.text);
+            Assert.False(action.chooseImg.activeInHierarchy);
+            Assert.False(LevelPanel.activeInHierarchy);
             foreach (ShuDu.Ceil cell in hidden)
             {
-                Host.Click(cell.gameObject);
-                Enter(action, cell.num);
+                Enter(action, cell, cell.num);
             }
             // All right: ten points and the next level (a new grid of level 2).
             Assert.Equal(10, Score);
@@ -214,8 +205,7 @@ namespace Program.Tests
         [Fact]
         public void BuHuDie()
         {
-            Random.InitState(6);
-            GameObject main = Play("buhudie");
+            GameObject main = Play("buhudie", 6);
             Dorbenix.BuHuDie.LevelManager manager = main.GetComponent<Dorbenix.BuHuDie.LevelManager>();
             // Level 1: one butterfly to catch; a catch scores and passes it.
             Dorbenix.BuHuDie.HdTarget[] flying = manager.Content.GetComponentsInChildren<Dorbenix.BuHuDie.HdTarget>();
@@ -234,8 +224,7 @@ namespace Program.Tests
         [Fact]
         public void BuYu()
         {
-            Random.InitState(7);
-            GameObject main = Play("buyu");
+            GameObject main = Play("buyu", 7);
             Dorbenix.BuYu.LevelManager manager = main.GetComponent<Dorbenix.BuYu.LevelManager>();
             System.Func<Dorbenix.BuYu.YuTarget> jumping = () =>
             {
@@ -276,20 +265,17 @@ namespace Program.Tests
             Dorbenix.DanRenPingPangQiu.PingPong ball = main.GetComponentInChildren<Dorbenix.DanRenPingPangQiu.PingPong>();
             RectTransform b = ball.GetComponent<RectTransform>();
             RectTransform bat = main.GetComponentInChildren<Dorbenix.DanRenPingPangQiu.PingPongController>().GetComponent<RectTransform>();
-            // The ball comes down near the bat: a hit; the second hit passes level 1.
-            ball.transform.localScale = Vector3.one * 0.5f;
-            for (int i = 1; i <= 2; i++)
-            {
-                b.anchoredPosition = bat.anchoredPosition + new Vector2(50, 0);
-                ball.OnPingpongHit();
-                Assert.Equal(i, Score);
-            }
+            // The ball flies to the bat and back every two seconds; it comes down on the bat: a hit;
+            // the second hit passes level 1.
+            b.anchoredPosition = bat.anchoredPosition;
+            Host.Run(1.1f);
+            Assert.Equal(1, Score);
+            Host.Run(2f);
             Assert.Equal("2", Shown);
             Assert.Equal("2", ShownLevel);
             // Far from the bat: the ball falls away and the game ends.
             b.anchoredPosition = bat.anchoredPosition + new Vector2(500, 0);
-            ball.OnPingpongHit();
-            Host.Run(1f);
+            Host.Run(2.5f);
             Assert.True(GameOver);
             Assert.Equal(2, Score);
         }
@@ -311,8 +297,7 @@ namespace Program.Tests
         [Fact]
         public void DuiTuLianXian()
         {
-            Random.InitState(8);
-            GameObject main = Play("duitulianxian");
+            GameObject main = Play("duitulianxian", 8);
             Host.Run(0.2f);
             Dorbenix.DuiTuLianXian.PointerGroup left = main.transform.Find("Canvas/left").GetComponent<Dorbenix.DuiTuLianXian.PointerGroup>();
             Dorbenix.DuiTuLianXian.PointerGroup right = main.transform.Find("Canvas/right").GetComponent<Dorbenix.DuiTuLianXian.PointerGroup>();
@@ -349,7 +334,7 @@ namespace Program.Tests
             GameObject main = Play("tuxingfenjie");
             Transform first = main.transform.Find("Canvas/Target0");
             GameObject check = main.transform.Find("Canvas/CheckBtn").gameObject;
-            Assert.True(first.gameObject.activeSelf);
+            Assert.True(first.gameObject.activeInHierarchy);
             // A part that is not in the figure: try again.
             Host.Click(first.Find("Part2").gameObject);
             Host.Click(check);
@@ -361,8 +346,8 @@ namespace Program.Tests
             Host.Click(check);
             Assert.Equal(1, Score);
             NextOnPanel();
-            Assert.False(first.gameObject.activeSelf);
-            Assert.True(main.transform.Find("Canvas/Target1").gameObject.activeSelf);
+            Assert.False(first.gameObject.activeInHierarchy);
+            Assert.True(main.transform.Find("Canvas/Target1").gameObject.activeInHierarchy);
             Assert.Equal("1", ShownLevel);
             Host.Run(121f);
             Assert.True(GameOver);
@@ -382,8 +367,7 @@ namespace Program.Tests
         [Fact]
         public void ZhaoZiMu()
         {
-            Random.InitState(9);
-            GameObject main = Play("zhaozimu");
+            GameObject main = Play("zhaozimu", 9);
             Host.Run(4f);
             Dorbenix.ZhaoZiMu.ImageItem[] tiles = main.GetComponentsInChildren<Dorbenix.ZhaoZiMu.ImageItem>();
             Dorbenix.ZhaoZiMu.ImageSlot[] slots = main.GetComponentsInChildren<Dorbenix.ZhaoZiMu.ImageSlot>();
@@ -433,16 +417,15 @@ namespace Program.Tests
         [Fact]
         public void ZhaoBuTong()
         {
-            Random.InitState(10);
-            GameObject main = Play("zhaobutong");
+            GameObject main = Play("zhaobutong", 10);
             ZhaoBuTong.UIManager ui = main.GetComponent<ZhaoBuTong.UIManager>();
             System.Func<bool, Button> pick = target => ui.btns.First(b => b != null && (b.transform.GetChild(0).GetComponent<Text>().text == ui.correct) == target);
             // A decoy: the popup says so, no points.
             Host.Click(pick(false));
-            Assert.True(ui.popup.activeSelf);
+            Assert.True(ui.popup.activeInHierarchy);
             Assert.Equal(0, Score);
             Host.Click(ui.confirm);
-            Assert.False(ui.popup.activeSelf);
+            Assert.False(ui.popup.activeInHierarchy);
             // The target: ten points a level and the next pair; the level goes on counting after the 23 pairs.
             for (int level = 1; level <= 23; level++)
             {
@@ -467,7 +450,7 @@ namespace Program.Tests
         [Fact]
         public void ZhaoCha()
         {
-            GameObject main = Play("116ZhaoCha");
+            GameObject main = Play("zhaocha");
             Host.Run(0.2f);
             ZhaoCha.MainAction action = main.GetComponent<ZhaoCha.MainAction>();
             // Level 1 is open: its tile loads the level and starts the clock.
@@ -486,7 +469,7 @@ namespace Program.Tests
             // Five: the level is done, level 2 opens.
             Assert.Equal(2, PlayerPrefs.GetInt("116zhaochastr"));
             Host.Run(2.1f);
-            Assert.True(action.nextUI.activeSelf);
+            Assert.True(action.nextUI.activeInHierarchy);
             Host.Click(main.transform.Find("CanvasUI/Levels/Level2").gameObject);
             Host.Run(63f);
             Assert.True(GameOver);
@@ -496,14 +479,13 @@ namespace Program.Tests
         [Fact]
         public void KuaiSuPiPei()
         {
-            Random.InitState(11);
-            GameObject main = Play("kuaisupipei");
+            GameObject main = Play("kuaisupipei", 11);
             KuaiSuPiPei.UIManager ui = main.GetComponent<KuaiSuPiPei.UIManager>();
             Transform candidates = main.transform.Find("Canvas/Candidates");
             // The picture is shown five seconds, then eight candidates hold it.
-            Assert.True(ui.currentImgs[0].gameObject.activeSelf);
+            Assert.True(ui.currentImgs[0].gameObject.activeInHierarchy);
             Host.Run(5.2f);
-            Assert.False(ui.currentImgs[0].gameObject.activeSelf);
+            Assert.False(ui.currentImgs[0].gameObject.activeInHierarchy);
             Assert.Equal(8, candidates.childCount);
             Host.Click(candidates.Cast<Transform>().First(c => c.name == ui.m_correct[0].name).gameObject);
             Assert.Equal(2, Score);
@@ -544,8 +526,7 @@ namespace Program.Tests
         [Fact]
         public void Puzzle1010()
         {
-            Random.InitState(12);
-            GameObject main = Play("puzzle1010");
+            GameObject main = Play("puzzle1010", 12);
             Host.Run(0.3f);
             Puzzle1010.GameController1010 game = main.GetComponent<Puzzle1010.GameController1010>();
             int[,] chess = (int[,])typeof(Puzzle1010.GameController1010).GetField("chess", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game);
@@ -601,17 +582,17 @@ namespace Program.Tests
             YiBiLianXian.GameAction.time = 240;
             YiBiLianXian.GameAction.Score = 0;
             YiBiLianXian.UIControllerForGame.level = 0;
-            GameObject main = Play("113YiBiHuaXian");
+            GameObject main = Play("yibilianxian");
             YiBiLianXian.GameAction action = main.GetComponent<YiBiLianXian.GameAction>();
-            Assert.True(main.transform.Find("YiBiHuaXian_Game/Levels/Puzzle0").gameObject.activeSelf);
+            Assert.True(main.transform.Find("YiBiHuaXian_Game/Levels/Puzzle0").gameObject.activeInHierarchy);
             // A solved board: the host's panel; its button gives ten points and a new board with the next puzzle.
             action.ShowNext();
             NextOnPanel();
             Host.Step(0.02f);
-            Assert.Equal(10, Score);
+            Assert.Equal("10", Shown);
             Transform board = main.transform.Find("YiBiHuaXian_Game");
-            Assert.True(board.Find("Levels/Puzzle1").gameObject.activeSelf);
-            Assert.False(board.Find("Levels/Puzzle0").gameObject.activeSelf);
+            Assert.True(board.Find("Levels/Puzzle1").gameObject.activeInHierarchy);
+            Assert.False(board.Find("Levels/Puzzle0").gameObject.activeInHierarchy);
             // The clock drops each second's remainder, so 240 ticks take a little longer.
             Host.Run(250f);
             Assert.True(GameOver);
@@ -620,7 +601,7 @@ namespace Program.Tests
         [Fact]
         public void TianSeYouXi()
         {
-            GameObject main = Play("119TianSeYouXiPrefab");
+            GameObject main = Play("tianseyouxi");
             Transform levels = main.transform.Find("UICanvas/LevelImg");
             GameObject finish = main.transform.Find("UICanvas/FinishBtn").gameObject;
             // Level 1 is open, level 2 locked.
@@ -628,10 +609,10 @@ namespace Program.Tests
             Assert.False(levels.Find("1").GetComponent<Button>().enabled);
             Host.Click(levels.Find("0").gameObject);
             Transform shape = main.transform.Find("Shapes/Shape0");
-            Assert.True(shape.gameObject.activeSelf);
+            Assert.True(shape.gameObject.activeInHierarchy);
             // A white part left: not finished, no points.
             Host.Click(finish);
-            Assert.True(main.transform.Find("UICanvas/NoNext").gameObject.activeSelf);
+            Assert.True(main.transform.Find("UICanvas/NoNext").gameObject.activeInHierarchy);
             Assert.Equal(0, Score);
             // All parts coloured: ten points; then level 2 opens and the list comes back.
             foreach (SpriteRenderer part in shape.GetComponentsInChildren<SpriteRenderer>())
@@ -639,10 +620,10 @@ namespace Program.Tests
                 part.color = Color.red;
             }
             Host.Click(finish);
-            Assert.Equal(10, Score);
+            Assert.Equal("10", Shown);
             Host.Run(3.1f);
             Assert.Equal(2, PlayerPrefs.GetInt("tianseyouxilevel"));
-            Assert.True(levels.gameObject.activeSelf);
+            Assert.True(levels.gameObject.activeInHierarchy);
             Assert.True(levels.Find("1").GetComponent<Button>().enabled);
             Host.Click(levels.Find("1").gameObject);
             Host.Run(61f);
@@ -660,6 +641,8 @@ namespace Program.Tests
             CaiSeXianTiao.Timer timer = main.GetComponentInChildren<CaiSeXianTiao.Timer>();
             Assert.NotNull(timer);
             Assert.Null(main.GetComponentInChildren<CaiSeXianTiao.EnterLevelScene>());
+            Host.Run(1f);
+            Assert.Equal("179", ShownTime);
             // The clock drops each second's remainder, so 180 ticks take a little longer.
             Host.Run(190f);
             Assert.True(GameOver);
@@ -750,13 +733,11 @@ namespace Program.Tests
             Session.Settle();
             ShuDu.Ceil[] hidden = sudoku.currentLevelObj.GetComponentsInChildren<ShuDu.Ceil>().Where(c => c.numText.text == "").ToArray();
             // A wrong number, then the right ones: ten points.
-            Host.Click(hidden[0].gameObject);
-            Games005FoldersTests.Enter(sudoku, hidden[0].num % 4 + 1);
+            Games005FoldersTests.Enter(sudoku, hidden[0], hidden[0].num % 4 + 1);
             Assert.Equal(0, Games005FoldersTests.Score);
             foreach (ShuDu.Ceil cell in hidden)
             {
-                Host.Click(cell.gameObject);
-                Games005FoldersTests.Enter(sudoku, cell.num);
+                Games005FoldersTests.Enter(sudoku, cell, cell.num);
             }
             Assert.Equal(10, Games005FoldersTests.Score);
             Click("QuitGame", 1f);

@@ -85,6 +85,7 @@ namespace StandIn.Player
         // spawner and the enemy ball template ("enemy": a sprite first, then the "Sphere" mesh).
         internal static void Folders005DaQiu(GameObject root)
         {
+            Folders005Overlay(root, true, false, false);
             root.AddComponent<AudioSource>();
             root.AddComponent<DaQiuChiXiaoQIu.GameRes>();
             DaQiuChiXiaoQIu.MainAction action = root.AddComponent<DaQiuChiXiaoQIu.MainAction>();
@@ -104,6 +105,7 @@ namespace StandIn.Player
         // to, and the 13 fish templates ("enemy...").
         internal static void Folders005DaYu(GameObject root)
         {
+            Folders005Overlay(root, true, false, false);
             root.AddComponent<AudioSource>();
             root.AddComponent<DaYuChiXiaoYu.GameRes>();
             Node(root, "player").AddComponent<SphereCollider>().isTrigger = true;
@@ -120,6 +122,7 @@ namespace StandIn.Player
         // ball template (FootBall with its Rigidbody); a game of 60 seconds.
         internal static void Folders005FootBall(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             FootBall.MainAction action = root.AddComponent<FootBall.MainAction>();
             action.gameTime = 60;
             Node(root, "plane", typeof(BoxCollider)).transform.localScale = new Vector3(30, 0.1f, 30);
@@ -139,6 +142,7 @@ namespace StandIn.Player
         // colour, the falling ball templates named after their colour, the next-ball previews.
         internal static void Folders005FengKuang(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             string[] colors = { "red", "yellow", "blue", "green" };
             root.AddComponent<FengKuangXuanZhuan.GameManager>();
             root.AddComponent<FengKuangXuanZhuan.SoundManager>();
@@ -312,6 +316,7 @@ namespace StandIn.Player
         // each with four part toggles, and the check button.
         internal static void Folders005TuXing(GameObject root)
         {
+            Folders005Overlay(root, true, true, true);
             Dorbenix.TuXingFenJie.LevelManager manager = root.AddComponent<Dorbenix.TuXingFenJie.LevelManager>();
             manager.canvas = Add<Canvas>(root, "Canvas");
             manager.m_IconTargets = new System.Collections.Generic.List<Dorbenix.TuXingFenJie.IconTarget>();
@@ -342,6 +347,7 @@ namespace StandIn.Player
         // (letter tile and slot templates, their parents) and the sound manager.
         internal static void Folders005ZhaoZiMu(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             Dorbenix.ZhaoZiMu.LevelManager manager = root.AddComponent<Dorbenix.ZhaoZiMu.LevelManager>();
             manager.textAsset = Folders005Text("ZhaoZiMu/words.txt");
             manager.canvas = Add<Canvas>(root, "Canvas");
@@ -388,6 +394,7 @@ namespace StandIn.Player
         // buttons under the grid parent), the button template, the popup with its confirm button.
         internal static void Folders005ZhaoBuTong(GameObject root)
         {
+            Folders005Overlay(root, true, true, true);
             ZhaoBuTong.UIManager ui = root.AddComponent<ZhaoBuTong.UIManager>();
             Randoms randoms = root.AddComponent<Randoms>();
             randoms.uIManager = ui;
@@ -409,6 +416,7 @@ namespace StandIn.Player
         // lock button "img"), the 60-second clock text and the parent of the loaded level ("zbtgamepar").
         internal static void Folders005ZhaoCha(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             ZhaoCha.MainAction action = root.AddComponent<ZhaoCha.MainAction>();
             action.timeText = Text(root, "CanvasUI/Time", "60");
             action.nextUI = Node(root, "CanvasUI/Levels");
@@ -444,6 +452,7 @@ namespace StandIn.Player
         // label (DaoJiSHi) and ten candidate pictures (a button that calls TransmitObj.matching).
         internal static void Folders005KuaiSu(GameObject root)
         {
+            Folders005Overlay(root, true, false, true);
             KuaiSuPiPei.UIManager ui = root.AddComponent<KuaiSuPiPei.UIManager>();
             root.AddComponent<KuaiSuPiPei.Randoms>().uiParent = Node(root, "Canvas/Candidates");
             ui.canvas = Add<Canvas>(root, "Canvas");
@@ -553,6 +562,7 @@ namespace StandIn.Player
         // play ("YiBiHuaXian_Game") and the board template: UIControllerForGame over three puzzles.
         internal static void Folders005YiBi(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             Action<GameObject> board = b =>
             {
                 YiBiLianXian.UIControllerForGame controller = b.AddComponent<YiBiLianXian.UIControllerForGame>();
@@ -574,6 +584,7 @@ namespace StandIn.Player
         // with its lock) and the finish button.
         internal static void Folders005TianSe(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             TianSeYouXi.DeawingControl control = root.AddComponent<TianSeYouXi.DeawingControl>();
             TeldaVel.DrawingAndColoring.Logic.GameManager manager = root.AddComponent<TeldaVel.DrawingAndColoring.Logic.GameManager>();
             control.ShapesC = Node(root, "Shapes");
@@ -604,6 +615,7 @@ namespace StandIn.Player
         // the game view with its 180-second Timer; each view a prefab of GamePrefabs.
         internal static void Folders005CaiSe(GameObject root)
         {
+            Folders005Overlay(root, false, true, false);
             CaiSeXianTiao.GamePrefabs prefabs = root.AddComponent<CaiSeXianTiao.GamePrefabs>();
             root.AddComponent<CaiSeXianTiao.EnterMainScene>();
             root.AddComponent<CaiSeXianTiao.UIEvents>();
