@@ -35,7 +35,7 @@ namespace StandIn.Player
             }
             Host.RegisterPrefab(ScenePath + "kuaisupipei.prefab", Folders005KuaiSu);
             Host.RegisterPrefab(ScenePath + "shubiaosaiche.prefab", Folders005SaiChe);
-            Host.RegisterPrefab(ScenePath + "puzzle1010.prefab", Folders005Puzzle);
+            Folders005Prefab("puzzle1010", Folders005Puzzle, root => Object.DestroyImmediate(root.GetComponent<Puzzle1010.GameController1010>().curItem.gameObject));
             Host.RegisterPrefab(ScenePath + "113YiBiHuaXian.prefab", Folders005YiBi);
             Host.RegisterPrefab(ScenePath + "119TianSeYouXiPrefab.prefab", Folders005TianSe);
             Host.RegisterPrefab(ScenePath + "caisexiantiao.prefab", Folders005CaiSe);
@@ -66,6 +66,15 @@ namespace StandIn.Player
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
         }
 
+        /// <summary>The overlay the game writes to: a UIAction on the root showing the texts it sets (score, time, level).</summary>
+        private static void Folders005Overlay(GameObject root, bool score, bool time, bool level)
+        {
+            UIAction ui = root.AddComponent<UIAction>();
+            ui.EnableScoreText = score;
+            ui.EnableTimeText = time;
+            ui.EnableGuanKaText = level;
+        }
+
         /// <summary>A text asset of the part's data (Assets/Res/...).</summary>
         private static TextAsset Folders005Text(string path)
         {
@@ -76,6 +85,7 @@ namespace StandIn.Player
         // spawner and the enemy ball template ("enemy": a sprite first, then the "Sphere" mesh).
         internal static void Folders005DaQiu(GameObject root)
         {
+            Folders005Overlay(root, true, false, false);
             root.AddComponent<AudioSource>();
             root.AddComponent<DaQiuChiXiaoQIu.GameRes>();
             DaQiuChiXiaoQIu.MainAction action = root.AddComponent<DaQiuChiXiaoQIu.MainAction>();
@@ -95,6 +105,7 @@ namespace StandIn.Player
         // to, and the 13 fish templates ("enemy...").
         internal static void Folders005DaYu(GameObject root)
         {
+            Folders005Overlay(root, true, false, false);
             root.AddComponent<AudioSource>();
             root.AddComponent<DaYuChiXiaoYu.GameRes>();
             Node(root, "player").AddComponent<SphereCollider>().isTrigger = true;
@@ -111,6 +122,7 @@ namespace StandIn.Player
         // ball template (FootBall with its Rigidbody); a game of 60 seconds.
         internal static void Folders005FootBall(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             FootBall.MainAction action = root.AddComponent<FootBall.MainAction>();
             action.gameTime = 60;
             Node(root, "plane", typeof(BoxCollider)).transform.localScale = new Vector3(30, 0.1f, 30);
@@ -130,6 +142,7 @@ namespace StandIn.Player
         // colour, the falling ball templates named after their colour, the next-ball previews.
         internal static void Folders005FengKuang(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             string[] colors = { "red", "yellow", "blue", "green" };
             root.AddComponent<FengKuangXuanZhuan.GameManager>();
             root.AddComponent<FengKuangXuanZhuan.SoundManager>();
@@ -153,8 +166,8 @@ namespace StandIn.Player
         }
 
         // G111 sudoku: MainAction with its UIAction, the "Game" parent, one grid template a level
-        // (a cell: Button, Ceil, its number text and the selection mark), the number picker and the
-        // levels' data.
+        // (a cell: Button, Ceil, its number text and the selection mark), the number picker (its
+        // buttons a ChooseNum each) and the levels' data.
         internal static void Folders005ShuDu(GameObject root)
         {
             int[] sizes = { 4, 4, 6, 6, 9, 9, 9, 9 };
@@ -186,7 +199,7 @@ namespace StandIn.Player
             action.chooseImg = Hide(Node(root, "Canvas/ChooseImg"));
             for (int n = 1; n <= 9; n++)
             {
-                Button(action.chooseImg, "Num" + n);
+                Button(action.chooseImg, "Num" + n).gameObject.AddComponent<ShuDu.ChooseNum>().num = n;
             }
             action.nextImg = Hide(Node(root, "Canvas/NextImg"));
             action.winOverImg = Hide(Node(root, "Canvas/WinOverImg"));
@@ -255,11 +268,19 @@ namespace StandIn.Player
         // and the bat under the canvas; level 1 at start.
         internal static void Folders005PingPang(GameObject root)
         {
+            Folders005Overlay(root, true, false, true);
             Dorbenix.DanRenPingPangQiu.LevelManager manager = root.AddComponent<Dorbenix.DanRenPingPangQiu.LevelManager>();
             manager.Level = 1;
             manager.canvas = Add<Canvas>(root, "Canvas");
             Dorbenix.DanRenPingPangQiu.PingPong ball = Add<Dorbenix.DanRenPingPangQiu.PingPong>(root, "Canvas/PingPong");
-            ball.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            // The ball flies to the bat and back (its scale, looping): at the bat, small, each step
+            // ends and calls OnPingpongHit.
+            DG.Tweening.DOTweenAnimation flight = ball.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            flight.endValueV3 = Vector3.one * 0.5f;
+            flight.duration = 1;
+            flight.loops = -1;
+            flight.loopType = DG.Tweening.LoopType.Yoyo;
+            On(ball.gameObject, ball, "OnPingpongHit");
             Dorbenix.DanRenPingPangQiu.PingPongController bat = Add<Dorbenix.DanRenPingPangQiu.PingPongController>(root, "Canvas/QiuPai");
             ball.PingPongCtrl = bat;
             bat.PingPongBall = ball;
@@ -295,6 +316,7 @@ namespace StandIn.Player
         // each with four part toggles, and the check button.
         internal static void Folders005TuXing(GameObject root)
         {
+            Folders005Overlay(root, true, true, true);
             Dorbenix.TuXingFenJie.LevelManager manager = root.AddComponent<Dorbenix.TuXingFenJie.LevelManager>();
             manager.canvas = Add<Canvas>(root, "Canvas");
             manager.m_IconTargets = new System.Collections.Generic.List<Dorbenix.TuXingFenJie.IconTarget>();
@@ -325,6 +347,7 @@ namespace StandIn.Player
         // (letter tile and slot templates, their parents) and the sound manager.
         internal static void Folders005ZhaoZiMu(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             Dorbenix.ZhaoZiMu.LevelManager manager = root.AddComponent<Dorbenix.ZhaoZiMu.LevelManager>();
             manager.textAsset = Folders005Text("ZhaoZiMu/words.txt");
             manager.canvas = Add<Canvas>(root, "Canvas");
@@ -371,6 +394,7 @@ namespace StandIn.Player
         // buttons under the grid parent), the button template, the popup with its confirm button.
         internal static void Folders005ZhaoBuTong(GameObject root)
         {
+            Folders005Overlay(root, true, true, true);
             ZhaoBuTong.UIManager ui = root.AddComponent<ZhaoBuTong.UIManager>();
             Randoms randoms = root.AddComponent<Randoms>();
             randoms.uIManager = ui;
@@ -392,6 +416,7 @@ namespace StandIn.Player
         // lock button "img"), the 60-second clock text and the parent of the loaded level ("zbtgamepar").
         internal static void Folders005ZhaoCha(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             ZhaoCha.MainAction action = root.AddComponent<ZhaoCha.MainAction>();
             action.timeText = Text(root, "CanvasUI/Time", "60");
             action.nextUI = Node(root, "CanvasUI/Levels");
@@ -427,6 +452,7 @@ namespace StandIn.Player
         // label (DaoJiSHi) and ten candidate pictures (a button that calls TransmitObj.matching).
         internal static void Folders005KuaiSu(GameObject root)
         {
+            Folders005Overlay(root, true, false, true);
             KuaiSuPiPei.UIManager ui = root.AddComponent<KuaiSuPiPei.UIManager>();
             root.AddComponent<KuaiSuPiPei.Randoms>().uiParent = Node(root, "Canvas/Candidates");
             ui.canvas = Add<Canvas>(root, "Canvas");
@@ -493,7 +519,8 @@ namespace StandIn.Player
         }
 
         // G108 1010!: GameController1010 and UIGameManager1010 (a UIAction), the 10x10 board (a cell:
-        // its highlight first), the board's corner, the three tray pieces and the brick template.
+        // its highlight first), the board's corner, the three tray pieces and the brick template; no
+        // piece dragged at first (curItem unset).
         internal static void Folders005Puzzle(GameObject root)
         {
             Puzzle1010.UIGameManager1010 ui = root.AddComponent<Puzzle1010.UIGameManager1010>();
@@ -503,6 +530,8 @@ namespace StandIn.Player
             game.ChessBoardTrans = Node(root, "Canvas/Board").transform;
             for (int i = 0; i < 100; i++)
             {
+                // Cell x + 10y, one cell (82) right of and below the corner for each step, as the drag maps it.
+                At(Node(game.ChessBoardTrans.gameObject, "Cell" + i), -410 + (i % 10 + 1) * 82, 410 - (i / 10 + 1) * 82, 82, 82);
                 Hide(Node(game.ChessBoardTrans.gameObject, "Cell" + i + "/Highlight", typeof(Image)));
             }
             game.StartPos = At(Node(root, "Canvas/StartPos"), -410, 410, 1, 1).transform;
@@ -533,6 +562,7 @@ namespace StandIn.Player
         // play ("YiBiHuaXian_Game") and the board template: UIControllerForGame over three puzzles.
         internal static void Folders005YiBi(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             Action<GameObject> board = b =>
             {
                 YiBiLianXian.UIControllerForGame controller = b.AddComponent<YiBiLianXian.UIControllerForGame>();
@@ -555,6 +585,7 @@ namespace StandIn.Player
         // finish button.
         internal static void Folders005TianSe(GameObject root)
         {
+            Folders005Overlay(root, true, true, false);
             TianSeYouXi.DeawingControl control = root.AddComponent<TianSeYouXi.DeawingControl>();
             TeldaVel.DrawingAndColoring.Logic.GameManager manager = root.AddComponent<TeldaVel.DrawingAndColoring.Logic.GameManager>();
             control.ShapesC = Node(root, "Shapes");
@@ -595,6 +626,7 @@ namespace StandIn.Player
         // the game view with its 180-second Timer; each view a prefab of GamePrefabs.
         internal static void Folders005CaiSe(GameObject root)
         {
+            Folders005Overlay(root, false, true, false);
             CaiSeXianTiao.GamePrefabs prefabs = root.AddComponent<CaiSeXianTiao.GamePrefabs>();
             root.AddComponent<CaiSeXianTiao.EnterMainScene>();
             root.AddComponent<CaiSeXianTiao.UIEvents>();
