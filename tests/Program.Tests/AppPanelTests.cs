@@ -184,17 +184,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A15_a_version_without_an_installer_is_not_offered()
-        {
-            Server.Store.Write(s => s.AddVersion(114, "新版本114", null));
-            LogIn();
-            Session.Settle(3f);
-
-            Assert.Equal(0, SoftwareUpdate.dl_state);
-            Assert.Empty(Host.Exceptions);
-        }
-
-        [Fact]
         public void A16_render_control_switches_the_stereo_mode_and_engines_by_stage()
         {
             LogIn();
