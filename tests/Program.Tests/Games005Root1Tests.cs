@@ -969,10 +969,11 @@ namespace Program.Tests
             foreach (Transform f in foods()) f.position = new Vector3(1000, 1000, 0);
             Transform food = foods().First();
             int gain = food.name == "food_rice" ? 2 : 1;
+            int start = me.targetNodeCount;                         // 7, or more if the first frame's food lay under the head
             food.position = me.head.position;
             Host.Step(0.02f);
             Host.Step(0.02f);
-            Assert.Equal((7 + gain).ToString(), length());
+            Assert.Equal((start + gain).ToString(), length());
             // The wall: the snake starts again, half as long (7 at least).
             me.head.position = new Vector3(400, 0, 0);
             Host.Step(0.02f);
