@@ -61,9 +61,13 @@ int UnityStart(void)
     return 0;
 }
 
-/* The window closes and reports its exit through the registered slot; the answer is freed. */
+/* An open window closes and reports its exit through the registered slot; the answer is freed. */
 static void end(void)
 {
+    if (!started)
+    {
+        return;
+    }
     started = 0;
     if (callbacks[3] != NULL)
     {
@@ -73,10 +77,7 @@ static void end(void)
 
 int UnityExit(void)
 {
-    if (started)
-    {
-        end();
-    }
+    end();
     return 0;
 }
 
@@ -121,10 +122,7 @@ char *C02_Fire(int num, const char *s)
 /* The Escape key pressed while the window is open (it has the focus then) ends it. */
 void C02_Escape(void)
 {
-    if (started)
-    {
-        end();
-    }
+    end();
 }
 
 void C02_SetKeys(int up, int down)

@@ -19,6 +19,32 @@ namespace StandIn.Player
 {
     internal static class Build
     {
+        /// <summary>A scene root: an inactive object with a RectTransform and the components, to wake with the rest.</summary>
+        public static GameObject Root(string name, params Type[] types)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            go.AddComponent<RectTransform>();
+            foreach (Type t in types)
+            {
+                go.AddComponent(t);
+            }
+            return go;
+        }
+
+        /// <summary>Blank placeholders fill the unset fields, then the roots wake, as the player loads a scene.</summary>
+        public static void Wake(params GameObject[] roots)
+        {
+            foreach (GameObject go in roots)
+            {
+                Host.FillPlaceholders(go);
+            }
+            foreach (GameObject go in roots)
+            {
+                go.SetActive(true);
+            }
+        }
+
         /// <summary>The object at the path under the parent (each missing step made with a RectTransform), holding the components.</summary>
         public static GameObject Node(GameObject parent, string path, params Type[] components)
         {

@@ -85,30 +85,5 @@ namespace StandIn.Player
             button.gameObject.AddComponent<BtnChangeScene>().SceneName = scene;
             return root;
         }
-
-        private static GameObject Root(string name, params Type[] types)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            go.AddComponent<RectTransform>();
-            foreach (Type t in types)
-            {
-                go.AddComponent(t);
-            }
-            return go;
-        }
-
-        // Blank placeholders fill the unset fields, then the roots wake, as the player loads a scene.
-        private static void Wake(params GameObject[] roots)
-        {
-            foreach (GameObject go in roots)
-            {
-                Host.FillPlaceholders(go);
-            }
-            foreach (GameObject go in roots)
-            {
-                go.SetActive(true);
-            }
-        }
     }
 }

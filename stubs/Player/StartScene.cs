@@ -30,13 +30,7 @@ namespace StandIn.Player
             List<GameObject> roots = new List<GameObject>();
             Func<string, Type[], GameObject> root = (name, types) =>
             {
-                GameObject go = new GameObject(name);
-                go.SetActive(false);
-                go.AddComponent<RectTransform>();
-                foreach (Type t in types)
-                {
-                    go.AddComponent(t);
-                }
+                GameObject go = Root(name, types);
                 roots.Add(go);
                 return go;
             };
@@ -115,14 +109,7 @@ namespace StandIn.Player
             GameObject events = root("AppEventSystem", new[] { typeof(EventSystem), typeof(BvInputModule) });
             events.GetComponent<BvInputModule>().eyeTracer = tracer;
 
-            foreach (GameObject go in roots)
-            {
-                Host.FillPlaceholders(go);
-            }
-            foreach (GameObject go in roots)
-            {
-                go.SetActive(true);
-            }
+            Wake(roots.ToArray());
         }
 
         // Loading.canvasInit: page 0 chooses the language, page 1 the server.
