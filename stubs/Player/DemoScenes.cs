@@ -9,6 +9,7 @@ using System;
 using System.Linq;
 using JALLERO.Stero;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using static StandIn.Player.Build;
@@ -22,7 +23,7 @@ namespace StandIn.Player
         public static void Register()
         {
             Host.AddWebCamDevice("FrontCamera", true, WebCamKind.WideAngle);
-            Host.RegisterScene("Example3D", () => Wake(ChangeScene(Root("Example3D", typeof(Canvas), typeof(Example3D)), "Holo")));
+            Host.RegisterScene("Example3D", () => Wake(Events(), ChangeScene(Root("Example3D", typeof(Canvas), typeof(Example3D)), "Holo")));
             Host.RegisterScene("Holo", () =>
             {
                 GameObject rig = Root("StereoCamera");
@@ -30,7 +31,7 @@ namespace StandIn.Player
                 holo.StereoCamera = rig;
                 holo.camL = Add<Camera>(rig, "camL");
                 holo.camR = Add<Camera>(rig, "camR");
-                Wake(rig, ChangeScene(holo.gameObject, "Example3D"));
+                Wake(Events(), rig, ChangeScene(holo.gameObject, "Example3D"));
             });
             Host.RegisterScene("CameraPreview", () => Wake(Root("CameraPreview", typeof(Canvas), typeof(CameraPreviewUI))));
             Host.RegisterScene("Stero3DMonitor", Monitor);
@@ -62,7 +63,7 @@ namespace StandIn.Player
             monitor.SliderViewZ = MonitorSlider(monitor, "SliderViewZ", 300, 1000, "OnViewZChange");
             monitor.SliderAnimal = MonitorSlider(monitor, "SliderAnimal", 0, 3, "OnAnimalChange");
             monitor.SliderAnimal.wholeNumbers = true;
-            Wake(zero, animals, go);
+            Wake(Events(), zero, animals, go);
             stero.Load();
         }
 
@@ -75,6 +76,12 @@ namespace StandIn.Player
             slider.maxValue = max;
             On(slider.gameObject, monitor, method);
             return slider;
+        }
+
+        // The scene's EventSystem, whose input module turns the mouse into the UI's pointer events.
+        private static GameObject Events()
+        {
+            return Root("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         }
 
         // The button that loads the other demo scene.
