@@ -97,15 +97,14 @@ namespace Program.Tests
             Assert.Equal("Fail：No Delta Parameter in Device Storage", example.textDeltaResult.text);
             Assert.NotNull(example.imgResult.texture);
 
-            Assert.True(Host.Click(Session.Find("BtnChangeScene")));
-            Host.Run(0.1f);
+            Session user = new Session(_ => { });                  // the start's click: the mouse through the scene's input module
+            user.Do("click BtnChangeScene");
             Holo holo = UnityEngine.Object.FindObjectOfType<Holo>();
             Assert.Equal(new Vector3(-0.25f, 0, 0), holo.camL.transform.localPosition);
             holo.Disparity = -1f;
             Assert.Equal(Vector3.zero, holo.camR.transform.localPosition);
 
-            Assert.True(Host.Click(Session.Find("BtnChangeScene")));
-            Host.Run(0.1f);
+            user.Do("click BtnChangeScene");
             Assert.Null(UnityEngine.Object.FindObjectOfType<Holo>());
             Assert.Equal("No Face…", UnityEngine.Object.FindObjectOfType<Example3D>().textEyeInfo.text);
             Assert.Empty(Host.Exceptions);
