@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using UnityEngine.StandIn;
+using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace StandIn.Player
 {
@@ -28,6 +29,26 @@ namespace StandIn.Player
             {
                 Host.AssetRoots.Add(Path.Combine(part, "src"));
             }
+        }
+
+        /// <summary>
+        /// The start scene's boot, up to a limit of game time: the main menu shown with the version
+        /// request answered (the check edition's boot asks for none), or the first-launch setup waiting
+        /// for the user. False when the limit comes first.
+        /// </summary>
+        public static bool Wait(float seconds)
+        {
+            for (float t = 0f; t < seconds; t += 0.1f)
+            {
+                Loading loading = UnityEngine.Object.FindObjectOfType<Loading>();
+                if (Host.QuitRequested || loading == null || loading.canvasInit.activeInHierarchy || (Loading.name_version != null || Loading.softWareType == 3)
+                    && SceneManager.mainscene_root != null && SceneManager.mainscene_root.activeInHierarchy)
+                {
+                    return true;
+                }
+                Session.Settle(0.1f);
+            }
+            return false;
         }
 
         /// <summary>

@@ -13,7 +13,6 @@ using System.Text;
 using StandIn.Server;
 using UnityEngine;
 using UnityEngine.StandIn;
-using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace StandIn.Player
 {
@@ -87,13 +86,9 @@ namespace StandIn.Player
                 }
                 Host.LoadScene(scene);
                 Session session = new Session(line => Log.Write(line));
-                // The start scene's boot, however long it takes: the version request answered and the main
-                // menu shown, or the first-launch setup waiting for the user.
-                Loading loading;
-                while (!Host.QuitRequested && (loading = UnityEngine.Object.FindObjectOfType<Loading>()) != null && !loading.canvasInit.activeInHierarchy
-                    && (Loading.name_version == null || SceneManager.mainscene_root == null || !SceneManager.mainscene_root.activeInHierarchy))
+                if (!Boot.Wait(600f))
                 {
-                    Session.Settle(0.1f);
+                    Console.Error.WriteLine("The boot did not end in 600 s of game time.");
                 }
                 Session.Settle(1f);
                 session.PrintChanges();

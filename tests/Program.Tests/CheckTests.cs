@@ -254,6 +254,7 @@ namespace Program.Tests
             FrameContext.Install();
             Host.LoadScene(StartScene.Name);
             Object.FindObjectOfType<Loading>().ResolveArgs(new[] { "jalnotia://Check?token=t0&account=doctor01" });
+            Assert.True(Boot.Wait(60f), "the boot never ends");
             Session.Settle(1f);
             Click("全部检测", 1f);
 
