@@ -173,6 +173,11 @@ namespace StandIn.Server
         {
             ServerStore store = r.Store;
             Account account = r.User();
+            // The ALB build holds no check scenes (BLL.updateSceneInfoList skips them): its server demands no check.
+            if (r.Str("plateform") == "alb")
+            {
+                return Api.Ok("false", "无需检测");
+            }
             string type = r.Str("type", "");
             CheckRecord last = store.CheckRecords
                 .Where(c => c.UserId == account.Id && c.Type == type)

@@ -341,6 +341,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void A6_the_ALB_edition_holds_no_checks_so_its_server_asks_for_none_and_the_game_opens()
+        {
+            Edition.Set("ALB");
+            PaidDays();
+            OpenGameList();
+
+            Click("俄罗斯方块", 1f);
+
+            Assert.True(SceneManager.game_curr.GetComponent<lts_tetris>().gameObject.activeInHierarchy);
+            Click("QuitGame", 1f);
+            Assert.Equal("lts_tetris", Server.Store.Read(s => s.GameRecords.Single()).GameName);
+        }
+
+        [Fact]
         public void A7_scenes_load_by_the_current_stage_list_and_go_back_to_the_menu()
         {
             OpenGameList();
