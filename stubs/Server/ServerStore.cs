@@ -328,13 +328,19 @@ namespace StandIn.Server
         /// <summary>
         /// Adds the versions of a data folder's seed.json (only its "versions" are read, so it grants
         /// no days and activates nothing). An entry's fileName is an installer in that folder, served
-        /// at files/NAME with its upper-case MD5 unless the entry gives an "md5".
+        /// at files/NAME with its upper-case MD5 unless the entry gives an "md5"; an entry whose installer is
+        /// not there is skipped.
         /// </summary>
         public void AddSeedVersions(string seedPath)
         {
             JObject seed = ParseJson(File.ReadAllText(seedPath, Encoding.UTF8));
             foreach (VersionEntry entry in seed["versions"]?.ToObject<List<VersionEntry>>() ?? new List<VersionEntry>())
             {
+                if (entry.FileName != null && !File.Exists(Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName)))
+                {
+                    Console.WriteLine("seed.json: version " + entry.Version + " skipped, no installer " + entry.FileName + " beside it");
+                    continue;
+                }
                 if (entry.FileName != null)
                 {
                     Files[entry.FileName] = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName));
