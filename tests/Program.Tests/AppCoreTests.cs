@@ -392,5 +392,18 @@ namespace Program.Tests
             Assert.True(Server.Store.Read(s => s.AccountByName("patient01").TreatPlan.Single(p => p.ProjectId == 3).Completed));
             Assert.Equal("lts_tetris", Server.Store.Read(s => s.GameRecords.Single().GameName));
         }
+
+        [Fact]
+        public void A8_the_seeded_stimulation_plan_lasts_until_the_red_light_drill_shows_its_result()
+        {
+            PaidDays();
+            CheckedBefore("VisualStimulation");
+            OpenGameList("视觉刺激");
+            Click("红光调节", 1f);
+
+            Host.Run(181f, 0.5f);
+
+            Assert.Contains("总正确率", TextAt("ResultPanel/Context"));
+        }
     }
 }
