@@ -213,6 +213,14 @@ namespace Program.Tests
             Assert.Equal(56, Score);
             Assert.Equal("56", Overlay);
             Assert.Equal(new Vector2(-800, -400), player.GetComponent<RectTransform>().anchoredPosition);
+            // The piece follows the pointer held on it, and goes back to the start when let go.
+            Session user = new Session(_ => { });
+            user.Do("move Canvas/Player");
+            user.Do("down Mouse0");
+            user.Do("move 1400 800");
+            Assert.Equal(new Vector2(1400, 800), Host.ScreenPointOf(player.gameObject));
+            user.Do("up Mouse0");
+            Assert.Equal(new Vector2(-800, -400), player.GetComponent<RectTransform>().anchoredPosition);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using JALLERO.Stero;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using static StandIn.Player.Build;
@@ -177,6 +178,9 @@ namespace StandIn.Player
                 At(Node(level, "ZhongDian", typeof(Image), typeof(BoxCollider2D)), 800, 400);
             }
             game.cyxdPlayer = Node(root, "Canvas/Player", typeof(Image), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(CYXDPlayer)).GetComponent<CYXDPlayer>();
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.PointerDown, game.cyxdPlayer, "OnEnterPoint");
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.Drag, game.cyxdPlayer, "OnDragging");
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.PointerUp, game.cyxdPlayer, "OnExitPoint");
         }
 
         // G45 dodge the balls: the play canvas, the ball template, the player icon.
