@@ -65,6 +65,7 @@ namespace StandIn.Player
             stero.Zero = zero;
             stero.cameraNormal = Node(zero, "cameraNormal", typeof(Camera), typeof(AudioSource));
             stero.cameraNormal.tag = "MainCamera";
+            stero.cameraNormal.GetComponent<Camera>().orthographic = true;
             stero.CanvasUnderlay = Add<Canvas>(zero, "CanvasUnderlay");
 
             GameObject bv = root("BVController", new[] { typeof(BVController), typeof(MoveManager), typeof(AlphaManager) });

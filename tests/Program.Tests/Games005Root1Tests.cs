@@ -239,6 +239,11 @@ namespace Program.Tests
             }
             // A point a second survived; touching a ball ends the game.
             Assert.InRange(Score, 12, 14);
+            // The player follows the pointer held on it (again after a release), and stays where it is let go.
+            Session user = new Session(_ => { });
+            user.Do("drag MainCanvas/Player 600 300");
+            user.Do("drag MainCanvas/Player 1400 800");
+            Assert.Equal(new Vector2(1400, 800), Host.ScreenPointOf(game.Player.gameObject));
             int score = Score;
             Touch(game.Player, "OnCollisionEnter2D", balls[0].gameObject);
             Assert.True(GameOver);

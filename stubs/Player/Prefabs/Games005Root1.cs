@@ -190,10 +190,13 @@ namespace StandIn.Player
             game.ui = root.AddComponent<UIAction>();
             game.canvas = Add<Canvas>(root, "Canvas");
             game.mainCanvas = Add<Canvas>(root, "MainCanvas");
+            game.mainCanvas.renderMode = RenderMode.ScreenSpaceCamera;
             At(game.mainCanvas.gameObject, 0, 0, 1920, 1080);
             game.EnemyParent = Node(game.mainCanvas.gameObject, "Enemies").transform;
             game.EnemyPrefabs = Hide(Node(game.mainCanvas.gameObject, "Enemy", typeof(Image), typeof(CanvasGroup), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(DHQEnemy)));
             game.Player = Node(game.mainCanvas.gameObject, "Player", typeof(Image), typeof(CircleCollider2D), typeof(DHQPlayer)).GetComponent<DHQPlayer>();
+            Root003Trigger(game.Player.gameObject, EventTriggerType.PointerDown, game.Player, "PointEnter");
+            Root003Trigger(game.Player.gameObject, EventTriggerType.PointerUp, game.Player, "PointUp");
         }
 
         // G46 pop the bubbles: the play area with its background, the bubble and effect templates.
