@@ -969,6 +969,7 @@ namespace Program.Tests
             // The lobby: the next role, then Single saves the choices and starts the game.
             Host.Click(Find(main, "Canvas/lobby/RoleShow"));
             Assert.True(Find(main, "Canvas/lobby/RoleShow/Role1").activeSelf);
+            for (int i = 0; i < 5; i++) Host.Click(Find(main, "Canvas/lobby/ToolShow"));    // the net as the left button's skill
             Host.Click(Find(main, "Canvas/lobby/Single"));
             Assert.Equal(1, PlayerPrefs.GetInt("dragonandsnake_roleIndex"));
             Assert.True(Find(main, "Canvas/gameui").activeSelf);
@@ -992,10 +993,17 @@ namespace Program.Tests
             Host.Step(0.02f);
             Host.Step(0.02f);
             Assert.Equal("7", length());
-            // 90 s end the game: the rank and the length.
-            Host.Run(91, 0.1f);
+            // 90 s end the game (a net cast just before still flies): the rank and the length.
+            Host.Run(89, 0.1f);
+            DragonAndSnakeGame.Instance.roles.First(r => r != me).head.position = me.head.position + Vector3.right * 40;
+            Host.PressKey(KeyCode.Mouse0);
+            Host.Run(2, 0.1f);
             Assert.True(Find(main, "Canvas/gameui/GameOver").activeSelf);
             Assert.StartsWith("最终长度", Find(main, "Canvas/gameui/GameOver/Text (1)").GetComponent<Text>().text);
+            // Leaving clears the round; the net in flight ends with its target.
+            Host.Click(Find(main, "Canvas/gameui/GameOver/Button"));
+            for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(20)) Host.Step(0.02f);
+            Assert.True(Find(main, "Canvas/lobby").activeSelf);
         }
 
         [Fact]

@@ -47,19 +47,23 @@ namespace Games._131DragonAndSnake.Scripts
                     go.transform.position = this.sender.head.position;
                     go.transform.localScale = Vector3.zero;
                     go.transform.DOScale(10, 0.5f);
-                    float dis = Vector3.Distance(roles[nearestIndex].head.position, go.transform.position);
-                    // This loop has no null check. If the target object goes away mid-flight,
-                    // accessing it will throw.
-                    while (dis > 1)
+                    RoleMotor target = roles[nearestIndex];
+                    float dis = Vector3.Distance(target.head.position, go.transform.position);
+                    // The flight ends when its target is gone (the round was left and its roles
+                    // destroyed).
+                    while (dis > 1 && target != null)
                     {
                         go.transform.localEulerAngles = go.transform.localEulerAngles + Vector3.forward * 200 * Time.fixedDeltaTime;
-                        go.transform.position = Vector3.MoveTowards(go.transform.position, roles[nearestIndex].head.position, 100 * Time.fixedDeltaTime);
-                        dis = Vector3.Distance(go.transform.position, roles[nearestIndex].head.position);
+                        go.transform.position = Vector3.MoveTowards(go.transform.position, target.head.position, 100 * Time.fixedDeltaTime);
+                        dis = Vector3.Distance(go.transform.position, target.head.position);
                         await Task.Delay(((int)(Time.fixedDeltaTime * 1000)));
                     }
                     // The freeze lands only on arrival, so the target can still move while the net
                     // is in flight.
-                    roles[nearestIndex].AddBuff(new Buff_Freeze());
+                    if (target != null)
+                    {
+                        target.AddBuff(new Buff_Freeze());
+                    }
                     GameObject.Destroy(go, 3f);
                 }
             }
