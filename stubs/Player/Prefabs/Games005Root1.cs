@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using JALLERO.Stero;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using static StandIn.Player.Build;
@@ -177,6 +178,9 @@ namespace StandIn.Player
                 At(Node(level, "ZhongDian", typeof(Image), typeof(BoxCollider2D)), 800, 400);
             }
             game.cyxdPlayer = Node(root, "Canvas/Player", typeof(Image), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(CYXDPlayer)).GetComponent<CYXDPlayer>();
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.PointerDown, game.cyxdPlayer, "OnEnterPoint");
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.Drag, game.cyxdPlayer, "OnDragging");
+            Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.PointerUp, game.cyxdPlayer, "OnExitPoint");
         }
 
         // G45 dodge the balls: the play canvas, the ball template, the player icon.
@@ -186,10 +190,13 @@ namespace StandIn.Player
             game.ui = root.AddComponent<UIAction>();
             game.canvas = Add<Canvas>(root, "Canvas");
             game.mainCanvas = Add<Canvas>(root, "MainCanvas");
+            game.mainCanvas.renderMode = RenderMode.ScreenSpaceCamera;
             At(game.mainCanvas.gameObject, 0, 0, 1920, 1080);
             game.EnemyParent = Node(game.mainCanvas.gameObject, "Enemies").transform;
             game.EnemyPrefabs = Hide(Node(game.mainCanvas.gameObject, "Enemy", typeof(Image), typeof(CanvasGroup), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(DHQEnemy)));
             game.Player = Node(game.mainCanvas.gameObject, "Player", typeof(Image), typeof(CircleCollider2D), typeof(DHQPlayer)).GetComponent<DHQPlayer>();
+            Root003Trigger(game.Player.gameObject, EventTriggerType.PointerDown, game.Player, "PointEnter");
+            Root003Trigger(game.Player.gameObject, EventTriggerType.PointerUp, game.Player, "PointUp");
         }
 
         // G46 pop the bubbles: the play area with its background, the bubble and effect templates.
