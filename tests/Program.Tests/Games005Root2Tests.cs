@@ -61,6 +61,9 @@ namespace Program.Tests
             shot = Shoot(main, (b, next) => RunAfter(b, next) == 1 && b.Next != null);
             Assert.Equal(0, shot.removed);
             Assert.Same(shot.next, shot.ball.Next.Next);
+            // The path is long enough to play on: 10 s later the chain is still short of its end.
+            Host.Run(10f);
+            Assert.False(GameOver);
             // ZuMa keeps no score; the chain's tail reaching the end of the path loses.
             Assert.True(Host.RunUntil(() => GameOver, 30f));
             Assert.Equal(0, Score);

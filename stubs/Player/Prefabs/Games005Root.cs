@@ -66,7 +66,7 @@ namespace StandIn.Player
         }
 
         // G75 ZuMa: the chain manager (its own UIAction) with its sounds, the level select, the path
-        // config, the shooter and the pop effect; the chain's track runs across the screen, one ball
+        // config, the shooter and the pop effect; the chain's track folds across the screen, one ball
         // (one path segment) apart.
         private static void Root2ZuMa(GameObject root)
         {
@@ -92,9 +92,12 @@ namespace StandIn.Player
             Button(ui.selectPanel, "Start", ui, "StartGameSelect");
             game.SelectButton = Button(root, "UI/Canvas/SelectButton", ui.selectPanel, "SetActive", true).gameObject;
             ZuMaMapConfig path = ScriptableObject.CreateInstance<ZuMaMapConfig>();
-            for (float x = -9f; x <= 9.01f; x += 0.6f)
+            // Four rows across the screen, each a turn (one ball) below the one before, toward the
+            // shooter: four times level 1's chain.
+            for (int i = 0; i < 4 * 32 - 1; i++)
             {
-                path.pathPointList.Add(new Vector3(x, 3, 0));
+                float x = -9f + 0.6f * Mathf.Min(i % 32, 30);
+                path.pathPointList.Add(new Vector3(i / 32 % 2 == 0 ? x : -x, 3 - 1.2f * (i / 32) - (i % 32 == 31 ? 0.6f : 0), 0));
             }
             Add<ZuMaGameSceneConfig>(root, "SceneConfig").mapConfigList.Add(path);
             ZuMaShootBallManager shooter = Add<ZuMaShootBallManager>(root, "Shooter");
