@@ -389,7 +389,7 @@ namespace Program.Tests
         [Fact]
         public void G36_maze_3D()
         {
-            GameObject main = Play("sjjx_013", 3);
+            GameObject main = LoadGame("sjjx_013", 3, new TreatManager.AdjuectData(), 180, tips: true);   // a 3-minute session
             var player = sjjx_013.PlayerController.instance;
             Host.Click(main.transform.Find("Canvas/BtnChose").gameObject);
             Host.Click(main.transform.Find("Canvas/Chose/Level0").gameObject);
@@ -406,6 +406,7 @@ namespace Program.Tests
             Host.Run(0.04f);
             Assert.Equal(new Vector3(0, 0, 16), player.transform.localPosition);
             Assert.Equal("1", steps());
+            Assert.True(TreatManager.UseTime < 180);   // the training time counts down while the maze is played
             Assert.False(GameOver);
             Host.Click(arrows.Find("BtnUp").gameObject);       // at the end point: won
             Host.Run(0.04f);

@@ -482,11 +482,14 @@ namespace StandIn.Player
             Folders003Art(root);
         }
 
-        // G36 3D maze (sjjx_013): the level choice, two fixed mazes with their end points, the
-        // player (16-unit steps) with a wall sensor on each side, the arrows, the sounds.
+        // G36 3D maze (sjjx_013): the overlay (the flags the player sets, the clock started), the
+        // level choice, two fixed mazes with their end points, the player (16-unit steps) with a
+        // wall sensor on each side, the arrows, the sounds.
         private static void Folders2Maze3D(GameObject root)
         {
             Folders2Camera(root, 60);
+            UIAction overlay = root.AddComponent<UIAction>();
+            overlay.EnableTipsPanel = overlay.EnableTimeText = overlay.EnableRankPanel = overlay.EnableScoreText = overlay.EnableGuanKaText = overlay.EnableCloseBtn = overlay.AotoStartTime = true;
             Maze.MazeAudioManager audio = Build.Add<Maze.MazeAudioManager>(root, "Audio");
             audio.bgAudioSource = audio.gameObject.AddComponent<AudioSource>();
             audio.audioSource = audio.gameObject.AddComponent<AudioSource>();
