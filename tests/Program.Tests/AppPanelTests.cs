@@ -137,6 +137,11 @@ namespace Program.Tests
             Click("Tabs/Version");
             Assert.Null(Session.Find("personal/TrainingRecords"));
             Assert.Equal("113", TextAt("VersionLine"));
+            Click("Toggle1");                                  // its update information, then its licence again
+            Assert.Equal("当前版本\n\n", TextAt("UPContent/Text"));
+            Click("Toggle2");
+            Assert.Null(Session.Find("Version/UPContent"));
+            Assert.NotNull(Session.Find("Version/License"));
             Assert.Empty(Host.Exceptions);                     // the licence text loaded
         }
 

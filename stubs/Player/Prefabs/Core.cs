@@ -333,7 +333,8 @@ namespace StandIn.Player
             Build.Button(go, "CheckColor", setting, "OnCheckColorClick");
         }
 
-        // The personal centre: the account type, training records, check records and version pages.
+        // The personal centre: the account type, training records, check records and version pages
+        // (the version page's two toggles switch between its update information and its licence).
         private static void BuildPersonal(GameObject go)
         {
             PersonalBasic basic = Add<PersonalBasic>(go, "Basic");
@@ -360,6 +361,8 @@ namespace StandIn.Player
             version.UPContent = Hide(Node(version.gameObject, "UPContent"));
             version.upContent = Build.Text(version.UPContent, "Text");
             version.versionLine = Build.Text(version.gameObject, "VersionLine");
+            On(Add<Toggle>(version.gameObject, "Toggle1").gameObject, version, "OnToggle1ValueChanged", true);
+            On(Add<Toggle>(version.gameObject, "Toggle2").gameObject, version, "OnToggle2ValueChanged", true);
 
             GameObject[] pages = { basic.gameObject, records.gameObject, checks.gameObject, version.gameObject };
             foreach (GameObject page in pages)
