@@ -7,13 +7,6 @@ using EyeYogaV2.Engine;
 /// </summary>
 public class Sjjx_010_EggAction : MonoBehaviour
 {
-    void Start()
-    {
-        // Resets the shared score every time an egg spawns, so it only holds a value after
-        // AddScore writes it.
-        TreatManager.LastGameScore = 0;
-    }
-
     private void OnTriggerEnter2D(Collider2D other)
     {
         if (other.name.Contains("BasketImage"))

@@ -264,6 +264,8 @@ namespace Program.Tests
             Host.Step(0.02f);
             Assert.Equal("1", Shown(BVController.UI.ScoreText));
             Assert.True(game.basket_egg_grounp[0].activeSelf);
+            egg();
+            Assert.Equal(1, Score);   // the catch stays stored for the record once the next egg is out
             for (int i = 0; i < 5; i++)
             {
                 egg().SendMessage("OnTriggerEnter2D", ground);
