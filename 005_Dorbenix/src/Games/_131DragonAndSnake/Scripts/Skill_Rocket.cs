@@ -46,6 +46,7 @@ namespace Games._131DragonAndSnake.Scripts
                     go.transform.position = this.sender.head.transform.position;
                     go.transform.rotation = Quaternion.Euler(Vector3.forward * -45);
 
+                    RoleMotor target = roles[nearestIndex];
                     float height = 0;
                     // The rocket rises 20 units above the caster at 40 units per second, about 0.5
                     // s, and then drops onto the target's current head.
@@ -62,13 +63,13 @@ namespace Games._131DragonAndSnake.Scripts
                         await Task.Delay(((int)(Time.fixedDeltaTime * 1000)));
                     }
                     go.transform.eulerAngles = Vector3.forward * 135;
-                    while (height > 0)
+                    while (height > 0 && target != null)
                     {
                         if (go == null)
                         {
                             return;
                         }
-                        go.transform.position = roles[nearestIndex].head.position + Vector3.up * height;
+                        go.transform.position = target.head.position + Vector3.up * height;
                         height -= 40 * Time.fixedDeltaTime;
                         await Task.Delay(((int)(Time.fixedDeltaTime * 1000)));
                     }
@@ -80,14 +81,19 @@ namespace Games._131DragonAndSnake.Scripts
                     {
                         Object.DestroyImmediate(go);
                     }
+                    // The drop ends with no hit when its target is gone (the round was left).
+                    if (target == null)
+                    {
+                        return;
+                    }
                     //boom     position
                     var boom = SceneManager.LoadSceneAssets("skill_rocket_boom");
-                    boom.transform.position = roles[nearestIndex].head.transform.position;
+                    boom.transform.position = target.head.transform.position;
                     boom.transform.rotation = Quaternion.identity;
 
                     // The hit kills the target outright, which halves its length on respawn.
                     // Invincibility does not stop this because Death ignores buffs.
-                    roles[nearestIndex].Death();
+                    target.Death();
 
                     DragonAndSnakeGame.Instance.ChangeColor(boom.GetComponent<SpriteRenderer>(), Color.clear, 0.5f, 1);
                     // The explosion is given 1 s so the 0.5 s fade can play.
