@@ -256,7 +256,7 @@ namespace StandIn.Player
                 .GroupBy(p => p).Select(g => prefix + g.Key + (g.Count() > 1 ? " x" + g.Count() : ""));
         }
 
-        /// <summary>Prints the texts and what takes the mouse (selectables, colliders: [NAME#n] where names repeat; a slider's value, a sprite's name, a scene object's screen point).</summary>
+        /// <summary>Prints the texts and what takes the mouse (selectables, colliders: [NAME#n] where names repeat; a slider's value, a sprite's name, the screen point of a scene object or of a piece the pointer moves).</summary>
         public void Show()
         {
             List<GameObject> all = Active().ToList();
@@ -276,7 +276,7 @@ namespace StandIn.Player
                         + (text != null && text.Length > 0 ? ": \"" + Clip(text) + "\"" : "")
                         + (slider != null ? " = " + slider.value.ToString(CultureInfo.InvariantCulture) : "")
                         + (clickable && sprite != null && sprite.sprite != null ? " (" + sprite.sprite.name + ")" : "")
-                        + (clickable && go.GetComponentInParent<Canvas>() == null ? " at " + Point(Host.ScreenPointOf(go)) : ""));
+                        + (clickable && (go.GetComponentInParent<Canvas>() == null || go.GetComponent<EventTrigger>() != null) ? " at " + Point(Host.ScreenPointOf(go)) : ""));
                 }
             }
         }
