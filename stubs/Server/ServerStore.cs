@@ -336,14 +336,15 @@ namespace StandIn.Server
             JObject seed = ParseJson(File.ReadAllText(seedPath, Encoding.UTF8));
             foreach (VersionEntry entry in seed["versions"]?.ToObject<List<VersionEntry>>() ?? new List<VersionEntry>())
             {
-                if (entry.FileName != null && !File.Exists(Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName)))
-                {
-                    Console.WriteLine("seed.json: version " + entry.Version + " skipped, no installer " + entry.FileName + " beside it");
-                    continue;
-                }
                 if (entry.FileName != null)
                 {
-                    Files[entry.FileName] = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName));
+                    string installer = Path.Combine(Path.GetDirectoryName(seedPath), entry.FileName);
+                    if (!File.Exists(installer))
+                    {
+                        Console.WriteLine("seed.json: version " + entry.Version + " skipped, no installer " + entry.FileName + " beside it");
+                        continue;
+                    }
+                    Files[entry.FileName] = File.ReadAllBytes(installer);
                     entry.Md5 = entry.Md5 == "" ? Md5Hex(Files[entry.FileName]).ToUpperInvariant() : entry.Md5;
                 }
                 Versions.Add(entry);
