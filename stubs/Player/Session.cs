@@ -1,6 +1,6 @@
 // Part of the start (stubs/Player): the user's side. It steps frames (50 a second of game time) and
 // does the user's actions, one a line: click NAME, rightclick NAME, move NAME|X Y, drag NAME NAME|X Y,
-// type NAME TEXT, key KEYCODE, down KEYCODE, up KEYCODE, wait SECONDS, choose NAME INDEX,
+// type NAME TEXT, key KEYCODE, down KEYCODE, up KEYCODE, axis NAME VALUE, wait SECONDS, choose NAME INDEX,
 // slide NAME VALUE, show, quit. NAME is an active object's name or the end of its path (a/b), or else
 // a text shown on it; NAME#n is the n-th of that name. The mouse goes to the object it names (the
 // host's stand-in for a raycast). After each action it lets the program settle (its requests
@@ -84,6 +84,18 @@ namespace StandIn.Player
                     // A press held with `down` lasts one frame plus the waits until `up`.
                     Settle(verb == "down" ? Frame : 0.5f);
                     break;
+                case "axis":
+                    // A pad's axis (a stick or the cross: X, Y, 6th, 7th on the PC) held at the value until set again.
+                    float axisValue;
+                    if (words.Length < 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out axisValue))
+                    {
+                        output("axis NAME VALUE");
+                        return true;
+                    }
+                    Host.SetAxis(words[1], axisValue);
+                    // Like `down`: a push lasts one frame plus the waits until the axis is set back to 0.
+                    Settle(axisValue != 0f ? Frame : 0.5f);
+                    break;
                 case "click":
                 case "rightclick":
                     GameObject target = Find(rest);
@@ -152,7 +164,7 @@ namespace StandIn.Player
                     Settle();
                     break;
                 default:
-                    output("actions: click NAME | rightclick NAME | move NAME|X Y | drag NAME NAME|X Y | type NAME TEXT | key KEYCODE | down KEYCODE | up KEYCODE"
+                    output("actions: click NAME | rightclick NAME | move NAME|X Y | drag NAME NAME|X Y | type NAME TEXT | key KEYCODE | down KEYCODE | up KEYCODE | axis NAME VALUE"
                         + " | wait SECONDS | choose NAME INDEX | slide NAME VALUE | show | quit");
                     return true;
             }

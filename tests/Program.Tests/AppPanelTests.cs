@@ -231,6 +231,45 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void A17_the_pad_cross_moves_the_lobby_selection_and_a_enters_the_selected_game()
+        {
+            CheckedBefore();
+            PaidDays();
+            Start();
+            Type("Account", "patient01");
+            Type("Password", "123456");
+            Session user = new Session(_ => { });
+            user.Do("key Joystick1Button0");                                      // signs in by A: the pad is in use
+            Assert.True(TreatManager.IsLogin);
+            user.Do("axis 6th -1");                                               // no link left of the first type: it stays
+            user.Do("axis 6th 0");
+            Assert.True(Find("视觉精细/Selected").activeInHierarchy);
+            for (int i = 0; i < 5; i++)                                           // right across the types, the last push past the end
+            {
+                user.Do("axis 6th 1");
+                user.Do("axis 6th 0");
+            }
+            Assert.True(Find("立体视/Selected").activeInHierarchy);
+            user.Do("axis 7th 1");
+            user.Do("axis 7th 0");
+            Assert.True(Find("GoTrain/SelectBox").activeInHierarchy);
+            user.Do("key Joystick1Button0");
+            user.Do("key Joystick1Button0");                                      // closes the glasses tip
+            Assert.True(Find("lobby2").activeInHierarchy);
+            Assert.Equal(2, TreatManager.currentStage);                           // 立体视, as a click on it sets
+
+            user.Do("axis 6th 1");
+            user.Do("axis 6th 0");
+            GameUnit[] selected = Find("Content").GetComponentsInChildren<GameUnit>().Where(u => u.transform.Find("SelectBox").gameObject.activeInHierarchy).ToArray();
+            Assert.Single(selected);
+            Assert.NotSame(Find("Content").transform.GetChild(0).gameObject, selected[0].gameObject);
+            user.Do("key Joystick1Button0");
+            Session.Settle(1f);
+
+            Assert.Equal(selected[0].scenceName, SceneManager.game_root.name);
+        }
+
+        [Fact]
         public void A17_the_eye_tracer_clicks_what_the_gaze_rests_on()
         {
             Start();

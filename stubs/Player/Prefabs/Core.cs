@@ -219,7 +219,7 @@ namespace StandIn.Player
             lobby2.unitProto = unit;
             Add<Image>(Build.Button(unit, "btnStar").gameObject, "Image");
             Build.Text(Build.Button(unit, "btnBlue").gameObject, "Text");
-            Node(unit, "SelectBox", typeof(Image));
+            Hide(Node(unit, "SelectBox", typeof(Image)));
 
             // The icon art: one Image per icon name of the scene list (Resources/Txt/scene).
             GameObject icons = Hide(Node(root, "Icons"));
