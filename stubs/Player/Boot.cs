@@ -42,7 +42,7 @@ namespace StandIn.Player
             {
                 Loading loading = UnityEngine.Object.FindObjectOfType<Loading>();
                 if (Host.QuitRequested || loading == null || loading.canvasInit.activeInHierarchy || (Loading.name_version != null || Loading.softWareType == 3)
-                    && SceneManager.mainscene_root != null && SceneManager.mainscene_root.activeInHierarchy)
+                    && SceneManager.mainscene_curr != null && SceneManager.mainscene_curr.activeInHierarchy)
                 {
                     return true;
                 }

@@ -184,15 +184,20 @@ namespace StandIn.Player
             return isPoint || over != null;
         }
 
-        /// <summary>Steps frames until the program's requests are answered and the given game time has passed.</summary>
+        /// <summary>Steps frames until the program's requests are answered and the given game time has passed (again after a late answer).</summary>
         public static void Settle(float seconds = 0.5f)
         {
             Run(seconds);
             DateTime limit = DateTime.UtcNow.AddSeconds(15);
             while (Host.RequestsPending && !Host.QuitRequested && DateTime.UtcNow < limit)
             {
-                Host.Step(Frame);
-                Thread.Sleep(1);
+                while (Host.RequestsPending && !Host.QuitRequested && DateTime.UtcNow < limit)
+                {
+                    Host.Step(Frame);
+                    Thread.Sleep(1);
+                }
+                // A late answer gets the game time an early one has, for what the program does on it.
+                Run(seconds);
             }
         }
 

@@ -46,6 +46,7 @@ namespace Program.Tests
             FrameContext.Install();
             Host.LoadScene(StartScene.Name);
             Session.Settle(1f);
+            Assert.True(Boot.Wait(60f), "the boot never ends");       // the start's own wait
         }
 
         protected static GameObject Find(string name)
