@@ -191,13 +191,13 @@ namespace StandIn.Player
             DateTime limit = DateTime.UtcNow.AddSeconds(15);
             while (Host.RequestsPending && !Host.QuitRequested && DateTime.UtcNow < limit)
             {
-                while (Host.RequestsPending && !Host.QuitRequested && DateTime.UtcNow < limit)
+                Host.Step(Frame);
+                Thread.Sleep(1);
+                if (!Host.RequestsPending)
                 {
-                    Host.Step(Frame);
-                    Thread.Sleep(1);
+                    // A late answer gets the game time an early one has, for what the program does on it.
+                    Run(seconds);
                 }
-                // A late answer gets the game time an early one has, for what the program does on it.
-                Run(seconds);
             }
         }
 
