@@ -41,6 +41,9 @@ namespace JALLERO.Stero
 
         protected int updateID;
 
+        private Color savedBgColor;
+        private bool bgColorSaved = false;
+
         protected float ScaleX = 0.0f;
         protected float ScaleY = 0.0f;
         protected Vector3 OrinigScale;
@@ -144,6 +147,10 @@ namespace JALLERO.Stero
         /// </summary>
         protected void SteroChange()
         {
+            if (SteroController.steroType != 5)
+            {
+                RestoreBackgroundColor();
+            }
             switch (SteroController.steroType)
             {
                 case 0:
@@ -479,17 +486,37 @@ namespace JALLERO.Stero
             {
                 if (SteroProto == SteroProtoType.SpriteRenderer)
                 {
+                    if (!bgColorSaved) { savedBgColor = this.gameObject.GetComponent<SpriteRenderer>().color; bgColorSaved = true; }
                     this.gameObject.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
                 }
                 else if (SteroProto == SteroProtoType.Image)
                 {
+                    if (!bgColorSaved) { savedBgColor = this.gameObject.GetComponent<Image>().color; bgColorSaved = true; }
                     this.gameObject.GetComponent<Image>().color = new Color(0, 0, 0, 0);
                 }
                 else if (SteroProto == SteroProtoType.RawImage)
                 {
+                    if (!bgColorSaved) { savedBgColor = this.gameObject.GetComponent<RawImage>().color; bgColorSaved = true; }
                     this.gameObject.GetComponent<RawImage>().color = new Color(0, 0, 0, 0);
                 }
             }
+        }
+        private void RestoreBackgroundColor()
+        {
+            if (!bgColorSaved) { return; }
+            if (SteroProto == SteroProtoType.SpriteRenderer)
+            {
+                this.gameObject.GetComponent<SpriteRenderer>().color = savedBgColor;
+            }
+            else if (SteroProto == SteroProtoType.Image)
+            {
+                this.gameObject.GetComponent<Image>().color = savedBgColor;
+            }
+            else if (SteroProto == SteroProtoType.RawImage)
+            {
+                this.gameObject.GetComponent<RawImage>().color = savedBgColor;
+            }
+            bgColorSaved = false;
         }
 
         void SetEyeState045()
