@@ -38,7 +38,8 @@ namespace JALLERO.Stero
         {
             if (SteroController.deviceType == SteroDeviceType.Display)
             {
-                Graphics.Blit(source, destination, materialCurr);
+                if (materialCurr != null) Graphics.Blit(source, destination, materialCurr);
+                else Graphics.Blit(source, destination);
             }
             else if (SteroController.deviceType == SteroDeviceType.HMD)
             {
@@ -51,7 +52,7 @@ namespace JALLERO.Stero
             {
                 if (SteroController.steroType == SteroType.Center)
                 {
-                    // Center mode clears the material; Graphics.Blit with a null material copies
+                    // Center mode clears the material; OnRenderImage then copies
                     // the source unchanged.
                     _instance.materialCurr = null;
                 }
