@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Globalization;
 using zentaRo;
 using TensorFlowLite;
 
@@ -29,11 +30,6 @@ public class DeltaManager : MonoBehaviour
     public void ReadSsvDocument()
     {
         string path = @ParameterFilePath;
-        if (!File.Exists(path))
-        {
-            readParameterFileResult = "Fail：No Delta Parameter in Device Storage";
-            return;
-        }
 
         // Reading shared storage needs all-files access; without it the system settings page for
         // this app is opened.
@@ -58,12 +54,18 @@ public class DeltaManager : MonoBehaviour
             return;
         }
 
+        if (!File.Exists(path))
+        {
+            readParameterFileResult = "Fail：No Delta Parameter in Device Storage";
+            return;
+        }
+
         try
         {
             // Expects at least three comma-separated floats; fewer fields or bad numbers land in
             // the catch.
             string[] data = AutoStereo.ReadUnityParamStrFromDocument(path).Split(',');
-            AutoStereo.DeltaHVO = new Vector3(float.Parse(data[0]), float.Parse(data[1]), float.Parse(data[2]));
+            AutoStereo.DeltaHVO = new Vector3(float.Parse(data[0], CultureInfo.InvariantCulture), float.Parse(data[1], CultureInfo.InvariantCulture), float.Parse(data[2], CultureInfo.InvariantCulture));
             readParameterFileResult = "Read Storage Data Success";
         }
         catch

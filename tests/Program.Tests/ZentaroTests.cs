@@ -94,7 +94,7 @@ namespace Program.Tests
             Example3D example = UnityEngine.Object.FindObjectOfType<Example3D>();
             Assert.Equal("No Face…", example.textEyeInfo.text);
             Assert.StartsWith("DeviceName = " + Model + "\nParameter = " + Model, example.textDeviceInfo.text);
-            Assert.Equal("Fail：No Delta Parameter in Device Storage", example.textDeltaResult.text);
+            Assert.Equal("Fail：No Permission To Get Device File", example.textDeltaResult.text);
             Assert.NotNull(example.imgResult.texture);
 
             Session user = new Session(_ => { });                  // the start's click: the mouse through the scene's input module
