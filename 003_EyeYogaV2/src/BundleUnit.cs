@@ -299,10 +299,13 @@ public static class BundleUnit
         yield return req;
 
 
-        // Another coroutine may have added the same name while this one waited, so the entry is
-        // replaced rather than added twice.
+        // Another coroutine may have added the same name while this one waited, so a loaded entry
+        // is kept and a null entry is replaced rather than added twice.
         if (loadedBundles.ContainsKey(bundleName))
         {
+            if (loadedBundles[bundleName] != null) {
+                yield break;
+            }
 
             loadedBundles.Remove(bundleName);
 
