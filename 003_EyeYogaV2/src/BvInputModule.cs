@@ -224,6 +224,7 @@ public class BvInputModule : StandaloneInputModule
         {
             if (v.gameObject != null && v.gameObject.activeSelf)
             {
+                ExecuteEvents.ExecuteHierarchy(v.gameObject, pointer, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.ExecuteHierarchy(v.gameObject, pointer, ExecuteEvents.pointerClickHandler);
             }
         }
