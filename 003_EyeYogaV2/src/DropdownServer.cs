@@ -31,8 +31,11 @@ public class DropdownServer : MonoBehaviour
 
         //读取上次选择的服务器
         string index = Edata.GetData("ServerIndex", "0");
-        Setting.CurrentServerURL = Setting.Servers[int.Parse(index)];
-        dropdownServer.value = int.Parse(index);
+        int savedIndex = int.Parse(index);
+        if (savedIndex >= Setting.Servers.Count)
+            savedIndex = 0;
+        Setting.CurrentServerURL = Setting.Servers[savedIndex];
+        dropdownServer.value = savedIndex;
     }
 
     /// <summary>
