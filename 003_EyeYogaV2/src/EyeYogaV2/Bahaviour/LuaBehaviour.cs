@@ -45,7 +45,7 @@ namespace EyeYogaV2.Bahaviour
             {
                 string path = EyeYogaV2.Engine.SceneManager.GetCurrentSceneAssetsPath() + "/" + scriptPath;
                 string luaContent = File.ReadAllText(path);
-                string name = scriptPath.Substring(scriptPath.LastIndexOf('/'));
+                string name = scriptPath.LastIndexOf('/') >= 0 ? scriptPath.Substring(scriptPath.LastIndexOf('/')) : scriptPath;
                 luaEnv.DoString(luaContent, name, scriptEnv);
             }
             for (int i = 0; i < behaviourSets.Length; i++)
