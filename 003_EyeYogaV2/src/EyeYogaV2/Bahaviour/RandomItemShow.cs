@@ -50,9 +50,9 @@ namespace EyeYogaV2.Bahaviour
         /// </summary>
         private void GetIndex()
         {
-            // The int overload excludes the max, so the last item in list_gos is never picked at
-            // random.
-            newIndex = Random.Range(0, list_gos.Count - 1);
+            // The int overload excludes the max, so passing Count lets every item in list_gos be
+            // picked at random.
+            newIndex = Random.Range(0, list_gos.Count);
 
             if (list_showIndex.Contains(newIndex))
             {
