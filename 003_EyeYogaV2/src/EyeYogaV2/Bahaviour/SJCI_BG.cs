@@ -74,6 +74,8 @@ namespace EyeYogaV2.Bahaviour
             // A blank texture at screen resolution only gives the sprite its size; the pattern
             // itself comes from the material shader.
             Texture2D newTexture = new Texture2D(Screen.width, Screen.height);
+            texture_w = newTexture.width;
+            texture_h = newTexture.height;
 
             Sprite sprite = Sprite.Create(newTexture, new Rect(0, 0, newTexture.width, newTexture.height), new Vector2(0.5f, 0.5f));
 
@@ -304,19 +306,19 @@ namespace EyeYogaV2.Bahaviour
             {
                 return "空间频率：26 * 16";
             }
-            else if (val == 0.1f || val == 0.2f)
+            else if (val >= 0.1f && val < 0.3f)
             {
                 return "空间频率：32 * 20";
             }
-            else if (val == 0.3f || val == 0.4f)
+            else if (val >= 0.3f && val < 0.5f)
             {
                 return "空间频率：42 * 26";
             }
-            else if (val == 0.5f || val == 0.6f)
+            else if (val >= 0.5f && val < 0.7f)
             {
                 return "空间频率：64 * 40";
             }
-            else if (val == 0.7f || val == 0.8f)
+            else if (val >= 0.7f && val < 0.9f)
             {
                 return "空间频率：118 * 74";
             }
