@@ -106,11 +106,15 @@ namespace EyeYogaV2.Data
         }
         public static bool operator ==(Version a, Version b)
         {
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
+            {
+                return ReferenceEquals(a, b);
+            }
             return a.CompareTo(b) == 0;
         }
         public static bool operator !=(Version a, Version b)
         {
-            return a.CompareTo(b) != 0;
+            return !(a == b);
         }
         public static bool operator <(Version a, Version b)
         {
