@@ -152,10 +152,15 @@ namespace EyeYogaV2.Engine
 
 
         /// <summary>
-        /// Each call creates a new timer instance, and earlier instances are not reused.
+        /// An existing timer instance is reused; a new one is created only when none exists.
         /// </summary>
         public static void ShowTimer()
         {
+            if (timerOBJ != null)
+            {
+                timerOBJ.SetActive(true);
+                return;
+            }
             LoadLuaComponent( "timer").gameObject.SetActive(true);
         }
 
