@@ -51,10 +51,10 @@ namespace EyeYogaV2.Engine
         public static string reg_num = "^[0-9]*$";
         public static string reg_postc = "^\\d{6}$";
         /// <summary>
-        /// The backslashes are doubled, so the pattern matches a literal backslash before each w
-        /// and the dot.
+        /// The pattern matches word characters, an @, word characters, a dot and word
+        /// characters.
         /// </summary>
-        public static string reg_email = "\\\\w{1,}@\\\\w{1,}\\\\.\\\\w{1,}";
+        public static string reg_email = "\\w{1,}@\\w{1,}\\.\\w{1,}";
         public static string reg_num6 = "^\\d{6}$";
     }
 }
