@@ -118,8 +118,8 @@ namespace EyeYogaV2.Engine
             float A1 = Mathf.Atan((D * d) / (PD - d));
             float A2 = Mathf.Atan(a / D);
             float A3 = Mathf.Atan((PD - a) / D);
-            // Radians are multiplied by 3600 directly, without a Rad2Deg conversion.
-            return 2 * (A2 + A3 - A1) * 3600;
+            // Radians are converted to degrees and then multiplied by 3600 to give arc seconds.
+            return 2 * (A2 + A3 - A1) * Mathf.Rad2Deg * 3600;
         }
 
         public static int InitMiao(Dropdown d, Dropdown e = null)
