@@ -72,6 +72,11 @@ public class Files : MonoBehaviour
        To2Click = false;
     }
 
+    void OnDisable()
+    {
+        To2Click = false;
+    }
+
     public static IEnumerator LoadPng(string url, Image image)
     {
         UnityWebRequest request = UnityWebRequest.Get(url);
