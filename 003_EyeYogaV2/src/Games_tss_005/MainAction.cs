@@ -146,11 +146,15 @@ namespace Games_tss_005
 
         /// <summary>
         /// Fires every frame with no button, so gazing at a target bursts it, and gazing elsewhere
-        /// calls AlphaManager.Down every frame. It also ignores isGameOver, so it keeps firing
-        /// after time-out.
+        /// calls AlphaManager.Down every frame. It stops firing after time-out, when isGameOver
+        /// is false.
         /// </summary>
         void HitByEyeTracer()
         {
+            if (!isGameOver)
+            {
+                return;
+            }
             //发射射线
             hit = Physics2D.Raycast(MiaoZhunQi.transform.position, Vector2.zero);
             //产生爆炸动画
