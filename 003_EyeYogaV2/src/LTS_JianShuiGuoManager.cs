@@ -116,6 +116,9 @@ public class LTS_JianShuiGuoManager : MonoBehaviour
 
     void OnClick(int layer)
     {
+        if (pause)
+            return;
+
         if (layer == correctIndex)
             StartCoroutine(OnCorrect());
         else
