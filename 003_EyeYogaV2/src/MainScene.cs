@@ -1104,6 +1104,7 @@ public class MainScene : MonoBehaviour
                 if (available == "0")
                 {
                     MessageBox.ShowMessageBox("提示：账号已停用,无法训练,请联系训练师", null, null, MessageBox.Style.OKAndClose, MessageBox.MessageLavel.None);
+                    logging = false;
                     this.signIn.GetComponent<Image>().sprite = SpriteLogin;
                     yield break;
                 }
@@ -1111,6 +1112,7 @@ public class MainScene : MonoBehaviour
                 if (haveCaseInfo == 0)
                 {
                     MessageBox.ShowMessageBox("提示：没有病例,无法训练,请联系训练师！", null, null, MessageBox.Style.OKAndClose, MessageBox.MessageLavel.None);
+                    logging = false;
                     this.signIn.GetComponent<Image>().sprite = SpriteLogin;
                     yield break;
                 }
@@ -1118,6 +1120,7 @@ public class MainScene : MonoBehaviour
                 if (haveTreatPlan == 0)
                 {
                     MessageBox.ShowMessageBox("提示：没有训练方案,无法训练,请联系训练师！", null, null, MessageBox.Style.OKAndClose, MessageBox.MessageLavel.None);
+                    logging = false;
                     this.signIn.GetComponent<Image>().sprite = SpriteLogin;
                     yield break;
                 }

@@ -276,6 +276,16 @@ namespace Program.Tests
 
             Assert.Equal("patient01", Find("Account").GetComponent<InputField>().text);
             Assert.Equal("123456", Find("Password").GetComponent<InputField>().text);
+
+            // A stopped account is refused, and signs in once the trainer restores it (the refusal leaves no login pending).
+            Server.Store.Write(s => s.AccountByName("patient01").Available = 0);
+            Click("SignIn");
+            Assert.Contains("账号已停用", Boxes().Last());
+            Assert.False(TreatManager.IsLogin);
+            Click("OK");
+            Server.Store.Write(s => s.AccountByName("patient01").Available = 1);
+            Click("SignIn");
+            Assert.True(TreatManager.IsLogin);
         }
 
         [Fact]
