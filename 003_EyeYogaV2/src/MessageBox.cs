@@ -160,7 +160,7 @@ public class MessageBox : MonoBehaviour
     }
     /// <summary>
     /// Queues input handlers: A confirms and B closes. Style None queues nothing. The queued
-    /// actions keep a reference to this box after it is closed by other means.
+    /// actions do nothing once this box has been closed by other means.
     /// </summary>
     private static void BindToJoySticks(BindCtx ctx)
     {
@@ -168,25 +168,35 @@ public class MessageBox : MonoBehaviour
         {
             if (ctx.onOKClick != null)
             {
-                JoystickWatcher.OnADownQueue.Enqueue(ctx.onOKClick);
+                JoystickWatcher.OnADownQueue.Enqueue(WhileOpen(ctx, ctx.onOKClick));
             }
-            JoystickWatcher.OnADownQueue.Enqueue(ctx.onBtnClick);
+            JoystickWatcher.OnADownQueue.Enqueue(WhileOpen(ctx, ctx.onBtnClick));
         }
         else if (ctx.style == Style.OKAndClose)
         {
             if (ctx.onOKClick != null)
             {
-                JoystickWatcher.OnADownQueue.Enqueue(ctx.onOKClick);
+                JoystickWatcher.OnADownQueue.Enqueue(WhileOpen(ctx, ctx.onOKClick));
             }
-            JoystickWatcher.OnADownQueue.Enqueue(ctx.onBtnClick);
+            JoystickWatcher.OnADownQueue.Enqueue(WhileOpen(ctx, ctx.onBtnClick));
 
             if (ctx.onCloseClick != null)
             {
-                JoystickWatcher.OnBDownQueue.Enqueue(ctx.onCloseClick);
+                JoystickWatcher.OnBDownQueue.Enqueue(WhileOpen(ctx, ctx.onCloseClick));
             }
-            JoystickWatcher.OnBDownQueue.Enqueue(ctx.onBtnClick);
+            JoystickWatcher.OnBDownQueue.Enqueue(WhileOpen(ctx, ctx.onBtnClick));
         }
 
+    }
+    private static UnityAction WhileOpen(BindCtx ctx, UnityAction action)
+    {
+        return () =>
+        {
+            if (ctx.ok != null && BoxUnitList.Contains(ctx.ok.transform.parent.gameObject))
+            {
+                action();
+            }
+        };
     }
     /// <summary>
     /// Gaze selection arrives as PointerDown. Both buttons need an EventTrigger component already

@@ -83,6 +83,11 @@ namespace Program.Tests
             Assert.Equal(new[] { "ok b", "close a" }, calls);
             Assert.Empty(Boxes());
             Assert.False(MessageBox._instance.gameObject.activeSelf);
+
+            // Boxes closed by the mouse leave nothing for the pad's A to run.
+            Host.PressKey(KeyCode.Joystick1Button0);
+            Session.Settle();
+            Assert.Equal(new[] { "ok b", "close a" }, calls);
         }
 
         [Fact]
