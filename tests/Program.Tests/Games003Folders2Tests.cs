@@ -209,6 +209,16 @@ namespace Program.Tests
             shoot(PinyinEggs.pinyinType.p);                   // the prompt is "b"
             Assert.Equal(0, Score);
             Assert.Equal(19, battery.BulletNum);
+            // A shell blacks the screen for two seconds, also when a pinyin is hit meanwhile.
+            GameObject shell = Object.Instantiate(BundleUnit.LoadBundle<GameObject>(PinyinEggs.GameRoot.bn_boom));
+            Host.Run(0.7f);
+            MouseAt(new Vector2(960, 900));
+            born.GetComponentInChildren<PinyinEggs.BulletTrigger>().SendMessage("OnTriggerEnter", shell.GetComponent<Collider>());
+            Host.Step(0.02f);
+            Assert.Equal(1f, PinyinEggs.GameRoot.ins.imgBlackBG.color.a);
+            shoot(PinyinEggs.pinyinType.p);
+            Host.Run(2f);
+            Assert.Equal(0f, PinyinEggs.GameRoot.ins.imgBlackBG.color.a);
             // Every prompt hit in turn: 10 points each, a bullet back; w, ong and ying end a level.
             int hits = 0;
             while (battery.answer != "")

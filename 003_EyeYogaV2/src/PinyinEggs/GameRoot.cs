@@ -171,20 +171,25 @@ namespace PinyinEggs
             audioBattery.SurroundAudio(path);
         }
         /// <summary>
-        /// This also stops every coroutine on GameRoot, including pending WaitPlayAudio and
-        /// IEBlackBG calls.
+        /// This also stops pending WaitPlayAudio calls. IEBlackBG is left running.
         /// </summary>
         public void StopAudio()
         {
             audioBattery.StopAudio();
-            StopAllCoroutines();
+            foreach (Coroutine c in audioRoutines)
+            {
+                if (c != null) StopCoroutine(c);
+            }
+            audioRoutines.Clear();
         }
+
+        List<Coroutine> audioRoutines = new List<Coroutine>();
         /// <summary>
         /// The audio argument is not used. Playback always goes through audioBattery.uiClickAudio.
         /// </summary>
         public void WaitPlayAudio(AudioSource audio, string path, float s)
         {
-            StartCoroutine(IEPlayerAudio(audioBattery.uiClickAudio, path, s));
+            audioRoutines.Add(StartCoroutine(IEPlayerAudio(audioBattery.uiClickAudio, path, s)));
         }
 
         IEnumerator IEPlayerAudio(AudioSource audio, string path, float s)
