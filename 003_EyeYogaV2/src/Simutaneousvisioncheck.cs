@@ -82,6 +82,7 @@ public class Simutaneousvisioncheck : MonoBehaviour
     private float cross_y;
     private float t_eyepos;
     private float t_eyepos_curr;
+    private int generateRound = 0;
 
 
 
@@ -378,6 +379,10 @@ public class Simutaneousvisioncheck : MonoBehaviour
         // The vertical offset reuses x and the same d, so it goes through the same conversion as
         // the horizontal one.
         x = System.Math.Abs(posXY1.y - posXY0.y) * (Screen.height / c.sizeDelta.y) / (Screen.dpi / 2.54f);
+        if (distance == -1)
+        {
+            x *= 27.4545f;
+        }
         hyperNum = Mathf.Atan2(x, d) * (180 / Mathf.PI) * 1.75f;
 
         var resutl_po_sb = new StringBuilder();
@@ -813,8 +818,7 @@ public class Simutaneousvisioncheck : MonoBehaviour
         cursor.DORotate(Vector3.forward * 30, 0.1f);
         cursor.DORotate(Vector3.zero, 0.1f).SetDelay(0.1f);
         Vector3 real = BVController.CurrentCamera.ScreenToWorldPoint(new Vector2(cursor_x, cursor_y));
-        // Hits are tested in world space within radius 1.5. The tracer path tests the raw cursor
-        // coordinates within 120.
+        // Hits are tested in world space within radius 1.5. The tracer path tests the same way.
         Collider2D collider = Physics2D.OverlapCircle(new Vector2(real.x, real.y), 1.5f);
         if (collider != null)
         {
@@ -839,7 +843,8 @@ public class Simutaneousvisioncheck : MonoBehaviour
 
         // Only a hit does anything here. A tracer that lands on no mole never ends the game
         // through HitNo.
-        Collider2D collider = Physics2D.OverlapCircle(new Vector2(cursor_x, cursor_y), 120f);
+        Vector3 real = BVController.CurrentCamera.ScreenToWorldPoint(new Vector2(cursor_x, cursor_y));
+        Collider2D collider = Physics2D.OverlapCircle(new Vector2(real.x, real.y), 1.5f);
         if (collider != null)
         {
             clickTime = 2f;
@@ -909,11 +914,13 @@ public class Simutaneousvisioncheck : MonoBehaviour
             cursor.GetComponent<SteroUI>().steroSide = SteroSide.right;
         }
 
+        generateRound++;
         StartCoroutine(Generate());
     }
     private IEnumerator Generate()
     {
-        while (gameRuning)
+        int round = generateRound;
+        while (gameRuning && round == generateRound)
         {
 
             // With the exclusive upper bound, index is a template child, 6 or 7, and index2 is one
