@@ -328,10 +328,10 @@ public class SoftwareUpdate : MonoBehaviour
         
         si_cmd = new ProcessStartInfo();
         si_cmd.FileName = exe_path;
-        si_cmd.RedirectStandardInput = true;
-        si_cmd.RedirectStandardOutput = true;
-        si_cmd.RedirectStandardError = true;
-        si_cmd.UseShellExecute = false;
+        si_cmd.RedirectStandardInput = false;
+        si_cmd.RedirectStandardOutput = false;
+        si_cmd.RedirectStandardError = false;
+        si_cmd.UseShellExecute = true;
 
         si_cmd.Verb = "runas";//管理员权限
 
