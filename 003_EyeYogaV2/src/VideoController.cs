@@ -28,9 +28,10 @@ public class VideoController : MonoBehaviour
     {
         Debug.Log("VideoController OnEnable!");
         float bgVol = System.Convert.ToSingle(Edata.GetData("Sound_BG", "0"));
-        // Setting the value raises onValueChanged, so ChangeVol saves the value back and applies
-        // it to the player.
+        // Setting the value raises onValueChanged only when it changes, so ChangeVol is also
+        // called directly to save the value back and apply it to the player.
         slider_sound.value = bgVol;
+        ChangeVol(slider_sound.value);
 
     }
 
