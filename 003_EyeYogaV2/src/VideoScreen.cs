@@ -177,6 +177,9 @@ public class VideoScreen : MonoBehaviour
    public static UnityCallBack Cb2_Release;
    public static UnityCallBack Cb3_Release;
     public static UnityCallBack CbA_Release;
+    private static readonly UnityCallBack cbTestHolder = CallBackTest;
+    private static readonly UnityCallBack cbShowHolder = CallBackShow;
+    private static readonly UnityCallBack cbHideHolder = CallBackHide;
 
     /// <summary>
     /// The ALB build only shows a message and never reaches the native module.
@@ -213,9 +216,9 @@ public class VideoScreen : MonoBehaviour
     public static void StartTrainWin()
     {
         GetHandle();
-        SetCallBack(C02_CbTest, CallBackTest); //调试用函数，给脑电传回一个字符串，判断是否连通
-        SetCallBack(C02_CbShow, CallBackShow); //暂时没有用，可以通过设置它让脑电恢复窗口显示
-        SetCallBack(C02_CbHide, CallBackHide); //暂时没有用，可以通过设置它让脑电隐藏窗口
+        SetCallBack(C02_CbTest, cbTestHolder); //调试用函数，给脑电传回一个字符串，判断是否连通
+        SetCallBack(C02_CbShow, cbShowHolder); //暂时没有用，可以通过设置它让脑电恢复窗口显示
+        SetCallBack(C02_CbHide, cbHideHolder); //暂时没有用，可以通过设置它让脑电隐藏窗口
         if (CbExit != null)
         {
             SetCallBack(C02_CbExit, CbExit); //当脑电训练完时，会调用该函数，可以在那时将窗口从新置顶显示，隐藏脑电的训练界面。
