@@ -1,6 +1,7 @@
 using EyeYogaV2.Bahaviour;
 using EyeYogaV2.Engine;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using JALLERO.Stero;
@@ -161,10 +162,10 @@ public class VisualCheck : MonoBehaviour
         {
             // Decimal acuity = 10^(value1 - 5), e.g. 4.0 gives 0.1, 4.5 gives 0.316 (rounded to
             // 0.32), 5.1 gives 1.26.
-            float int_val = float.Parse(eye.value1);
+            float int_val = float.Parse(eye.value1, CultureInfo.InvariantCulture);
             eye.val = Mathf.Pow(10f, int_val - 5);
             float int_val_record = Mathf.RoundToInt(eye.val * 100) / 100f;
-            eye.value2 = int_val_record.ToString();
+            eye.value2 = int_val_record.ToString(CultureInfo.InvariantCulture);
             // float ToString gives "1" for 1.0, so whole values are forced to one decimal place.
             if (int_val_record == 1) eye.value2 = "1.0";
             if (int_val_record == 2) eye.value2 = "2.0";
@@ -256,25 +257,25 @@ public class VisualCheck : MonoBehaviour
     {
         // 0.1 0.1 0.3 0.4 0.5 0.6 0.7 0.8 0.9  1 
         float q = eyeValue.val;
-        // The middle bands use exact float equality against the computed val. Values that match
+        // The middle bands use the same ranges as BandWidth. Values that match
         // none fall through to the last branch.
         if (q < 0.1f) //0.1
         {
             return "空间频率：26 * 16";
         }
-        else if (q == 0.1f || q == 0.2f) //0.15
+        else if (q >= 0.1f && q < 0.3f) //0.15
         {
             return "空间频率：32 * 20";
         }
-        else if (q == 0.3f || q == 0.4f) //0.25
+        else if (q >= 0.3f && q < 0.5f) //0.25
         {
             return "空间频率：42 * 26";
         }
-        else if (q == 0.5f || q == 0.6f) //0.45 0.55
+        else if (q >= 0.5f && q < 0.7f) //0.45 0.55
         {
             return "空间频率：64 * 40";
         }
-        else if (q == 0.7f || q == 0.8f) //0.65 0.75
+        else if (q >= 0.7f && q < 0.9f) //0.65 0.75
         {
             return "空间频率：118 * 74";
         }
