@@ -133,6 +133,7 @@ namespace lts_001 {
             {
                 isRegulation = true;
             }
+            this.GetComponent<AudioSource>().mute = !isRegulation;
         }
         //每个音效播放
         public void PlayAudio(AudioClip ac)
@@ -179,7 +180,7 @@ namespace lts_001 {
         public void Siju()
         {
             userScore = scoreNums;
-            BVController.UI.OpenGameoverPanel("游戏结束");
+            isOver = true;
             // LoseEvent does nothing more unless isOver is already true.
             LoseEvent();
         }
