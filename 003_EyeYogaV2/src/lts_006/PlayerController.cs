@@ -36,10 +36,9 @@ namespace lts_006
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(0, 1.5f, 0);
             }
-            // The bounds test applies only to key presses, because && binds tighter than ||; a
-            // button press moves the ball whatever its position.
-            if (WaterCon.instance.IsButtonDownClick ||
-                (Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow)) &&
+            // The bounds test applies to both key and button presses.
+            if ((WaterCon.instance.IsButtonDownClick ||
+                Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow)) &&
                 transform.position.y >= -1f)
             {
                 WaterCon.instance.IsButtonDownClick = false;
@@ -47,8 +46,9 @@ namespace lts_006
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(0, -1.5f, 0);
             }
-            if (WaterCon.instance.IsButtonLeftClick ||
-                (Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow)) &&
+            WaterCon.instance.IsButtonDownClick = false;
+            if ((WaterCon.instance.IsButtonLeftClick ||
+                Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow)) &&
                 transform.position.x >= -7.5f)
             {
                 WaterCon.instance.IsButtonLeftClick = false;
@@ -56,8 +56,9 @@ namespace lts_006
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(-1.5f, 0, 0);
             }
-            if (WaterCon.instance.IsButtonRightClick ||
-                (Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) &&
+            WaterCon.instance.IsButtonLeftClick = false;
+            if ((WaterCon.instance.IsButtonRightClick ||
+                Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) &&
                 transform.position.x <= 7.5f)
             {
                 WaterCon.instance.IsButtonRightClick = false;
@@ -65,6 +66,7 @@ namespace lts_006
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(1.5f, 0, 0);
             }
+            WaterCon.instance.IsButtonRightClick = false;
         }
     }
 }
