@@ -186,6 +186,10 @@ public class lts_tetris : MonoBehaviour
     // Update is called once per frame
     void Update()
     {        
+        if (this.pause)
+        {
+            return;
+        }
         this.t_count_curr += Time.deltaTime;
         if (this.t_count_curr >= this.t_count)
         {
