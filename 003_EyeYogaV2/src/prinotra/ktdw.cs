@@ -214,7 +214,7 @@ namespace prinotra
         {
             // A miss costs 1 point, floored at 0. Then the pair goes back to its start positions.
             score--;
-            TreatManager.LastGameScore = score;
+            TreatManager.LastGameScore = Mathf.Max(score, 0);
             AudioManager.Instance.PlayAudioClip(clip);
             loseImg.SetActive(false);
             animalGameObject.transform.position = transform.position;
