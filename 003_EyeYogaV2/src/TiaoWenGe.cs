@@ -23,7 +23,7 @@ public class TiaoWenGe : MonoBehaviour {
 
 	void Update()
 	{
-		tex.text = "E值是" + checkData.E.ToString();
+		tex.text = "E值是" + checkData?.E.ToString();
 		// _I and _E are pushed every frame to whichever material is current.
 		GetComponent<RawImage>().material.SetFloat("_I", ShaderValue);
 		if (checkData != null)

@@ -29,8 +29,7 @@ namespace Games_sjjx_007
         }
         void Update()
         {
-            // checkData is dereferenced here before the null check on the next line.
-            tex.text = "E值是" + checkData.E.ToString();
+            tex.text = "E值是" + checkData?.E.ToString();
             if (checkData != null)
             {
                 // Reading render.material gives this renderer its own material instance, so the

@@ -33,7 +33,7 @@ namespace Games_sjjx_011
         // Update is called once per frame
         void Update()
         {
-            tex.text = "E值是" + checkData.E.ToString();
+            tex.text = "E值是" + checkData?.E.ToString();
             if (checkData!=null)
             {
                 render.material.SetFloat("_E", checkData.E);

@@ -30,7 +30,7 @@ namespace sjcj_004 {
         }
         void Update()
         {
-            tex.text = "E值是" + checkData.E;
+            tex.text = "E值是" + checkData?.E;
             GetComponent<RawImage>().material.SetFloat("_I", ShaderValue);
             if (checkData != null)
             {
