@@ -79,9 +79,11 @@ namespace sjjx_001
                         print("BrickR == null");
                     if (gc.v == null)
                         print("gc.v == null");
+                    if (brickR == null || gc.v == null)
+                        break;
 
                     // Extra balls spawn 0.2 above the tracked main ball, v; if v was destroyed,
-                    // this throws even after the null message is printed.
+                    // no extra balls are spawned.
                     GameObject g1 = Instantiate(brickR, new Vector3(gc.v.position.x, gc.v.position.y + 0.2f, gc.v.position.z), Quaternion.identity);
                     g1.transform.SetParent(GameObject.Find("main").transform);
                     GameObject g2 = Instantiate(brickR, new Vector3(gc.v.position.x, gc.v.position.y + 0.2f, gc.v.position.z), Quaternion.identity);
@@ -98,6 +100,11 @@ namespace sjjx_001
                         print("BrickR == null");
                     if (gc.v == null)
                         print("gc.v == null");
+                    if (brickR == null || gc.v == null)
+                    {
+                        r = 10;
+                        break;
+                    }
                     GameObject g3 = Instantiate(brickR, new Vector3(gc.v.position.x, gc.v.position.y + 0.2f, gc.v.position.z), Quaternion.identity);
                     g3.transform.SetParent(GameObject.Find("main").transform);
                     GameObject g4 = Instantiate(brickR, new Vector3(gc.v.position.x, gc.v.position.y + 0.2f, gc.v.position.z), Quaternion.identity);
