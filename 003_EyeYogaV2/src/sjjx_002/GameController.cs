@@ -78,6 +78,7 @@ namespace sjjx_002
             isUseTime = true;
             // 游戏开始 重置时间
             useTime = 0;
+            num = 0;
             timer = 0f;
 
             golist = new List<GameObject>();
