@@ -146,6 +146,14 @@ namespace Program.Tests
             turn(pair);
             Host.Step(0.02f);
             Assert.Equal(10, Score);
+            // With 140 points on level 1 (the score carries over), Next goes one level on.
+            var ui = sjjx_002.UIController.instance;
+            ui.score = 140;
+            Host.Step(0.02f);
+            Host.Click(ui.btnNextLv.gameObject);
+            Host.Run(0.5f);
+            Assert.Equal(2, ui.lv);
+            Assert.Equal(1, main.transform.Find("game2").childCount);
             Host.Run(181f, 0.5f);
             Assert.True(GameOver);
         }

@@ -172,14 +172,14 @@ public void ScoreAdd()
                     yield break;
             }
 
-            // The level 1 check runs first and sets lv to 2, so the level 2 check below could also
-            // pass in the same call if score is already 140 or more.
+            // The level 1 check runs first and sets lv to 2; the level 2 check is an else branch,
+            // so only one level change happens per call.
             if (score >= 60 && lv == 1)
             {
                 lv = 2;
                 isLv = true;
             }
-            if (score >= 140 && lv == 2)
+            else if (score >= 140 && lv == 2)
             {
                 lv = 3;
                 isLv = true;
