@@ -11,6 +11,8 @@ namespace sjjx_009
       public FishgordTrigger fishgordTrigger;
       public void OnClickBtnStart()
         {
+            CancelInvoke();
+            StopAllCoroutines();
             Main.ins.StartGame(true);
             FishgordTrigger.ins.score = 0;
             BVController.UI.SetScoreText(FishgordTrigger.ins.score.ToString());
