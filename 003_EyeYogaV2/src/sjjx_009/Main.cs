@@ -76,9 +76,8 @@ namespace sjjx_009
             this.goPlayer.transform.localPosition = defultPos;
             foreach (var item in this.goPlayer.GetComponent<Player>().fishgord.GetComponentsInChildren<Fish>())
             {
-                // Destroy(item) removes only the Fish component from the hook, not the fish
-                // object.
-                Destroy(item);
+                // Destroy(item.gameObject) removes the whole fish object from the hook.
+                Destroy(item.gameObject);
             }
 
             // StartGame(false) is used for ending a round too. It hides the player and answer,
