@@ -46,6 +46,8 @@ namespace sjjx_014
             if (Input.GetMouseButtonDown(0))
             {
                 lastMousePosition = Input.mousePosition;
+                mouseDistance = 0;
+                outMouseDistance = 0;
                 isStart = true;
             }
 
@@ -55,8 +57,8 @@ namespace sjjx_014
 
                 float curDistance = Vector3.Distance(lastMousePosition, curMousePos);
 
-                // Both totals are in screen pixels and carry over from earlier strokes, since
-                // nothing here sets them back to zero.
+                // Both totals are in screen pixels and are set back to zero when a new stroke
+                // starts.
                 mouseDistance += curDistance;
 
                 // isOut still holds last frame's value because it is recomputed further down. So
@@ -139,15 +141,15 @@ namespace sjjx_014
 
         Vector3 GetMousePosition()
         {
-            // Needs a 3D collider under the cursor. When the ray hits nothing, Vector3.zero is
-            // returned and the stroke jumps to the world origin.
+            // Needs a 3D collider under the cursor. When the ray hits nothing, the stroke's last
+            // point is returned, so no point is added.
             if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition),out RaycastHit hit))
             {
                 // Moves the point 0.01 along -z, toward a camera looking down +z, so the line is
                 // not hidden inside the surface it was projected onto.
                 return hit.point - new Vector3(0, 0, 0.01f);
             }
-            return Vector3.zero;
+            return paintPos.Count > 0 ? paintPos[paintPos.Count - 1] : Vector3.zero;
         }
 
         void MakeLine()
