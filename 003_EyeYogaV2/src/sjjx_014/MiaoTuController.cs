@@ -125,7 +125,7 @@ namespace sjjx_014
                 // offset toward the camera.
                 return hit.point -= new Vector3(0, 0, 0);
             }
-            return Vector3.zero;
+            return paintPos.Count > 0 ? paintPos[paintPos.Count - 1] : Vector3.zero;
         }
     }
 }
