@@ -79,7 +79,8 @@ namespace sjjx_017
                     GameOver();
                 }
             }
-            GetArrowE3();
+            if (isGameStart)
+                GetArrowE3();
 
         }
         void GetArrowE3()
