@@ -202,6 +202,7 @@ public class stardetectiveGame : MonoBehaviour
         }
         if (find)
         {
+            run = false;
             Finish(true, true);
         }
     }

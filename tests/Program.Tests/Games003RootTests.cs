@@ -296,6 +296,9 @@ namespace Program.Tests
                 Host.Click(t.gameObject);
             }
             Assert.True(BVController.UI.levelCompletePanel.activeSelf);
+            Host.Run(181f, 0.5f);                              // the clock stops on the win: no game over hides the panel
+            Assert.True(BVController.UI.levelCompletePanel.activeSelf);
+            Assert.False(GameOver);
             Assert.Equal(1, Edata.stardetective_level_max);
             Edata.stardetective_level_max = 0;
             Edata.load_stardetective();
