@@ -87,8 +87,8 @@ namespace tss_006 {
         IEnumerator WinImgFalse()
         {
             yield return new WaitForSeconds(2);
-            // Winning also sets isOver false when the win image closes.
-            isOver = false;
+            // Winning also sets isOver false when the win image closes, unless the time has run out.
+            if (time > 0) isOver = false;
             winImg.SetActive(false);
         }
 
