@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine.Networking;
 using Pmts = Calibration.DeviceCalibration;
@@ -126,7 +127,7 @@ public static class AutoStereo
                 }
                 else
                 {
-                    OpenWebCam(CaliData.CamTexWidth, CaliData.CamTexHeight);
+                    OpenWebCam(CaliData.CamTexWidth, CaliData.CamTexHeight, CaliData.CamName);
                 }
             return;
         }
@@ -260,9 +261,9 @@ public static class AutoStereo
 
         string s1, s2, s3;
 
-        s1 = d1.ToString(fomatString);
-        s2 = d2.ToString(fomatString);
-        s3 = d3.ToString(fomatString);
+        s1 = d1.ToString(fomatString, CultureInfo.InvariantCulture);
+        s2 = d2.ToString(fomatString, CultureInfo.InvariantCulture);
+        s3 = d3.ToString(fomatString, CultureInfo.InvariantCulture);
 
         return s1 + "," + s2 + "," + s3 + "," + stamp.ToString();
 
@@ -497,7 +498,7 @@ public static class CaliData
     /// The five lists are cleared. Scalars, arrays, haveWana and camName keep earlier values when a
     /// key is missing. Unknown keys are skipped. Bad numbers throw, except on lineVP lines, where
     /// they are logged and the entry is dropped, so lineVP can end up shorter than the other lists.
-    /// float.Parse follows the current culture's decimal separator.
+    /// float.Parse uses the invariant culture, so the decimal separator is always a dot.
     /// </summary>
     public static void LoadFile(string stringAllFile)
     {
@@ -529,13 +530,13 @@ public static class CaliData
                     distRealList.Add(int.Parse(lineSplititer[1]));
                     break;
                 case "lineHP":
-                    Vector2 resultHP = new Vector2(float.Parse(lineSplititer[1]), float.Parse(lineSplititer[2]));                   
+                    Vector2 resultHP = new Vector2(float.Parse(lineSplititer[1], CultureInfo.InvariantCulture), float.Parse(lineSplititer[2], CultureInfo.InvariantCulture));
                     lineHP.Add(resultHP);
                     break;
                 case "lineVP":
                 try
                 {
-                    Vector2 resultVP = new Vector2(float.Parse(lineSplititer[1]), float.Parse(lineSplititer[2]));
+                    Vector2 resultVP = new Vector2(float.Parse(lineSplititer[1], CultureInfo.InvariantCulture), float.Parse(lineSplititer[2], CultureInfo.InvariantCulture));
                     lineVP.Add(resultVP);
                     }
                     catch
@@ -549,34 +550,34 @@ public static class CaliData
                     }
                     break;
                 case "lineOff":
-                    Vector2 resultOff = new Vector2(float.Parse(lineSplititer[1]), float.Parse(lineSplititer[2]));                   
+                    Vector2 resultOff = new Vector2(float.Parse(lineSplititer[1], CultureInfo.InvariantCulture), float.Parse(lineSplititer[2], CultureInfo.InvariantCulture));
                     lineOff.Add(resultOff);
                     break;
                 case "pgdArray":
                     // Needs at least 13 fields: key plus 12 values.
                     for(int i = 0; i < pgdArray.Length; i++)
-                        pgdArray[i] = float.Parse(lineSplititer[i + 1]);
+                        pgdArray[i] = float.Parse(lineSplititer[i + 1], CultureInfo.InvariantCulture);
                         break;
                 case "a":
-                    a = float.Parse(lineSplititer[1]);
+                    a = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "b":
-                    b = float.Parse(lineSplititer[1]);
+                    b = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "w1":
-                    w1 = float.Parse(lineSplititer[1]);
+                    w1 = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "w2":
-                    w2 = float.Parse(lineSplititer[1]);
+                    w2 = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "w3":
-                    w3 = float.Parse(lineSplititer[1]);
+                    w3 = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "d1":
-                    d1 = float.Parse(lineSplititer[1]);
+                    d1 = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "d2":
-                    d2 = float.Parse(lineSplititer[1]);
+                    d2 = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
                     break;
                 case "isOled":
                     isOled = int.Parse(lineSplititer[1]);
@@ -586,9 +587,9 @@ public static class CaliData
                     CamTexHeight = int.Parse(lineSplititer[2]);
                     break;
                 case "gain":
-                    gainArray[0] = float.Parse(lineSplititer[1]);
-                    gainArray[1] = float.Parse(lineSplititer[2]);
-                    gainArray[2] = float.Parse(lineSplititer[3]);
+                    gainArray[0] = float.Parse(lineSplititer[1], CultureInfo.InvariantCulture);
+                    gainArray[1] = float.Parse(lineSplititer[2], CultureInfo.InvariantCulture);
+                    gainArray[2] = float.Parse(lineSplititer[3], CultureInfo.InvariantCulture);
                     break;
                 case "DeviceModel":
                     DeviceModel = lineSplititer[1];
@@ -600,7 +601,7 @@ public static class CaliData
                     // line needs at least 25 fields. The order must match wanaNames.
                     for(int i = 1; i < 13; i ++)
                     {
-                        wanaValues[i-1] = float.Parse(lineSplititer[i*2]);
+                        wanaValues[i-1] = float.Parse(lineSplititer[i*2], CultureInfo.InvariantCulture);
                     }
                     break;
                 case "camName":
