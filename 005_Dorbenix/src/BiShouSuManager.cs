@@ -141,6 +141,8 @@ public class BiShouSuManager : MonoBehaviour
 
     public void SetScore(int score)
     {
+        if (isGameOver)
+            return;
         curScore += score;
         iAction.SetScoreText(curScore.ToString());
 
