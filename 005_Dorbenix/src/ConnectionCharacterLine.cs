@@ -45,8 +45,8 @@ public class ConnectionCharacterLine : MonoBehaviour
 
         // 第一个点和最后一个点固定
         vector3s[0] = pointUp.transform.position;
-        // pointDownVec is only set in Update, so if this runs first it is still the default zero;
-        // Update overwrites this end point on its first frame.
+        // The end point sits 0.3 above the end marker, as in Update, which keeps it tracking later.
+        pointDownVec = new Vector3(pointDown.transform.position.x, pointDown.transform.position.y + 0.3f, pointDown.transform.position.z);
         vector3s[numSegments] = pointDownVec;
 
         for (int i = 1; i < numSegments; i++)
