@@ -174,6 +174,7 @@ public class DHQGameManager : MonoBehaviour
         // These are reset each round, but getScoreTime is not, so a replay keeps the shortened
         // score interval.
         enemyCount = 2;
+        gameScore = 0;
         speedMult = 1;
         nextTime = 10;
         remainingTime = nextTime;
