@@ -102,6 +102,7 @@ public class DPPaoGameManager : MonoBehaviour
         level = 1;
         UIGuanKa.transform.GetChild(1).GetComponent<Text>().text = level.ToString();
         levelHard = 0;
+        score = 0;
         curGameTime = timeBase;
         curTargetScore = targetScoreBase;
         iAction.SetTitleAndValue3("目标：", curTargetScore.ToString(), 2);
