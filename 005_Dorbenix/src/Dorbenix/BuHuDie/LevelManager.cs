@@ -242,6 +242,7 @@ namespace Dorbenix.BuHuDie
             if (LevelNum < m_LevelLimitTime.Length)
             {
                 this.GameIsPause = false;
+                this.isOver = false;
                 this.Score = 0;
                 HudScore.text = this.Score.ToString();
                 HudTime.text = "0s";
