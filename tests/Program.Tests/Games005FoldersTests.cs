@@ -313,6 +313,7 @@ namespace Program.Tests
             {
                 Connect(right, figure[i], figure[i + 1]);
             }
+            Connect(right, figure[0], figure[1]);             // a line drawn again stays one line
             Host.Click(check);
             Assert.Equal(10, Score);
             Assert.Equal("10", Shown);

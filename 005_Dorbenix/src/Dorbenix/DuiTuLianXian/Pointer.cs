@@ -164,7 +164,10 @@ namespace Dorbenix.DuiTuLianXian
                 else
                 {
                     //连接有链接关系  那么啥都不做 继续递归
-                    StartDiGui(otherPinter, pointer);
+                    if (!pointer.Equals(otherPinter))
+                        StartDiGui(otherPinter, pointer);
+                    else
+                        currentCount = 0;
                 }
             }
         }
