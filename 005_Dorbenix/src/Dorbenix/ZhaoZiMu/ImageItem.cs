@@ -143,13 +143,13 @@ namespace Dorbenix.ZhaoZiMu
                 }
                 else
                 {
-                    // Dropped onto a tile already in a slot: the two swap without checking
-                    // letters, and CheckWord is not called.
+                    // Dropped onto a tile already in a slot: the two swap when the letter
+                    // matches that slot, which leaves the word unchanged.
                     ImageItem _item = eventData.pointerCurrentRaycast.gameObject.GetComponent<ImageItem>();
                     if (_item != null)
                     {
                         _item = eventData.pointerCurrentRaycast.gameObject.GetComponent<ImageItem>();
-                        if (_item.transform.parent.GetComponent<ImageSlot>())
+                        if (_item.transform.parent.GetComponent<ImageSlot>() && letterText.text.Equals(_item.transform.parent.GetComponent<ImageSlot>().GetSlotLetter()))
                         {
                             slot = _item.transform.parent.GetComponent<ImageSlot>();
                             transform.SetParent(slot.transform);
@@ -157,6 +157,10 @@ namespace Dorbenix.ZhaoZiMu
 
                             _item.transform.SetParent(originParent);
                             _item.transform.position = originParent.position;
+                            if (_item.transform.GetComponentInParent<ImageSlot>() == null)
+                            {
+                                _item.ResetDoMove();
+                            }
                             GetComponent<CanvasGroup>().blocksRaycasts = true;
                             return;
                         }
