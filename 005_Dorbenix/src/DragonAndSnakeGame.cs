@@ -295,6 +295,10 @@ public class DragonAndSnakeGame : MonoBehaviour
         
         transform.parent.Find("Canvas/lobby").gameObject.SetActive(true);
         transform.parent.Find("Canvas/gameui").gameObject.SetActive(false);
+        for (var i = 1; i <= 3; i++)
+        {
+            gameOverPanel.transform.GetChild(i).gameObject.SetActive(false);
+        }
         gameOverPanel.gameObject.SetActive(false);
         gameObject.SetActive(false);
     }

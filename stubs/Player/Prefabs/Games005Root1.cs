@@ -860,6 +860,7 @@ namespace StandIn.Player
             Text(ui, "Time");
             Node(ui, "MIniMap/UserTag", typeof(Image));
             GameObject over = Hide(Node(ui, "GameOver", typeof(Image)));
+            Node(over, "Bg", typeof(Image));                    // children 1-3 are the prizes (DragonAndSnakeGame.GameOver)
             foreach (string prize in new[] { "Prize1", "Prize2", "Prize3" })
             {
                 Hide(Node(over, prize, typeof(Image)));
