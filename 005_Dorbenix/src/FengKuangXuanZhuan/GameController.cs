@@ -181,6 +181,10 @@ namespace FengKuangXuanZhuan
         {
             SoundManager.GetInstance().PlayClickSound();
             gameOver = false;
+            isOver = false;
+            gameTime = 180;
+            timer = 0;
+            BVController.UI.SetTimeText(gameTime.ToString());
             InitGame();
         }
     }
