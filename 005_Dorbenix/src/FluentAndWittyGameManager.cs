@@ -260,6 +260,10 @@ public class FluentAndWittyGameManager : MonoBehaviour
 
     void OnLatterClick(GameObject letter)
     {
+        if (result.Length >= currentLevelInfoDatas.word.Length)
+        {
+            return;
+        }
         // A tap is accepted only if it keeps the typed text a prefix of the upper-case word.
         string inputLetter = result + letter.transform.GetChild(0).GetComponent<Text>().text;
         string currentLetter = currentLevelInfoDatas.word.ToUpper().Substring(0,inputLetter.Length);
