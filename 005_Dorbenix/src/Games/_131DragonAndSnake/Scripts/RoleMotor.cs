@@ -201,13 +201,15 @@ namespace Games._131DragonAndSnake.Scripts
                 }
             }
             //撞墙之后死亡
+            bool dead = false;
             if (Mathf.Abs(this.head.position.x) > 370 || Mathf.Abs(head.position.y) > 370)
             {
                 this.Death();
+                dead = true;
             }
             //吃到节点之后死亡
             Collider2D[] cs2 = Physics2D.OverlapCircleAll(new Vector2(this.head.position.x, this.head.position.y), 2);
-            if (cs2 != null && cs2.Length != 0)
+            if (!dead && cs2 != null && cs2.Length != 0)
             {
                 for (int i = 0; i < cs2.Length; i++)
                 {
@@ -219,9 +221,11 @@ namespace Games._131DragonAndSnake.Scripts
                     //碰到节点者死亡
                     if (cs2[i].name.Contains("node"))
                     {
-                        // Death can run more than once in a single frame if several colliders
-                        // match. Each call respawns the snake.
+                        // Death runs at most once per frame even if several colliders match. The
+                        // call respawns the snake.
                         this.Death();
+                        dead = true;
+                        break;
                     }
                 }
             }
