@@ -96,6 +96,7 @@ public class HongLvShiBiaoManager : UIAction
         greenNum = 0;
         greenErrorNum = 0;
         passTime.Clear();
+        curPassTime = 0;
         ShowTiShiText();
         CreateGroupShiBiao(true);
         CancelInvoke(nameof(DaoJiShi));

@@ -83,6 +83,7 @@ public class JinPianYueDuManager : UIAction
         clickCount = 0;
         clickErrorCount = 0;
         curPassTime = 0;
+        curHangPassTime = 0;
         passTime.Clear();
         passShiBiao.Clear();
         ShowTiShiText();
