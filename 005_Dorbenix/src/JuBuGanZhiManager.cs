@@ -77,6 +77,9 @@ public class JuBuGanZhiManager : MonoBehaviour
         // This is a 60-second countdown. The first tick shows 60, and the game ends after the tick
         // that shows 0.
         curGameTime = 60;
+        socre = 0;
+        gameScoreText.text = socre.ToString();
+        iAction.SetScoreText(socre.ToString());
         CancelInvoke("UpdateTime");
         InvokeRepeating("UpdateTime", 0, 1);
 
