@@ -45,6 +45,7 @@ public class Kanshijian_Control : MonoBehaviour
 
     private int rightIndex;
     private int score;
+    private bool answered;
 
     private void Awake()
     {
@@ -85,6 +86,7 @@ public class Kanshijian_Control : MonoBehaviour
 
     public void BeginGame()
     {
+        answered = false;
         right.gameObject.SetActive(false);
         error.gameObject.SetActive(false);
         Float.SetActive(false);
@@ -137,6 +139,11 @@ public class Kanshijian_Control : MonoBehaviour
 
     public void ChooseAnswer(int chooseIndex)
     {
+        if (answered)
+        {
+            return;
+        }
+        answered = true;
         if (chooseIndex == rightIndex)
         {
             right.SetParent(pos[chooseIndex].transform);
