@@ -435,6 +435,10 @@ public class MemoryTrainingGameManager : MonoBehaviour
         // Stops the bar and the timeout so a finished level cannot also fail by timeout.
         _gameScheduleTweener.Kill(false);
         StopCoroutine("StartGame");
+        for (int i = 0; i < _characterItems.Count; i++)
+        {
+            _characterItems[i].canClick = false;
+        }
 
         reStartBtn.gameObject.SetActive(!result);
         nextLevelBtn.gameObject.SetActive(result);

@@ -486,7 +486,10 @@ namespace Program.Tests
             }
             Assert.Equal(4, Score);
             Assert.Equal("4", Overlay);
+            Host.Click(cells().First(c => c._imageIndex == -1).gameObject);   // a cell clicked after the win changes nothing
             Assert.True(Host.RunUntil(() => LevelDone, 5f));
+            Host.Run(2f);
+            Assert.False(GameOver);
             NextLevel();
             Assert.Equal("2", GuanKa);
             // A wrong cell ends the game.
