@@ -115,6 +115,10 @@ public class NumberCubeGameManager : MonoBehaviour
             int index = i;
             selectButtons[i].onClick.AddListener(() =>
             {
+                if (publishAnswer)
+                {
+                    return;
+                }
                 selectIndex = index;
                 StartCoroutine(SelectAnswer());
             });
