@@ -137,7 +137,7 @@ public class NumberPairingGameManager : MonoBehaviour
             {
                 _timer = 0;
                 gameTime--;
-                if (gameTime == 0)
+                if (gameTime <= 0)
                 {
                     ShowResultPanel(false);
                 }
@@ -264,8 +264,9 @@ public class NumberPairingGameManager : MonoBehaviour
 
             int randomNumber = UnityEngine.Random.Range(1, 10);
             // Filler digits must not make ten with the cell before them in grid order.
-            while (i > 0 && randomNumber + _numberItemList[i - 1].GetComponent<NumberItem>()
-                .GetNumber() == 10)
+            while ((i > 0 && randomNumber + _numberItemList[i - 1].GetComponent<NumberItem>()
+                .GetNumber() == 10) ||
+                   (i + 1 == selectIndexList[selectIndex] - 1 && randomNumber == _pairNumberList[selectIndex]))
             {
                 randomNumber = UnityEngine.Random.Range(1, 10);
             }
