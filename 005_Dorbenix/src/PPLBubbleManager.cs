@@ -1074,6 +1074,10 @@ public class PPLBubbleManager : MonoBehaviour
     /// </summary>
     private void loseCallback()
     {
+        if (!gameStart)
+        {
+            return;
+        }
         Debug.Log("输了...");
         gameStart = false;
         gameOverScoreText.text = score +"分";
