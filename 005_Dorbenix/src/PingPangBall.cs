@@ -87,8 +87,15 @@ public class PingPangBall : MonoBehaviour
         if(outTime > 2.2f)
         {
             outTime = 0f;
-            PingPangGameManager.Ins.SetScore(isWoFang);
-            PingPangGameManager.Ins.RestartSendBall();
+            if (isSuanFen)
+            {
+                isSuanFen = false;
+                PingPangGameManager.Ins.SetScore(isWoFang);
+                if (!PingPangGameManager.Ins.isGameOver)
+                {
+                    PingPangGameManager.Ins.RestartSendBall();
+                }
+            }
         }
     }
 
