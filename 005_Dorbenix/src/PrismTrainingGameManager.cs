@@ -144,6 +144,7 @@ public class PrismTrainingGameManager : MonoBehaviour
         {
             CancelInvoke("RefreshTrain");
             CancelInvoke("PlayHintClip");
+            StopCoroutine("OverTrain");
         }
     }
     void InitGame()
@@ -241,6 +242,9 @@ public class PrismTrainingGameManager : MonoBehaviour
     void GameResult(bool result)
     {
         _start = false;
+        CancelInvoke("RefreshTrain");
+        CancelInvoke("PlayHintClip");
+        StopCoroutine("OverTrain");
         PlayClip(failClip);
         resultPanel.SetActive(true);
         _uiAction.OpenGameoverPanel("游戏结束");
