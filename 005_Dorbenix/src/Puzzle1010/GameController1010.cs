@@ -158,6 +158,10 @@ namespace Puzzle1010
                         }
                     }
                 }
+                else
+                {
+                    isCanDown = false;
+                }
             }
         }
 
@@ -305,8 +309,8 @@ namespace Puzzle1010
                 gridIndex = Mathf.FloorToInt(gridIndexFloat);
             }
             Debug.Log(string.Format("mouseCoord: {0}, boardCoord: {1}, Pos: {2}, gridIndexFloat: {3} , {4}", mouseCoord, boardCoord, index, gridIndexFloat, gridIndex));
-            // Positions off the board snap to the nearest edge cell instead of failing.
-            return Mathf.Clamp(gridIndex, 0, gridCount - 1);
+            // Positions off the board return an out-of-range index, which the caller rejects.
+            return gridIndex;
         }
         #endregion 
 
