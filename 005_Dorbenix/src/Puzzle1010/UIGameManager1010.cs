@@ -49,6 +49,9 @@ namespace Puzzle1010
         {
             bgmAudio.Play();
             gameOverPanel.SetActive(false);
+            score = 0;
+            socreText.text = score.ToString();
+            SetScoreText(score.ToString());
             GameController1010.Ins.StartGame();
         }
         /// <summary>
