@@ -199,6 +199,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         continuityWrongCount = 0;
         CancelInvoke(nameof(TrainOutTime));
         CancelInvoke(nameof(OutTimeHint));
+        outTimeHint = false;
         StopCoroutine(nameof(StartFlicker));
         StartTrain();
     }
@@ -236,6 +237,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         {
             CancelInvoke(nameof(TrainOutTime));
             CancelInvoke(nameof(OutTimeHint));
+            outTimeHint = false;
             StopCoroutine(nameof(StartFlicker));
         }
     }
@@ -264,6 +266,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
 
     private void TrainOutTime()
     {
+        StopCoroutine(nameof(StartFlicker));
         StartTrain();
     }
 
@@ -288,6 +291,7 @@ public class RedGreenFlickerGameManager : MonoBehaviour
         StopCoroutine(nameof(StartFlicker));
         CancelInvoke(nameof(TrainOutTime));
         CancelInvoke(nameof(OutTimeHint));
+        outTimeHint = false;
 
         inputCount++;
         if (isRight)
