@@ -101,6 +101,8 @@ public class PrismTrainingGameManager : MonoBehaviour
         });
         resultBtn.onClick.AddListener(delegate
         {
+            CancelInvoke("RefreshTrain");
+            CancelInvoke("PlayHintClip");
             InitGame();
             if (resultBtn.transform.GetChild(0).GetComponent<Text>().text == "重玩")
             {

@@ -247,7 +247,7 @@ public class RedLightAdjustmentGameManager : MonoBehaviour
         returnBtn.onClick.AddListener(() => { _uiAction.BackMainGame(); Application.Quit(); });
         // InitGame restarts the round and the timer first. ReplayGame is only called once
         // GameResult has relabeled the button.
-        resultBtn.onClick.AddListener(() => { InitGame(); if (resultBtn.transform.GetChild(0).GetComponent<Text>().text == "重玩") { _uiAction.ReplayGame(); } resultPanel.SetActive(false); });
+        resultBtn.onClick.AddListener(() => { CancelInvoke("RefreshTrain"); InitGame(); if (resultBtn.transform.GetChild(0).GetComponent<Text>().text == "重玩") { _uiAction.ReplayGame(); } resultPanel.SetActive(false); });
 
         // Directions map to Z rotations: up 0, left 90, down 180, right 270. The elapsed time is
         // in whole seconds from GetNowTime.

@@ -228,6 +228,7 @@ public class RegulatoryTrainingManager : MonoBehaviour
         });
         resultBtn.onClick.AddListener(() =>
         {
+            CancelInvoke("RefreshTrain");
             InitGame();
             // The button text is set to "重玩" only when the results are shown, so a replay request
             // is sent only after a finished game. InitGame runs first in both cases.
