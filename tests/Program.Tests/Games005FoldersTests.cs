@@ -507,6 +507,7 @@ namespace Program.Tests
             Assert.Equal("1", ShownLevel);
             Host.Run(3.1f);
             Assert.True(levels[0].gameStart);
+            Assert.False(levels[0].countdownTimerText.transform.parent.gameObject.activeInHierarchy);  // the countdown panel leaves the track
             GameObject car = levels[0].GetComponentInChildren<ShuBiaoSaiChe.Target>().gameObject;
             Collider2D[] dots = levels[0].transform.Find("Dots").GetComponentsInChildren<Collider2D>();
             // Checkpoints count only in order; after the last one the next level starts.

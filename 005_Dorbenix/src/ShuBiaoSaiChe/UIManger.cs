@@ -141,7 +141,7 @@ namespace ShuBiaoSaiChe
                 countdownTimerCount--;
                 countdownTimerText.text = countdownTimerCount.ToString();
             }
-            countdownTimerText.gameObject.SetActive(false);
+            countdownTimerText.transform.parent.gameObject.SetActive(false);
             // Stops this countdown before the play timer starts, so only one timer coroutine runs.
             StopAllCoroutines();
             gameStart = true;
