@@ -225,6 +225,8 @@ public class StaticFusionImageGameManager : MonoBehaviour
 
     private void InitGame()
     {
+        CancelInvoke("RefreshTrain");
+        StopCoroutine("InputRight");
         hadError = false;
         spriteIndex = 0;
         ContinuityErrorCount = 0;
@@ -277,11 +279,21 @@ public class StaticFusionImageGameManager : MonoBehaviour
         _start = !isPause;
         if (_start)
         {
-            StartTrain();
+            // A right answer's InputRight cut by the pause (canClick is false only while it runs)
+            // starts again, so its level rise is not lost.
+            if (canClick)
+            {
+                StartTrain();
+            }
+            else
+            {
+                StartCoroutine("InputRight");
+            }
         }
         else
         {
             CancelInvoke("RefreshTrain");
+            StopCoroutine("InputRight");
         }
     }
 
@@ -403,6 +415,8 @@ public class StaticFusionImageGameManager : MonoBehaviour
     private void GameResult(bool result)
     {
         StopCoroutine("InputRight");
+        CancelInvoke("RefreshTrain");
+        canClick = false;
         _start = false;
         PlayClip(failClip);
         resultPanel.SetActive(true);
