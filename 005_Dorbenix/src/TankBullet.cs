@@ -33,9 +33,9 @@ public class TankBullet : MonoBehaviour
     {
         // Direction comes from the parent's z rotation, so this must run while the bullet is still
         // parented to the firing tank's turret or body.
-        float idleAngle = transform.parent.localEulerAngles.z;
-        // Exact float comparison: only 0, 90, 180 and 270 match; any other angle leaves the
-        // direction at the enum's default value.
+        float idleAngle = Mathf.Repeat(Mathf.Round(transform.parent.localEulerAngles.z), 360f);
+        // Compared after rounding to whole degrees: only 0, 90, 180 and 270 match; any other angle
+        // leaves the direction at the enum's default value.
         if (idleAngle.Equals(0f))
         {
             _bulletDirection = BulletDirection.Right;
