@@ -15,6 +15,7 @@ namespace TianSeYouXi
     {
         private int currentCount;
         private bool currentFinal;
+        private bool levelCompleting;
         public int timeCount;
         public Text timeText;
         public GameObject uiEventObj;
@@ -58,6 +59,10 @@ namespace TianSeYouXi
 
             // currentFinal is overwritten for each active shape, so the last active one decides;
             // with none active it keeps its previous value.
+            if (levelCompleting)
+            {
+                return;
+            }
             getGameObj();
             if (currentFinal)
             {
@@ -70,6 +75,7 @@ namespace TianSeYouXi
                 // currentCount tallies coloured parts across presses and restarts only after a
                 // completed drawing.
                 currentCount = 0;
+                levelCompleting = true;
                 StartCoroutine(CountdownCoroutine());
 
             }
@@ -101,6 +107,7 @@ namespace TianSeYouXi
                 countdownTime--;
             }
             currentNext.SetActive(false);
+            levelCompleting = false;
             FindObjectOfType<GameManager>();
             // PlayerPrefs returns 0 for a missing key. Only finishing the highest unlocked level
             // advances it, so replaying an older one unlocks nothing.
