@@ -13,7 +13,7 @@ public class YCBWZYaShuaMove : MonoBehaviour
     public int moveCount = 5; // 移动次数
     private int currentMoveCount = 0; // 当前移动次数
     /// <summary>
-    /// Not reset in StartAni. With an odd moveCount the next run starts in the opposite direction.
+    /// Reset in StartAni so every run starts with an up stroke.
     /// </summary>
     private bool isMovingUp = true; // 是否向上移动
 
@@ -28,6 +28,7 @@ public class YCBWZYaShuaMove : MonoBehaviour
         Debug.Log("启动协程执行UI移动逻辑");
         originalPosition = rectTransform.anchoredPosition; // 获取原始位置
         currentMoveCount = 0; // 重置移动次数
+        isMovingUp = true;
 
         // Gives each brush stroke a random tilt between 45 and 135 degrees.
         transform.GetChild(0).transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(45, 135));
