@@ -247,6 +247,7 @@ public class ZhaoLvYuan : MonoBehaviour
         if (levelHard>=9)
         {
             levelHard = 3;
+            gameTime = 30;
             gameContextText.text = "恭喜通关！";
         }
         else
