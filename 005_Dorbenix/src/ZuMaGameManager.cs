@@ -114,6 +114,7 @@ public class ZuMaGameManager : UIAction
             Destroy(transform.Find("BallPool").GetChild(i).gameObject);
         }
         ballSegmentList.Clear();
+        fallbackList.Clear();
         zuMaGameState = ZuMaGameState.Game;
         ZuMaGameSceneConfig.Ins.SelectLevel();
         zuMaMapConfig.InitMapConfig();
@@ -435,6 +436,7 @@ public class ZuMaGameManager : UIAction
             var ball = ballSegmentList[segmentIndex];
             var head = ball.Head;
             var tail = ball.Tail;
+            var midList = new List<ZuMaBall>();
 
             bool segmentChange = false;
             do
@@ -454,6 +456,10 @@ public class ZuMaGameManager : UIAction
                     if (ball.Next != null)
                     {
                         ball.Next.Pre = null;
+                        if (!ball.Next.DeleteFlag)
+                        {
+                            midList.Add(ball.Next);
+                        }
                     }
 
                     if (ball == head)
@@ -497,8 +503,16 @@ public class ZuMaGameManager : UIAction
 
                 //判断后续是否需要回退
 
+                if (tail != null)
+                {
+                    midList.Remove(tail.Head);
+                }
                 ZuMaBall startBall = null;
-                if (head != null)
+                if (midList.Count > 0)
+                {
+                    startBall = midList[midList.Count - 1].Tail;
+                }
+                else if (head != null)
                 {
                     startBall = head.Tail;
                 }
@@ -526,6 +540,7 @@ public class ZuMaGameManager : UIAction
                         fallbackList.Add(endBall);
                     }
                 }
+                ballSegmentList.InsertRange(head != null ? segmentIndex + 1 : segmentIndex, midList);
             }
         }
     }
