@@ -188,11 +188,11 @@ namespace Program.Tests
         }
     }
 
-    /// <summary>A1-A8: the start, the menu, login, password recovery, the game list, scene changes, the training session.</summary>
+    /// <summary>The start, the menu, login, password recovery, the game list, scene changes, the training session.</summary>
     public class AppCoreTests : AppTest
     {
         [Fact]
-        public void A1_boot_writes_the_config_takes_server_language_and_device_type_and_opens_the_menu()
+        public void Boot_writes_the_config_takes_server_language_and_device_type_and_opens_the_menu()
         {
             Start();
 
@@ -207,7 +207,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A2_first_launch_setup_saves_language_and_server_then_boots()
+        public void First_launch_setup_saves_language_and_server_then_boots()
         {
             Edition.Set("Global");
             Start();
@@ -226,7 +226,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A3_menu_goes_from_login_to_types_list_game_and_back_uploading_the_record()
+        public void Menu_goes_from_login_to_types_list_game_and_back_uploading_the_record()
         {
             PaidDays();
             CheckedBefore();
@@ -255,7 +255,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A4_login_refuses_a_wrong_password_and_an_empty_field_and_remembers_the_account()
+        public void Login_refuses_a_wrong_password_and_an_empty_field_and_remembers_the_account()
         {
             LogIn("654321");
             Assert.Contains("账号或密码错误", Boxes().Last());
@@ -289,7 +289,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A5_password_recovery_takes_the_sms_code_then_changes_the_password_on_the_server()
+        public void Password_recovery_takes_the_sms_code_then_changes_the_password_on_the_server()
         {
             Start();
             Click("ForgetPassword");
@@ -309,7 +309,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A6_game_list_shows_the_stage_games_and_entering_one_charges_a_day_and_loads_it()
+        public void Game_list_shows_the_stage_games_and_entering_one_charges_a_day_and_loads_it()
         {
             CheckedBefore();
             PaidDays();
@@ -326,7 +326,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A6_entering_a_game_with_no_days_left_is_refused_by_the_server()
+        public void Entering_a_game_with_no_days_left_is_refused_by_the_server()
         {
             CheckedBefore();
             OpenGameList();
@@ -340,7 +340,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A6_a_due_check_is_asked_for_before_the_game()
+        public void A_due_check_is_asked_for_before_the_game()
         {
             PaidDays();
             OpenGameList();
@@ -352,7 +352,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A6_the_ALB_edition_holds_no_checks_so_its_server_asks_for_none_and_the_game_opens()
+        public void The_ALB_edition_holds_no_checks_so_its_server_asks_for_none_and_the_game_opens()
         {
             Edition.Set("ALB");
             PaidDays();
@@ -366,7 +366,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A7_scenes_load_by_the_current_stage_list_and_go_back_to_the_menu()
+        public void Scenes_load_by_the_current_stage_list_and_go_back_to_the_menu()
         {
             OpenGameList();
             SceneManager.LoadScene("tss_dacaidan");
@@ -386,7 +386,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A8_training_time_runs_out_in_the_game_the_plan_is_updated_and_the_menu_returns()
+        public void Training_time_runs_out_in_the_game_the_plan_is_updated_and_the_menu_returns()
         {
             PaidDays();
             CheckedBefore();
@@ -405,7 +405,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A8_the_seeded_stimulation_plan_lasts_until_the_red_light_drill_shows_its_result()
+        public void The_seeded_stimulation_plan_lasts_until_the_red_light_drill_shows_its_result()
         {
             PaidDays();
             CheckedBefore("VisualStimulation");

@@ -14,7 +14,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>A9-A19 and G2: the overlay and lts_tetris, message boxes, translations, settings, top bar and personal centre, activation, update, render control, input, Lua components, device grade.</summary>
+    /// <summary>The overlay and lts_tetris, message boxes, translations, settings, top bar and personal centre, activation, update, render control, input, Lua components, device grade.</summary>
     public class AppPanelTests : AppTest
     {
         private lts_tetris EnterTetris()
@@ -26,7 +26,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G2_tetris_clearing_a_line_scores_100_on_the_overlay_and_in_the_last_game_score()
+        public void Tetris_clearing_a_line_scores_100_on_the_overlay_and_in_the_last_game_score()
         {
             PaidDays();
             lts_tetris game = EnterTetris();
@@ -47,7 +47,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A9_overlay_game_over_replay_uploads_the_record_and_the_rank_lists_stored_records()
+        public void Overlay_game_over_replay_uploads_the_record_and_the_rank_lists_stored_records()
         {
             PaidDays();
             EnterTetris();
@@ -69,7 +69,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A10_message_box_buttons_run_their_callbacks_and_close_the_box()
+        public void Message_box_buttons_run_their_callbacks_and_close_the_box()
         {
             Start();
             List<string> calls = new List<string>();
@@ -91,7 +91,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A11_texts_follow_the_language_chosen_in_the_settings()
+        public void Texts_follow_the_language_chosen_in_the_settings()
         {
             Edition.Set("Global");
             Edata.SetData("init", "yes");
@@ -108,7 +108,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A12_settings_save_volumes_and_glasses_mode_and_reset_restores_the_defaults()
+        public void Settings_save_volumes_and_glasses_mode_and_reset_restores_the_defaults()
         {
             LogIn();
             Click("Setting");
@@ -126,7 +126,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A13_top_bar_timer_personal_centre_records_and_version_pages_show_the_server_data()
+        public void Top_bar_timer_personal_centre_records_and_version_pages_show_the_server_data()
         {
             Server.Store.Write(s => s.GameRecords.Add(new GameRecord { Id = 7, UserId = s.AccountByName("patient01").Id, GameName = "俄罗斯方块", Type = "Stereopsis", LoginTime = "2024-05-01 10:00:00", LogoutTime = "2024-05-01 10:05:00", Score = "300" }));
             LogIn();
@@ -151,7 +151,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A14_activation_refuses_every_card_and_the_device_stays_not_activated()
+        public void Activation_refuses_every_card_and_the_device_stays_not_activated()
         {
             Start();
             Assert.False(Loading.IsActiveEquip);
@@ -170,7 +170,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A15_update_downloads_the_newer_version_checks_its_md5_and_offers_to_install()
+        public void Update_downloads_the_newer_version_checks_its_md5_and_offers_to_install()
         {
             byte[] installer = System.Text.Encoding.UTF8.GetBytes("installer 114");
             Server.Store.Write(s => s.AddVersion(114, "新版本114", installer));
@@ -183,7 +183,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A15_an_installer_whose_md5_differs_is_thrown_away()
+        public void An_installer_whose_md5_differs_is_thrown_away()
         {
             Server.Store.Write(s => s.AddVersion(114, "新版本114", new byte[] { 1, 2, 3 }).Md5 = "00000000000000000000000000000000");
             LogIn();
@@ -194,7 +194,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A16_render_control_switches_the_stereo_mode_and_engines_by_stage()
+        public void Render_control_switches_the_stereo_mode_and_engines_by_stage()
         {
             LogIn();
             TreatManager.currentStage = 0;
@@ -217,7 +217,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A17_the_gamepad_a_button_signs_in_and_confirms_a_message()
+        public void The_gamepad_a_button_signs_in_and_confirms_a_message()
         {
             Start();
             Type("Account", "patient01");
@@ -236,7 +236,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A17_the_pad_cross_moves_the_lobby_selection_and_a_enters_the_selected_game()
+        public void The_pad_cross_moves_the_lobby_selection_and_a_enters_the_selected_game()
         {
             CheckedBefore();
             PaidDays();
@@ -275,7 +275,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A17_the_eye_tracer_clicks_what_the_gaze_rests_on()
+        public void The_eye_tracer_clicks_what_the_gaze_rests_on()
         {
             Start();
             Type("Account", "patient01");
@@ -292,7 +292,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A18_the_lua_debugger_component_shows_its_message()
+        public void The_lua_debugger_component_shows_its_message()
         {
             Start();
             ComponentManager.LoadComponent("debugger", new Dictionary<string, object> { { "msg", "提示：剩余训练天数不足" }, { "style", "notice" } });
@@ -302,7 +302,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A19_the_device_grade_sets_quality_and_frame_rate()
+        public void The_device_grade_sets_quality_and_frame_rate()
         {
             Start();
 

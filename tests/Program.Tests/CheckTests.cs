@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>C1-C7: the vision checks of 003, from the menu's game list to the stored record.</summary>
+    /// <summary>The vision checks of 003, from the menu's game list to the stored record.</summary>
     public class CheckTests : AppTest
     {
         /// <summary>Behind the paid-days check: the test buys the days.</summary>

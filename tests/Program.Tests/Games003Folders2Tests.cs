@@ -10,7 +10,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The rest of the games in the folders of 003 (G13–G40): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The rest of the games in the folders of 003: each loaded by SceneManager from the scene list and its prefab.</summary>
     public class Games003Folders2Tests : GameTest
     {
         /// <summary>
@@ -43,7 +43,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G13_separating_picture()
+        public void Separating_picture()
         {
             GameObject main = Play("rhs_3dyd_001", 1, 20f);
             var game = main.GetComponent<Dyd_001.HuDieController_3dyd_001>();
@@ -73,7 +73,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G14_butterfly_nearer_or_farther()
+        public void Butterfly_nearer_or_farther()
         {
             GameObject main = Play("rhs_dongtaishicharonghe", 1, 20f);
             var game = main.GetComponent<dyd_005.HuDie>();
@@ -97,7 +97,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G15_shoot_the_bubbles()
+        public void Shoot_the_bubbles()
         {
             GameObject main = Play("sjcj_dadiji", 4);
             Host.Run(2.5f);                                    // bubbles come up in their box
@@ -114,7 +114,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G17_happy_shooting()
+        public void Happy_shooting()
         {
             GameObject main = Play("tss_happyshooting", 0);
             Assert.True(Host.RunUntil(() => Object.FindObjectOfType<Games_tss_005.BallAction>() != null));
@@ -134,7 +134,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G18_gold_miner()
+        public void Gold_miner()
         {
             GameObject main = Play("sjcj_huangjinkuanggong", 4);
             var game = main.GetComponent<GoldMiner.GameManage>();
@@ -166,7 +166,7 @@ namespace Program.Tests
 
         /// <summary>Lts_004's round and clock (GameController, NewLevel_lts_004), as the find-near-and-far game (lts_zhaoyuanjin) uses them.</summary>
         [Fact]
-        public void G19_depth_order_rounds()
+        public void Depth_order_rounds()
         {
             GameObject main = Play("lts_zhaoyuanjin", 2);
             Host.Run(0.2f);
@@ -190,7 +190,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G21_pinyin_eggs()
+        public void Pinyin_eggs()
         {
             GameObject main = Play("sjcj_pinyincaidan", 4);
             var battery = main.GetComponentInChildren<PinyinEggs.RotateBattery>();
@@ -250,7 +250,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G25_connect_the_numbers()
+        public void Connect_the_numbers()
         {
             GameObject main = Play("sjjx_caibilainshuzi", 3);
             Host.Click(main.transform.Find("UICanvas/Pic/Picture1").gameObject);
@@ -277,7 +277,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G29_brick_breaker()
+        public void Brick_breaker()
         {
             GameObject main = Play("sjjx_dazhuankuai", 3);
             var game = sjjx_001.NewController_sjjx_001.instance;
@@ -313,7 +313,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G31_jigsaw()
+        public void Jigsaw()
         {
             GameObject main = Play("sjjx_003", 3);
             Host.Run(0.1f);                                    // NewReplayeGame_pintu brings the game at the frame's end
@@ -351,7 +351,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G34_fishing()
+        public void Fishing()
         {
             GameObject main = Play("sjjx_009", 3);
             var game = sjjx_009.Main.ins;
@@ -397,7 +397,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G36_maze_3D()
+        public void Maze_3D()
         {
             GameObject main = LoadGame("sjjx_013", 3, new TreatManager.AdjuectData(), 180, tips: true);   // a 3-minute session
             var player = sjjx_013.PlayerController.instance;
@@ -425,7 +425,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G37_tracing()
+        public void Tracing()
         {
             GameObject main = Play("sjjx_014", 3);
             Host.Click(main.transform.Find("Canvas/Model/BtnEasy").gameObject);
@@ -457,7 +457,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G40_find_the_match()
+        public void Find_the_match()
         {
             GameObject main = Play("tss_zhaopipei", 0);
             var pictures = main.transform.Find("object").GetComponentsInChildren<tss_006.FruitController_tss_006>();

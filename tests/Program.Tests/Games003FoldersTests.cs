@@ -9,7 +9,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The games in the folders of 003 (G13–G40): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The games in the folders of 003: each loaded by SceneManager from the scene list and its prefab.</summary>
     public class Games003FoldersTests : GameTest
     {
         /// <summary>The game loaded by its name from the scene list, for the training type (0 tss ... 4 sjcj), with no session countdown.</summary>

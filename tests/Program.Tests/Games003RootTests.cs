@@ -12,7 +12,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The games at the root of 003 (G1, G3–G12): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The games at the root of 003: each loaded by SceneManager from the scene list and its prefab.</summary>
     public class Games003RootTests : GameTest
     {
         /// <summary>
@@ -45,7 +45,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G1_find_the_same_picture()
+        public void Find_the_same_picture()
         {
             GameObject main = Play("rhs_zhaoxiangtong", 1);
             var game = main.GetComponent<GameController_zhaoxiangtong>();
@@ -61,7 +61,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G3_pick_the_point_that_stands_out()
+        public void Pick_the_point_that_stands_out()
         {
             GameObject main = Play("lts_bianshishibiao", 2);
             var game = main.GetComponent<LtsBianshishibiao>();
@@ -79,7 +79,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G3_every_point_can_be_the_target_and_can_show()
+        public void Every_point_can_be_the_target_and_can_show()
         {
             GameObject main = Play("lts_bianshishibiao", 2);
             var game = main.GetComponent<LtsBianshishibiao>();
@@ -98,7 +98,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G4_pick_the_fruit_that_stands_out()
+        public void Pick_the_fruit_that_stands_out()
         {
             GameObject main = Play("lts_jianshuiguo", 2);
             var point = main.GetComponentInChildren<RandomPoint>();
@@ -118,7 +118,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G5_find_near_and_far()
+        public void Find_near_and_far()
         {
             GameObject main = Play("lts_zhaoyuanjin", 2);
             Host.Run(0.2f);
@@ -138,7 +138,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G6_image_3D_motion()
+        public void Image_3D_motion()
         {
             GameObject main = Play("rhs_tuxiang3dyundong", 1, 20f);
             var game = main.GetComponent<TuXiang3DYDManager>();
@@ -159,7 +159,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G7_feed_the_puppy()
+        public void Feed_the_puppy()
         {
             GameObject main = Play("rhs_weixiaogou", 1, 20f);
             var game = main.GetComponent<WeiXiaoGou>();
@@ -177,7 +177,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G8_cannon_and_coloured_eggs()
+        public void Cannon_and_coloured_eggs()
         {
             GameObject main = Play("tss_dacaidan", 0);
             var game = main.GetComponentInChildren<Tss_001_MainControl>();
@@ -208,7 +208,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G9_shoot_the_bubbles()
+        public void Shoot_the_bubbles()
         {
             GameObject main = Play("tss_sheqiqiu", 0);
             Assert.True(Host.RunUntil(() => Object.FindObjectOfType<Tss_003_BallAction>() != null));
@@ -226,7 +226,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G10_fly_through_the_doors()
+        public void Fly_through_the_doors()
         {
             GameObject main = Play("sjcj_zhishengjifeiya", 4);
             var game = main.GetComponentInChildren<Sjcj_005_MainAction>();
@@ -248,7 +248,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G11_collect_the_golden_eggs()
+        public void Collect_the_golden_eggs()
         {
             GameObject main = Play("pickingeggs", 3);
             var game = main.GetComponentInChildren<Sjjx_010_MainAction>();
@@ -276,7 +276,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G12_star_detective()
+        public void Star_detective()
         {
             GameObject main = Play("stardetective", 3);
             Host.Click(main.transform.Find("map/Map/Scroll View/Viewport/Content/Level0").gameObject);
@@ -311,7 +311,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G12_each_level_entered_from_the_map_has_the_full_time()
+        public void Each_level_entered_from_the_map_has_the_full_time()
         {
             GameObject main = Play("stardetective", 3);
             Transform levels = main.transform.Find("map/Map/Scroll View/Viewport/Content");

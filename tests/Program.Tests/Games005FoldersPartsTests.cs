@@ -10,7 +10,7 @@ using static Program.Tests.Games005FoldersTests;
 
 namespace Program.Tests
 {
-    /// <summary>The 005 folders whose games are fragments (G92, G104, G106, G109): their parts as the game's objects use them.</summary>
+    /// <summary>The 005 folders whose games are fragments: their parts as the game's objects use them.</summary>
     public class Games005FoldersPartsTests : HostTest
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The games in the folders of 005 (G92–G116): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The games in the folders of 005: each loaded by SceneManager from the scene list and its prefab.</summary>
     public class Games005FoldersTests : GameTest
     {
         /// <summary>The host's part: the game loaded by its name from the scene list, as the game list loads it (a visual-fineness game).</summary>

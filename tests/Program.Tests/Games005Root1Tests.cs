@@ -14,7 +14,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The games at the root of 005, first half (G41–G72): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The games at the root of 005, first half: each loaded by SceneManager from the scene list and its prefab.</summary>
     public class Games005Root1Tests : GameTest
     {
         /// <summary>
@@ -103,7 +103,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G41_bigger_or_smaller()
+        public void Bigger_or_smaller()
         {
             GameObject main = Play("bidaxiao", 3);
             var game = main.GetComponent<BiDaXaioManager>();
@@ -135,7 +135,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G42_discrimination()
+        public void Discrimination()
         {
             GameObject main = Play("bianbieli", 3);
             var game = main.GetComponent<BianBieLiManager>();
@@ -168,7 +168,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G43_hand_speed()
+        public void Hand_speed()
         {
             GameObject main = Play("bishousu", 4);
             var game = main.GetComponent<BiShouSuManager>();
@@ -194,7 +194,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G44_maze()
+        public void Maze()
         {
             GameObject main = Play("cyxd", 3);
             var player = main.GetComponentInChildren<CYXDPlayer>();
@@ -224,7 +224,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G45_dodge_the_balls()
+        public void Dodge_the_balls()
         {
             GameObject main = Play("dhq", 4);
             var game = main.GetComponent<DHQGameManager>();
@@ -252,7 +252,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G46_pop_the_bubbles()
+        public void Pop_the_bubbles()
         {
             GameObject main = Play("dppao", 3);
             var game = main.GetComponent<DPPaoGameManager>();
@@ -270,7 +270,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G47_crazy_stacking()
+        public void Crazy_stacking()
         {
             GameObject main = Play("fkdgg", 3);
             var game = main.GetComponent<FDKDDGameManager>();
@@ -296,7 +296,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G48_find_the_ball()
+        public void Find_the_ball()
         {
             GameObject main = Play("findball2", 2);
             var game = main.GetComponent<FindBallGameManager2>();
@@ -320,7 +320,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G49_find_the_other_half()
+        public void Find_the_other_half()
         {
             GameObject main = Play("findotherhalf", 2);
             var game = main.GetComponent<FindOtherHalfGameManager>();
@@ -341,7 +341,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G50_dodge_the_falling_cubes()
+        public void Dodge_the_falling_cubes()
         {
             GameObject main = Play("hidecube", 2);
             Transform cubes = main.transform.Find("Cubes");
@@ -361,7 +361,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G51_throw_the_ball()
+        public void Throw_the_ball()
         {
             GameObject main = Play("pitchball", 2);
             Func<PanabolaCTRL> ball = () => main.transform.Cast<Transform>().Select(t => t.GetComponent<PanabolaCTRL>()).Last(b => b != null && b.gameObject.activeSelf);
@@ -390,7 +390,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G52_number_clouds()
+        public void Number_clouds()
         {
             GameObject main = Play("numbercloud", 3);
             var avatar = main.GetComponentInChildren<NumberCloudAvatarController>();
@@ -412,7 +412,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G53_number_cubes()
+        public void Number_cubes()
         {
             GameObject main = Play("numbercube", 3);
             var game = main.GetComponent<NumberCubeGameManager>();
@@ -438,7 +438,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G54_make_ten()
+        public void Make_ten()
         {
             GameObject main = Play("numberpairing", 3);
             Transform plate = main.transform.Find("Canvas/Plate");
@@ -471,7 +471,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G55_memory_training()
+        public void Memory_training()
         {
             GameObject main = Play("memorytraining", 3);
             var game = main.GetComponent<MemoryTrainingGameManager>();
@@ -508,7 +508,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G56_connect_the_letters()
+        public void Connect_the_letters()
         {
             GameObject main = Play("connectioncharacter", 3);
             Assert.Equal("007ConnectionCharaterGamePrefab", main.transform.parent.name);
@@ -536,7 +536,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G57_eliminate_the_idioms()
+        public void Eliminate_the_idioms()
         {
             GameObject main = Play("eliminatingidioms", 3);
             var game = main.GetComponent<EliminatingIdiomsGameManager>();
@@ -568,7 +568,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G58_spelling()
+        public void Spelling()
         {
             GameObject main = Play("fluentandwitty", 3);
             Transform letters = main.transform.Find("Canvas/Letters");
@@ -594,7 +594,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G59_untangle_the_lines()
+        public void Untangle_the_lines()
         {
             GameObject main = Play("untangle", 3);
             Transform level = main.transform.Find("Level");
@@ -628,7 +628,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G60_dynamic_fusion()
+        public void Dynamic_fusion()
         {
             GameObject main = Play("dynamicfusionimage", 1);
             var game = main.GetComponent<DynamicFusionImageGameManager>();
@@ -650,7 +650,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G60_dynamic_fusion_left_while_the_pair_moves()
+        public void Dynamic_fusion_left_while_the_pair_moves()
         {
             Play("dynamicfusionimage", 1);
             Host.Run(1f);
@@ -666,7 +666,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G61_red_green_optotypes()
+        public void Red_green_optotypes()
         {
             GameObject main = Play("honglvshibiao", 0);
             var game = main.GetComponent<HongLvShiBiaoManager>();
@@ -693,7 +693,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G62_lens_reading()
+        public void Lens_reading()
         {
             GameObject main = Play("jinpianyuedu", 3);
             var game = main.GetComponent<JinPianYueDuManager>();
@@ -712,7 +712,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G63_partial_perception()
+        public void Partial_perception()
         {
             GameObject main = Play("jubuganzhi", 3);
             var game = main.GetComponent<JuBuGanZhiManager>();
@@ -734,7 +734,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G64_block_road()
+        public void Block_road()
         {
             GameObject main = Play("jmgl", 2);
             var game = main.GetComponent<JMGLManager>();
@@ -765,7 +765,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G65_find_the_kittens()
+        public void Find_the_kittens()
         {
             GameObject main = Play("jyzxm", 3);
             var game = main.GetComponent<JYZXMGameManager>();
@@ -789,7 +789,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G66_read_the_clock()
+        public void Read_the_clock()
         {
             GameObject main = Play("kanshijian", 3);
             var game = main.GetComponent<Kanshijian_Control>();
@@ -849,7 +849,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G67_huarong_dao()
+        public void Huarong_dao()
         {
             GameObject main = Play("hrd", 3);
             var game = main.GetComponent<HRDGameManager>();
@@ -894,7 +894,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G68_plane_war()
+        public void Plane_war()
         {
             GameObject main = Play("fjdz", 4);
             var game = main.GetComponent<FJDZGameManager>();
@@ -915,7 +915,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G69_table_tennis()
+        public void Table_tennis()
         {
             GameObject main = Play("pingpang", 2);
             var game = main.GetComponent<PingPangGameManager>();
@@ -944,7 +944,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G70_endless_ball()
+        public void Endless_ball()
         {
             GameObject main = Play("wujinxiaoqiu", 2);
             var ball = main.GetComponentInChildren<player>();
@@ -964,7 +964,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G71_snake_arena()
+        public void Snake_arena()
         {
             GameObject main = Play("dragonandsnake", 4);
             // The lobby plays its music at the app's music volume.
@@ -1010,7 +1010,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void G72_billiards()
+        public void Billiards()
         {
             GameObject main = Play("billiards", 4);
             var ui = main.GetComponent<TableUIManager>();

@@ -484,7 +484,7 @@ namespace Program.Tests
             Assert.Equal(0, Score);
         }
 
-        /// <summary>G90: both accommodation drills (plain and on red light) run one lens-flipper rule.</summary>
+        /// <summary>Both accommodation drills (plain and on red light) run one lens-flipper rule.</summary>
         [Theory]
         [InlineData("regulatorytraining", 3)]
         [InlineData("redlightadjustment", 4)]

@@ -12,7 +12,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>The games at the root of 005, second half (G73–G91): each loaded by SceneManager from the scene list and its prefab.</summary>
+    /// <summary>The games at the root of 005, second half: each loaded by SceneManager from the scene list and its prefab.</summary>
     public partial class Games005RootTests : GameTest
     {
         /// <summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>L1, L2: the stereo library (JALLERO.Stero) on objects as the main scene holds them.</summary>
+    /// <summary>The stereo library (JALLERO.Stero) on objects as the main scene holds them.</summary>
     public class StereoTests : HostTest
     {
         private SteroController BuildZero()

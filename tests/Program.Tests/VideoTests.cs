@@ -11,7 +11,7 @@ using SceneManager = EyeYogaV2.Engine.SceneManager;
 
 namespace Program.Tests
 {
-    /// <summary>V1-V3: the video training players and the native training window (C02).</summary>
+    /// <summary>The video training players and the native training window.</summary>
     public class VideoTests : AppTest
     {
         // The host's side of the C02 and user32 stand-ins (stubs/C02).

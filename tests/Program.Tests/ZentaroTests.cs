@@ -10,7 +10,7 @@ using zentaRo;
 
 namespace Program.Tests
 {
-    /// <summary>L3–L5: glasses-free 3D (zentaRo.AutoStereo), eye tracking and the demo scenes of 002.</summary>
+    /// <summary>Glasses-free 3D (zentaRo.AutoStereo), eye tracking and the demo scenes of 002.</summary>
     public class ZentaroTests : HostTest
     {
         private const string Model = "Alldocube Kuwan Pad Pro";

@@ -4,7 +4,7 @@
 // chooser (lobby1), the game list (Lobby2 with its GameUnit icon prototype and the icon art under
 // "Icons"), today's progress (middleTip), the top bar (Top, with the settings, personal centre,
 // notice and help panels), the update checker and the log panel. "lts_tetris" is the stereopsis
-// Tetris (G2), "debugger" the Lua message component. The names and paths are the ones the classes
+// Tetris, "debugger" the Lua message component. The names and paths are the ones the classes
 // find; the buttons call what the prefab's persistent listeners call.
 using System.Collections;
 using Assets.Res.Scenes.mainscene.Scripts;
@@ -380,7 +380,7 @@ namespace StandIn.Player
             Build.Button(go, "Close", go, "SetActive", false);
         }
 
-        // G2 lts_tetris: a canvas with the game, four sounds (drop, clear, option, background), the
+        // lts_tetris: a canvas with the game, four sounds (drop, clear, option, background), the
         // cell prototype, the background and the help tips.
         private static void TetrisPrefab(GameObject root)
         {

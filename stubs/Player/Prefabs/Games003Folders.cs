@@ -105,7 +105,7 @@ namespace StandIn.Player
             l.argument = argument;
         }
 
-        // G16 counting the animals (Games_sjjx_011)
+        // counting the animals (Games_sjjx_011)
         private static void Folders003Counting(GameObject root)
         {
             root.AddComponent<Canvas>();
@@ -126,7 +126,7 @@ namespace StandIn.Player
             }
         }
 
-        // G22 link-up (lts_001 with Scripts/): the board holds the tiles MapManager builds from the
+        // link-up (lts_001 with Scripts/): the board holds the tiles MapManager builds from the
         // fruit template (a collider, the fruit on child 0, the selection mark on child 1).
         private static void Folders003Lianliankan(GameObject root)
         {
@@ -149,7 +149,7 @@ namespace StandIn.Player
             map.FruitPrefab = fruit.AddComponent<Scripts.Base.Fruit_lts_001>();
         }
 
-        // G20 maze (Maze): the UI, the generator drawing the walls, the player, the sounds.
+        // maze (Maze): the UI, the generator drawing the walls, the player, the sounds.
         private static void Folders003Maze(GameObject root)
         {
             Maze.MazeUIManager ui = root.AddComponent<Maze.MazeUIManager>();
@@ -179,7 +179,7 @@ namespace StandIn.Player
             ui.rightBtn = Build.Button(ui.buttonPanel, "Right");
         }
 
-        // G30 card memory (sjjx_002): level 1 is a template that UIController puts under "game1"; it
+        // card memory (sjjx_002): level 1 is a template that UIController puts under "game1"; it
         // holds the dealer (GameController, NumManager) and the card places under "point"; the cards
         // go under "card1". A card shows the face child at its id.
         private static void Folders003Cards(GameObject root)
@@ -218,7 +218,7 @@ namespace StandIn.Player
             ui.game1 = level;
         }
 
-        // G26-G28 the three falling-block games (sjcj_004, welroro, yd3d_002), one layout: the
+        // the three falling-block games (sjcj_004, welroro, yd3d_002), one layout: the
         // overlay (score) on the root, whose one child (beside sjcj_004's own camera, which its
         // Ctrl and CameraManager find as Camera.main) is the controller object with its managers,
         // BlockHolder, the two states, the model and the view (found by tag); the start button on
@@ -264,7 +264,7 @@ namespace StandIn.Player
             colors.SetValue(gm, colors.FieldType == typeof(Color[]) ? (object)new[] { Color.red, Color.green } : Folders003Sprites("block", 2));
         }
 
-        // G35 match-3 (sjjx_012): the overlay (score, time), the board and its four sweet templates.
+        // match-3 (sjjx_012): the overlay (score, time), the board and its four sweet templates.
         private static void Folders003Sweets(GameObject root)
         {
             UIAction overlay = root.AddComponent<UIAction>();
@@ -292,7 +292,7 @@ namespace StandIn.Player
             board.rainbowPrefab = sweet("Rainbow", typeof(sjjx_012.ClearColorSweet));
         }
 
-        // G24 animal to pen (prinotra): two animal and pen templates (an animal shows one of its six
+        // animal to pen (prinotra): two animal and pen templates (an animal shows one of its six
         // pictures; the pen moves and senses the animal); the sounds go through the AudioManager.
         private static void Folders003Ktdw(GameObject root)
         {
@@ -323,7 +323,7 @@ namespace StandIn.Player
             }
         }
 
-        // G38 moving E (sjjx_017, also sjjx_015's E): the overlay (score, time), the E and its
+        // moving E (sjjx_017, also sjjx_015's E): the overlay (score, time), the E and its
         // backdrop, the arrows.
         private static void Folders003MovingE(GameObject root)
         {
@@ -346,7 +346,7 @@ namespace StandIn.Player
             }
         }
 
-        // G39 E chart (sjjx_016): a page of symbols, each with its four facings (up, left, down,
+        // E chart (sjjx_016): a page of symbols, each with its four facings (up, left, down,
         // right), the arrows and the page buttons.
         private static void Folders003EChart(GameObject root)
         {
@@ -374,7 +374,7 @@ namespace StandIn.Player
             }
         }
 
-        // G33 number ring toss (sjjx_005): eleven numbered sticks (the number on child 0, the ring's
+        // number ring toss (sjjx_005): eleven numbered sticks (the number on child 0, the ring's
         // place on child 1), the question, the ring that flies to the right stick.
         private static void Folders003RingToss(GameObject root)
         {
@@ -402,7 +402,7 @@ namespace StandIn.Player
             }
         }
 
-        // G32 add and subtract (sjjx_004): the two digit pictures (ten each, with their number),
+        // add and subtract (sjjx_004): the two digit pictures (ten each, with their number),
         // the sign, the four answers.
         private static void Folders003AddSub(GameObject root)
         {
@@ -429,7 +429,7 @@ namespace StandIn.Player
             }
         }
 
-        // G23 frog crosses the river (lts_006): the water (WaterCon), the goal (WinPoints), the ball
+        // frog crosses the river (lts_006): the water (WaterCon), the goal (WinPoints), the ball
         // template the player steers, and its start point.
         private static void Folders003Frog(GameObject root)
         {

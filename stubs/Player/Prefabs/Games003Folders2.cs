@@ -59,7 +59,7 @@ namespace StandIn.Player
             Host.RegisterPrefab(pinyin + "clock.prefab", clock => Folders2Balloon(clock, "dacaidan_clock"));
         }
 
-        // G18 gold miner (GoldMiner): children 1 and 2 are the two ropes, each with its hook on
+        // gold miner (GoldMiner): children 1 and 2 are the two ropes, each with its hook on
         // child 0; the things on the field are named as GetGrade reads them.
         private static void Folders2GoldMiner(GameObject root)
         {
@@ -82,7 +82,7 @@ namespace StandIn.Player
             }
         }
 
-        // G21 pinyin eggs (PinyinEggs): the turret under "GameObject/paotai", the start and
+        // pinyin eggs (PinyinEggs): the turret under "GameObject/paotai", the start and
         // next-level screens, the prompt, the spawn points, the sounds on "UIAudio".
         private static void Folders2Pinyin(GameObject root)
         {
@@ -126,7 +126,7 @@ namespace StandIn.Player
             return cam;
         }
 
-        // G15 shoot the bubbles (Games_sjcj_dadiji): the crosshair, the bubble spawner in its box,
+        // shoot the bubbles (Games_sjcj_dadiji): the crosshair, the bubble spawner in its box,
         // the bubble and the explosion, the stimulation background.
         private static void Folders2Dadiji(GameObject root)
         {
@@ -153,7 +153,7 @@ namespace StandIn.Player
             };
         }
 
-        // G17 happy shooting (Games_tss_005): the crosshair (left eye), the targets that the spawner
+        // happy shooting (Games_tss_005): the crosshair (left eye), the targets that the spawner
         // and the pop-up targets (Bazi) bring (right eye), the explosion.
         private static void Folders2HappyShooting(GameObject root)
         {
@@ -194,7 +194,7 @@ namespace StandIn.Player
             }
         }
 
-        // G40 find the match (tss_006): 24 pictures for the left eye and their 24 partners for the
+        // find the match (tss_006): 24 pictures for the left eye and their 24 partners for the
         // right (a picture's sprite is named by its number), their places on the two halves, the
         // selection frame and the joining line.
         private static void Folders2Zhaopipei(GameObject root)
@@ -233,7 +233,7 @@ namespace StandIn.Player
             game.line = Build.Hide(Build.Node(root, "Line", typeof(SpriteRenderer), typeof(Stero2D))).GetComponent<SpriteRenderer>();
         }
 
-        // G14 butterfly nearer/farther (dyd_005): the target picture above, the moving one below,
+        // butterfly nearer/farther (dyd_005): the target picture above, the moving one below,
         // the background, the prompts in both languages, the confirm button.
         private static void Folders2Butterfly(GameObject root)
         {
@@ -255,7 +255,7 @@ namespace StandIn.Player
             game.bgm = root.AddComponent<AudioSource>();
         }
 
-        // G13 separating picture (Dyd_001): the picture (RawImage) on the shader's material, its
+        // separating picture (Dyd_001): the picture (RawImage) on the shader's material, its
         // MoveManager, the run toggle, the smiley, the hold buttons, the background and picture menus.
         private static void Folders2Separating(GameObject root)
         {
@@ -292,7 +292,7 @@ namespace StandIn.Player
             }
         }
 
-        // G25 connect the numbers (sjcj_003): the panorama with a button and a cover for each
+        // connect the numbers (sjcj_003): the panorama with a button and a cover for each
         // picture; a picture (bundle main{n}) holds the numbered tiles to tap in order.
         private static void Folders2ConnectNumbers(GameObject root)
         {
@@ -328,7 +328,7 @@ namespace StandIn.Player
             Folders003Art(root);
         }
 
-        // G34 fishing (sjjx_009): the player with its rope and hook, the five fish, the target fish
+        // fishing (sjjx_009): the player with its rope and hook, the five fish, the target fish
         // and its pictures, the catch counts on "ScoreBg", the start and next buttons.
         private static void Folders2Fishing(GameObject root)
         {
@@ -384,7 +384,7 @@ namespace StandIn.Player
             }
         }
 
-        // G29 brick breaker (sjjx_001): the controller, the ball and its template, the paddle, the
+        // brick breaker (sjjx_001): the controller, the ball and its template, the paddle, the
         // floor, the force points and the five brick layouts of two bricks each.
         private static void Folders2Bricks(GameObject root)
         {
@@ -451,7 +451,7 @@ namespace StandIn.Player
             }
         }
 
-        // G31 jigsaw (sjjx_003), the game that NewReplayeGame_pintu spawns: two levels of four
+        // jigsaw (sjjx_003), the game that NewReplayeGame_pintu spawns: two levels of four
         // pieces, each level with its slots under "point<n>", its picture and its cover; a level's
         // levelNum is the index of the level that follows it (the last one stays).
         private static void Folders2Jigsaw(GameObject root)
@@ -482,7 +482,7 @@ namespace StandIn.Player
             Folders003Art(root);
         }
 
-        // G36 3D maze (sjjx_013): the overlay (the flags the player sets, the clock started), the
+        // 3D maze (sjjx_013): the overlay (the flags the player sets, the clock started), the
         // level choice, two fixed mazes with their end points, the player (16-unit steps) with a
         // wall sensor on each side, the arrows, the sounds.
         private static void Folders2Maze3D(GameObject root)
@@ -528,7 +528,7 @@ namespace StandIn.Player
             Build.Node(root, "Wall", typeof(BoxCollider));
         }
 
-        // G37 tracing (sjjx_014): the overlay, the mode and picture choice; each picture under
+        // tracing (sjjx_014): the overlay, the mode and picture choice; each picture under
         // "BackGround" holds its tracer (GameController) and the outline's points under "point",
         // placed in screen pixels as the tracer reads them; the line that the pictures take.
         private static void Folders2Tracing(GameObject root)

@@ -74,7 +74,7 @@ namespace StandIn.Player
             l.method = method;
         }
 
-        // G1 find the same picture (fusion)
+        // find the same picture (fusion)
         private static void Root003Zhaoxiangtong(GameObject root)
         {
             GameController_zhaoxiangtong game = root.AddComponent<GameController_zhaoxiangtong>();
@@ -128,7 +128,7 @@ namespace StandIn.Player
             return point;
         }
 
-        // G3 pick the point that stands out in depth (stereopsis)
+        // pick the point that stands out in depth (stereopsis)
         private static void Root003Bianshishibiao(GameObject root)
         {
             root.AddComponent<AudioSource>();
@@ -149,7 +149,7 @@ namespace StandIn.Player
             game.BottomTips = Build.Text(root, "Canvas/BottomTips");
         }
 
-        // G4 pick the fruit that stands out (stereopsis): the game and its shell
+        // pick the fruit that stands out (stereopsis): the game and its shell
         private static void Root003Jianshuiguo(GameObject root)
         {
             LTS_JianShuiGuoManager game = root.AddComponent<LTS_JianShuiGuoManager>();
@@ -167,7 +167,7 @@ namespace StandIn.Player
             game.wrongObj = Build.Hide(Build.Node(root, "Canvas/Wrong", typeof(Image)));
         }
 
-        // G5 find near/far (stereopsis): the game that NreReplayerZhaoyuanjin spawns
+        // find near/far (stereopsis): the game that NreReplayerZhaoyuanjin spawns
         private static void Root003Zhaoyuanjin(GameObject root)
         {
             root.AddComponent<AudioSource>();
@@ -187,7 +187,7 @@ namespace StandIn.Player
             game.size = new Vector2(200, 200);
         }
 
-        // G6 image 3D motion (fusion)
+        // image 3D motion (fusion)
         private static void Root003Tuxiang(GameObject root)
         {
             root.AddComponent<Canvas>();
@@ -222,7 +222,7 @@ namespace StandIn.Player
             game.OutString02 = Build.Text(root, "OutString02");
         }
 
-        // G7 feed the puppy (fusion)
+        // feed the puppy (fusion)
         private static void Root003Weixiaogou(GameObject root)
         {
             WeiXiaoGou game = root.AddComponent<WeiXiaoGou>();
@@ -240,7 +240,7 @@ namespace StandIn.Player
             Build.Button(root, "Canvas/Smile", game, "OnBtnSimleClick");
         }
 
-        // G8 cannon and coloured eggs (simultaneous vision)
+        // cannon and coloured eggs (simultaneous vision)
         private static void Root003Dacaidan(GameObject root)
         {
             Tss_001_MainControl game = Build.Add<Tss_001_MainControl>(root, "MainController");
@@ -271,7 +271,7 @@ namespace StandIn.Player
             });
         }
 
-        // G9 shoot the bubbles (simultaneous vision)
+        // shoot the bubbles (simultaneous vision)
         private static void Root003Sheqiqiu(GameObject root)
         {
             Tss_003_MainAction game = root.AddComponent<Tss_003_MainAction>();
@@ -310,7 +310,7 @@ namespace StandIn.Player
             camera.transform.localPosition = new Vector3(0f, 0f, -10f);
         }
 
-        // G10 fly through the doors (visual stimulation)
+        // fly through the doors (visual stimulation)
         private static void Root003Feiya(GameObject root)
         {
             Root003Camera(root);
@@ -335,7 +335,7 @@ namespace StandIn.Player
             game.cloudGroup = new[] { Host.BuildPrefab("Cloud", cloud => cloud.AddComponent<SpriteRenderer>()) };
         }
 
-        // G11 collect the golden eggs (visual fineness); the eggs find the game on the object "EventSystem"
+        // collect the golden eggs (visual fineness); the eggs find the game on the object "EventSystem"
         private static void Root003Eggs(GameObject root)
         {
             Root003Camera(root);
@@ -373,7 +373,7 @@ namespace StandIn.Player
             game.helpTips = Build.Node(root, "Canvas/HelpTips");
         }
 
-        // G12 star detective: the level map and the level
+        // star detective: the level map and the level
         private static void Root003Stardetective(GameObject root)
         {
             root.AddComponent<AudioSource>();

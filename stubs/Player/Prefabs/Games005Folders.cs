@@ -81,7 +81,7 @@ namespace StandIn.Player
             return AssetBundle.LoadFromFile("res").LoadAsset<TextAsset>("Assets/Res/" + path);
         }
 
-        // G94 big ball eats small balls: MainAction (with GameRes) on the root, the player ball, the
+        // big ball eats small balls: MainAction (with GameRes) on the root, the player ball, the
         // spawner and the enemy ball template ("enemy": a sprite first, then the "Sphere" mesh).
         internal static void Folders005DaQiu(GameObject root)
         {
@@ -101,7 +101,7 @@ namespace StandIn.Player
             });
         }
 
-        // G95 big fish eats small fish: MainAction (with GameRes), the child "player" it adds Player
+        // big fish eats small fish: MainAction (with GameRes), the child "player" it adds Player
         // to, and the 13 fish templates ("enemy...").
         internal static void Folders005DaYu(GameObject root)
         {
@@ -118,7 +118,7 @@ namespace StandIn.Player
             }
         }
 
-        // G103 football: MainAction, the bat on the "plane", the rival, the two goal sides and the
+        // football: MainAction, the bat on the "plane", the rival, the two goal sides and the
         // ball template (FootBall with its Rigidbody); a game of 60 seconds.
         internal static void Folders005FootBall(GameObject root)
         {
@@ -138,7 +138,7 @@ namespace StandIn.Player
             });
         }
 
-        // G102 crazy rotation: GameController, the colour wheel (PlayerController) with one segment a
+        // crazy rotation: GameController, the colour wheel (PlayerController) with one segment a
         // colour, the falling ball templates named after their colour, the next-ball previews.
         internal static void Folders005FengKuang(GameObject root)
         {
@@ -165,7 +165,7 @@ namespace StandIn.Player
             controller.SpawnPoint = new Vector3(0, 5, 0);
         }
 
-        // G111 sudoku: MainAction with its UIAction, the "Game" parent, one grid template a level
+        // sudoku: MainAction with its UIAction, the "Game" parent, one grid template a level
         // (a cell: Button, Ceil, its number text and the selection mark), the number picker (its
         // buttons a ChooseNum each) and the levels' data.
         internal static void Folders005ShuDu(GameObject root)
@@ -206,7 +206,7 @@ namespace StandIn.Player
             action.nextBtn = Button(root, "Canvas/NextImg/NextBtn");
         }
 
-        // G96 catch the butterflies: LevelManager with its canvas and the three butterfly templates
+        // catch the butterflies: LevelManager with its canvas and the three butterfly templates
         // (a button that moves), under the content parent.
         internal static void Folders005BuHuDie(GameObject root)
         {
@@ -228,7 +228,7 @@ namespace StandIn.Player
             Node(root, "Canvas/WangDou", typeof(Animator)).AddComponent<Dorbenix.BuHuDie.BuHuDieWangDou>();
         }
 
-        // G97 fishing: LevelManager, the cursor, the fish templates (a sprite that jumps, grabbed with
+        // fishing: LevelManager, the cursor, the fish templates (a sprite that jumps, grabbed with
         // the mouse), two buckets on the boat and the boat's edges.
         internal static void Folders005BuYu(GameObject root)
         {
@@ -264,7 +264,7 @@ namespace StandIn.Player
             manager.chuanRight.localPosition = new Vector3(6, 1, 0);
         }
 
-        // G98 single-player ping-pong: LevelManager, the ball (PingPong with its DOTweenAnimation)
+        // single-player ping-pong: LevelManager, the ball (PingPong with its DOTweenAnimation)
         // and the bat under the canvas; level 1 at start.
         internal static void Folders005PingPang(GameObject root)
         {
@@ -286,7 +286,7 @@ namespace StandIn.Player
             bat.PingPongBall = ball;
         }
 
-        // G99 copy the figure: LevelManager with the maps, the target (left) and player (right) boards
+        // copy the figure: LevelManager with the maps, the target (left) and player (right) boards
         // of 4x4 dots, the panels and the check button.
         internal static void Folders005DuiTu(GameObject root)
         {
@@ -312,7 +312,7 @@ namespace StandIn.Player
             Button(main.gameObject, "RestartBtn", manager, "Restart");
         }
 
-        // G100 shape decomposition: LevelManager, two figures (IconTarget: the parts that make it),
+        // shape decomposition: LevelManager, two figures (IconTarget: the parts that make it),
         // each with four part toggles, and the check button.
         internal static void Folders005TuXing(GameObject root)
         {
@@ -343,7 +343,7 @@ namespace StandIn.Player
             Button(root, "Canvas/CheckBtn", manager, "OnCheck");
         }
 
-        // G101 find the letters: LevelManager with the word list, the main panel under the canvas
+        // find the letters: LevelManager with the word list, the main panel under the canvas
         // (letter tile and slot templates, their parents) and the sound manager.
         internal static void Folders005ZhaoZiMu(GameObject root)
         {
@@ -373,7 +373,7 @@ namespace StandIn.Player
             }).GetComponent<Dorbenix.ZhaoZiMu.ImageSlot>());
         }
 
-        // G114 vernier acuity: UIManager with its UIAction, the two line segments 100 apart under the
+        // vernier acuity: UIManager with its UIAction, the two line segments 100 apart under the
         // stage, the "move" and "aligned" buttons and the clips (move, right, wrong).
         internal static void Folders005YouBiao(GameObject root)
         {
@@ -390,7 +390,7 @@ namespace StandIn.Player
             ui.clip = new[] { (AudioClip)Host.Placeholder(typeof(AudioClip), "move"), (AudioClip)Host.Placeholder(typeof(AudioClip), "right"), (AudioClip)Host.Placeholder(typeof(AudioClip), "wrong") };
         }
 
-        // G115 find the different character: UIManager with Randoms (which places the character
+        // find the different character: UIManager with Randoms (which places the character
         // buttons under the grid parent), the button template, the popup with its confirm button.
         internal static void Folders005ZhaoBuTong(GameObject root)
         {
@@ -412,7 +412,7 @@ namespace StandIn.Player
             ui.confirm = Button(ui.popup, "Confirm");
         }
 
-        // G116 spot the difference: MainAction, the level list (a tile a level: its picture, the
+        // spot the difference: MainAction, the level list (a tile a level: its picture, the
         // lock button "img"), the 60-second clock text and the parent of the loaded level ("zbtgamepar").
         internal static void Folders005ZhaoCha(GameObject root)
         {
@@ -448,7 +448,7 @@ namespace StandIn.Player
             }
         }
 
-        // G105 quick matching: UIManager with Randoms, the four pictures to remember, the countdown
+        // quick matching: UIManager with Randoms, the four pictures to remember, the countdown
         // label (DaoJiSHi) and ten candidate pictures (a button that calls TransmitObj.matching).
         internal static void Folders005KuaiSu(GameObject root)
         {
@@ -477,7 +477,7 @@ namespace StandIn.Player
             }
         }
 
-        // G110 mouse racing: exist with its 11 levels (UIManger: the track, the car with Target and
+        // mouse racing: exist with its 11 levels (UIManger: the track, the car with Target and
         // its three probes, three checkpoints; only level 1 shown) and the music source "bgSource".
         internal static void Folders005SaiChe(GameObject root)
         {
@@ -518,7 +518,7 @@ namespace StandIn.Player
             }
         }
 
-        // G108 1010!: GameController1010 and UIGameManager1010 (a UIAction), the 10x10 board (a cell:
+        // 1010!: GameController1010 and UIGameManager1010 (a UIAction), the 10x10 board (a cell:
         // its highlight first), the board's corner, the three tray pieces and the brick template; no
         // piece dragged at first (curItem unset).
         internal static void Folders005Puzzle(GameObject root)
@@ -558,7 +558,7 @@ namespace StandIn.Player
             ui.gameOverTitle = new[] { Node(root, "Canvas/GameOver/Over"), Node(root, "Canvas/GameOver/Win") };
         }
 
-        // G113 one-stroke drawing: GameAction (with its music source) and GameLevelUp, the board in
+        // one-stroke drawing: GameAction (with its music source) and GameLevelUp, the board in
         // play ("YiBiHuaXian_Game") and the board template: UIControllerForGame over three puzzles.
         internal static void Folders005YiBi(GameObject root)
         {
@@ -579,7 +579,7 @@ namespace StandIn.Player
             action.gamePre = Host.BuildPrefab("YiBiHuaXian_Game", board);
         }
 
-        // G112 colouring: DeawingControl and the colouring GameManager, three shapes (parts to
+        // colouring: DeawingControl and the colouring GameManager, three shapes (parts to
         // colour, white at first, each a button colouring it), the colour tools (red, green, blue),
         // the level list under "UICanvas" (a tile a level, named from 0, with its lock) and the
         // finish button.
@@ -622,7 +622,7 @@ namespace StandIn.Player
             Button(root, "UICanvas/FinishBtn", control, "ButtonFUN");
         }
 
-        // G93 colour lines: the menu flow (EnterMainScene, the missions view, the levels view) and
+        // colour lines: the menu flow (EnterMainScene, the missions view, the levels view) and
         // the game view with its 180-second Timer; each view a prefab of GamePrefabs.
         internal static void Folders005CaiSe(GameObject root)
         {
@@ -648,7 +648,7 @@ namespace StandIn.Player
             prefabs.Game_Pre = Host.BuildPrefab("Game", view => Node(view, "Time", typeof(Text), typeof(CaiSeXianTiao.Timer)));
         }
 
-        // G107 Sokoban: SokobanUIManager (a UIAction) and PushBoxGame, the 32 level toggles with their
+        // Sokoban: SokobanUIManager (a UIAction) and PushBoxGame, the 32 level toggles with their
         // locks, the start button, the next and replay buttons with their labels, the map parent and
         // one unit template a type (a UnitBase of that type over a sprite).
         internal static void Folders005Sokoban(GameObject root)

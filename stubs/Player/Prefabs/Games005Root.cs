@@ -1,5 +1,5 @@
 // Part of the start (stubs/Player): the prefabs of the games at the root of 005_Dorbenix/src, second
-// half (G73–G91), as their prefab files hold them (written as code: the entry class, and the objects
+// half, as their prefab files hold them (written as code: the entry class, and the objects
 // whose components the entry class's serialized fields and Find paths need; blank placeholders fill
 // the rest). Inspector data the code reads (the ZuMa path, item scores) is the plainest that works.
 using System;
@@ -65,7 +65,7 @@ namespace StandIn.Player
             return Root2Many(count, i => (AudioClip)Host.Placeholder(typeof(AudioClip), prefix + i));
         }
 
-        // G75 ZuMa: the chain manager (its own UIAction) with its sounds, the level select, the path
+        // ZuMa: the chain manager (its own UIAction) with its sounds, the level select, the path
         // config, the shooter and the pop effect; the chain's track folds across the screen, one ball
         // (one path segment) apart.
         private static void Root2ZuMa(GameObject root)
@@ -107,7 +107,7 @@ namespace StandIn.Player
             Add<ZuMaFXManager>(root, "FX").destroyFXPrefab = Hide(Node(root, "Templates/Pop", typeof(SpriteRenderer)));
         }
 
-        // G76 Tank: the manager with its result panel, joystick and fire button; each level (a prefab
+        // Tank: the manager with its result panel, joystick and fire button; each level (a prefab
         // of its own) holds the player's tank, two computer tanks and the walls.
         private static void Root2Tank(GameObject root)
         {
@@ -148,7 +148,7 @@ namespace StandIn.Player
             }
         }
 
-        // G78 jump-jump: the player on the first box, the box template and the result panel.
+        // jump-jump: the player on the first box, the box template and the result panel.
         private static void Root2Tiaoyitiao(GameObject root)
         {
             Tiaoyitiao_Player player = Add<Tiaoyitiao_Player>(root, "Player");
@@ -163,7 +163,7 @@ namespace StandIn.Player
             Text(player.floatWin.nextLevelBtn.gameObject, "Text");
         }
 
-        // G79 XLGX: the UI manager (its own UIAction), the board of three layers with its tile
+        // XLGX: the UI manager (its own UIAction), the board of three layers with its tile
         // template, and the tray of slots the picked tiles fly to.
         private static void Root2Xlgx(GameObject root)
         {
@@ -188,7 +188,7 @@ namespace StandIn.Player
             tile.targetTrans = tray.transform;
         }
 
-        // G80 paper planes: the manager (its own UIAction), the player's plane with its joystick,
+        // paper planes: the manager (its own UIAction), the player's plane with its joystick,
         // wingmen, health bars and shield, the computer plane's template and the five power-ups.
         private static void Root2Zfj(GameObject root)
         {
@@ -227,7 +227,7 @@ namespace StandIn.Player
             return plane;
         }
 
-        // G73 2048: UIManager_2048 with its UIAction on the root, the board's 16 tile texts.
+        // 2048: UIManager_2048 with its UIAction on the root, the board's 16 tile texts.
         internal static void Root005Game2048(GameObject root)
         {
             root.AddComponent<UIAction>();
@@ -253,7 +253,7 @@ namespace StandIn.Player
             }
         }
 
-        // G77 Minesweeper: Saolei_GameControl (start, help, back, result panel) and the grid objects.
+        // Minesweeper: Saolei_GameControl (start, help, back, result panel) and the grid objects.
         internal static void Root005Saolei(GameObject root)
         {
             Saolei_GameControl control = root.AddComponent<Saolei_GameControl>();
@@ -279,7 +279,7 @@ namespace StandIn.Player
             root.AddComponent<Saolei_Element>();
         }
 
-        // G74 bubble shooter: PPLBubbleManager with its PPLBubbleGrid; the ball template holds PPLBubble.
+        // bubble shooter: PPLBubbleManager with its PPLBubbleGrid; the ball template holds PPLBubble.
         internal static void Root005PaoPaoLong(GameObject root)
         {
             PPLBubbleManager manager = root.AddComponent<PPLBubbleManager>();
@@ -305,7 +305,7 @@ namespace StandIn.Player
             manager._bubble_8 = sprites[7];
         }
 
-        // G81 find the pictures: the grid of 81 cells (a toggle with its back and picture images and
+        // find the pictures: the grid of 81 cells (a toggle with its back and picture images and
         // a collider to pick it up by), the target icon and the "Droppable" zone the cells go to.
         private static void Root2ZhaoLvYuan(GameObject root)
         {
@@ -333,7 +333,7 @@ namespace StandIn.Player
             game.gameOverQuitBtn = Button(game.gameOverPanel, "QuitBtn");
         }
 
-        // G82 picture puzzle: the five grids (2x2 .. 6x6 tile buttons), their highlight frames, the
+        // picture puzzle: the five grids (2x2 .. 6x6 tile buttons), their highlight frames, the
         // previews, and three pictures of each size cut into named tiles.
         private static void Root2YouYouPingTu(GameObject root)
         {
@@ -364,7 +364,7 @@ namespace StandIn.Player
             game.gameOverObj = Hide(Node(root, "Canvas/GameOver"));
         }
 
-        // G83 number chain: twelve scattered number tiles and the row of fourteen slots, each a
+        // number chain: twelve scattered number tiles and the row of fourteen slots, each a
         // button whose three digit images a grid lays out.
         private static void Root2ShuZiJieLong(GameObject root)
         {
@@ -389,7 +389,7 @@ namespace StandIn.Player
             game.GameOverBtns = new[] { Button(game.GameOverPanel, "NextBtn").gameObject, Button(game.GameOverPanel, "RetryBtn").gameObject };
         }
 
-        // G84 tangram: two levels, each the seven outlines, the seven pieces (set out to the left)
+        // tangram: two levels, each the seven outlines, the seven pieces (set out to the left)
         // and the fixture; pieces and outlines sit in full-screen parents centred on the screen.
         private static void Root2Tangram(GameObject root)
         {
@@ -419,7 +419,7 @@ namespace StandIn.Player
             Root2Set(game, "errorAudioSource", Add<AudioSource>(root, "Error"));
         }
 
-        // G85 tooth defence: the brush (hidden until a tap), the board the germs and bubbles appear
+        // tooth defence: the brush (hidden until a tap), the board the germs and bubbles appear
         // on, their templates (a germ scores 1, a bubble -1) and the score popup.
         private static void Root2Ycbwz(GameObject root)
         {
@@ -491,7 +491,7 @@ namespace StandIn.Player
             }
         }
 
-        // G86 prism training: the stereo image (three pictures) and the confirm button.
+        // prism training: the stereo image (three pictures) and the confirm button.
         private static void Root2Prism(GameObject root)
         {
             MonoBehaviour game = Root2Training(root, typeof(PrismTrainingGameManager));
@@ -501,7 +501,7 @@ namespace StandIn.Player
             Root2Set(game, "sprites", Root2Many(3, i => Root2Sprite("prism" + i)));
         }
 
-        // G87 red-green flicker: the colour dropdown (the circle green or red first), the landmark
+        // red-green flicker: the colour dropdown (the circle green or red first), the landmark
         // over the flickering circle and the four answer buttons.
         private static void Root2RedGreenFlicker(GameObject root)
         {
@@ -512,7 +512,7 @@ namespace StandIn.Player
             Root2Arrows(game, root);
         }
 
-        // G88 red-green scanning: the target symbol, the ten coloured tiles with their symbols, the
+        // red-green scanning: the target symbol, the ten coloured tiles with their symbols, the
         // confirm button and the two hint groups; six "missed/extra by n" clips.
         private static void Root2RedGreenScanning(GameObject root)
         {
@@ -529,7 +529,7 @@ namespace StandIn.Player
             Root2Set(game, "hintWrongCountClips", Root2Clips("wrongCount", 6));
         }
 
-        // G89 static fusion: the picture, the arrow background and four arrows, each drawn with a
+        // static fusion: the picture, the arrow background and four arrows, each drawn with a
         // stereo offset; the train-type dropdown (the offset's sign and top level) and the four
         // answer buttons.
         private static void Root2StaticFusion(GameObject root)
@@ -543,7 +543,7 @@ namespace StandIn.Player
             Root2Arrows(game, root);
         }
 
-        // G90 accommodation (plain and red-light): the E optotype (two pictures) and the four answer
+        // accommodation (plain and red-light): the E optotype (two pictures) and the four answer
         // buttons; the red-light one also has its red background.
         private static void Root2Accommodation(GameObject root, Type type)
         {
@@ -557,7 +557,7 @@ namespace StandIn.Player
             Root2Arrows(game, root);
         }
 
-        // G91 tightrope: the manager, the walker (its animator) and the camera rig that follows it.
+        // tightrope: the manager, the walker (its animator) and the camera rig that follows it.
         private static void Root2ZouGangSi(GameObject root)
         {
             ZouGangSiGameManager game = root.AddComponent<ZouGangSiGameManager>();

@@ -1,5 +1,5 @@
 // Part of the start (stubs/Player): the prefabs of the games at the root of 005_Dorbenix/src, first
-// half (G41–G72), as their prefab files hold them (written as code: the entry class, and the objects
+// half, as their prefab files hold them (written as code: the entry class, and the objects
 // whose components the entry class's serialized fields and Find paths need; blank placeholders fill
 // the rest). Level configs (ScriptableObjects) hold the plainest levels their code reads.
 using System;
@@ -98,7 +98,7 @@ namespace StandIn.Player
             return Node(parent, path, components);
         }
 
-        // G41 bigger or smaller: the target, the shown number or sum, the two arrow buttons.
+        // bigger or smaller: the target, the shown number or sum, the two arrow buttons.
         private static void Root1BiDaXiao(GameObject root)
         {
             BiDaXaioManager game = root.AddComponent<BiDaXaioManager>();
@@ -125,7 +125,7 @@ namespace StandIn.Player
             Button(game.GameOverPanel, "Restart", game, "ReStartGame");
         }
 
-        // G42 discrimination: the number buttons are made from the piece template under Numbers.
+        // discrimination: the number buttons are made from the piece template under Numbers.
         private static void Root1BianBieLi(GameObject root)
         {
             BianBieLiManager game = root.AddComponent<BianBieLiManager>();
@@ -141,7 +141,7 @@ namespace StandIn.Player
             Button(game.GameOverPanel, "Restart", game, "ReStartGame");
         }
 
-        // G43 hand speed: the arrow with its two ropes, three animals that cross the screen.
+        // hand speed: the arrow with its two ropes, three animals that cross the screen.
         private static void Root1BiShouSu(GameObject root)
         {
             BiShouSuManager game = root.AddComponent<BiShouSuManager>();
@@ -163,7 +163,7 @@ namespace StandIn.Player
             game.arrowObj = arrow;
         }
 
-        // G44 maze: two levels (a wall, the start point, the goal "ZhongDian"), the spinning piece.
+        // maze: two levels (a wall, the start point, the goal "ZhongDian"), the spinning piece.
         private static void Root1Cyxd(GameObject root)
         {
             CYXDGameManager game = root.AddComponent<CYXDGameManager>();
@@ -183,7 +183,7 @@ namespace StandIn.Player
             Root003Trigger(game.cyxdPlayer.gameObject, EventTriggerType.PointerUp, game.cyxdPlayer, "OnExitPoint");
         }
 
-        // G45 dodge the balls: the play canvas, the ball template, the player icon.
+        // dodge the balls: the play canvas, the ball template, the player icon.
         private static void Root1Dhq(GameObject root)
         {
             DHQGameManager game = root.AddComponent<DHQGameManager>();
@@ -199,7 +199,7 @@ namespace StandIn.Player
             Root003Trigger(game.Player.gameObject, EventTriggerType.PointerUp, game.Player, "PointUp");
         }
 
-        // G46 pop the bubbles: the play area with its background, the bubble and effect templates.
+        // pop the bubbles: the play area with its background, the bubble and effect templates.
         private static void Root1DpPao(GameObject root)
         {
             DPPaoGameManager game = root.AddComponent<DPPaoGameManager>();
@@ -212,7 +212,7 @@ namespace StandIn.Player
             game.paoPaoEffPrefab = Hide(Node(root, "Canvas/Eff", typeof(Image)));
         }
 
-        // G47 crazy stacking: two block templates, the swaying base.
+        // crazy stacking: two block templates, the swaying base.
         private static void Root1Fkdgg(GameObject root)
         {
             FDKDDGameManager game = root.AddComponent<FDKDDGameManager>();
@@ -227,7 +227,7 @@ namespace StandIn.Player
             game.gameOverTitle = new[] { Node(root, "Canvas/GameOverPanel/Win"), Node(root, "Canvas/GameOverPanel/Lose") };
         }
 
-        // G48 find the ball: three cups and the ball under one of them.
+        // find the ball: three cups and the ball under one of them.
         private static void Root1FindBall2(GameObject root)
         {
             root.AddComponent<AudioSource>();
@@ -250,7 +250,7 @@ namespace StandIn.Player
             return root.AddComponent<UIAction>();
         }
 
-        // G49 find the other half: two level layouts (two backgrounds, four option holders of two images each).
+        // find the other half: two level layouts (two backgrounds, four option holders of two images each).
         private static void Root1FindOtherHalf(GameObject root)
         {
             FindOtherHalfGameManager game = root.AddComponent<FindOtherHalfGameManager>();
@@ -280,7 +280,7 @@ namespace StandIn.Player
             Root1Set(game, "resultAudioClips", new[] { new AudioClip(), new AudioClip() });
         }
 
-        // G50 dodge the falling cubes: the cube template, the character on its lanes, the floor.
+        // dodge the falling cubes: the cube template, the character on its lanes, the floor.
         private static void Root1HideCube(GameObject root)
         {
             HideCubeGameManager game = root.AddComponent<HideCubeGameManager>();
@@ -292,7 +292,7 @@ namespace StandIn.Player
             Node(root, "BottomWall", typeof(BoxCollider2D)).transform.localPosition = new Vector3(0, -5.5f, 0);
         }
 
-        // G51 throw the ball: the desk with the cup (and its win point), the ball template with its
+        // throw the ball: the desk with the cup (and its win point), the ball template with its
         // thrower, two levels (a still cup, then a moving one).
         private static void Root1PitchBall(GameObject root)
         {
@@ -325,7 +325,7 @@ namespace StandIn.Player
             Root1Set(game, "pointGroup", points);
         }
 
-        // G52 number clouds: rows of three clouds, a background tile, the avatar on its lane holder.
+        // number clouds: rows of three clouds, a background tile, the avatar on its lane holder.
         private static void Root1NumberCloud(GameObject root)
         {
             NumberCloudGameManager game = root.AddComponent<NumberCloudGameManager>();
@@ -366,7 +366,7 @@ namespace StandIn.Player
             return button;
         }
 
-        // G53 number cubes: the row template (five cube slots), four column buttons, the sum to match.
+        // number cubes: the row template (five cube slots), four column buttons, the sum to match.
         private static void Root1NumberCube(GameObject root)
         {
             NumberCubeGameManager game = root.AddComponent<NumberCubeGameManager>();
@@ -397,7 +397,7 @@ namespace StandIn.Player
             Root1Result(game, root);
         }
 
-        // G54 make ten: the number cell template (its number and selection frame), the grid, two levels.
+        // make ten: the number cell template (its number and selection frame), the grid, two levels.
         private static void Root1NumberPairing(GameObject root)
         {
             NumberPairingGameManager game = root.AddComponent<NumberPairingGameManager>();
@@ -418,7 +418,7 @@ namespace StandIn.Player
             Root1Result(game, root);
         }
 
-        // G55 memory training: the cell template (picture, two side layers, result mark), the grid,
+        // memory training: the cell template (picture, two side layers, result mark), the grid,
         // the hint picture, two 3×3 levels of three picture types.
         private static void Root1MemoryTraining(GameObject root)
         {
@@ -444,7 +444,7 @@ namespace StandIn.Player
             Root1Set(game, "levelConfig", config);
         }
 
-        // G56 connect the letters (game 007): the screen canvas the drops are cast on, the lines under
+        // connect the letters (game 007): the screen canvas the drops are cast on, the lines under
         // the two letter rows (each line's end point is a drop target), the letter and line templates.
         private static void Root1ConnectionCharacter(GameObject root)
         {
@@ -468,7 +468,7 @@ namespace StandIn.Player
             Root1Set(game, "materials", new[] { new Material((Shader)null), new Material((Shader)null) });
         }
 
-        // G57 eliminate the idioms: the tile template in its grid, the idiom list (Res/EliminatingIdioms).
+        // eliminate the idioms: the tile template in its grid, the idiom list (Res/EliminatingIdioms).
         private static void Root1EliminatingIdioms(GameObject root)
         {
             EliminatingIdiomsGameManager game = root.AddComponent<EliminatingIdiomsGameManager>();
@@ -484,7 +484,7 @@ namespace StandIn.Player
             Root1Result(game, root);
         }
 
-        // G58 spelling: the answer slot and letter tile templates, two levels (cat, dog).
+        // spelling: the answer slot and letter tile templates, two levels (cat, dog).
         private static void Root1FluentAndWitty(GameObject root)
         {
             FluentAndWittyGameManager game = root.AddComponent<FluentAndWittyGameManager>();
@@ -508,7 +508,7 @@ namespace StandIn.Player
             Root1Set(game, "resultClips", new[] { new AudioClip(), new AudioClip() });
         }
 
-        // G59 untangle the lines (game 018): the point and bridge templates, two levels of two
+        // untangle the lines (game 018): the point and bridge templates, two levels of two
         // crossing bridges (two moves, then one).
         private static void Root1Untangle(GameObject root)
         {
@@ -542,7 +542,7 @@ namespace StandIn.Player
             Root1Set(game, "levelConfig", config);
         }
 
-        // G60 dynamic fusion: the stereo picture pair, confirm, the training-type dropdown.
+        // dynamic fusion: the stereo picture pair, confirm, the training-type dropdown.
         private static void Root1DynamicFusion(GameObject root)
         {
             DynamicFusionImageGameManager game = root.AddComponent<DynamicFusionImageGameManager>();
@@ -593,7 +593,7 @@ namespace StandIn.Player
             return dropdown;
         }
 
-        // G61 red-green optotypes: nine optotypes, the arrow marker, the suppressed-colour dropdown.
+        // red-green optotypes: nine optotypes, the arrow marker, the suppressed-colour dropdown.
         private static void Root1HongLvShiBiao(GameObject root)
         {
             HongLvShiBiaoManager game = root.AddComponent<HongLvShiBiaoManager>();
@@ -607,7 +607,7 @@ namespace StandIn.Player
             Button(game.gameOverPanel, "Restart", game, "OnClickReStart");
         }
 
-        // G62 flipper-lens reading: ten optotypes, the arrow marker, the lens-type dropdown.
+        // flipper-lens reading: ten optotypes, the arrow marker, the lens-type dropdown.
         private static void Root1JinPianYueDu(GameObject root)
         {
             JinPianYueDuManager game = root.AddComponent<JinPianYueDuManager>();
@@ -620,7 +620,7 @@ namespace StandIn.Player
             Button(game.gameOverPanel, "Restart", game, "OnClickReStart");
         }
 
-        // G63 partial perception: five pictures (named by their sprites), two masks, three answer buttons.
+        // partial perception: five pictures (named by their sprites), two masks, three answer buttons.
         private static void Root1JuBuGanZhi(GameObject root)
         {
             JuBuGanZhiManager game = root.AddComponent<JuBuGanZhiManager>();
@@ -640,7 +640,7 @@ namespace StandIn.Player
             }
         }
 
-        // G64 building-block road: three levels (their goal trigger "GameOver"), their blocks to
+        // building-block road: three levels (their goal trigger "GameOver"), their blocks to
         // place, the level toggles with their locks, the walking figure (its head and feet).
         private static void Root1Jmgl(GameObject root)
         {
@@ -668,7 +668,7 @@ namespace StandIn.Player
             game.playerTrans = figure.transform;
         }
 
-        // G65 memory, find the kittens: six holes (buttons) and the animals that pop out of them.
+        // memory, find the kittens: six holes (buttons) and the animals that pop out of them.
         private static void Root1Jyzxm(GameObject root)
         {
             JYZXMGameManager game = root.AddComponent<JYZXMGameManager>();
@@ -685,7 +685,7 @@ namespace StandIn.Player
             game.gameOverTitle = new[] { Node(root, "Canvas/GameOverPanel/Win"), Node(root, "Canvas/GameOverPanel/Lose") };
         }
 
-        // G66 read the clock: three clock-face buttons, five clock sprites named "h-mm".
+        // read the clock: three clock-face buttons, five clock sprites named "h-mm".
         private static void Root1Kanshijian(GameObject root)
         {
             Kanshijian_Control game = root.AddComponent<Kanshijian_Control>();
@@ -706,7 +706,7 @@ namespace StandIn.Player
             game.illustrateWin = Add<Kanshijian_IllustrateWin>(root, "Canvas/IllustrateWin");
         }
 
-        // G67 Huarong Dao: the numbered piece template (two digit images), the grid.
+        // Huarong Dao: the numbered piece template (two digit images), the grid.
         private static void Root1Hrd(GameObject root)
         {
             HRDGameManager game = root.AddComponent<HRDGameManager>();
@@ -729,7 +729,7 @@ namespace StandIn.Player
             return go;
         }
 
-        // G68 plane war: the ship with its three guns (the bullet template), the spawner with the
+        // plane war: the ship with its three guns (the bullet template), the spawner with the
         // three enemy and two award templates.
         private static void Root1Fjdz(GameObject root)
         {
@@ -759,7 +759,7 @@ namespace StandIn.Player
             game.spawn.award1Prefab.GetComponent<FJDZAward>().type = 1;
         }
 
-        // G69 table tennis: the two tables' halves, the two paddles, the ball template, the walls.
+        // table tennis: the two tables' halves, the two paddles, the ball template, the walls.
         private static void Root1PingPang(GameObject root)
         {
             PingPangGameManager game = root.AddComponent<PingPangGameManager>();
@@ -779,7 +779,7 @@ namespace StandIn.Player
             game.gameOverTitles = new[] { Node(root, "Canvas/GameOverPanel/Win"), Node(root, "Canvas/GameOverPanel/Lose") };
         }
 
-        // G70 endless ball: the ball "player" on the bridge, a barrier, the next-segment trigger,
+        // endless ball: the ball "player" on the bridge, a barrier, the next-segment trigger,
         // the finish, the result panel.
         private static void Root1Wujinxiaoqiu(GameObject root)
         {
@@ -800,7 +800,7 @@ namespace StandIn.Player
             Node(root, "Road/Finsh", typeof(BoxCollider), typeof(Finsh)).GetComponent<Finsh>().gameover = game.gameOver.gameObject;
         }
 
-        // G72 billiards: the table UI, the controller, the rack with its ball template, the cue ball,
+        // billiards: the table UI, the controller, the rack with its ball template, the cue ball,
         // six pockets, the aiming line and the power bar.
         private static void Root1Billiards(GameObject root)
         {
@@ -833,7 +833,7 @@ namespace StandIn.Player
             return holder;
         }
 
-        // G71 the snake arena (game 131): the lobby (roles with their foods, two skills, Single), the
+        // the snake arena (game 131): the lobby (roles with their foods, two skills, Single), the
         // game's own panel (skills, length, time, mini map, ranks, result) and the arena with its
         // eight food templates; the roles are prefabs of their own (Other/dragonandsnake/roleN).
         private static void Root1DragonAndSnake(GameObject root)
