@@ -1,5 +1,5 @@
-// Part of the start (stubs/Player): the prefabs of the games in the folders of 003_EyeYogaV2/src
-// (issues 7 and 8), as their prefab files hold them, written as code: the entry class, and the
+// Part of the start (stubs/Player): the prefabs of the games in the folders of 003_EyeYogaV2/src,
+// as their prefab files hold them, written as code: the entry class, and the
 // objects whose components the entry class's serialized fields, Find paths and child indexes need,
 // with the inspector's button listeners. Blank placeholders fill the rest.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Part of the start (stubs/Player): the prefabs of the games in the folders of 005_Dorbenix/src
-// (issue 11), as their prefab files hold them, written as code: the entry class, and the objects
+// Part of the start (stubs/Player): the prefabs of the games in the folders of 005_Dorbenix/src,
+// as their prefab files hold them, written as code: the entry class, and the objects
 // whose components the entry class's serialized fields, Find paths and child indexes need, with the
 // inspector's button listeners. Blank placeholders fill the rest. Level data are the text assets
 // under 005_Dorbenix/src/Assets/Res.
