@@ -41,7 +41,6 @@ namespace lts_006
                 Input.GetKeyDown(KeyCode.S) || Input.GetKeyDown(KeyCode.DownArrow)) &&
                 transform.position.y >= -1f)
             {
-                WaterCon.instance.IsButtonDownClick = false;
                 AudioSource.PlayClipAtPoint(moveClip, transform.position,
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(0, -1.5f, 0);
@@ -51,7 +50,6 @@ namespace lts_006
                 Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow)) &&
                 transform.position.x >= -7.5f)
             {
-                WaterCon.instance.IsButtonLeftClick = false;
                 AudioSource.PlayClipAtPoint(moveClip, transform.position,
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(-1.5f, 0, 0);
@@ -61,7 +59,6 @@ namespace lts_006
                 Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) &&
                 transform.position.x <= 7.5f)
             {
-                WaterCon.instance.IsButtonRightClick = false;
                 AudioSource.PlayClipAtPoint(moveClip, transform.position,
                         float.Parse(Edata.GetData("Sound_Sound", "0")));
                 transform.Translate(1.5f, 0, 0);
