@@ -45,7 +45,8 @@ namespace EyeYogaV2.Bahaviour
             {
                 string path = EyeYogaV2.Engine.SceneManager.GetCurrentSceneAssetsPath() + "/" + scriptPath;
                 string luaContent = File.ReadAllText(path);
-                string name = scriptPath.LastIndexOf('/') >= 0 ? scriptPath.Substring(scriptPath.LastIndexOf('/')) : scriptPath;
+                int slash = scriptPath.LastIndexOf('/');
+                string name = slash >= 0 ? scriptPath.Substring(slash) : scriptPath;
                 luaEnv.DoString(luaContent, name, scriptEnv);
             }
             for (int i = 0; i < behaviourSets.Length; i++)
