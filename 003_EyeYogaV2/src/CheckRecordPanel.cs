@@ -55,9 +55,8 @@ public class CheckRecordPanel : MonoBehaviour
         // Clears the shared record list before the first page is rebuilt; rows from an earlier
         // visit are not kept in it.
         MainScenceStatics.ClearCheckRecords();
+        pagemin = 1;
         CheckLogPageMin.text = pagemin.ToString();
-        // Always loads page 1, but pagemin is not reset, so the page label can show a stale page
-        // number until SetDataPage overwrites it.
         SetDataPage(1);
     }
 

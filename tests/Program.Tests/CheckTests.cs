@@ -347,5 +347,26 @@ namespace Program.Tests
             Assert.Equal("无记录", Toast.toast.text.text);
             Assert.True(Toast.toast.panel.activeSelf);
         }
+
+        [Fact]
+        public void Check_records_panel_opens_again_on_page_one()
+        {
+            for (int i = 0; i < 13; i++)
+            {
+                CheckedBefore();
+            }
+            OpenGameList();
+            Top top = Object.FindObjectOfType<Top>();
+            Host.Click(top.face);
+            Host.Click(top.personal.transform.Find("Tabs/CheckRecord").gameObject);
+            CheckRecordPanel panel = top.personal.GetComponentInChildren<CheckRecordPanel>();
+            Host.Click(panel.CheckLogDownPage.gameObject);
+            Assert.Equal("2", panel.CheckLogPageMin.text);
+            Host.Click(top.personal.transform.Find("Tabs/Basic").gameObject);
+            Host.Click(top.personal.transform.Find("Tabs/CheckRecord").gameObject);
+            Assert.Equal("1", panel.CheckLogPageMin.text);
+            Host.Click(panel.CheckLogDownPage.gameObject);
+            Assert.Equal("2", panel.CheckLogPageMin.text);
+        }
     }
 }
