@@ -4,7 +4,7 @@ namespace lts_006
 {
     /// <summary>
     /// A wall the ball reaches: the ball is removed, a new ball is made at the spawn point and a
-    /// life is taken away.
+    /// life is taken away; the last life ends the game.
     /// </summary>
     public class WallCon : MonoBehaviour
     {
@@ -27,6 +27,13 @@ namespace lts_006
                // wc is assigned here but not read.
                wc= GameObject.Find("GameController").GetComponent<WaterCon>();
                 WaterCon.instance.TimesSub();
+                BVController.UI.SetTitleAndValue3("生命：", WaterCon.instance.times + "", 2);
+                if (WaterCon.instance.times <= 0)
+                {
+                    BVController.UI.OpenGameoverPanel("游戏结束");
+                    WaterCon.instance.PlayAudio(WaterCon.instance.loseClip);
+                    WaterCon.instance.isOver = true;
+                }
             }
         }
 

@@ -13,7 +13,7 @@ namespace lts_006
         public bool isRegulation = true;
 
         //生命次数
-        private int times;
+        internal int times;
         /// <summary>
         /// time counts the seconds left; timer gathers frame time towards the next second.
         /// </summary>
