@@ -196,7 +196,7 @@ namespace PinyinEggs
         {
             yield return new WaitForSeconds(s);
             StopAudio();
-            audio.clip = Resources.Load<AudioClip>(path);
+            audio.clip = BundleUnit.LoadBundle<AudioClip>(path);
             audio.Play();
         }
 
