@@ -194,6 +194,7 @@ public class Sjcj_005_MainAction : MonoBehaviour
     public void Restart()
     {
         Time.timeScale = 1;
+        isJump = true;
         scoreNumber = 0;
         BVController.UI.SetScoreText(scoreNumber.ToString());
         this.transform.position = plane_born_point.transform.position;
