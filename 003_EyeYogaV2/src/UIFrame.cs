@@ -292,14 +292,13 @@ public class UIFrame : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         this.LTSAddLevelBtn.onClick.AddListener(() =>
         {
             // The add button decreases changeDisPix by 0.5, but only while it stays more than 0.5
-            // above |OFFSET_BG|. At the limit the offset string and UpLTSOffset still run.
+            // above |OFFSET_BG|. At the limit it changes nothing at all.
             if (BVController.changeDisPix > (Mathf.Abs(StereopsisCheck.OFFSET_BG) + 0.5f))
             {
                 BVController.changeDisPix = BVController.changeDisPix - 0.5f;
+                BVController.SetOffsetString2();
+                BVController.UpLTSOffset(0.5f);
             }
-
-            BVController.SetOffsetString2();
-            BVController.UpLTSOffset(0.5f);
         });
 
         this.LTSMinusLevelBtn.onClick.AddListener(() =>
