@@ -180,7 +180,7 @@ public class BLL
         State_CaseInfo = 1;
         yield return HTTPAPI.GET("caseInfo?userId=" + AccountInfo.id, null, true);
         caseInfo = JSON.jsonDecode(HTTPAPI.RESULT) as Hashtable;
-        Hashtable hash = caseInfo["content"] as Hashtable;
+        Hashtable hash = caseInfo?["content"] as Hashtable ?? new Hashtable();
 
         if (hash["ratio1"] != null)
         {
