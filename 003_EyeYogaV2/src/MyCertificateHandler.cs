@@ -1,13 +1,14 @@
+using System.Security.Cryptography.X509Certificates;
 using UnityEngine.Networking;
 
 
 /// <summary>
-/// 处理接口不安全安全问题， 任何返回true
+/// 校验服务器证书：证书链有效时返回true
 /// </summary>
 public class MyCertificateHandler : CertificateHandler
 {
     protected override bool ValidateCertificate(byte[] certificateData)
     {
-        return true;
+        return new X509Certificate2(certificateData).Verify();
     }
 }
