@@ -142,18 +142,19 @@ public class CYXDGameManager : MonoBehaviour
         }
         else
         {
-            // After the final level the level and score both reset, so the summary below shows 0
-            // as the accumulated score.
+            // After the final level the level resets here; the score resets when the new run
+            // starts, so the summary below still shows the accumulated score.
             curLevel = 0;
-            curScore = 0;
             gameOverBtnText.text = "重新挑战";
             tipText = "恭喜你，通过了全部关卡";
         }
         gameOverContext.text = tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒";
 
-        // The button restarts with curLevel already advanced or reset.
+        // The button restarts with curLevel already advanced or reset, and from 0 points after the
+        // final level.
         iAction.OpenLevelCompletePanel(() =>
         {
+            if (curLevel == 0) curScore = 0;
             StartGame();
         }, gameOverBtnText.text, tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒");
     }

@@ -221,6 +221,11 @@ namespace Program.Tests
             Assert.Equal(new Vector2(1400, 800), Host.ScreenPointOf(player.gameObject));
             user.Do("up Mouse0");
             Assert.Equal(new Vector2(-800, -400), player.GetComponent<RectTransform>().anchoredPosition);
+            // The last level's goal: the summary shows the points of the whole run.
+            Touch(player, "OnTriggerEnter2D", Find(main, "Canvas/GameTable/Level1/ZhongDian"));
+            Assert.True(LevelDone);
+            Assert.True(Score > 56);
+            Assert.Contains("本次累计得分：" + Score + "分", BVController.UI.levelCompletePanel.transform.Find("Bg/Content").GetComponent<Text>().text);
         }
 
         [Fact]
