@@ -131,6 +131,10 @@ public class CYXDGameManager : MonoBehaviour
         // The time bonus is 60 plus 30 per level index, minus the seconds taken, floored at 0. The
         // first level done in 45 s earns 15. The second level done in 100 s earns 0.
         UpdateScoreText( (Mathf.Max(0, (60 + curLevel * 30) - curTime)));
+        if (curScore > HighScore)
+        {
+            HighScore = curScore;
+        }
         var tipText = "";
         // curLevel advances here, so the message shows the 1-based number of the level just
         // cleared.
@@ -148,7 +152,7 @@ public class CYXDGameManager : MonoBehaviour
             gameOverBtnText.text = "重新挑战";
             tipText = "恭喜你，通过了全部关卡";
         }
-        gameOverContext.text = tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒";
+        gameOverContext.text = tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "分";
 
         // The button restarts with curLevel already advanced or reset, and from 0 points after the
         // final level.
@@ -156,7 +160,7 @@ public class CYXDGameManager : MonoBehaviour
         {
             if (curLevel == 0) curScore = 0;
             StartGame();
-        }, gameOverBtnText.text, tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "秒");
+        }, gameOverBtnText.text, tipText + "\n 本关耗时：" + timeText.text + "秒" + "\n 本次累计得分：" + curScore.ToString() + "分" + "\n 通关最高得分：" + HighScore.ToString() + "分");
     }
 
 }

@@ -226,6 +226,9 @@ namespace Program.Tests
             Assert.True(LevelDone);
             Assert.True(Score > 56);
             Assert.Contains("本次累计得分：" + Score + "分", BVController.UI.levelCompletePanel.transform.Find("Bg/Content").GetComponent<Text>().text);
+            // The best score is kept and shown.
+            Assert.Equal(Score, PlayerPrefs.GetInt("CYXDHighScore"));
+            Assert.Contains("通关最高得分：" + Score + "分", BVController.UI.levelCompletePanel.transform.Find("Bg/Content").GetComponent<Text>().text);
         }
 
         [Fact]
