@@ -107,10 +107,9 @@ public class PingPangQiuPai : MonoBehaviour
     public void Update()
     {
         // Once the ball leaves the computer side's table, the computer paddle follows the ball's x
-        // and y each frame at a fixed depth.
+        // and y each frame at a fixed depth, until it returns the ball.
         if(curBall!=null && isExitTable_2)
         {
-            InvokeSetFalse();
             pingPangPai_2.GetComponent<Rigidbody>().MovePosition(new Vector3(curBall.transform.position.x,
                 curBall.transform.position.y,
                 pingPangPai_2.position.z));
@@ -159,7 +158,8 @@ public class PingPangQiuPai : MonoBehaviour
    
 
     /// <summary>
-    /// Both paddles respond by replacing the ball with a new serve from the paddle that was hit.
+    /// Both paddles respond by replacing the ball with a new serve from the paddle that was hit;
+    /// the computer's hit also ends its tracking.
     /// </summary>
     public void OnBallCollisionEnter(Transform other)
     {
@@ -171,6 +171,7 @@ public class PingPangQiuPai : MonoBehaviour
         }
         else
     {
+            InvokeSetFalse();
             OnSendBall(false);
 
             

@@ -929,6 +929,14 @@ namespace Program.Tests
             var game = main.GetComponent<PingPangGameManager>();
             Func<PingPangBall> ball = () => game.gameTable.GetComponentsInChildren<PingPangBall>().Last();
             Action<string> hit = name => { Touch(ball(), "OnCollisionEnter", Find(main, name)); Host.Step(0.02f); };
+            // A ball off the computer's half is followed by the computer's paddle, frame by frame.
+            Touch(ball(), "OnCollisionExit", Find(main, "PingPangTable_2"));
+            foreach (float x in new[] { 0.5f, -0.7f })
+            {
+                ball().transform.position = new Vector3(x, 0.3f, -14f);
+                Host.Step(0.02f);
+                Assert.Equal(x, game.gameTable.pingPangPai_2.position.x, 3);
+            }
             // The player's return, then out: the player's point.
             hit("PingPangPai_1");
             hit("Wall");
