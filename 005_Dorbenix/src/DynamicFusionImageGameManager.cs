@@ -241,11 +241,11 @@ public class DynamicFusionImageGameManager : MonoBehaviour
         {
             if (isSeparate)
             {
-                StartMergeMove();
+                StartSeparateMove();
             }
             else
             {
-                StartSeparateMove();
+                StartMergeMove();
             }
         }
     }

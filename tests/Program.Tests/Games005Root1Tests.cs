@@ -648,6 +648,13 @@ namespace Program.Tests
             Host.Click(Get<Button>(game, "confirmBtn"));
             Host.Run(45.5f);
             Assert.Equal("速度等级：2级", text("speedText"));
+            // A pause while the pair drifts apart, then resume: it goes on drifting apart.
+            Host.Run(4.9f);
+            Assert.Equal("当前棱镜度：13", text("degreeText"));
+            game.SetPauseStatus(true);
+            game.SetPauseStatus(false);
+            Host.Run(2f);
+            Assert.Equal("当前棱镜度：14", text("degreeText"));
             // The dropdown starts a new game: 180 s, then its own results.
             Host.Choose(Get<Dropdown>(game, "dropdown").gameObject, 1);
             Assert.Equal("速度等级：1级", text("speedText"));
