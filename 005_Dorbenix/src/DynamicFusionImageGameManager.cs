@@ -278,9 +278,8 @@ public class DynamicFusionImageGameManager : MonoBehaviour
         }
         else
         {
-            // Reaching minDegree gives a degree of at least 10, so this slowdown only fires if
-            // confirm is pressed while the degree reads 8 or less.
-            if(currentDegree <= 8)
+            // A confirm while the pair comes back, within 8 degrees of minDegree, slows it down.
+            if(currentDegree <= minDegree + 8)
             {
                 if(speedLevel > 1)
                     speedLevel--;

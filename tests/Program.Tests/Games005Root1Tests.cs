@@ -655,6 +655,11 @@ namespace Program.Tests
             game.SetPauseStatus(false);
             Host.Run(2f);
             Assert.Equal("当前棱镜度：14", text("degreeText"));
+            // A confirm on the way back, near the start of the range, lowers the speed.
+            Host.Click(Get<Button>(game, "confirmBtn"));
+            Host.Run(2f);
+            Host.Click(Get<Button>(game, "confirmBtn"));
+            Assert.Equal("速度等级：1级", text("speedText"));
             // The dropdown starts a new game: 180 s, then its own results.
             Host.Choose(Get<Dropdown>(game, "dropdown").gameObject, 1);
             Assert.Equal("速度等级：1级", text("speedText"));
