@@ -427,6 +427,9 @@ namespace Program.Tests
             Assert.Equal(0, Score);
             Host.Click(ui.confirm);
             Assert.False(ui.popup.activeInHierarchy);
+            // The clock, held while the popup is up, runs on after it.
+            Host.Run(1.1f);
+            Assert.Equal("59", ShownTime);
             // The target: ten points a level and the next pair; the level goes on counting after the 23 pairs.
             for (int level = 1; level <= 23; level++)
             {

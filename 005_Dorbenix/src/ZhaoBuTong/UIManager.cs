@@ -61,6 +61,7 @@ namespace ZhaoBuTong
             confirm.onClick.AddListener(() =>
             {
                 successAndFailure();
+                StartCoroutine(IECountDown());
             });
             StartCoroutine(IECountDown());
             BVController.UI.SetTimeText("0");
@@ -69,7 +70,8 @@ namespace ZhaoBuTong
         }
         /// <summary>
         /// Shows the remaining seconds and decrements once per second; at zero it opens the
-        /// game-over panel. onClickBtn stops it and startIECountDown restarts it with a fresh time.
+        /// game-over panel. onClickBtn stops it; startIECountDown restarts it with a fresh time,
+        /// and the popup's confirm resumes it with the time left.
         /// </summary>
         IEnumerator IECountDown()
         {
@@ -211,7 +213,7 @@ namespace ZhaoBuTong
         public void onClickBtn(string str)
         {
             // Stops the countdown while the result is shown; on success the panel callback
-            // restarts it.
+            // restarts it, on a miss the popup's confirm resumes it.
             StopAllCoroutines();
             GetAudioSource.Play();
             if (str == correct)
@@ -230,7 +232,7 @@ namespace ZhaoBuTong
             else
             {
                 popup.SetActive(true);
-                // With run false, confirm only hides the popup and keeps the current layout.
+                // With run false, confirm hides the popup and keeps the current layout.
                 run = false;
                 hint.text = "闯关失败";
             }
