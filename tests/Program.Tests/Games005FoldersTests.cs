@@ -503,6 +503,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void KuaiSuPiPeiWithoutViewingTime()
+        {
+            GameObject main = Play("kuaisupipei", 11);
+            KuaiSuPiPei.UIManager ui = main.GetComponent<KuaiSuPiPei.UIManager>();
+            Transform candidates = main.transform.Find("Canvas/Candidates");
+            // From level 25 there is no viewing time: the next board is laid out in the frame of the
+            // win, and every picture to find is on it.
+            for (int level = 1; level <= 26; level++)
+            {
+                Host.Run(5 - level / 5 + 0.2f);
+                foreach (string name in ui.m_correct.Select(o => o.name).ToList())
+                    Host.Click(candidates.Cast<Transform>().First(c => c.name == name && c.gameObject.activeInHierarchy).gameObject);
+            }
+            Assert.Equal(52, Score);
+            Assert.Equal("27", ShownLevel);
+        }
+
+        [Fact]
         public void ShuBiaoSaiChe()
         {
             GameObject main = Play("shubiaosaiche");

@@ -206,11 +206,13 @@ namespace KuaiSuPiPei
                     level++;
                     BVController.UI.SetGuanKaText(level + "");
                     // Destroy takes effect at frame end, so indexing the children while looping
-                    // still works.
+                    // still works; they are then detached, so that a next board laid out in this
+                    // frame (no viewing time) does not see them as taking room.
                     for (int i = 0; i < randoms.uiParent.transform.childCount; i++)
                     {
                         Destroy(randoms.uiParent.transform.GetChild(i).gameObject);
                     }
+                    randoms.uiParent.transform.DetachChildren();
                     // Increases the count by 4 each win, stopping once it reaches 100.
                     if (instantiateCount >= 100)
                     {
