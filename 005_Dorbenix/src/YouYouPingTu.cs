@@ -175,6 +175,7 @@ public class YouYouPingTu : MonoBehaviour
         hintObj.SetActive(true);
 
         isStart = false;
+        selectObjList.Clear();
         this.curTime = 0;//0秒
         StartCoroutine("InvokeStart");
         // The first tick comes at 10 s, when the InvokeStart countdown ends, so the preview is not

@@ -276,6 +276,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void YouYouPingTuLeftInOrder()
+        {
+            // A picture the shuffle leaves in order is won by the first tap; the next level's first
+            // tap then only selects its tile.
+            YouYouPingTu game = Play("youyoupingtu", 0, 10).GetComponent<YouYouPingTu>();
+            Host.Run(10.5f);
+            Host.Click(game.tableTrans[0].GetChild(0).gameObject);
+            Host.Run(2.1f);
+            NextLevel();
+            Host.Run(10.5f);
+            Host.Click(game.tableTrans[1].GetChild(1).gameObject);
+            Assert.True(game.selectImgArr[1].gameObject.activeInHierarchy);
+            Assert.StartsWith("3x3", game.tableTrans[1].GetChild(1).GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
         public void ShuZiJieLong()
         {
             GameObject main = Play("shuzijielong", 3);
