@@ -27,13 +27,6 @@ namespace lts_006
                // wc is assigned here but not read.
                wc= GameObject.Find("GameController").GetComponent<WaterCon>();
                 WaterCon.instance.TimesSub();
-                BVController.UI.SetTitleAndValue3("生命：", WaterCon.instance.times + "", 2);
-                if (WaterCon.instance.times <= 0)
-                {
-                    BVController.UI.OpenGameoverPanel("游戏结束");
-                    WaterCon.instance.PlayAudio(WaterCon.instance.loseClip);
-                    WaterCon.instance.isOver = true;
-                }
             }
         }
 

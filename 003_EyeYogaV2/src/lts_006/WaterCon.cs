@@ -13,7 +13,7 @@ namespace lts_006
         public bool isRegulation = true;
 
         //生命次数
-        internal int times;
+        private int times;
         /// <summary>
         /// time counts the seconds left; timer gathers frame time towards the next second.
         /// </summary>
@@ -123,18 +123,8 @@ namespace lts_006
             if (col.gameObject.tag == "Player" && col.transform.parent == (GameObject.Find("main").transform))
             {
                 Destroy(col.gameObject);
+                // At zero lives TimesSub ends the game, but a new ball is still created below.
                 TimesSub();
-                BVController.UI.SetTitleAndValue3("生命：", times + "", 2);
-                // At zero lives the game ends, but a new ball is still created below.
-                if (times <= 0)
-                {
-                    userName = "userName";
-                    userScore = score;
-                    BVController.UI.OpenGameoverPanel("游戏结束");
-                    PlayAudio(loseClip);
-                    isOver = true;
-                    
-                }
                 PlayAudio(dieClip);
                 GameObject p = Instantiate(player, point.position, Quaternion.identity);
                 p.transform.SetParent(GameObject.Find("main").transform);
@@ -153,7 +143,8 @@ namespace lts_006
         }
 
         /// <summary>
-        /// Losing a life increases the offset by one stereopsis step and resets the run of goals.
+        /// Losing a life increases the offset by one stereopsis step and resets the run of goals;
+        /// the lives left are shown, and the last life ends the game.
         /// </summary>
         public void TimesSub()
         {
@@ -161,6 +152,16 @@ namespace lts_006
             BVController.changeDisPix += GameParam.stereopsis;
             times--;
             BVController.SetOffsetString2();
+            BVController.UI.SetTitleAndValue3("生命：", times + "", 2);
+            if (times <= 0)
+            {
+                userName = "userName";
+                userScore = score;
+                BVController.UI.OpenGameoverPanel("游戏结束");
+                PlayAudio(loseClip);
+                isOver = true;
+                
+            }
         }
         public void ScoreSum()
         {
